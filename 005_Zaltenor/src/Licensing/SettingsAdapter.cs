@@ -1,0 +1,33 @@
+/*
+ * Exposes the application's settings object through ISettings, mapping Folder_Path onto the
+ * setting for the last opened indexing-project folder.
+ */
+using Zaltenor.MailDex.Properties;
+
+using MailIndexer.UI;
+
+namespace Licensing
+{
+    /// <summary>
+    /// Exposes the application settings to the indexer
+    /// </summary>
+    internal class SettingsAdapter : ISettings
+    {
+        public Zaltenor.MailDex.Properties.Settings UserSettings;
+        public SettingsAdapter(Zaltenor.MailDex.Properties.Settings settings)
+        {
+            UserSettings = settings;
+        }
+
+        public string Folder_Path
+        {
+            get => UserSettings.LastOpenFolderIndexingProject;
+            set
+            {
+                UserSettings.LastOpenFolderIndexingProject = value;
+                // Saves at once, so every assignment persists all settings immediately.
+                UserSettings.Save();
+            }
+        }
+    }
+}
