@@ -70,15 +70,15 @@ namespace Licensing
 		{
 			// RegistryFlag records whether the current license came from manual activation. Only a
 			// successful activation sets it.
-			bool flag = LicenseManager.RegistryFlag;
-			_ = LicenseManager.ProductKey;
+			bool flag = LicenseManager.RegistryFlag();
+			_ = LicenseManager.ProductKey();
 			manualActivationCheck.Checked = flag;
 			activationKeyEdit.Properties.ReadOnly = !flag;
 			activationKeyEdit.Visible = flag;
 			computerIdEdit.Visible = flag;
 			computerIdLabel.Visible = flag;
 			activationKeyLabel.Visible = flag;
-			int num = LicenseManager.DaysLeft;
+			int num = LicenseManager.DaysLeft();
 			// An online-registered license locks the key fields and allows release. A manually
 			// activated one keeps activation available and release disabled.
 			releaseButton.Enabled = LicenseManager.State == LicenseState.Registered && !flag;
@@ -88,11 +88,11 @@ namespace Licensing
 			// The purchase link shows whenever the state is anything but Registered, including
 			// Expired.
 			buyLink.Visible = LicenseManager.State != LicenseState.Registered;
-			computerIdEdit.Text = LicenseManager.MachineId;
+			computerIdEdit.Text = LicenseManager.MachineId();
 			if (LicenseManager.State == LicenseState.Registered)
 			{
-				serialKeyEdit.Text = LicenseManager.SerialKey;
-				activationKeyEdit.Text = LicenseManager.ProductKey;
+				serialKeyEdit.Text = LicenseManager.SerialKey();
+				activationKeyEdit.Text = LicenseManager.ProductKey();
 				statusLabel.Text = Localizer.Action_Registration_Success;
 				manualActivationCheck.Visible = false;
 				registrationGroup.Text = StringTable.GetText44();
@@ -206,7 +206,7 @@ namespace Licensing
 				{
 					// Manual mode is remembered only on success, so a failed attempt keeps the
 					// previous UI mode.
-					LicenseManager.RegistryFlag = flag2;
+					LicenseManager.RegistryFlag(flag2);
 				}
 			}
 			catch (Exception ex)

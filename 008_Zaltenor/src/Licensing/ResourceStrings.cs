@@ -19,7 +19,7 @@ namespace Licensing {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class ResourceStrings {
+    internal partial class ResourceStrings {
         
         /// <summary>
         /// Holds the single ResourceManager shared by every accessor. It stays null until the

@@ -193,18 +193,18 @@ class QlmProtector : LicenseProtector
         try
         {
             var activationResult = this.Validator().ActivateLicense2(licenseKey);
-            var flag2 = activationResult.IsSuccess();
+            var flag2 = activationResult.IsSuccess;
             if (flag2)
             {
-                this.StoreKeys(licenseKey, activationResult.LicenseInfo().ComputerKey);
-                Logger.Debug(string.Format(StringTable.GetText1445(), licenseKey, Environment.MachineName, activationResult.ErrorMessage()));
+                this.StoreKeys(licenseKey, activationResult.LicenseInfo.ComputerKey);
+                Logger.Debug(string.Format(StringTable.GetText1445(), licenseKey, Environment.MachineName, activationResult.ErrorMessage));
                 this.stateLoaded = false;
                 this.LoadState();
                 flag = true;
             }
             else
             {
-                var text = string.Format(Localizer.QLM5LicProtector_Activate_Key__0__activation_failed_for__1____2_, licenseKey, Environment.MachineName, activationResult.ErrorMessage());
+                var text = string.Format(Localizer.QLM5LicProtector_Activate_Key__0__activation_failed_for__1____2_, licenseKey, Environment.MachineName, activationResult.ErrorMessage);
                 Logger.Debug(text);
                 throw new LicenseException2(Localizer.QLM5LicProtector_Activate_Unable_to_activate_application, text);
             }
@@ -373,7 +373,7 @@ class QlmProtector : LicenseProtector
 
     internal override bool EnsureLicensed()
     {
-        this.Validator().LimitTerminalServer(true);
+        this.Validator().LimitTerminalServer = true;
         var text = string.Empty;
         var computerKey = string.Empty;
         this.ReadKeys(ref text, ref computerKey);
@@ -539,7 +539,7 @@ class QlmProtector : LicenseProtector
                 Logger.DebugFormat(StringTable.GetText1460());
                 flag3 = this.Validator().ValidateWithCredentials(ref flag2, text, computerKey);
                 Logger.DebugFormat(StringTable.GetText1461(), flag3);
-                Logger.Debug(QLM.LicenseValidator.FormatLicenseInfo(StringTable.GetText1462(), string.IsNullOrEmpty(computerKey) ? text : computerKey, this.validator.InstanceCount(), this.validator.StatusText()));
+                Logger.Debug(QLM.LicenseValidator.FormatLicenseInfo(StringTable.GetText1462(), string.IsNullOrEmpty(computerKey) ? text : computerKey, this.validator.InstanceCount, this.validator.StatusText));
             }
             catch (LicenseException ex)
             {
@@ -551,11 +551,11 @@ class QlmProtector : LicenseProtector
                 }
                 Logger.Error(text2, ex);
             }
-            Logger.Debug(string.Format(StringTable.GetText1465(), flag3, flag2, this.validator.IsEvaluation(), QLM.LicenseValidator.GetComputerName(), QLM.LicenseValidator.GetAlternateId(), text, computerKey));
+            Logger.Debug(string.Format(StringTable.GetText1465(), flag3, flag2, this.validator.IsEvaluation, QLM.LicenseValidator.GetComputerName(), QLM.LicenseValidator.GetAlternateId(), text, computerKey));
             var flag4 = flag3;
             if (flag4)
             {
-                this.remainingDays = this.Validator().DaysLeft();
+                this.remainingDays = this.Validator().DaysLeft;
                 var flag5 = flag2;
                 if (flag5)
                 {
@@ -563,7 +563,7 @@ class QlmProtector : LicenseProtector
                 }
                 else
                 {
-                    var flag6 = this.Validator().IsEvaluation();
+                    var flag6 = this.Validator().IsEvaluation;
                     if (flag6)
                     {
                         this.state = LicenseState.Trial;

@@ -1,7 +1,7 @@
 /*
  * Reads a one-message file laid out as a numeric first line, then the MIME message, then trailing
- * XML. ReadMessage finds the MIME range between the first line and the end of a run of
- * marker-prefixed lines, parses it, records its offset and size on the message, then loads the
+ * XML. ReadMessage takes the MIME range from the byte length on the first line, parses it,
+ * records its offset and size on the message, then loads the
  * remaining bytes as XML. WriteAttachment reparses that recorded range and picks the attachment by
  * index from MimeKit's Attachments sequence.
  */
@@ -47,31 +47,21 @@ namespace MailDex.Formats
             // line; ActualPosition supplies the byte position the reader has really consumed.
             StreamReader reader = new StreamReader(base.InputStream);
             string text = reader.ReadLine();
-            // The first line must be numeric, or long.Parse throws FormatException.
-            long.Parse(text.Trim());
+            // The first line must be numeric, or long.Parse throws FormatException: it is the
+            // byte length of the MIME data that follows it.
+            long mimeLength = long.Parse(text.Trim());
             long pos = reader.ActualPosition();
-            long i = 0L;
-            // i moves to just past each line, from the second on, that starts with the marker
-            // string, and the loop stops at the first line that does not; if the second line
-            // already fails, i stays 0.
-            for (; ((text = reader.ReadLine()) != null) && text.StartsWith(StringTable.CachedString514()); i = reader.ActualPosition())
-            {
-            }
-            // With no marker line, the MIME data runs to the end of the stream, which also leaves
-            // no trailing bytes for the XML step.
-            if (i == 0L)
-            {
-                i = base.InputStream.Length;
-            }
+            // The MIME data ends where that length says; the trailing XML starts there, e.g. pos
+            // 10 and length 5000 give the range 10..5010.
+            long i = pos + mimeLength;
             // leaveOpen is true so InputStream remains usable after parsing, since the trailing
             // bytes are read from it below.
             BoundStream stream = new BoundStream(base.InputStream, pos, i, true);
             MimeMessage mime = MimeMessage.Load(stream, new CancellationToken());
-            Message msg = MimeMessageConverter.ConvertMessage(mime, pos, (int)length, this);
+            Message msg = MimeMessageConverter.ConvertMessage(mime, pos, (int)(i - pos), this);
             msg.SetParentObject(this.RootFolder);
-            // Tag and Size are set after conversion so the message records the MIME range pos..i,
-            // e.g. pos 10 and i 5010 give Size 5000, rather than the full file length passed to
-            // ConvertMessage.
+            // The message records the MIME range pos..i, e.g. pos 10 and i 5010 give Size 5000,
+            // so saving it leaves the trailing XML out.
             msg.SetTag(pos);
             msg.Size = (int)(i - pos);
             // Everything after i is treated as the trailing XML; its length is zero when i equals

@@ -69,7 +69,7 @@ namespace MailDex.Formats
                 email.Subject = msg.Subject;
                 email.BodyText = msg.Body;
                 email.BodyHtml = msg.HTMLBody;
-                email.Importance = MessageImportance.IMPORTANCE_HIGH;
+                email.Importance = MessageImportance.IMPORTANCE_NORMAL;
                 email.IconIndex = MessageIconIndex.ReadMail;
                 email.SentOn = sentOn;
                 email.ReceivedOn = receivedOn;

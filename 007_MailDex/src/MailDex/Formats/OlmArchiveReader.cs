@@ -217,7 +217,7 @@ namespace MailDex.Formats
                 }
 
                 // BCC, then CC, then To addresses are appended to one list that is created on
-                // first use. All of them get RecipientType.PrimaryRecipient.
+                // first use, each with its own recipient type.
                 if (email.email[0].OPFMessageCopyBCCAddresses != null && email.email[0].OPFMessageCopyBCCAddresses.emailAddress != null && email.email[0].OPFMessageCopyBCCAddresses.emailAddress.Length > 0)
                 {
                     if (msg.Recipients == null)
@@ -231,7 +231,7 @@ namespace MailDex.Formats
                         {
                             SmtpAddress = recipient.OPFContactEmailAddressAddress,
                             DisplayName = recipient.OPFContactEmailAddressName,
-                            RecipientType = RecipientType.PrimaryRecipient
+                            RecipientType = RecipientType.Bcc
                         });
                     }
                 }
@@ -250,7 +250,7 @@ namespace MailDex.Formats
                         {
                             SmtpAddress = recipient.OPFContactEmailAddressAddress,
                             DisplayName = recipient.OPFContactEmailAddressName,
-                            RecipientType = RecipientType.PrimaryRecipient
+                            RecipientType = RecipientType.Cc
                         });
                     }
                 }
@@ -426,6 +426,11 @@ namespace MailDex.Formats
         /// att.EntryID is used as a zip entry name, and that entry's decompressed bytes are copied
         /// unchanged to outStream.
         /// </summary>
+        public override Message GetAttachmentMessage(Attachment att)
+        {
+            throw new NotSupportedException();
+        }
+
         public override void WriteAttachment(Attachment att, Stream outStream)
         {
             using (ZipArchive archive = new ZipArchive(InputStream, ZipArchiveMode.Read, true))

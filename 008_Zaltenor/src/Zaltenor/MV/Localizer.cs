@@ -420,5 +420,24 @@ namespace Zaltenor.MV
         public static string ExcludeCUI = StringTable.CachedString550();
         public static string REInQuickSearch = StringTable.CachedString551();
         public static string REInQuickSearchHint = StringTable.GetText308();
+
+        // Fields the callers read that this localizer lacked; no table hides them, so each holds its own name.
+        public static string CommandLineProcessor_CommandExport_ = "CommandLineProcessor_CommandExport_";
+        public static string CommandLineProcessor_CommandExport_Exporting_emails_using_profile_ = "CommandLineProcessor_CommandExport_Exporting_emails_using_profile_";
+        public static string CommandLineProcessor_CommandPrintExecute_Trying_to_print_emails = "CommandLineProcessor_CommandPrintExecute_Trying_to_print_emails";
+        public static string CommandLineProcessor_PreparseCommandLine = "CommandLineProcessor_PreparseCommandLine";
+        public static string CommandLineProcessor__CommandAssociate_Association_of_email_files_with_MailDex = "CommandLineProcessor__CommandAssociate_Association_of_email_files_with_MailDex";
+        public static string CommandLineProcessor__CommandAssociate_DotAndNewLine = "CommandLineProcessor__CommandAssociate_DotAndNewLine";
+        public static string CommandLineProcessor__CommandAssociate_Unknown_extension = "CommandLineProcessor__CommandAssociate_Unknown_extension";
+        public static string CommandLineProcessor__CommandDelKey_Trying_to_remove_stored_keys_ = "CommandLineProcessor__CommandDelKey_Trying_to_remove_stored_keys_";
+        public static string CommandLineProcessor__CommandExport_Nothing_found_to_export_ = "CommandLineProcessor__CommandExport_Nothing_found_to_export_";
+        public static string CommandLineProcessor__CommandExport_Scanning_directory = "CommandLineProcessor__CommandExport_Scanning_directory";
+        public static string CommandLineProcessor__CommandExport__Found_ = "CommandLineProcessor__CommandExport__Found_";
+        public static string CommandLineProcessor__CommandExport__Root = "CommandLineProcessor__CommandExport__Root";
+        public static string CommandLineProcessor__CommandExport__adding_for_export_ = "CommandLineProcessor__CommandExport__adding_for_export_";
+        public static string CommandLineProcessor__CommandKey_Trying_to_activate_product_key = "CommandLineProcessor__CommandKey_Trying_to_activate_product_key";
+        public static string MailManager_WarningBusy = "MailManager_WarningBusy";
+        // A file dialog filter: the text names the field, the pattern part keeps the filter's shape.
+        public static string Action_ExportMails_Files_PDF = "Action_ExportMails_Files_PDF|*.pdf";
     }
 }

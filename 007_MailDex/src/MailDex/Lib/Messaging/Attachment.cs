@@ -18,15 +18,14 @@ using System.Collections.Generic;
 namespace MailDex.Lib.Messaging
 {
     /// <summary>
-    /// The accessor pairs below use new, so they hide base members of the same names rather than
+    /// The setters below that use new hide base members of the same names rather than
     /// override them; a caller holding a MessagingObject reference reaches the base versions, not
     /// these fields.
     /// </summary>
     public class Attachment : MessagingObject
     {
         /// <summary>
-        /// Set only through SetPayload and read back through GetAutoLoadProperties, which returns
-        /// this node entry despite its name.
+        /// Set only through SetPayload and read back through GetPayload.
         /// </summary>
         private NodeEntry payload;
         /// <summary>
@@ -36,7 +35,7 @@ namespace MailDex.Lib.Messaging
         private bool autoLoadProperties;
         /// <summary>
         /// Holds the data property's value when it is a byte array in that same fallback case, and
-        /// null for any other type. GetParentObject returns it.
+        /// null for any other type. GetAttachData returns it.
         /// </summary>
         private byte[] entryIdBytes;
 
@@ -48,7 +47,7 @@ namespace MailDex.Lib.Messaging
                                 || AttachMethod == AttachMethod.ATTACH_BY_REF_ONLY
                                 || AttachMethod == AttachMethod.ATTACH_BY_REF_RESOLVE;
 
-        internal new NodeEntry GetAutoLoadProperties()
+        internal NodeEntry GetPayload()
         {
             return payload;
         }
@@ -58,7 +57,7 @@ namespace MailDex.Lib.Messaging
             payload = value;
         }
 
-        internal new bool GetAutoLoadNamedProperties()
+        internal bool HasAttachData()
         {
             return autoLoadProperties;
         }
@@ -68,7 +67,7 @@ namespace MailDex.Lib.Messaging
             autoLoadProperties = value;
         }
 
-        internal new byte[] GetParentObject()
+        internal byte[] GetAttachData()
         {
             return entryIdBytes;
         }

@@ -20,6 +20,7 @@ using MailDex.Lib.PST.LTP.Structs;
 using App.Resources;
 using Catalog;
 using Interop;
+using PropertyMapping;
 
 namespace MailDex.Lib.Messaging
 {
@@ -63,7 +64,7 @@ namespace MailDex.Lib.Messaging
 
         #region ID2
         /// <summary>
-        /// Read by GetAutoLoadProperties and written by SetPrimaryAttachment; it is a separate
+        /// Read by GetPrimaryAttachment and written by SetPrimaryAttachment; it is a separate
         /// field from _smimeAttachment, which backs SMIMEAttachment, so setting one leaves the
         /// other unchanged.
         /// </summary>
@@ -71,12 +72,12 @@ namespace MailDex.Lib.Messaging
         #endregion
 
         #region ID2 Properties
-        internal new Attachment GetAutoLoadProperties() { return _SmimeAttachment; }
+        internal Attachment GetPrimaryAttachment() { return _SmimeAttachment; }
         internal void SetPrimaryAttachment(Attachment value) { _SmimeAttachment = value; }
         /// <summary>
         /// True exactly when SetPrimaryAttachment last stored a non-null attachment.
         /// </summary>
-        internal new bool GetAutoLoadNamedProperties() { return this.GetAutoLoadProperties() != null; }
+        internal bool IsEmbedded() { return this.GetPrimaryAttachment() != null; }
         #endregion
 
         #region Private fields
@@ -212,7 +213,7 @@ namespace MailDex.Lib.Messaging
                         this.HTMLBodyRawData = x.GetValue() as byte[];
                         // Searches the whole property set for the named entry; SingleOrDefault
                         // throws if more than one entry matches.
-                        var prop = (object)props.SingleOrDefault(d => (object)d is NamedPropertyEntry entry && entry.GetPropertyId() == StringTable.CachedString477()) as NamedPropertyEntry;
+                        var prop = (object)props.SingleOrDefault(d => (object)d is NamedPropertyEntry entry && entry.GetName() == StringTable.CachedString477()) as NamedPropertyEntry;
                         // Reset so that, when neither source supplies a character set, the decode
                         // step below is skipped.
                         Encoding = null; // default for body html

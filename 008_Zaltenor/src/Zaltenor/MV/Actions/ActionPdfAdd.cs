@@ -6,7 +6,6 @@ using Zaltenor.Export;
 using Zaltenor.Forms;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
-using Environment;
 using Licensing;
 using log4net;
 

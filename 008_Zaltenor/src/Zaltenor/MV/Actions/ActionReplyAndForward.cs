@@ -9,7 +9,6 @@ using Licensing;
 using log4net;
 using Microsoft.Win32;
 using System.IO;
-using Environment;
 
 namespace Zaltenor.MV.Actions
 {

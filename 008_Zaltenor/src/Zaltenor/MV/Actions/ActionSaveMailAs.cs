@@ -6,7 +6,7 @@ using Zaltenor.Toys;
 using log4net;
 using Zaltenor.Mail;
 using MailHelper = Zaltenor.Mail.Helper;
-using CONSTANTS = Environment.CONSTANTS;
+using CONSTANTS = Zaltenor.MV.CONSTANTS;
 
 namespace Zaltenor.MV.Actions
 {

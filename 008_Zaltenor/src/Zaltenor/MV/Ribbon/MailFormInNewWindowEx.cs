@@ -167,7 +167,7 @@ namespace Zaltenor.MV.Ribbon
 			this._preview.DefaultBackgroundColor = System.Drawing.Color.White;
 			this._preview.Dock = System.Windows.Forms.DockStyle.Fill;
 			this._preview.Location = new System.Drawing.Point(0, 0);
-			this._preview.Name = StringTable.GetString1873();
+			this._preview.Name = StringTable.GetText1873();
 			this._preview.Size = new System.Drawing.Size(800, 450);
 			this._preview.TabIndex = 0;
 			this._preview.ZoomFactor = 1D;
@@ -180,8 +180,8 @@ namespace Zaltenor.MV.Ribbon
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(800, 450);
 			this.Controls.Add(this._preview);
-			this.Name = StringTable.GetString1874();
-			this.Text = StringTable.GetString1874();
+			this.Name = StringTable.GetText1874();
+			this.Text = StringTable.GetText1874();
 			((System.ComponentModel.ISupportInitialize)(this._preview)).EndInit();
 			this.ResumeLayout(false);
 

@@ -358,19 +358,19 @@ namespace Licensing
 
 		internal static Bitmap Image01 => (Bitmap)ResourceManager.GetObject("undefined", culture);
 
-		internal static Bitmap Image02 => (Bitmap)ResourceManager.GetObject("kpEJCAkHs8xAJL9Nia6", culture);
+		internal static Bitmap Image02() => (Bitmap)ResourceManager.GetObject("kpEJCAkHs8xAJL9Nia6", culture);
 
-		internal static string Text01 => ResourceManager.GetString("ryDJlIkAK1fBoyIRgQg", culture);
+		internal static string Text01() => ResourceManager.GetString("ryDJlIkAK1fBoyIRgQg", culture);
 
 		internal static Bitmap Image03 => (Bitmap)ResourceManager.GetObject("uxHJoOkALSDUx8tdPvH", culture);
 
-		internal static Bitmap Image04 => (Bitmap)ResourceManager.GetObject("bq4Jp4kBFnZblbPEXem", culture);
+		internal static Bitmap Image04() => (Bitmap)ResourceManager.GetObject("bq4Jp4kBFnZblbPEXem", culture);
 
 		internal static Bitmap Image05 => (Bitmap)ResourceManager.GetObject("pTIJRckkea3I0hdomw8", culture);
 
 		internal static Bitmap Image06 => (Bitmap)ResourceManager.GetObject("9LdJJUkc9JqHerNcUET", culture);
 
-		internal static string Text02 => ResourceManager.GetString("ppJJVgkAIaSPkov2kgA", culture);
+		internal static string Text02() => ResourceManager.GetString("ppJJVgkAIaSPkov2kgA", culture);
 
 		internal static Bitmap Image07 => (Bitmap)ResourceManager.GetObject("2TvJaYkN3C47DdGwNqT", culture);
 
@@ -380,7 +380,7 @@ namespace Licensing
 
 		internal static Bitmap Image10 => (Bitmap)ResourceManager.GetObject("HgMJqikoINOXB7vwfeF", culture);
 
-		internal static string Text03 => ResourceManager.GetString("Dw5JoekTMi8BfWqBm6S", culture);
+		internal static string Text03() => ResourceManager.GetString("Dw5JoekTMi8BfWqBm6S", culture);
 
 		internal static string Text04 => ResourceManager.GetString("Pi7JH4kt9kl5CBfDPgJ", culture);
 
@@ -390,15 +390,15 @@ namespace Licensing
 
 		internal static string Text07 => ResourceManager.GetString("IFvJKjkMVWIOth4k26u", culture);
 
-		internal static string Text08 => ResourceManager.GetString("cweJLjkq6M1DtOuSASV", culture);
+		internal static string Text08() => ResourceManager.GetString("cweJLjkq6M1DtOuSASV", culture);
 
 		internal static string Text09 => ResourceManager.GetString("fqBJOZUtWj9dhVYm8oF", culture);
 
-		internal static string Text10 => ResourceManager.GetString("diOJS4k4YF3XPZFkSyE", culture);
+		internal static string Text10() => ResourceManager.GetString("diOJS4k4YF3XPZFkSyE", culture);
 
-		internal static string Text11 => ResourceManager.GetString("AdYJxZkAqlshupgBb1o", culture);
+		internal static string Text11() => ResourceManager.GetString("AdYJxZkAqlshupgBb1o", culture);
 
-		internal static string Text12 => ResourceManager.GetString("ZoyJySk0E4ZYuCr8ys6", culture);
+		internal static string Text12() => ResourceManager.GetString("ZoyJySk0E4ZYuCr8ys6", culture);
 
 		internal static Bitmap Image11 => (Bitmap)ResourceManager.GetObject("gyKJ1OktTWMN1pMpOPp", culture);
 
@@ -422,9 +422,9 @@ namespace Licensing
 
 		internal static Bitmap Image21 => (Bitmap)ResourceManager.GetObject("4ixJEiktY3uibaW7Xoq", culture);
 
-		internal static Bitmap Image22 => (Bitmap)ResourceManager.GetObject("wMJufRkDCdjLzJn82nM", culture);
+		internal static Bitmap Image22() => (Bitmap)ResourceManager.GetObject("wMJufRkDCdjLzJn82nM", culture);
 
-		internal static Bitmap Image23 => (Bitmap)ResourceManager.GetObject("Tb3JN1kRlzqFLNqncxT", culture);
+		internal static Bitmap Image23() => (Bitmap)ResourceManager.GetObject("Tb3JN1kRlzqFLNqncxT", culture);
 
 		internal static string Text13 => ResourceManager.GetString("lD5J3ekTvPQhZ8OSS2u", culture);
 
@@ -480,16 +480,16 @@ namespace Licensing
 
 		internal static string Text29 => ResourceManager.GetString("B6wJTnkgcgkGFu8IOoN", culture);
 
-		internal static Bitmap Image34 => (Bitmap)ResourceManager.GetObject("Amr60DkhGWFsb9ft3by", culture);
+		internal static Bitmap Image34() => (Bitmap)ResourceManager.GetObject("Amr60DkhGWFsb9ft3by", culture);
 
 		internal static Bitmap Image35 => (Bitmap)ResourceManager.GetObject("nowJOKkGdPbVdV1t3A3", culture);
 
 		internal static Bitmap Image36 => (Bitmap)ResourceManager.GetObject("BLoJTOkj7n0bZICjl8i", culture);
 
-		internal static Bitmap Image37 => (Bitmap)ResourceManager.GetObject("r8AJ7YkiCSxpIC6B9DV", culture);
+		internal static Bitmap Image37() => (Bitmap)ResourceManager.GetObject("r8AJ7YkiCSxpIC6B9DV", culture);
 
-		internal static Bitmap Image38 => (Bitmap)ResourceManager.GetObject("u3HJ88kOVz6bS39gkG5", culture);
+		internal static Bitmap Image38() => (Bitmap)ResourceManager.GetObject("u3HJ88kOVz6bS39gkG5", culture);
 
-		internal static string Text30 => ResourceManager.GetString("9gCJUlk5dhqCIfBbnux", culture);
+		internal static string Text30() => ResourceManager.GetString("9gCJUlk5dhqCIfBbnux", culture);
 	}
 }

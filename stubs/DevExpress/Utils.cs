@@ -1,0 +1,364 @@
+// Stand-in for DevExpress.Utils, .LookAndFeel, .Skins, .UserSkins, .Data and .Data.Filtering: appearance,
+// image collections and skins keep the names and values the program sets and reads; they style nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public enum DefaultBoolean { True, False, Default }
+    public enum HorzAlignment { Default, Near, Center, Far }
+    public enum VertAlignment { Default, Top, Center, Bottom }
+    public enum WordWrap { Default, Wrap, NoWrap }
+    public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
+    public enum HKeyPrefix { Default, None, Show, Hide }
+
+    public class TextOptions
+    {
+        public HorzAlignment HAlignment { get; set; }
+        public VertAlignment VAlignment { get; set; }
+        public WordWrap WordWrap { get; set; }
+        public Trimming Trimming { get; set; }
+        public HKeyPrefix HotkeyPrefix { get; set; }
+    }
+
+    public class AppearanceOptions
+    {
+        public bool UseTextOptions { get; set; }
+        public bool UseFont { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseBackColor { get; set; }
+        public bool UseImage { get; set; }
+        public bool UseBorderColor { get; set; }
+    }
+
+    /// <summary>Colours, font, image and text options; an owner control takes the values it can show.</summary>
+    public class AppearanceObject
+    {
+        static Font defaultFont = Control.DefaultFont;
+        public static Font DefaultFont { get { return defaultFont; } set { defaultFont = value ?? Control.DefaultFont; } }
+        internal Action Changed;
+        Color foreColor = Color.Empty, backColor = Color.Empty, borderColor = Color.Empty;
+        Font font;
+        Image image;
+        public AppearanceOptions Options { get; } = new AppearanceOptions();
+        public TextOptions TextOptions { get; } = new TextOptions();
+        public Color ForeColor { get { return foreColor; } set { foreColor = value; Options.UseForeColor = true; Changed?.Invoke(); } }
+        public Color BackColor { get { return backColor; } set { backColor = value; Options.UseBackColor = true; Changed?.Invoke(); } }
+        public Color BackColor2 { get; set; }
+        public Color BorderColor { get { return borderColor; } set { borderColor = value; } }
+        public Font Font { get { return font ?? DefaultFont; } set { font = value; Options.UseFont = true; Changed?.Invoke(); } }
+        public Image Image { get { return image; } set { image = value; Options.UseImage = true; Changed?.Invoke(); } }
+        public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
+        public void Assign(AppearanceObject other)
+        {
+            foreColor = other.foreColor; backColor = other.backColor; font = other.font; image = other.image;
+            Changed?.Invoke();
+        }
+        internal void ApplyTo(Control c)
+        {
+            if (!foreColor.IsEmpty) c.ForeColor = foreColor;
+            if (!backColor.IsEmpty) c.BackColor = backColor;
+            if (font != null) c.Font = font;
+        }
+    }
+
+    public class SerializableAppearanceObject : AppearanceObject { }
+
+    public class AppearanceObjectEx : AppearanceObject { }
+
+    /// <summary>Appearances keyed by state, as a gallery item's caption has them.</summary>
+    public class StateAppearances
+    {
+        public AppearanceObject Normal { get; } = new AppearanceObject();
+        public AppearanceObject Hovered { get; } = new AppearanceObject();
+        public AppearanceObject Pressed { get; } = new AppearanceObject();
+        public AppearanceObject Disabled { get; } = new AppearanceObject();
+    }
+
+    public struct PointFloat
+    {
+        public PointFloat(float x, float y) { X = x; Y = y; }
+        public float X { get; set; }
+        public float Y { get; set; }
+    }
+
+    public class KeyShortcut
+    {
+        public static readonly KeyShortcut Empty = new KeyShortcut(Keys.None);
+        public KeyShortcut(Keys key) { Key = key; }
+        public Keys Key { get; }
+        public bool IsExist { get { return Key != Keys.None; } }
+        public override string ToString() { return Key == Keys.None ? string.Empty : new KeysConverter().ConvertToString(Key); }
+    }
+
+    /// <summary>A tool tip of title and text items; shown as the plain tool tip text.</summary>
+    public class SuperToolTip
+    {
+        public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
+        public bool AllowHtmlText { get; set; }
+        public void Setup(SuperToolTipSetupArgs args)
+        {
+            Items.Clear();
+            if (!string.IsNullOrEmpty(args.Title.Text)) Items.Add(args.Title);
+            if (!string.IsNullOrEmpty(args.Contents.Text)) Items.Add(args.Contents);
+        }
+        public override string ToString()
+        {
+            var parts = new List<string>();
+            foreach (BaseToolTipItem i in Items) { var t = i as ToolTipItem; if (t != null && !string.IsNullOrEmpty(t.Text)) parts.Add(t.Text); }
+            return string.Join(Environment.NewLine, parts);
+        }
+    }
+    public class SuperToolTipSetupArgs
+    {
+        public ToolTipTitleItem Title { get; } = new ToolTipTitleItem();
+        public ToolTipItem Contents { get; } = new ToolTipItem();
+    }
+    public class BaseToolTipItem { }
+    public class ToolTipItem : BaseToolTipItem
+    {
+        public string Text { get; set; }
+        public Image Image { get; set; }
+        public int LeftIndent { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool AllowHtmlText { get; set; }
+    }
+    public class ToolTipTitleItem : ToolTipItem { }
+    public class ToolTipSeparatorItem : BaseToolTipItem { }
+    public class ToolTipItemCollection : List<BaseToolTipItem>
+    {
+        public ToolTipItem Add(string text) { var i = new ToolTipItem { Text = text }; Add(i); return i; }
+        public void AddSeparator() { Add(new ToolTipSeparatorItem()); }
+    }
+
+    /// <summary>Serialized image list data of a designer resource.</summary>
+    [Serializable]
+    public class ImageCollectionStreamer
+    {
+        public ImageListStreamer Stream;
+    }
+
+    /// <summary>A list of images held in a Windows Forms ImageList, which controls show.</summary>
+    public class ImageCollection : Component, ISupportInitialize
+    {
+        readonly ImageList list = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
+        public ImageCollection() { Images = new ImageCollectionImages(this); }
+        public ImageCollection(IContainer container) : this() { container?.Add(this); }
+        public ImageList ImageList { get { return list; } }
+        public ImageCollectionImages Images { get; }
+        public Size ImageSize { get { return list.ImageSize; } set { list.ImageSize = value; } }
+        public Color TransparentColor { get { return list.TransparentColor; } set { list.TransparentColor = value; } }
+        public ImageCollectionStreamer ImageStream
+        {
+            get { return null; }
+            set { if (value != null && value.Stream != null) list.ImageStream = value.Stream; }
+        }
+        public void AddImage(Image image) { list.Images.Add(image); }
+        public void AddImage(Image image, string name) { list.Images.Add(name, image); }
+        public void BeginInit() { }
+        public void EndInit() { }
+        public static implicit operator ImageList(ImageCollection c) { return c?.list; }
+        public static ImageList ToImageList(object images)
+        {
+            return images as ImageList ?? (images as ImageCollection)?.list;
+        }
+    }
+
+    public class ImageCollectionImages : IEnumerable
+    {
+        readonly ImageCollection owner;
+        internal ImageCollectionImages(ImageCollection owner) { this.owner = owner; }
+        public int Count { get { return owner.ImageList.Images.Count; } }
+        public Image this[int index] { get { return owner.ImageList.Images[index]; } }
+        public Image this[string key] { get { return owner.ImageList.Images[key]; } }
+        public void Add(Image image) { owner.ImageList.Images.Add(image); }
+        public void Add(Image image, string name) { owner.ImageList.Images.Add(name, image); }
+        public void SetKeyName(int index, string name) { if (index < Count) owner.ImageList.Images.SetKeyName(index, name); }
+        public void Clear() { owner.ImageList.Images.Clear(); }
+        public IEnumerator GetEnumerator() { return owner.ImageList.Images.GetEnumerator(); }
+    }
+
+    public class ToolTipController : Component
+    {
+        public ToolTipController() { }
+        public ToolTipController(IContainer container) { container?.Add(this); }
+        public bool AllowHtmlText { get; set; }
+    }
+}
+
+namespace DevExpress.Utils.Drawing
+{
+    public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
+}
+
+namespace DevExpress.Utils.Design { internal class Ns { } }
+namespace DevExpress.Utils.Text
+{
+    using DevExpress.Utils.Text.Internal;
+
+    /// <summary>Text with &lt;href&gt; tags laid out in blocks: each block's text, kind and bounds.</summary>
+    public class StringInfo
+    {
+        public List<StringBlock> Blocks { get; } = new List<StringBlock>();
+        public List<Rectangle> BlocksBounds { get; } = new List<Rectangle>();
+        public bool HasHyperlink { get { return Blocks.Exists(b => b.Type == StringBlockType.Link); } }
+
+        static readonly System.Text.RegularExpressions.Regex Tag = new System.Text.RegularExpressions.Regex(
+            @"<href(?:=[^>]*)?>(.*?)</href>|<[^>]+>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+
+        /// <summary>Splits text into plain and link blocks and measures them in one line from the bounds' origin.</summary>
+        public static StringInfo Calc(Graphics g, Font font, string text, Rectangle bounds)
+        {
+            var info = new StringInfo();
+            text = text ?? string.Empty;
+            int pos = 0;
+            foreach (System.Text.RegularExpressions.Match m in Tag.Matches(text))
+            {
+                if (m.Index > pos) info.Blocks.Add(new StringBlock(text.Substring(pos, m.Index - pos), StringBlockType.Text));
+                if (m.Groups[1].Success) info.Blocks.Add(new StringBlock(m.Groups[1].Value, StringBlockType.Link));
+                pos = m.Index + m.Length;
+            }
+            if (pos < text.Length) info.Blocks.Add(new StringBlock(text.Substring(pos), StringBlockType.Text));
+            int x = bounds.X;
+            foreach (var b in info.Blocks)
+            {
+                Size sz = TextRenderer.MeasureText(g, b.Text, font, Size.Empty, TextFormatFlags.NoPadding | TextFormatFlags.SingleLine);
+                info.BlocksBounds.Add(new Rectangle(x, bounds.Y, sz.Width, Math.Max(sz.Height, bounds.Height)));
+                x += sz.Width;
+            }
+            return info;
+        }
+
+        /// <summary>Draws the blocks, links in the link colour and underlined.</summary>
+        public void Draw(Graphics g, Font font, Color foreColor)
+        {
+            using (var linkFont = new Font(font, FontStyle.Underline))
+                for (int i = 0; i < Blocks.Count; i++)
+                {
+                    bool link = Blocks[i].Type == StringBlockType.Link;
+                    TextRenderer.DrawText(g, Blocks[i].Text, link ? linkFont : font, BlocksBounds[i], link ? Color.Blue : foreColor,
+                        TextFormatFlags.NoPadding | TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter);
+                }
+        }
+    }
+
+    public class StringBlock
+    {
+        public StringBlock(string text, StringBlockType type) { Text = text; Type = type; }
+        public string Text { get; }
+        public StringBlockType Type { get; }
+    }
+}
+
+namespace DevExpress.Utils.Text.Internal
+{
+    public enum StringBlockType { Text, Link, Image }
+}
+
+namespace DevExpress.LookAndFeel
+{
+    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
+
+    /// <summary>The chosen skin name and style; nothing is painted from it.</summary>
+    public class UserLookAndFeel
+    {
+        public static UserLookAndFeel Default { get; } = new UserLookAndFeel(null);
+        readonly UserLookAndFeel parent;
+        string skinName = "DevExpress Style";
+        LookAndFeelStyle style = LookAndFeelStyle.Skin;
+        public UserLookAndFeel(object owner) { parent = owner == null ? null : Default; }
+        public bool UseDefaultLookAndFeel { get; set; } = true;
+        public UserLookAndFeel ActiveLookAndFeel { get { return UseDefaultLookAndFeel && parent != null ? parent : this; } }
+        public string SkinName { get { return skinName; } set { if (skinName != value) { skinName = value; OnStyleChanged(); } } }
+        public string ActiveSkinName { get { return ActiveLookAndFeel.SkinName; } }
+        public LookAndFeelStyle Style { get { return style; } set { if (style != value) { style = value; OnStyleChanged(); } } }
+        public bool UseWindowsXPTheme { get; set; }
+        public event EventHandler StyleChanged;
+        public void SetSkinStyle(string name) { style = LookAndFeelStyle.Skin; SkinName = name; }
+        public void SetDefaultStyle() { Style = LookAndFeelStyle.Skin; }
+        void OnStyleChanged() { StyleChanged?.Invoke(this, EventArgs.Empty); }
+    }
+}
+
+namespace DevExpress.Skins
+{
+    using DevExpress.LookAndFeel;
+
+    public static class SkinManager
+    {
+        public static bool FormSkinsEnabled { get; private set; }
+        public static void EnableFormSkins() { FormSkinsEnabled = true; }
+        public static void EnableMdiFormSkins() { }
+        public static SkinManager2 Default { get; } = new SkinManager2();
+    }
+    public class SkinManager2
+    {
+        public List<SkinContainer> Skins { get { return CommonSkins.GetSkins().ConvertAll(n => new SkinContainer(n)); } }
+    }
+    public class SkinContainer
+    {
+        public SkinContainer(string name) { SkinName = name; }
+        public string SkinName { get; }
+    }
+
+    public static class CommonColors
+    {
+        public const string Window = "Window";
+        public const string WindowText = "WindowText";
+        public const string Control = "Control";
+        public const string ControlText = "ControlText";
+        public const string DisabledText = "DisabledText";
+        public const string HighlightText = "HighlightText";
+        public const string Highlight = "Highlight";
+    }
+
+    public class SkinColors
+    {
+        public Color GetColor(string name)
+        {
+            Color c = Color.FromName(name);
+            return c.IsKnownColor ? c : SystemColors.Control;
+        }
+    }
+
+    public class Skin
+    {
+        public Skin(string name) { Name = name; }
+        public string Name { get; }
+        public SkinColors Colors { get; } = new SkinColors();
+    }
+
+    /// <summary>The registered skin names; a skin's colours are the system colours.</summary>
+    public static class CommonSkins
+    {
+        internal static readonly List<string> Names = new List<string> { "DevExpress Style", "Office 2013" };
+        public static List<string> GetSkins() { return new List<string>(Names); }
+        public static Skin GetSkin(UserLookAndFeel lookAndFeel) { return new Skin(lookAndFeel?.ActiveSkinName); }
+        internal static void Add(params string[] names) { foreach (var n in names) if (!Names.Contains(n)) Names.Add(n); }
+    }
+
+}
+
+namespace DevExpress.UserSkins
+{
+    public static class OfficeSkins
+    {
+        public static void Register() { DevExpress.Skins.CommonSkins.Add("Office 2007 Blue", "Office 2007 Black", "Office 2007 Silver", "Office 2010 Blue"); }
+    }
+    public static class BonusSkins
+    {
+        public static void Register() { DevExpress.Skins.CommonSkins.Add("Caramel", "Money Twins", "Lilian", "Coffee", "Glass Oceans", "Stardust", "Seven"); }
+    }
+}
+
+namespace DevExpress.Data
+{
+    public enum ColumnSortOrder { None, Ascending, Descending }
+    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+}
+
+namespace DevExpress.Data.Filtering { internal class Ns { } }
