@@ -315,15 +315,14 @@ namespace Zaltenor.Export
 
                                         // 6.12.2017: FB1228: Start
                                         // Check if directory exists, if not then create it, if it can't created or copied file was an alias then add suffix
-                                        if (File.Exists(copiedPath))
+                                        if (File.Exists(Path.Combine(path, copiedPath)))
                                         {
                                             try
                                             {
-                                                // The existence check uses the bare file name, which
-                                                // resolves against the current directory. If
-                                                // deleting it fails, the copy is skipped, but the
-                                                // log entry is still written.
-                                                File.Delete(copiedPath);
+                                                // The existence check looks in the failed-items
+                                                // folder. If deleting it fails, the copy is skipped,
+                                                // but the log entry is still written.
+                                                File.Delete(Path.Combine(path, copiedPath));
                                             }
                                             catch
                                             {
@@ -415,10 +414,11 @@ namespace Zaltenor.Export
                                     iee.FailedMailItemFile = copiedPath;
                                 }
 
-                                // The internal path is logged only for the two older MSG format
-                                // values, even though the error record above always stores it.
+                                // The internal path is logged only for the MSG format values,
+                                // even though the error record above always stores it.
                                 if (item.Header.SourceFormat == MailFileFormat.MSG_1995
                                     || item.Header.SourceFormat == MailFileFormat.MSG_2005
+                                    || item.Header.SourceFormat == MailFileFormat.MSG_2010
                                     ) sLog += string.Format("Internal path: \"{0}\", ", item.Header.InternalPath);
                                 sLog += string.Format("From: \"{0}\", ", item.Header.From);
                                 sLog += string.Format("To: \"{0}\", ", item.Header.To);
@@ -505,7 +505,7 @@ namespace Zaltenor.Export
 						}
 					}
 
-					Context.Yield();
+					Zaltenor.Toys.Context.Yield();
 				} while (skipItem);
 
 				return tryagain;
@@ -1035,14 +1035,14 @@ namespace Zaltenor.Export
                     ExportReport.ConversionTime = DateTime.Now - exportStartTime;
 
 					// Uses the same folder order as the failed-item copy, but without the
-					// export-folder fallback. It then deletes failed_Items.log there when the run
-					// was stopped.
+					// export-folder fallback. It then deletes this run's failed-items log there when
+					// the run was stopped.
 					string logPath = "";
 					if (!string.IsNullOrEmpty(profile.MiscProperties["CopyFailedTo"].Value))
 						logPath = profile.MiscProperties["CopyFailedTo"].Value;
 					else if (!string.IsNullOrEmpty(Settings.Default.LastUsedFolder))
 						logPath = Settings.Default.LastUsedFolder;
-					logPath = Path.Combine(logPath, "failed_Items.log");
+					logPath = Path.Combine(logPath, $"failed_Items_{exportStartTime:yyyyMMdd_HHmmss}.log");
 
 					if (File.Exists(logPath) && _stopped)
 						new FileInfo(logPath).Delete();
@@ -1166,7 +1166,8 @@ namespace Zaltenor.Export
 		{
 			IRepository repository = null;
 			Enum ExportType = EnumHelper.ParseDescription(typeof (ExportFormat), profile.Format);
-			// ExportType being null is also guarded here, and the else branch below handles it.
+			// A single-file export of a format that has no single-file repository gets the folder
+			// or zip store below, as the other methods do.
 			if (profile.Method == ExportProfile.epMethod.SingleFile && ExportType != null)
 			{
 				// PDF
@@ -1185,7 +1186,7 @@ namespace Zaltenor.Export
 				else if ((ExportFormat)ExportType == ExportFormat.XML)
 					repository = new SingleXmlRepository(profile, exportManager);
 			}
-			else
+			if (repository == null)
 			{
 				// Save into XML should not change the repository
 				if ((ExportFormat)ExportType == ExportFormat.XML)

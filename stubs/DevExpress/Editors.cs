@@ -33,6 +33,11 @@ namespace DevExpress.XtraEditors
         [Browsable(false)] public UserLookAndFeel LookAndFeel { get; }
         [Browsable(false)] public AppearanceObject Appearance { get; }
         public bool AllowFormSkin { get; set; } = true;
+        /// <summary>Command keys reach the shortcuts of the bar items shown on this form first.</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return DevExpress.XtraBars.BarShortcuts.Process(this, keyData) || base.ProcessCmdKey(ref msg, keyData);
+        }
     }
 
     public class XtraUserControl : UserControl
@@ -479,6 +484,16 @@ namespace DevExpress.XtraEditors.Repository
         public object Tag { get; set; }
         public event EventHandler EditValueChanged;
         public event ChangingEventHandler EditValueChanging;
+        public event KeyEventHandler KeyDown;
+        public event KeyEventHandler KeyUp;
+        public event KeyPressEventHandler KeyPress;
+        /// <summary>Passes an editor control's keys to the item's key events.</summary>
+        internal void HookKeys(Control editor)
+        {
+            editor.KeyDown += (s, e) => KeyDown?.Invoke(s, e);
+            editor.KeyUp += (s, e) => KeyUp?.Invoke(s, e);
+            editor.KeyPress += (s, e) => KeyPress?.Invoke(s, e);
+        }
         internal void RaiseEditValueChanged(object editor) { EditValueChanged?.Invoke(editor, EventArgs.Empty); }
         protected virtual bool GetAllowHtmlDraw() { return AllowHtmlDraw == DefaultBoolean.True; }
         internal bool HtmlDraw { get { return GetAllowHtmlDraw(); } }
@@ -553,6 +568,8 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemComboBox() { Items = new ComboBoxItemCollection(); Items.Changed = OnChanged; }
         public override void CreateDefaultButton() { Buttons.Add(new EditorButton(ButtonPredefines.Combo)); }
         public ComboBoxItemCollection Items { get; }
+        /// <summary>The item itself (callers read the settings through it).</summary>
+        public RepositoryItemComboBox Properties { get { return this; } }
         public int DropDownRows { get { return dropDownRows; } set { dropDownRows = value; OnChanged(); } }
         public bool AutoComplete { get; set; } = true;
         public bool Sorted { get; set; }
@@ -622,6 +639,8 @@ namespace DevExpress.XtraEditors.Repository
         public int LargeChange { get; set; } = 5;
         public bool ShowValueToolTip { get; set; }
         public Orientation Orientation { get; set; }
+        public bool AutoSize { get; set; } = true;
+        public VertAlignment Alignment { get; set; }
         internal override void Attach(Control owner)
         {
             var t = owner as TrackBarControl;

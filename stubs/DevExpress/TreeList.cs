@@ -642,6 +642,7 @@ namespace DevExpress.XtraTreeList
             var item = GetEditItem(focusedNode, column) ?? new RepositoryItemTextEdit();
             editItem = item; editNode = focusedNode; editColumn = column;
             editor = item.CreateEditor();
+            item.HookKeys(editor);
             item.SetEditorValue(editor, focusedNode.GetValue(column));
             Rectangle r = CellBounds(focusedNode, column);
             editor.Bounds = new Rectangle(r.X, r.Y - 1, Math.Max(r.Width, 60), Math.Max(r.Height + 2, editor.Height));

@@ -314,6 +314,8 @@ namespace DevExpress.Skins
         public const string DisabledText = "DisabledText";
         public const string HighlightText = "HighlightText";
         public const string Highlight = "Highlight";
+        public const string BackLight = "ControlLightLight";
+        public const string BackDark = "ControlDark";
     }
 
     public class SkinColors
@@ -362,3 +364,14 @@ namespace DevExpress.Data
 }
 
 namespace DevExpress.Data.Filtering { internal class Ns { } }
+
+namespace DevExpress.Utils
+{
+    /// <summary>Mouse event data that a handler may mark handled.</summary>
+    public class DXMouseEventArgs : MouseEventArgs
+    {
+        public DXMouseEventArgs(MouseButtons buttons, int clicks, int x, int y, int delta) : base(buttons, clicks, x, y, delta) { }
+        public bool Handled { get; set; }
+        public static DXMouseEventArgs GetMouseArgs(MouseEventArgs e) { return e as DXMouseEventArgs ?? new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta); }
+    }
+}

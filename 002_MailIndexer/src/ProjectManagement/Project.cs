@@ -26,7 +26,6 @@ using DevExpress.Data;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using System.IO.Compression;
-using Zaltenor.Forms.Common;
 using MailDex.Lib;
 using log4net;
 

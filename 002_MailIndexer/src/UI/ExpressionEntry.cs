@@ -7,7 +7,6 @@
  * builds a ready-made group that ORs one term across the indexed fields.
  */
 using MailIndexer.Indexing;
-using MailIndexer.IO;
 using MailIndexer.ProjectManagement;
 using Zaltenor.SmartFormats;
 using System;

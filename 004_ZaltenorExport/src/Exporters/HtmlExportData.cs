@@ -59,7 +59,7 @@ namespace Zaltenor.Export.Exporters {
 				// goes to <target folder>\x.files\a.png and C:\T\a\b\c.png goes to <target
 				// folder>\b\c.png. Files lying directly in BaseDir, or outside it, land beside the
 				// document.
-				if (from1.StartsWith(this.BaseDir+"\\", System.StringComparison.InvariantCultureIgnoreCase)) {
+				if (from1.StartsWith(this.BaseDir+Path.DirectorySeparatorChar, System.StringComparison.InvariantCultureIgnoreCase)) {
 					destinationdirectory=from1.Substring(this.BaseDir.Length+1, from1.Length-this.BaseDir.Length-1);
 					destinationdirectory=Path.GetDirectoryName(destinationdirectory);
 					destinationdirectory=Path.GetFileName(destinationdirectory);

@@ -66,7 +66,7 @@ namespace Zaltenor.Export.Exporters {
 			// Profile.Format holds the description text of an ExportFormat value, which is mapped
 			// back to the enum here.
 			ExportFormat format = (ExportFormat)EnumHelper.ParseDescription(typeof(ExportFormat), this.Profile.Format );
-			if( format == ExportFormat.Simple ) {
+			if( format == ExportFormat.Simple || format == ExportFormat.SourceFormat ) {
 				return new SimpleExportData(item);
 			}
 			else if( format == ExportFormat.WithoutBody ) {

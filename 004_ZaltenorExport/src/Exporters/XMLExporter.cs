@@ -8,6 +8,7 @@
  */
 using Zaltenor.Mail;
 using Zaltenor.Toys;
+using Zaltenor.SmartFormats;
 using System;
 using System.Collections.Generic;
 using System.IO;

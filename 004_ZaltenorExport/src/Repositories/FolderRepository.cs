@@ -16,6 +16,7 @@ using log4net;
 using Zaltenor.Export.Exporters;
 using Zaltenor.Mail;
 using Zaltenor.SmartFormats.Converters;
+using Zaltenor.SmartFormats;
 using System.Collections.Generic;
 using Ionic.Zip;
 

@@ -2,7 +2,7 @@
  * Exposes the application's settings object through ISettings, mapping Folder_Path onto the
  * setting for the last opened indexing-project folder.
  */
-using Zaltenor.MailDex.Properties;
+using Zaltenor.MV.Properties;
 
 using MailIndexer.UI;
 
@@ -13,8 +13,8 @@ namespace Licensing
     /// </summary>
     internal class SettingsAdapter : ISettings
     {
-        public Zaltenor.MailDex.Properties.Settings UserSettings;
-        public SettingsAdapter(Zaltenor.MailDex.Properties.Settings settings)
+        public Zaltenor.MV.Properties.Settings UserSettings;
+        public SettingsAdapter(Zaltenor.MV.Properties.Settings settings)
         {
             UserSettings = settings;
         }

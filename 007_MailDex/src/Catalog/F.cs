@@ -110,14 +110,13 @@ internal interface IMessageAccess
 
 internal interface IPropertyInfo
 {
-    [SpecialName]
-    ushort Id();
+    ushort Id { get; }
 
     [SpecialName]
-    byte? Marker();
+    byte? a();
 
     [SpecialName]
-    M? Link();
+    M? B();
 }
 
 /// <summary>

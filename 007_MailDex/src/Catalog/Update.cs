@@ -143,9 +143,9 @@ namespace Catalog
 
 
 
-    internal class TableReader<TNode, TState, TSize, TDisplay, TChecksum, TFlags, TAccess, TBlock, TContext, TRecord> where TNode : Interop.v, new() where TState : IDeviceState, new() where TSize : ISizeInfo, new() where TDisplay : IDisplayInfo, new() where TChecksum : IChecksumSource, new() where TFlags : IFlagSource, new() where TAccess : IMessageAccess, new() where TBlock : Catalog.B, new() where TContext : new() where TRecord : IRecordCounts, new()
+    internal class TableReader<TNode, TState, TSize, TDisplay, TChecksum, TFlags, TAccess, TBlock, TContext, TRecord> where TNode : HeaderType, new() where TState : IDeviceState, new() where TSize : ISizeInfo, new() where TDisplay : IDisplayInfo, new() where TChecksum : IChecksumSource, new() where TFlags : IFlagSource, new() where TAccess : IMessageAccess, new() where TBlock : EntryTableBase, new() where TContext : new() where TRecord : IRecordCounts, new()
     {
-        private Interop.d<TNode, TState, TSize, TDisplay, TChecksum, TFlags, TAccess, TBlock, TContext> _pST;
+        private MailDex.Lib.PST.NDB.BlockResolver<TNode, TState, TSize, TDisplay, TChecksum, TFlags, TAccess, TBlock, TContext> _pST;
 
         /// <summary>
         /// True only when TState is PropertyMapping.h; passed to PropertyContextReader as its
@@ -153,7 +153,7 @@ namespace Catalog
         /// </summary>
         private bool NoSubObjects => typeof(TState) == typeof(PropertyMapping.h);
 
-        public TableReader(Interop.d<TNode, TState, TSize, TDisplay, TChecksum, TFlags, TAccess, TBlock, TContext> pst)
+        public TableReader(MailDex.Lib.PST.NDB.BlockResolver<TNode, TState, TSize, TDisplay, TChecksum, TFlags, TAccess, TBlock, TContext> pst)
         {
             this._pST = pst;
         }
@@ -166,15 +166,15 @@ namespace Catalog
         internal PageRead<TRecord> ReadTable(AttachDataObject node)
         {
             NodeEntry tlroot;
-            NodeHeader theheadnode = this._pST.A(node, out tlroot);
+            NodeHeader theheadnode = this._pST.GetNode(node, out tlroot);
 
             PropertyContextReader pc = null;
 
-            pc = this.CreateReader(theheadnode);
+            pc = this.GetPropertyContext(theheadnode);
 
-            if (pc.Kind != ColumnOffset.LowAlt)
+            if (pc.Kind() != ColumnOffset.LowAlt)
             {
-                throw new ArgumentException(string.Format(StringTable.CachedString44(), pc.Kind));
+                throw new ArgumentException(string.Format(StringTable.CachedString44(), pc.Kind()));
             }
 
             return pc.ReadPage<TRecord>();
@@ -186,28 +186,28 @@ namespace Catalog
         /// Shares ReadTable's node lookup and Kind check, then gives the reader the root entry,
         /// _pST.b(), _pST.a as the block fetcher, and ownerBlockId.
         /// </summary>
-        internal IEnumerable<TObject> ReadObjects<TObject>(AttachDataObject node, byte[] ownerBlockId) where TObject : MessagingObject, new()
+        internal IEnumerable<TObject> ReadContents<TObject>(AttachDataObject node, byte[] ownerBlockId) where TObject : MessagingObject, new()
         {
             NodeEntry tlroot;
-            NodeHeader theheadnode = this._pST.A(node, out tlroot);
+            NodeHeader theheadnode = this._pST.GetNode(node, out tlroot);
 
             PropertyContextReader pc = null;
 
-            pc = this.CreateReader(theheadnode);
+            pc = this.GetPropertyContext(theheadnode);
 
-            if (pc.Kind != ColumnOffset.LowAlt)
+            if (pc.Kind() != ColumnOffset.LowAlt)
             {
-                throw new ArgumentException(string.Format(StringTable.CachedString44(), pc.Kind));
+                throw new ArgumentException(string.Format(StringTable.CachedString44(), pc.Kind()));
             }
 
             return pc.ReadObjects<TObject, TRecord, TContext>(tlroot,
-                this._pST.b(), new Func<NodeEntry, uint, IEnumerable<byte[]>>(this._pST.a),
+                this._pST.GetBlockSize(), new Func<NodeEntry, uint, IEnumerable<byte[]>>(this._pST.ReadBlockChain),
                 ownerBlockId);
         }
 
 
 
-        internal PropertyContextReader CreateReader(NodeHeader header)
+        internal PropertyContextReader GetPropertyContext(NodeHeader header)
         {
             // ToList runs the lazy ParseRecords iterator once and gives the reader a fixed list.
             return new PropertyContextReader(this.ReadRecords(header).ToList(), this.NoSubObjects);
@@ -216,7 +216,7 @@ namespace Catalog
 
         private IEnumerable<NodeRecord> ReadRecords(NodeHeader header)
         {
-            IEnumerable<byte[]> bth_bytesenumberable = this._pST.A(header);
+            IEnumerable<byte[]> bth_bytesenumberable = this._pST.ReadBlocks(header);
 
             return this.ParseRecords(bth_bytesenumberable);
         }

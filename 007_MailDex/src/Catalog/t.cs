@@ -136,7 +136,7 @@ namespace Catalog {
 				cryptRegions = getEncryptedBytesNode(oid, bp.vw.b().Value.A());
 			}
 
-			return this.ReadObjects<T0, T1, T2>(cryptRegions.ToList(), T1_list.Cursor(), T1_list.Items(), oid, oidOffset, getEncryptedBytesNode, rgbSeed);
+			return this.ReadObjects<T0, T1, T2>(cryptRegions.ToList(), T1_list.Cursor(), T1_list.GetRows(), oid, oidOffset, getEncryptedBytesNode, rgbSeed);
 		}
 		#endregion
 
@@ -186,7 +186,7 @@ namespace Catalog {
 			List<BaseProperty> l = new List<BaseProperty>();
 			foreach (PropertyMapping.u each in layerDetails.Entries()) {
 				bool isRequested = rgV1Attribs.Any(v1 => v1 == each.A());
-				bool isNamed = NamedPropertyEntry.SetPropertyId(each.A());
+				bool isNamed = NamedPropertyEntry.IsNamedPropertyId(each.A());
 				if (MessagingObject.GetAutoLoadNamedProperties() || isRequested || isNamed) {
 					BaseProperty cNode = null;
 					try {
@@ -194,7 +194,7 @@ namespace Catalog {
 					} catch (Exception e) {
 						ValueProperty<string> n = new ValueProperty<string>();
 						n.SetPropertyId(each.A());
-						n.SetPropertyId(App.Resources.StringTable.CachedString458() + e.Message);
+						n.SetTypedValue(App.Resources.StringTable.CachedString458() + e.Message);
 						cNode = n;
 					}
 					if (isNamed && propertyParser != null) propertyParser(ref cNode);
@@ -292,7 +292,7 @@ namespace Catalog {
 			location = value;
 		}
 
-		internal List<T0> Items() {
+		internal List<T0> GetRows() {
 			return items;
 		}
 		internal void SetItems(List<T0> value) {

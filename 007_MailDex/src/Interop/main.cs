@@ -43,7 +43,7 @@ namespace Interop
 		internal ulong Length;
 	}
 	internal interface IMetaSource
-	{[global::System.Runtime.CompilerServices.SpecialName]IFlagSource Source();[global::System.Runtime.CompilerServices.SpecialName]ulong Id();}
+	{[global::System.Runtime.CompilerServices.SpecialName]IFlagSource A();[global::System.Runtime.CompilerServices.SpecialName]ulong a();}
 	internal interface IDisplayInfo
 	{[global::System.Runtime.CompilerServices.SpecialName]IMetaSource Meta();
 	[global::System.Runtime.CompilerServices.SpecialName]ushort Width();[global::System.Runtime.CompilerServices.SpecialName]ushort Height();
@@ -74,13 +74,6 @@ namespace Interop
 	{[global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 496)]
 		private byte[] Data;[global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 16)]
 		private byte[] Tail;}
-	/// <summary>
-	/// Default numbering gives Off = 0 and On = 1.
-	/// </summary>
-	internal enum ToggleState
-	{
-		Off, On
-	}
 	/// <summary>
 	/// Pack = 1 removes padding: Version is at offset 0, and the four ulong times fill offsets 4 to
 	/// 35. Start and End follow, and the last 4 bytes hold Priority, Flags and Count.
@@ -243,11 +236,11 @@ namespace Interop
 	internal interface IFlagSource
 	{
 		[global::System.Runtime.CompilerServices.SpecialName]
-		bool IsReady();
+		bool a();
 		[global::System.Runtime.CompilerServices.SpecialName]
 		bool IsBusy();
 		[global::System.Runtime.CompilerServices.SpecialName]
-		ulong Started();
+		ulong b();
 		[global::System.Runtime.CompilerServices.SpecialName]
 		ulong Finished();
 	}

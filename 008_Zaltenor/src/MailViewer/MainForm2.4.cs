@@ -11,8 +11,8 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Zaltenor.MV;
-using EMailLibrary.PST.Readers;
-using EMailLibrary.PST.Messaging;
+using MailDex.Lib.Readers;
+using MailDex.Lib.Messaging;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
 using Zaltenor.MV.Actions;
@@ -611,7 +611,7 @@ namespace MailViewer
           {
             // Only the first message found in the file is read, walking from the root folder with
             // the recursive flag set, and it is opened on its own only when the file yielded one.
-            mailHeader = MessageToMailHeader.Wrap(((IEnumerable<EMailLibrary.PST.Messaging.Message>) reader.ReadMessages(reader.RootFolder, true)).FirstOrDefault<EMailLibrary.PST.Messaging.Message>(), result.FirstFile);
+            mailHeader = MessageToMailHeader.Wrap(((IEnumerable<MailDex.Lib.Messaging.Message>) reader.ReadMessages(reader.RootFolder, true)).FirstOrDefault<MailDex.Lib.Messaging.Message>(), result.FirstFile);
             reader.Close();
           }
           if (mailHeader != null)
@@ -736,16 +736,6 @@ namespace MailViewer
       else
         num = this.ShownMail != null ? 1 : 0;
       return num;
-    }
-
-    private async Task<List<MailHeader>> GetSelectedMailsAsync()
-    {
-      List<MailHeader> list = new List<MailHeader>();
-      if (this.GetMailRibbon().Visible)
-        await this.GetMailRibbon().SelectionCollectAsync((ICollection<MailHeader>) list);
-      else if (this.ShownMail != null)
-        list.Add(this.ShownMail);
-      return list;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace MailViewer
     using DevExpress.XtraBars;
     using DevExpress.XtraBars.Ribbon;
     using DevExpress.XtraEditors.Repository;
-    using EMailLibrary.PST.Readers;
+    using MailDex.Lib.Readers;
     using Zaltenor.Export;
     using Zaltenor.Forms;
     using Zaltenor.Mail;
@@ -493,26 +493,6 @@ namespace MailViewer
             {
                 Zaltenor.MV.AppContext.Settings.SearchHistory.Add(current.Properties.Items[i] as string);
             }
-        }
-
-        /// <summary>
-        /// A blank query is not searched. It re-shows the current tree selection instead.
-        /// </summary>
-        private void RunSearch()
-        {
-            searchQueryText = (string)searchEditItem.EditValue;
-            if (string.IsNullOrWhiteSpace(searchQueryText))
-            {
-                // Not awaited; the refresh runs on while this method returns.
-                this.RefreshSelectionAsync(projectsTree.Selection);
-                return;
-            }
-
-            AddSearchHistoryEntry(searchQueryText);
-
-            SearchQuery query = new SearchQuery();
-            query.SetSimple(true);
-            this.ExecuteQuery(this, query);
         }
 
         /// <summary>

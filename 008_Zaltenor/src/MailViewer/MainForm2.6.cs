@@ -122,7 +122,7 @@ namespace MailViewer
             {
                 // Progress<T> captured the UI context when it was created, so HandleSearchResult
                 // runs on the UI thread while the search works elsewhere.
-                await mailSearcher.Search(query, progress, searchCancellation.Token);
+                await mailSearcher.RunAsync(query, progress, searchCancellation.Token);
             }
             catch (Exception ex)
             {
@@ -145,8 +145,25 @@ namespace MailViewer
             ExportMails(selectedMails.Result);
         }
 
+        /// <summary>
+        /// A blank quick search is not searched. It re-shows the current tree selection instead;
+        /// any other quick search text goes into the search history.
+        /// </summary>
         private async void RunSearch()
         {
+            searchQueryText = (string)searchEditItem.EditValue;
+            if (!projectsAndSearch.AdvacedSearchActive)
+            {
+                if (string.IsNullOrWhiteSpace(searchQueryText))
+                {
+                    // Not awaited; the refresh runs on while this method returns.
+                    this.RefreshSelectionAsync(projectsTree.Selection);
+                    return;
+                }
+
+                AddSearchHistoryEntry(searchQueryText);
+            }
+
             // Without a project, a search runs only if a resource or a mail folder is selected;
             // with neither, it returns before the list is cleared.
             if (projectsTree.Project == null || projectsTree.Project.IsEmpty)
@@ -192,7 +209,7 @@ namespace MailViewer
             var progress = new Progress<FlagReport>(HandleSearchResultOnUi);
             try
             {
-                await mailSearcher.Search(query, progress, searchCancellation.Token);
+                await mailSearcher.RunAsync(query, progress, searchCancellation.Token);
             }
             catch (Exception ex)
             {
@@ -218,8 +235,7 @@ namespace MailViewer
             {
                 if (GetMailRibbon().Visible)
                 {
-                    GetMailRibbon().SelectionCollect(result);
-
+                    await GetMailRibbon().SelectionCollectAsync(result);
                 }
                 else if (ShownMail != null)
                 {

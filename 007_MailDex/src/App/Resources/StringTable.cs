@@ -1,8 +1,8 @@
 /*
  * The library's string table. Its texts are hidden and the table itself is missing, so every
  * accessor returns a placeholder that names its slot. Where the caller parses the value (a format
- * split again, a GUID, a regular expression with a named group, a path separator, a field name of
- * the runtime's StreamReader), the placeholder has that shape, derived from the reading code.
+ * split again, a GUID, a regular expression with a named group, a path separator), the
+ * placeholder has that shape, derived from the reading code.
  */
 namespace App.Resources
 {
@@ -20,7 +20,7 @@ namespace App.Resources
         internal static string CachedString9() => "\r\n";
         internal static string CachedString10() => "{0}|{1}|{2}|CachedString10";
         internal static string CachedString11() => ",";
-        internal static string CachedString12() => "_";
+        internal static string CachedString12() => "CachedString12";
         internal static string CachedString13() => ".CachedString13";
         internal static string CachedString14() => "CachedString14";
         internal static string CachedString15() => "CachedString15";
@@ -28,9 +28,9 @@ namespace App.Resources
         internal static string CachedString17() => "CachedString17";
         internal static string CachedString18() => " <";
         internal static string CachedString19() => ">";
-        internal static string CachedString20() => "charPos";
-        internal static string CachedString21() => "charLen";
-        internal static string CachedString22() => "charBuffer";
+        internal static string CachedString20() => "CachedString20";
+        internal static string CachedString21() => "CachedString21";
+        internal static string CachedString22() => "CachedString22";
         internal static string CachedString23() => "CachedString23 {0}";
         internal static string CachedString24() => "CachedString24";
         internal static string CachedString25() => "CachedString25";

@@ -6,7 +6,7 @@ namespace App.FolderJobs {
   using System.Diagnostics;
 
   using App.Localization;
-  using EMailLibrary.PST.Readers;
+  using MailDex.Lib.Readers;
   using Zaltenor.Mail;
   using Zaltenor.MV;
   using Zaltenor.MV.Jobs;

@@ -3,7 +3,8 @@
 // placeholder that names it ("GetText181", "CachedString756"), set before the first accessor reads
 // the table, so the accessors return it without decoding. Where a caller parses the value, the
 // placeholder has the shape the caller reads: slot 44 has length 0 in the table; slot 51 is the
-// one-character separator that SettingsForm splits DateFormat at; slot 1769 is read as a GUID.
+// one-character separator that SettingsForm splits DateFormat at; slot 1769 is read as a GUID;
+// slots 538-540 are licence messages formatted with the key, computer and reason.
 // The accessors below are those the callers use that the table lacks; they read the same slots.
 namespace App.Localization
 {
@@ -19,6 +20,10 @@ namespace App.Localization
             CachedStrings[44] = string.Empty;
             CachedStrings[51] = " ";
             CachedStrings[1769] = "00000000-0000-0000-0000-000000001769";
+            // The licence messages that string.Format fills with the key, computer and reason.
+            CachedStrings[538] += " {0} {1} {2}";
+            CachedStrings[539] += " {0} {1}";
+            CachedStrings[540] += " {0}";
         }
 
         // Slots between 354 and 1513 that the callers read through a GetText accessor.

@@ -13,8 +13,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
-using Zaltenor.MailDex;
-using Zaltenor.MailDex.Forms;
 using Zaltenor.Mail;
 using Zaltenor.Mail.Forms;
 using Zaltenor.Forms;
@@ -71,13 +69,13 @@ namespace Zaltenor.MV.Forms
         {
             // Replaces the designer's fixed captions with localized text for the form, groups,
             // button and tabs.
-            Text = MailDex.Localizer.Form_MailProperties_Caption;
-            groupHeader.Text = MailDex.Localizer.Form_MailProperties_HeaderGroup;
-            groupFile.Text = MailDex.Localizer.Form_MailProperties_FileGroup;
+            Text = MV.Localizer.Form_MailProperties_Caption;
+            groupHeader.Text = MV.Localizer.Form_MailProperties_HeaderGroup;
+            groupFile.Text = MV.Localizer.Form_MailProperties_FileGroup;
             buttonClose.Text = Zaltenor.Toys.Localizer.Close;
-            tabHeader.Text = MailDex.Localizer.Form_MailProperties_InfoTab;
-            tabTrHeader.Text = MailDex.Localizer.Form_MailProperties_TrHeaderTab;
-            tabProperties.Text = MailDex.Localizer.Form_MailProperties_PropertiesTab;
+            tabHeader.Text = MV.Localizer.Form_MailProperties_InfoTab;
+            tabTrHeader.Text = MV.Localizer.Form_MailProperties_TrHeaderTab;
+            tabProperties.Text = MV.Localizer.Form_MailProperties_PropertiesTab;
         }
 
         #region Event handlers.
@@ -190,7 +188,7 @@ namespace Zaltenor.MV.Forms
                 new System.ComponentModel.ComponentResourceManager(typeof(MailProperties));
             this.buttonClose = new DevExpress.XtraEditors.SimpleButton();
             this.groupHeader = new DevExpress.XtraEditors.GroupControl();
-            this.headerInfoControl = new Zaltenor.Mail.Controls.HeaderInfoControl(Zaltenor.MailDex.AppContext.Settings.DateFormat);
+            this.headerInfoControl = new Zaltenor.Mail.Controls.HeaderInfoControl(Zaltenor.MV.AppContext.Settings.DateFormat);
             this.groupFile = new DevExpress.XtraEditors.GroupControl();
             this.linkInfoControl = new Zaltenor.Mail.Controls.LinkInfoControl();
             this.tabHidden = new DevExpress.XtraTab.XtraTabControl();

@@ -125,7 +125,7 @@ namespace Zaltenor.MV.License
 		{
 			// The timer is not stopped here, so it keeps firing every 30 seconds with the same
 			// text until the page completes.
-			labelSorry.Text = MailDex.Localizer.BuyWithDiscount_timerSorry_Tick_Sorry__but_an_order_form_for_discounted_update_cannot_be_loaded__Please_check_your_internet_connection_and_or_firewall_settings;
+			labelSorry.Text = MV.Localizer.BuyWithDiscount_timerSorry_Tick_Sorry__but_an_order_form_for_discounted_update_cannot_be_loaded__Please_check_your_internet_connection_and_or_firewall_settings;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -10,7 +10,7 @@ using System;
 using System.Windows.Forms;
 using Zaltenor.Forms;
 
-namespace Zaltenor.MailDex.Forms
+namespace Zaltenor.MV.Forms
 {
     public class FileAssocSettings : BaseForm
     {

@@ -14,7 +14,7 @@ using Zaltenor.Toys;
 using Zaltenor.Mail;
 using System.Threading;
 
-namespace Zaltenor.MailDex.Jobs
+namespace Zaltenor.MV.Jobs
 {
     public class DirHelperMT
     {

@@ -47,6 +47,9 @@ namespace MailDex.Lib.Readers
         EMLX,
         MSG,
         MHT,
+        /// <summary>Other extensions the program opens as these types.</summary>
+        MHTML = MHT,
+        MBX = MBOX,
         /// <summary>The older name one caller uses for a single Outlook item file (.msg).</summary>
         PstFile = MSG
     }

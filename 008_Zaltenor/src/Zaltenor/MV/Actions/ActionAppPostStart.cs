@@ -2,7 +2,6 @@ using System;
 using Zaltenor.Mail;
 using Zaltenor.MV.Forms;
 using Zaltenor.Toys;
-using Zaltenor.QLM;
 using System.Diagnostics;
 using MailIndexer;
 using MailIndexer.Indexing;
@@ -47,7 +46,7 @@ namespace Zaltenor.MV.Actions
                 if (AppContext.CommandLine.CommValueList.Count > 0)
                 {
                     Log.Debug("3");
-                    IMailTable dest = (Context.MainForm as global::MailViewer.MainForm2).GetOpenFileHandler();
+                    var dest = (Context.MainForm as global::MailViewer.MainForm2).GetOpenFileHandler();
                     new ActionOpenPaths(AppContext.CommandLine.CommValueList, dest) { OpenFromCommandLine = true }.Run();
                     Log.Debug("4");
                 }

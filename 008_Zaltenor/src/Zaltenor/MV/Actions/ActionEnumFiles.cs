@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Zaltenor.Forms;
 using Zaltenor.Toys;
 using Zaltenor.Mail;
+using Helper = Zaltenor.Mail.Helper;
 using System.Collections.Generic;
 
 namespace Zaltenor.MV.Actions

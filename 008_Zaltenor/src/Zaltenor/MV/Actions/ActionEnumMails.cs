@@ -4,11 +4,10 @@ using System.IO;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
 using MailIndexer;
-using MailIndexer.Schemas;
 using MimeKit;
-using EMailLibrary.Util;
-using EMailLibrary.PST.Messaging;
-using EMailLibrary.PST;
+using MailDex.Lib.Util;
+using MailDex.Lib.Messaging;
+using MailDex.Lib.PST;
 using log4net; 
 
 namespace Zaltenor.MV.Actions

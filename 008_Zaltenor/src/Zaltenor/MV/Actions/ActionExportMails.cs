@@ -2,6 +2,7 @@ using Zaltenor.Export;
 using Zaltenor.Forms;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
+using Context = Zaltenor.Toys.Context;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -72,7 +72,7 @@ namespace Zaltenor.MV.Actions
         {
           // Any path that is neither a folder nor a mail container is read as a single message and
           // opened in its own window.
-          new ActionOpenSeparate(MV.Mail.MessageToMailHeader.Wrap(EMailLibrary.Util.MailReaderManager
+          new ActionOpenSeparate(MV.Mail.MessageToMailHeader.Wrap(global::MailDex.Lib.Util.MailReaderManager
             .Instance.ReadMessage(path, null), path)).Run();
         }
       }

@@ -6,6 +6,7 @@ using Zaltenor.Export;
 using Zaltenor.Forms;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
+using Context = Zaltenor.Toys.Context;
 using Licensing;
 using log4net;
 

@@ -1,6 +1,7 @@
 using Zaltenor.Forms;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
+using Context = Zaltenor.Toys.Context;
 using Licensing;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,8 @@
 using System;
 using Zaltenor.Mail;
+using Helper = Zaltenor.Mail.Helper;
 using Zaltenor.Toys;
+using Context = Zaltenor.Toys.Context;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;

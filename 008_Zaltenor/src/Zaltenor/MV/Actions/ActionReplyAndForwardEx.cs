@@ -6,7 +6,7 @@ using Zaltenor.Toys;
 using log4net;
 using Redemption;
 using System.Runtime.InteropServices;
-using EMailLibrary.PST.Readers;
+using MailDex.Lib.Readers;
 using System.IO;
 
 namespace Zaltenor.MV.Actions

@@ -4,6 +4,7 @@ using Zaltenor.Forms;
 using Zaltenor.Mail;
 using Zaltenor.MV.Mail;
 using Zaltenor.Toys;
+using Context = Zaltenor.Toys.Context;
 using log4net;
 
 namespace Zaltenor.MV.Actions

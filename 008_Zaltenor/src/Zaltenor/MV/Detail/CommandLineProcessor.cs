@@ -422,8 +422,6 @@ namespace Zaltenor.MV.Detail
     private void CommandAssociate()
     {
       String exePath = LocalizedResources.Text12();
-      // CommValueList is null when the parser saw no values, so this check throws
-      // NullReferenceException rather than the localized error in that case.
       if (0 == this.CommValueList.Count)
       {
         throw new ErrorException(Localizer.CommandLineProcessor__CommandAssociate_You_should_specify_files_extensions_for_association_);

@@ -6,7 +6,7 @@ using Zaltenor.MV;
 using Zaltenor.MV.Mail;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
-using EMailLibrary.PST.Readers;
+using MailDex.Lib.Readers;
 using Licensing;
 
 namespace Zaltenor.MV.Detail

@@ -12,6 +12,7 @@ using DevExpress.XtraEditors;
 using Zaltenor.Forms;
 
 using Zaltenor.Toys;
+using Context = Zaltenor.Toys.Context;
 
 namespace Zaltenor.MV.Forms
 {

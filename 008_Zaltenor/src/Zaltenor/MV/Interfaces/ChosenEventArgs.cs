@@ -1,5 +1,5 @@
 namespace Zaltenor.MV.Interfaces {
-  using EMailLibrary.PST.Messaging;
+  using global::MailDex.Lib.Messaging;
   using Zaltenor.MV.Detail;
   using log4net;
   using System;

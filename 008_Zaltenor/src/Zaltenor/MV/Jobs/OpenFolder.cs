@@ -9,8 +9,8 @@ namespace Zaltenor.MV.Jobs {
 
   using App.Localization;
 
-  using EMailLibrary.PST.Messaging;
-  using EMailLibrary.PST.Readers;
+  using global::MailDex.Lib.Messaging;
+  using global::MailDex.Lib.Readers;
 
   using Zaltenor.Mail;
   using Zaltenor.MV.Mail;

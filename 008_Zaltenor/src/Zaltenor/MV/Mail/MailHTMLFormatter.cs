@@ -60,7 +60,7 @@ namespace Zaltenor.MV.Mail
       }
       // An error flag on the source message replaces the whole body with the error page. A Tag
       // that is not a Message causes a NullReferenceException here.
-      if ((mail.Header.Tag as EMailLibrary.PST.Messaging.Message).HasErrors)
+      if ((mail.Header.Tag as MailDex.Lib.Messaging.Message).HasErrors)
       {
         bstr = Localizer.MailHTMLFormatter_FormatMessage_ErrorsMessageHTML;
       }

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
-using EMailLibrary.PST.Messaging;
-using EMailLibrary.PST;
-using EMailLibrary.Util;
+using MailDex.Lib.Messaging;
+using MailDex.Lib.PST;
+using MailDex.Lib.Util;
 using System.IO;
 using App.Localization;
 

@@ -6,11 +6,11 @@ using Zaltenor.Mail.Filtering;
 using Zaltenor.Mail.Grouping;
 using System.Collections.Generic;
 using EmailParser;
-using EMailLibrary.PST.Messaging;
-using EMailLibrary.PST;
+using MailDex.Lib.Messaging;
+using MailDex.Lib.PST;
 using log4net;
-using EMailLibrary.PST.LTP.Structs;
-using EMailLibrary.Util;
+using MailDex.Lib.PST.LTP.Structs;
+using MailDex.Lib.Util;
 using Zaltenor.Encoding;
 
 
@@ -439,7 +439,7 @@ namespace Zaltenor.MV.Mail
             
             return mime;        
         }
-        private void AddRecipientList(MimeKit.MimeMessage mime, List<EMailLibrary.PST.Messaging.Recipient> rls)
+        private void AddRecipientList(MimeKit.MimeMessage mime, List<MailDex.Lib.Messaging.Recipient> rls)
         {
             foreach (Recipient recipient in rls)
             {

@@ -1,5 +1,5 @@
 using System;
-using EMailLibrary.PST.Messaging;
+using MailDex.Lib.Messaging;
 using Zaltenor.Mail;
 using System.IO;
 

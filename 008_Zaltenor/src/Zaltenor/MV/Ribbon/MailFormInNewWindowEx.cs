@@ -91,7 +91,7 @@ namespace Zaltenor.MV.Ribbon
 		protected override void OnShown(System.EventArgs e)
 		{
 			base.OnShown(e);
-			string url = _message.FormatMessage(_mail);
+			string url = MailHTMLFormatter.FormatMessage(_mail, AppContext.Settings.UsePlainTextBody, AppContext.Settings.DateFormat, AppContext.Settings.FontFamilyName);
 			// When no core exists yet, Source is set instead, and the control navigates to it once
 			// it has a core.
 			if (_preview.CoreWebView2 == null)

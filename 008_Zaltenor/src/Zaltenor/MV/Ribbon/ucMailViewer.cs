@@ -13,13 +13,9 @@ using Zaltenor.MV.Actions;
 using Zaltenor.MV.Forms;
 using Zaltenor.MV.Interfaces;
 using Zaltenor.MV.Mail;
-using Zaltenor.MV.Mail.Text;
 using Zaltenor.MV.Properties;
-using Zaltenor.MV.Toys;
-using Zaltenor.MV.Viewer;
 using Zaltenor.Toys;
 using log4net;
-using MailIndexer.Backend;
 
 namespace Zaltenor.MV.Ribbon
 {
@@ -214,7 +210,7 @@ namespace Zaltenor.MV.Ribbon
 
             // A null mail shows the blank template page; otherwise the message is first written
             // out as HTML and its path is loaded.
-            string fileManifest = mail is null ? MailHTMLFormatter.BlankTmpFile : _mailFormatter.FormatMessage(mail);
+            string fileManifest = mail is null ? MailHTMLFormatter.BlankTmpFile : MailHTMLFormatter.FormatMessage(mail, AppContext.Settings.UsePlainTextBody, AppContext.Settings.DateFormat, AppContext.Settings.FontFamilyName);
 
             // Until CoreWebView2 exists, setting Source starts initialisation and loads the page;
             // after that, Navigate is called directly.

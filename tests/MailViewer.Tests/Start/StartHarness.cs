@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Zaltenor.MV;
+
+namespace MailViewer.Tests.Start
+{
+    /// <summary>
+    /// Runs the program's start (Main) in-process, each run from a fresh application context, with
+    /// its settings in a run profile of its own (-r), and captures what it writes to the console.
+    /// </summary>
+    internal static class StartHarness
+    {
+        internal const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        internal static readonly Assembly Program = typeof(AppContext).Assembly;
+
+        /// <summary>Forgets the previous run: command line, settings, viewer, licence protector.</summary>
+        internal static void Reset()
+        {
+            foreach (string field in new[] { "_cmd_line", "_settings", "_viewer" })
+            {
+                typeof(AppContext).GetField(field, All).SetValue(null, null);
+            }
+            typeof(AppContext).GetField("_settings_path", All).SetValue(null, string.Empty);
+            Program.GetType("Licensing.LicenseManager", true).GetField("protector", All).SetValue(null, null);
+            Zaltenor.Toys.Context.MainForm = null;
+            Environment.ExitCode = 0;
+        }
+
+        /// <summary>A run profile name of its own, whose settings folder is removed first.</summary>
+        internal static string NewProfile()
+        {
+            string name = "test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            return name;
+        }
+
+        internal static string ProfileFolder(string profile)
+        {
+            return Path.Combine(Zaltenor.Toys.Folders.DataFolder, profile);
+        }
+
+        /// <summary>Runs Main with the arguments; returns the console output.</summary>
+        internal static string RunMain(params string[] args)
+        {
+            Reset();
+            TextWriter previous = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                Program.EntryPoint.Invoke(null, new object[] { args });
+            }
+            finally
+            {
+                Console.SetOut(previous);
+            }
+            return output.ToString();
+        }
+
+        internal static object LicenseState(string name)
+        {
+            return Enum.Parse(Program.GetType("Licensing.LicenseState", true), name);
+        }
+
+        internal static object CallStatic(string type, string method, params object[] args)
+        {
+            return Program.GetType(type, true).GetMethod(method, All, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(null, args);
+        }
+    }
+
+    /// <summary>
+    /// While alive, answers every modal window that opens (message boxes, the evaluation form)
+    /// with the given result and keeps the texts it showed.
+    /// </summary>
+    internal sealed class DialogAnswerer : IDisposable
+    {
+        private readonly Timer timer;
+        internal readonly List<string> Seen = new List<string>();
+
+        internal DialogAnswerer(DialogResult answer)
+        {
+            timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.Modal && form.Visible)
+                    {
+                        Seen.Add(TextOf(form));
+                        form.DialogResult = answer;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        internal static string TextOf(Control control)
+        {
+            List<string> parts = new List<string> { control.GetType().Name, control.Text };
+            // Mono's message box draws its text instead of holding it in a label.
+            FieldInfo text = control.GetType().GetField("msgbox_text", StartHarness.All);
+            if (text != null)
+            {
+                parts.Add(text.GetValue(control) as string);
+            }
+            foreach (Control child in control.Controls)
+            {
+                parts.Add(TextOf(child));
+            }
+            return string.Join(" | ", parts.Where(p => !string.IsNullOrEmpty(p)));
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            timer.Dispose();
+        }
+    }
+}
