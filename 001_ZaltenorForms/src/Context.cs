@@ -15,6 +15,8 @@ namespace Zaltenor.Forms {
 		internal static BarManager _barManager;
 		public static bool DesignMode { get { return Zaltenor.Toys.Context.DesignMode; } }
 		public static BarManager GlobalBarManager { get { return _barManager; } set { _barManager = value; } }
+		public static System.Windows.Forms.Form MainForm { get { return Zaltenor.Toys.Context.MainForm; } }
+		public static void Yield() { Zaltenor.Toys.Context.Yield(); }
 		public static void Init() {
 			NotifyBox.NotifyMessage += new EventHandler<NotifyMessageEventArgs>(_NotifyBox_NotifyMessage);
 			NotifyBox.NotifyCritical += new EventHandler<NotifyCriticalEventArgs>(_NotifyBox_NotifyCritical);
@@ -42,7 +44,7 @@ namespace Zaltenor.Forms {
 		}
 		private static void _NotifyBox_NotifyCritical(object sender, NotifyCriticalEventArgs e) {
 			CriticalErrorForm csdlg = new CriticalErrorForm(e.Owner, e.Line, e.Log);
-			csdlg.Show();
+			csdlg.ShowDialog();
 			e.NeedtoSend = csdlg.NeedToSend;
 		}
 		public static bool ShowInputBox(

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Zaltenor.Toys;
 using DevExpress.XtraTreeList.Nodes;
 
-using CoreResources;
 using Zaltenor.Forms.Controls;
 
 namespace Zaltenor.Forms

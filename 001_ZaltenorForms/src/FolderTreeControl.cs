@@ -16,6 +16,7 @@ namespace Zaltenor.Forms
     using ShellDll;
     using DevExpress.Utils;
     using System.Collections.Generic;
+    using System.Linq;
     using Zaltenor.Forms.Controls;
     using Zaltenor.Toys;
     using System.ComponentModel;
@@ -74,6 +75,9 @@ namespace Zaltenor.Forms
                 // returned by the ImageList property.
                 this.Tree.TreeList.SelectImageList = _images = new DevExpress.Utils.ImageCollection();
                 this.Tree.PrepareNodeTree += new EventHandler<Zaltenor.Forms.TreeNodeEventArgs>(_Tree_PrepareNodeTree);
+                // The archive files and their folders are added through the base class.
+                treeControl = treeControl1;
+                PrepareUnboundNodes += new EventHandler<PrepareExtraNodesArgs>(FolderTree_PrepareExtraNodes);
                 this.Tree.TreeList.AfterFocusNode += new NodeEventHandler(_TreeList_AfterFocusNode);
                 this.Tree.TreeList.KeyUp += new KeyEventHandler(_TreeList_KeyUp);
                 this.Tree.TreeList.MouseClick += new MouseEventHandler(_TreeList_MouseClick);
@@ -391,10 +395,11 @@ namespace Zaltenor.Forms
                 List<string> lfiles = new List<string>();
                 if (item.Path.Length >= 2 && item.Path[0] != ':')
                 {
-                    lfiles.AddRange(System.IO.Directory.GetFiles(item.Path, "*." + Helper.PstExtension));
-                    lfiles.AddRange(System.IO.Directory.GetFiles(item.Path, "*." + Helper.OstExtension));
-                    lfiles.AddRange(System.IO.Directory.GetFiles(item.Path, "*." + Helper.MboxExtension));
-                    // The three extensions are searched separately, then sorted together so that
+                    lfiles.AddRange(System.IO.Directory.GetFiles(item.Path).Where(f => string.Equals(System.IO.Path.GetExtension(f), "." + Helper.PstExtension, StringComparison.OrdinalIgnoreCase)));
+                    lfiles.AddRange(System.IO.Directory.GetFiles(item.Path).Where(f => string.Equals(System.IO.Path.GetExtension(f), "." + Helper.OstExtension, StringComparison.OrdinalIgnoreCase)));
+                    lfiles.AddRange(System.IO.Directory.GetFiles(item.Path).Where(f => string.Equals(System.IO.Path.GetExtension(f), "." + Helper.MboxExtension, StringComparison.OrdinalIgnoreCase)));
+                    // The extensions match in any case (file names are case-sensitive on some
+                    // systems). The three are searched separately, then sorted together so that
                     // the file types interleave by name.
                     lfiles.Sort();
                     // Assigned only after all three searches succeed, so a failure in any of them

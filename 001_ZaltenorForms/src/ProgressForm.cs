@@ -10,6 +10,7 @@ using System;
 using System.Windows.Forms;
 
 using Zaltenor.Toys;
+using Action = System.Action;
 
 namespace Zaltenor.Forms
 {

@@ -180,5 +180,14 @@ namespace MailIndexer
     /// Used both in the designer and in the update handler as the ErrorReport window title.
     /// </summary>
     public static string Error_Report = "Error_Report";
+    public static string Mail_database_closing_error = "Mail_database_closing_error";
+    public static string Mail_file_processing_error = "Mail_file_processing_error";
+    public static string Mail_item_indexing_error = "Mail_item_indexing_error";
+    public static string Outlook_folder_ = "Outlook_folder_";
+    public static string Network_Drive = "Network_Drive";
+    public static string Sort_A_Z = "Sort_A_Z";
+    public static string Include_subfolders = "Include_subfolders";
+    public static string Rename = "Rename";
+    public static string Open_location = "Open_location";
   }
 }

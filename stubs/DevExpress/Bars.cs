@@ -18,12 +18,7 @@ namespace DevExpress.XtraBars
     public enum BarItemLinkAlignment { Default, Left, Right }
     public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
     [Flags] public enum BarCanDockStyle { None = 0, Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
     public enum CheckBoxVisibility { None, BeforeText, AfterText }
-    public enum BarStaticItemSize { None, Content, Spring }
-    public enum BarLinkUserDefines { None = 0, Caption = 1, Glyph = 2, PaintStyle = 4, KeyTip = 8, Width = 16 }
-    [Flags] public enum RibbonItemStyles { Default = 0, Large = 1, SmallWithText = 2, SmallWithoutText = 4, All = 7 }
-    public enum ButtonGroupsLayout { Default, Auto, TwoRows, ThreeRows }
 
     public class ItemClickEventArgs : EventArgs
     {
@@ -119,10 +114,7 @@ namespace DevExpress.XtraBars
         public BarItemLinkAlignment Alignment { get; set; }
         public Guid CategoryGuid { get; set; }
         public BarManagerCategory Category { get; set; }
-        public BarItemPaintStyle PaintStyle { get; set; }
-        public RibbonItemStyles RibbonStyle { get; set; }
         public bool CloseSubMenuOnClick { get; set; } = true;
-        public bool AllowRightClickInMenu { get; set; } = true;
         public int Width { get; set; }
         public BarManager Manager { get; set; }
         public RibbonControl Ribbon { get; internal set; }
@@ -131,7 +123,6 @@ namespace DevExpress.XtraBars
 
         public event ItemClickEventHandler ItemClick;
         public event ItemClickEventHandler ItemPress;
-        public event ItemClickEventHandler ItemDoubleClick;
 
         internal Control HostControl
         {
@@ -297,11 +288,8 @@ namespace DevExpress.XtraBars
     {
         public BarLargeButtonItem() { }
         public BarLargeButtonItem(BarManager manager, string caption) : base(manager, caption) { }
-        public BarItemCaptionAlignment CaptionAlignment { get; set; }
-        public Size MinSize { get; set; }
         internal override IEnumerable<ToolStripItem> CreateViews(BarItemLink link, bool inMenu, bool large) { return base.CreateViews(link, inMenu, !inMenu); }
     }
-    public enum BarItemCaptionAlignment { Bottom, Left, Right, Top }
 
     public class BarCheckItem : BarItem
     {
@@ -343,15 +331,9 @@ namespace DevExpress.XtraBars
     public class BarStaticItem : BarItem
     {
         public StringAlignment TextAlignment { get; set; }
-        public BarStaticItemSize AutoSize { get; set; } = BarStaticItemSize.Content;
-        public int LeftIndent { get; set; }
-        public int RightIndent { get; set; }
-        public bool AllowHtmlText { get; set; }
         internal override IEnumerable<ToolStripItem> CreateViews(BarItemLink link, bool inMenu, bool large)
         {
             ToolStripItem v = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripLabel();
-            var sl = v as ToolStripLabel;
-            if (sl != null && AutoSize == BarStaticItemSize.Spring && link?.Owner is RibbonStatusBar) { }
             v.Click += (s, e) => PerformClick(link);
             Register(v, false);
             return new[] { v };
@@ -365,10 +347,7 @@ namespace DevExpress.XtraBars
         bool updating;
         public RepositoryItem Edit { get; set; }
         public int EditWidth { get; set; }
-        public int EditHeight { get; set; }
-        public bool AutoFillWidth { get; set; }
         public event EventHandler EditValueChanged;
-        public event CancelEventHandler ShowingEditor;
         public object EditValue
         {
             get { return editValue; }
@@ -422,10 +401,6 @@ namespace DevExpress.XtraBars
         public bool BeginGroup { get { return beginGroup; } set { beginGroup = value; (Owner as IBarLinksOwner)?.LinksChanged(); } }
         public bool Visible { get { return visible; } set { visible = value; (Owner as IBarLinksOwner)?.LinksChanged(); } }
         public string Caption { get { return Item.Caption; } set { Item.Caption = value; } }
-        public BarItemPaintStyle PaintStyle { get; set; }
-        public string KeyTip { get; set; }
-        public int Width { get; set; }
-        public void Focus() { }
     }
 
     public class BarItemLinkCollection : IEnumerable
@@ -472,9 +447,6 @@ namespace DevExpress.XtraBars
     {
         public LinkPersistInfo(BarItem item) { Item = item; }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
-        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle) { Item = item; }
-        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool visible, bool visibleWhenHidden, int width, Image glyph, BarItemPaintStyle paintStyle)
-        { Item = item; BeginGroup = beginGroup; }
         public BarItem Item { get; }
         public bool BeginGroup { get; }
     }
@@ -496,8 +468,6 @@ namespace DevExpress.XtraBars
         public bool UseWholeRow { get; set; }
         public bool MultiLine { get; set; }
         public bool DrawDragBorder { get; set; } = true;
-        public bool DrawSizeGrip { get; set; }
-        public bool AllowRename { get; set; }
     }
 
     /// <summary>A toolbar, main menu or status bar: a ToolStrip (MenuStrip/StatusStrip) in its dock control.</summary>
@@ -519,8 +489,6 @@ namespace DevExpress.XtraBars
         public BarItemLinkCollection ItemLinks { get; }
         public LinksInfo LinksPersistInfo { get; }
         public BarManager Manager { get; internal set; }
-        public Point FloatLocation { get; set; }
-        public int Offset { get; set; }
         public bool Visible { get { return visible; } set { visible = value; if (strip != null) strip.Visible = value; } }
         public bool IsMainMenu { get { return Manager != null && Manager.MainMenu == this; } }
         public bool IsStatusBar { get { return Manager != null && Manager.StatusBar == this; } }
@@ -626,8 +594,6 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class StandaloneBarDockControl : BarDockControl { }
-
     /// <summary>Owns the items and bars of a form; builds the bars' strips when initialised.</summary>
     public class BarManager : Component, ISupportInitialize
     {
@@ -648,20 +614,12 @@ namespace DevExpress.XtraBars
         public object LargeImages { get; set; }
         public bool AllowCustomization { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
-        public bool AllowShowToolbarsPopup { get; set; } = true;
-        public bool ShowScreenTipsInToolbars { get; set; } = true;
-        public bool ShowFullMenus { get; set; }
-        public bool AllowMoveBarOnToolbar { get; set; } = true;
-        public bool CloseButtonAffectAllTabs { get; set; }
         public event ItemClickEventHandler ItemClick;
         internal bool Initializing { get { return initCount > 0; } }
         internal void RaiseItemClick(ItemClickEventArgs e) { ItemClick?.Invoke(this, e); }
 
         public void BeginInit() { initCount++; }
         public void EndInit() { if (initCount > 0) initCount--; Rebuild(); }
-        public void BeginUpdate() { initCount++; }
-        public void EndUpdate() { EndInit(); }
-
         internal virtual void Rebuild()
         {
             if (initCount > 0 || form == null) return;
@@ -679,12 +637,6 @@ namespace DevExpress.XtraBars
                 if (bar.IsMainMenu && form is Form && strip is MenuStrip) ((Form)form).MainMenuStrip = (MenuStrip)strip;
             }
         }
-
-        /// <summary>The popup menu set for a control: shown on right click.</summary>
-        public void SetPopupContextMenu(Control control, PopupMenu menu)
-        {
-            control.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) menu.ShowPopup(control.PointToScreen(e.Location)); };
-        }
     }
 
     /// <summary>A context menu of item links, shown as a ContextMenuStrip.</summary>
@@ -697,8 +649,6 @@ namespace DevExpress.XtraBars
         public BarManager Manager { get; set; }
         public RibbonControl Ribbon { get; set; }
         public string Name { get; set; }
-        public string MenuCaption { get; set; }
-        public bool ShowCaption { get; set; }
         public BarItemLinkCollection ItemLinks { get; }
         public LinksInfo LinksPersistInfo { get; }
         public bool Visible { get { return strip != null && strip.Visible; } }
@@ -774,7 +724,6 @@ namespace DevExpress.XtraBars
         public BarButtonGroup() { ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); }
         public BarItemLinkCollection ItemLinks { get; }
         public LinksInfo LinksPersistInfo { get; }
-        public ButtonGroupsLayout ButtonGroupsLayout { get; set; }
         public void LinksChanged() { }
         Control IBarLinksOwner.HostControl { get { return HostControl; } }
         internal override IEnumerable<ToolStripItem> CreateViews(BarItemLink link, bool inMenu, bool large)
@@ -791,7 +740,6 @@ namespace DevExpress.XtraBars
         public DevExpress.XtraBars.Ribbon.Gallery.InRibbonGallery Gallery { get; }
         public event GalleryItemClickEventHandler GalleryItemClick;
         public event InplaceGalleryEventHandler GalleryInitDropDownGallery;
-        public event InplaceGalleryEventHandler GalleryPopupClose;
         internal void RaiseGalleryItemClick(GalleryItemClickEventArgs e) { GalleryItemClick?.Invoke(this, e); }
         internal override IEnumerable<ToolStripItem> CreateViews(BarItemLink link, bool inMenu, bool large)
         {
@@ -819,17 +767,11 @@ namespace DevExpress.XtraBars
                 var extra = popup.GalleryDropDown.ItemLinks.CreateViews(true, false);
                 if (extra.Count > 0) { v.DropDownItems.Add(new ToolStripSeparator()); foreach (var x in extra) v.DropDownItems.Add(x); }
             };
-            v.DropDownClosed += (s, e) => GalleryPopupClose?.Invoke(this, new InplaceGalleryEventArgs(null, Gallery));
             Register(v, large);
             return new[] { v };
         }
     }
 
-    public class BarAndDockingController : Component
-    {
-        public BarAndDockingController() { }
-        public BarAndDockingController(IContainer container) { container?.Add(this); }
-    }
 }
 
 namespace DevExpress.XtraBars.Helpers
@@ -859,36 +801,20 @@ namespace DevExpress.XtraBars.ToolbarForm { internal class Ns { } }
 
 namespace DevExpress.XtraBars.Docking
 {
-    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
-
     public class DockManager : Component, ISupportInitialize
     {
         public DockManager() { }
         public DockManager(IContainer container) { container?.Add(this); }
         public ContainerControl Form { get; set; }
         public object Images { get; set; }
-        /// <summary>Writes the layout of the dock panels to an XML file.</summary>
-        public void SaveLayoutToXml(string path)
-        {
-            var doc = new System.Xml.Linq.XElement("DockLayout");
-            foreach (var p in Panels) doc.Add(new System.Xml.Linq.XElement("Panel", new System.Xml.Linq.XAttribute("Name", p.Name ?? string.Empty),
-                new System.Xml.Linq.XAttribute("Dock", p.DockedAs), new System.Xml.Linq.XAttribute("Width", p.Width), new System.Xml.Linq.XAttribute("Height", p.Height), new System.Xml.Linq.XAttribute("Visible", p.Visible)));
-            doc.Save(path);
-        }
-        /// <summary>Reads a layout written by SaveLayoutToXml and applies it to the panels of the same names.</summary>
+        /// <summary>Writes the dock layout (the manager holds no dock panels here) to an XML file.</summary>
+        public void SaveLayoutToXml(string path) { new System.Xml.Linq.XElement("DockLayout").Save(path); }
+        /// <summary>Reads a layout written by SaveLayoutToXml; a missing or malformed file throws.</summary>
         public void RestoreLayoutFromXml(string path)
         {
-            var doc = System.Xml.Linq.XElement.Load(path);
-            foreach (var e in doc.Elements("Panel"))
-            {
-                var p = Panels.Find(x => x.Name == (string)e.Attribute("Name"));
-                if (p == null) continue;
-                p.Width = (int)e.Attribute("Width"); p.Height = (int)e.Attribute("Height"); p.Visible = (bool)e.Attribute("Visible");
-            }
+            if (System.Xml.Linq.XElement.Load(path).Name != "DockLayout") throw new FormatException(path);
         }
         public TopZIndexControlCollection TopZIndexControls { get; } = new TopZIndexControlCollection();
-        public List<DockPanel> Panels { get; } = new List<DockPanel>();
-        public List<DockPanel> RootPanels { get; } = new List<DockPanel>();
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -897,11 +823,5 @@ namespace DevExpress.XtraBars.Docking
     {
         public int Add(string typeName) { return List.Add(typeName); }
         public void AddRange(string[] typeNames) { foreach (var t in typeNames) List.Add(t); }
-    }
-
-    public class DockPanel : Panel
-    {
-        public DockingStyle DockedAs { get; set; }
-        public string Text2 { get; set; }
     }
 }

@@ -64,7 +64,7 @@ namespace DevExpress.XtraTab
     public class XtraTabControl : TabControl, ISupportInitialize
     {
         bool syncing;
-        XtraTabPage current;
+        XtraTabPage current, pending;
         public XtraTabControl() { TabPages = new XtraTabPageCollection(this); }
         public new XtraTabPageCollection TabPages { get; }
         public DefaultBoolean ShowTabHeader { get; set; }
@@ -78,7 +78,12 @@ namespace DevExpress.XtraTab
         public XtraTabPage SelectedTabPage
         {
             get { return current ?? base.SelectedTab as XtraTabPage; }
-            set { if (value != null && value.PageVisible) base.SelectedTab = value; else if (value != null) current = value; }
+            set
+            {
+                if (value == null) return;
+                if (base.TabPages.Contains(value)) { pending = null; base.SelectedTab = value; }
+                else pending = value;
+            }
         }
         public int SelectedTabPageIndex
         {
@@ -102,6 +107,7 @@ namespace DevExpress.XtraTab
                     if (at >= 0) base.TabPages.RemoveAt(at);
                     base.TabPages.Insert(i, wanted[i]);
                 }
+                if (pending != null && base.TabPages.Contains(pending)) { sel = pending; pending = null; }
                 if (sel != null && base.TabPages.Contains(sel)) base.SelectedTab = sel;
             }
             finally { syncing = false; }
@@ -126,16 +132,6 @@ namespace DevExpress.XtraTab
             if (now == current) return;
             var prev = current; current = now;
             SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(prev, now));
-        }
-        protected override void OnCreateControl()
-        {
-            base.OnCreateControl();
-            // The first page shown also passes through SelectedPageChanging, as a selection does.
-            if (current != null)
-            {
-                var args = new TabPageChangingEventArgs(null, current);
-                SelectedPageChanging?.Invoke(this, args);
-            }
         }
     }
 }
@@ -263,30 +259,38 @@ namespace DevExpress.XtraNavBar
             SuspendLayout();
             foreach (var b in headers.Values) { Controls.Remove(b); b.Dispose(); }
             headers.Clear();
-            // Docked controls are laid out from the last added: add bottom-up so the first group is on top.
+            // Groups down to the last expanded container dock at the top, the rest at the bottom; that
+            // container fills the space between. Docking runs from the back of the z-order.
             var groups = new List<NavBarGroup>();
             foreach (NavBarGroup g in Groups) if (g.Visible) groups.Add(g);
             NavBarGroup fill = groups.FindLast(g => g.Expanded && g.ControlContainer != null);
-            for (int i = groups.Count - 1; i >= 0; i--)
+            int fillIndex = fill == null ? groups.Count - 1 : groups.IndexOf(fill);
+            var top = new List<Control>();
+            var bottom = new List<Control>();
+            for (int i = 0; i < groups.Count; i++)
             {
                 var g = groups[i];
-                var c = g.ControlContainer;
-                if (c != null)
-                {
-                    c.OwnerBar = this;
-                    c.Visible = g.Expanded;
-                    c.Dock = g == fill ? DockStyle.Fill : DockStyle.Top;
-                    if (g != fill) c.Height = g.GroupClientHeight;
-                    if (c.Parent != this) Controls.Add(c);
-                    c.BringToFront();
-                }
-                var header = new Button { Text = g.Caption ?? string.Empty, Dock = DockStyle.Top, Height = 26, FlatStyle = FlatStyle.Flat, TextAlign = ContentAlignment.MiddleLeft, Image = g.SmallImage, ImageAlign = ContentAlignment.MiddleLeft, TextImageRelation = TextImageRelation.ImageBeforeText };
                 var grp = g;
+                var header = new Button { Text = g.Caption ?? string.Empty, Height = 26, FlatStyle = FlatStyle.Flat, TextAlign = ContentAlignment.MiddleLeft, Image = g.SmallImage, ImageAlign = ContentAlignment.MiddleLeft, TextImageRelation = TextImageRelation.ImageBeforeText };
                 header.Click += (s, e) => { ActiveGroup = grp; grp.Expanded = !grp.Expanded; };
                 headers[g] = header;
                 Controls.Add(header);
-                header.BringToFront();
+                var list = i <= fillIndex ? top : bottom;
+                header.Dock = i <= fillIndex ? DockStyle.Top : DockStyle.Bottom;
+                list.Add(header);
+                var c = g.ControlContainer;
+                if (c == null) continue;
+                c.OwnerBar = this;
+                c.Visible = g.Expanded;
+                if (c.Parent != this) Controls.Add(c);
+                if (g == fill) { c.Dock = DockStyle.Fill; continue; }
+                c.Dock = header.Dock;
+                c.Height = g.GroupClientHeight;
+                list.Add(c);
             }
+            for (int i = top.Count - 1; i >= 0; i--) top[i].SendToBack();
+            foreach (var c in bottom) c.SendToBack();
+            fill?.ControlContainer.BringToFront();
             ResumeLayout();
         }
 
@@ -349,17 +353,10 @@ namespace DevExpress.XtraLayout
             if (Control != null) Control.Visible = Visibility == LayoutVisibility.Always || Visibility == LayoutVisibility.OnlyInRuntime;
         }
     }
-    public class LayoutControlGroup : BaseLayoutItem
-    {
-        public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
-    }
-    public class SplitterItem : BaseLayoutItem { }
-    public class EmptySpaceItem : BaseLayoutItem { }
 
     public class LayoutControl : Panel, ISupportInitialize
     {
         public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
-        public LayoutControlGroup Root { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }

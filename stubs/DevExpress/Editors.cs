@@ -18,9 +18,6 @@ namespace DevExpress.XtraEditors
 {
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
     public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
-    public enum SplitFixedPanel { None, Panel1, Panel2 }
-    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
-    public enum GroupElementLocation { Default, BeforeText, AfterText }
 
     public class XtraForm : Form
     {
@@ -29,15 +26,34 @@ namespace DevExpress.XtraEditors
             LookAndFeel = new UserLookAndFeel(this);
             Appearance = new AppearanceObject();
             Appearance.Changed = () => Appearance.ApplyTo(this);
+            IconOptions = new FormIconOptions(this);
         }
         [Browsable(false)] public UserLookAndFeel LookAndFeel { get; }
         [Browsable(false)] public AppearanceObject Appearance { get; }
         public bool AllowFormSkin { get; set; } = true;
+        public FormIconOptions IconOptions { get; }
+        /// <summary>A caption with tags; the window title shows its text without them.</summary>
+        public string HtmlText
+        {
+            get { return htmlText; }
+            set { htmlText = value; Text = System.Text.RegularExpressions.Regex.Replace(value ?? string.Empty, "<[^>]*>", string.Empty); }
+        }
+        string htmlText;
         /// <summary>Command keys reach the shortcuts of the bar items shown on this form first.</summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             return DevExpress.XtraBars.BarShortcuts.Process(this, keyData) || base.ProcessCmdKey(ref msg, keyData);
         }
+    }
+
+    /// <summary>The form's icon settings, applied to the form.</summary>
+    public class FormIconOptions
+    {
+        readonly Form form;
+        internal FormIconOptions(Form form) { this.form = form; }
+        public bool ShowIcon { get { return form.ShowIcon; } set { form.ShowIcon = value; } }
+        public Icon Icon { get { return form.Icon; } set { form.Icon = value; } }
+        public Image Image { get; set; }
     }
 
     public class XtraUserControl : UserControl
@@ -50,11 +66,6 @@ namespace DevExpress.XtraEditors
         }
         [Browsable(false)] public UserLookAndFeel LookAndFeel { get; }
         [Browsable(false)] public AppearanceObject Appearance { get; }
-    }
-
-    public class XtraScrollableControl : XtraUserControl
-    {
-        public XtraScrollableControl() { AutoScroll = true; }
     }
 
     /// <summary>Message boxes: a Windows Forms MessageBox.</summary>
@@ -89,14 +100,11 @@ namespace DevExpress.XtraEditors
             set { autoSizeMode = value; AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; }
         }
         public bool AllowHtmlString { get; set; }
-        public bool LineVisible { get; set; }
         public new BorderStyles BorderStyle
         {
             get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Simple; }
             set { base.BorderStyle = value == BorderStyles.NoBorder || value == BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
         }
-        public GroupElementLocation ImageAlignToText { get; set; }
-        public event EventHandler HyperlinkClick;
     }
 
     public class SimpleButton : Button
@@ -113,7 +121,6 @@ namespace DevExpress.XtraEditors
         public bool AllowFocus { get { return TabStop; } set { TabStop = value; } }
         public bool AllowHtmlDraw { get; set; }
         public BorderStyles ButtonStyle { get; set; }
-        public ImageList ImageList2 { get; set; }
     }
 
     public class PanelControl : Panel, ISupportInitialize
@@ -155,10 +162,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>One side of a split container: a panel with a caption.</summary>
-    public class SplitGroupPanel : Panel
-    {
-        public bool ShowCaption { get; set; }
-    }
+    public class SplitGroupPanel : Panel { }
 
     /// <summary>Two panels side by side (Horizontal) or one above the other, with a splitter between.</summary>
     public class SplitContainerControl : Panel, ISupportInitialize
@@ -166,7 +170,6 @@ namespace DevExpress.XtraEditors
         readonly Splitter splitter = new Splitter();
         bool horizontal = true;
         int splitterPosition = 100;
-        SplitPanelVisibility visibility;
         public SplitContainerControl()
         {
             Panel1 = new SplitGroupPanel();
@@ -181,21 +184,6 @@ namespace DevExpress.XtraEditors
         public SplitGroupPanel Panel2 { get; }
         public bool Horizontal { get { return horizontal; } set { horizontal = value; Relayout(); } }
         public int SplitterPosition { get { return splitterPosition; } set { splitterPosition = value; Relayout(); } }
-        public SplitFixedPanel FixedPanel { get; set; }
-        public bool Collapsed { get; set; }
-        public SplitPanelVisibility PanelVisibility
-        {
-            get { return visibility; }
-            set
-            {
-                visibility = value;
-                Panel1.Visible = value != SplitPanelVisibility.Panel2;
-                Panel2.Visible = value != SplitPanelVisibility.Panel1;
-                splitter.Visible = value == SplitPanelVisibility.Both;
-                Panel1.Dock = value == SplitPanelVisibility.Panel1 ? DockStyle.Fill : (horizontal ? DockStyle.Left : DockStyle.Top);
-            }
-        }
-        public bool IsSplitterFixed { get { return !splitter.Enabled; } set { splitter.Enabled = !value; } }
         void Relayout()
         {
             Panel1.Dock = horizontal ? DockStyle.Left : DockStyle.Top;
@@ -224,7 +212,6 @@ namespace DevExpress.XtraEditors
             ReadOnly = properties.ReadOnly;
             if (properties.MaxLength > 0) MaxLength = properties.MaxLength;
             if (properties.PasswordChar != '\0') PasswordChar = properties.PasswordChar;
-            if (properties.UseSystemPasswordChar) UseSystemPasswordChar = true;
         }
     }
 
@@ -369,9 +356,6 @@ namespace DevExpress.XtraEditors
     public class MarqueeProgressBarControl : ProgressBarControl
     {
         public MarqueeProgressBarControl() { Style = ProgressBarStyle.Marquee; MarqueeAnimationSpeed = 50; }
-        protected override RepositoryItemProgressBar CreateProperties() { return new RepositoryItemMarqueeProgressBar(); }
-        public new RepositoryItemMarqueeProgressBar Properties { get { return (RepositoryItemMarqueeProgressBar)base.Properties; } }
-        public string Text2 { get; set; }
     }
 }
 
@@ -426,14 +410,6 @@ namespace DevExpress.XtraEditors.Controls
     }
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 
-    public class ChangingEventArgs : CancelEventArgs
-    {
-        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
-        public object NewValue { get; set; }
-    }
-    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
-
     /// <summary>The editors' own strings in English.</summary>
     public class Localizer
     {
@@ -483,7 +459,6 @@ namespace DevExpress.XtraEditors.Repository
         public BorderStyles BorderStyle { get; set; }
         public object Tag { get; set; }
         public event EventHandler EditValueChanged;
-        public event ChangingEventHandler EditValueChanging;
         public event KeyEventHandler KeyDown;
         public event KeyEventHandler KeyUp;
         public event KeyPressEventHandler KeyPress;
@@ -517,9 +492,6 @@ namespace DevExpress.XtraEditors.Repository
         int maxLength; char passwordChar;
         public int MaxLength { get { return maxLength; } set { maxLength = value; OnChanged(); } }
         public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnChanged(); } }
-        public bool UseSystemPasswordChar { get; set; }
-        public CharacterCasing CharacterCasing { get; set; }
-        public HorzAlignment HAlignment { get; set; }
         internal override void Attach(Control owner)
         {
             var t = owner as TextEdit;
@@ -572,8 +544,6 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemComboBox Properties { get { return this; } }
         public int DropDownRows { get { return dropDownRows; } set { dropDownRows = value; OnChanged(); } }
         public bool AutoComplete { get; set; } = true;
-        public bool Sorted { get; set; }
-        public bool ImmediatePopup { get; set; }
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
         public event EventHandler CloseUp;
@@ -609,8 +579,6 @@ namespace DevExpress.XtraEditors.Repository
             if (combo.DropDownStyle != ComboBoxStyle.DropDownList) combo.TextChanged += handler;
         }
     }
-
-    public class RepositoryItemFontEdit : RepositoryItemComboBox { }
 
     public class RepositoryItemCheckEdit : RepositoryItem
     {
@@ -688,12 +656,6 @@ namespace DevExpress.XtraEditors.Repository
             if (value != null) p.Value = Math.Max(p.Minimum, Math.Min(p.Maximum, (int)Convert.ToDouble(value)));
         }
         internal override void HookValueChanged(Control editor, EventHandler handler) { }
-    }
-
-    public class RepositoryItemMarqueeProgressBar : RepositoryItemProgressBar
-    {
-        public bool Stopped { get; set; }
-        internal override Control CreateEditor() { return new ProgressBar { Style = ProgressBarStyle.Marquee, Width = 150, Height = 18 }; }
     }
 
     public class RepositoryItemCollection : CollectionBase
@@ -801,30 +763,4 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         }
     }
 
-    /// <summary>Validates controls with their rules and marks the failing ones with an ErrorProvider.</summary>
-    public class DXValidationProvider : Component
-    {
-        readonly Dictionary<Control, ValidationRuleBase> rules = new Dictionary<Control, ValidationRuleBase>();
-        readonly ErrorProvider errors = new ErrorProvider();
-        public DXValidationProvider() { }
-        public DXValidationProvider(IContainer container) { container?.Add(this); }
-        public void SetValidationRule(Control control, ValidationRuleBase rule) { if (rule == null) rules.Remove(control); else rules[control] = rule; }
-        public ValidationRuleBase GetValidationRule(Control control) { ValidationRuleBase r; rules.TryGetValue(control, out r); return r; }
-        public bool Validate()
-        {
-            bool ok = true;
-            foreach (var c in rules.Keys) ok &= Validate(c);
-            return ok;
-        }
-        public bool Validate(Control control)
-        {
-            ValidationRuleBase rule;
-            if (!rules.TryGetValue(control, out rule)) return true;
-            bool ok = rule.Validate(control, control.Text);
-            errors.SetError(control, ok ? string.Empty : rule.ErrorText ?? "Invalid value");
-            return ok;
-        }
-        public ValidationMode ValidationMode { get; set; }
-    }
-    public enum ValidationMode { Default, Auto, Manual }
 }

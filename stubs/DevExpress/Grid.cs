@@ -53,13 +53,10 @@ namespace DevExpress.XtraGrid
         public new object DataSource
         {
             get { return dataSource; }
-            set { dataSource = value; RefreshColumns(); base.DataSource = value; (mainView as GridView)?.OnDataSourceChanged(); }
+            set { dataSource = value; RefreshColumns(); base.DataSource = value; }
         }
-        public bool UseEmbeddedNavigator { get; set; }
         public void BeginInit() { initCount++; }
         public void EndInit() { if (initCount > 0) initCount--; RefreshColumns(); }
-        public void RefreshDataSource() { var ds = dataSource; base.DataSource = null; base.DataSource = ds; }
-        public void ForceInitialize() { RefreshColumns(); }
         public void BeginUpdate() { SuspendLayout(); }
         public void EndUpdate() { ResumeLayout(); }
 
@@ -101,11 +98,6 @@ namespace DevExpress.XtraGrid
             base.OnMouseClick(e);
             (mainView as GridView)?.RaiseClick(new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta));
         }
-        protected override void OnCurrentCellChanged(EventArgs e)
-        {
-            base.OnCurrentCellChanged(e);
-            (mainView as GridView)?.OnFocusedRowChanged();
-        }
         protected override void OnSelectionChanged(EventArgs e)
         {
             base.OnSelectionChanged(e);
@@ -116,14 +108,6 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public class FocusedRowChangedEventArgs : EventArgs
-    {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; }
-        public int FocusedRowHandle { get; }
-    }
-    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
-
     public class BaseView : Component, ISupportInitialize
     {
         public string Name { get; set; }
@@ -145,8 +129,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool AllowIncrementalSearch { get; set; }
-        public bool AutoPopulateColumns { get; set; } = true;
     }
     public class GridOptionsView
     {
@@ -155,44 +137,22 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowIndicator { get; set; } = true;
         public bool ColumnAutoWidth { get; set; } = true;
         public bool ShowColumnHeaders { get; set; } = true;
-        public bool ShowHorizontalLines { get; set; } = true;
-        public bool ShowVerticalLines { get; set; } = true;
-        public bool EnableAppearanceEvenRow { get; set; }
-        public bool EnableAppearanceOddRow { get; set; }
-        public bool RowAutoHeight { get; set; }
-    }
-    public class GridOptionsSelection
-    {
-        public bool MultiSelect { get; set; }
-        public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
     }
 
     /// <summary>The rows and columns of the grid control: rows are the data source's items, handles their indexes.</summary>
     public class GridView : DevExpress.XtraGrid.Views.Base.ColumnView
     {
-        int lastFocused = -1;
         public GridView() { }
         public GridView(GridControl grid) { GridControl = grid; }
         public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
         public GridOptionsView OptionsView { get; } = new GridOptionsView();
-        public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
         public event EventHandler DoubleClick;
         public event EventHandler Click;
         public event EventHandler SelectionChanged;
-        public event DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler FocusedRowChanged;
 
         internal void RaiseDoubleClick(DXMouseEventArgs e) { DoubleClick?.Invoke(this, e); }
         internal void RaiseClick(DXMouseEventArgs e) { Click?.Invoke(this, e); }
         internal void RaiseSelectionChanged() { SelectionChanged?.Invoke(this, EventArgs.Empty); }
-        internal void OnDataSourceChanged() { OnFocusedRowChanged(); }
-        internal void OnFocusedRowChanged()
-        {
-            int now = FocusedRowHandle;
-            if (now == lastFocused) return;
-            int prev = lastFocused; lastFocused = now;
-            FocusedRowChanged?.Invoke(this, new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs(prev, now));
-        }
 
         IList Rows
         {
@@ -219,14 +179,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             r.Sort();
             return r.ToArray();
         }
-        public object GetRowCellValue(int rowHandle, string fieldName)
-        {
-            object row = GetRow(rowHandle);
-            if (row == null) return null;
-            var p = TypeDescriptor.GetProperties(row)[fieldName];
-            return p?.GetValue(row);
-        }
-        public object GetRowCellValue(int rowHandle, GridColumn column) { return GetRowCellValue(rowHandle, column.FieldName); }
         public GridHitInfo CalcHitInfo(Point pt)
         {
             var info = new GridHitInfo();
@@ -235,23 +187,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             info.RowHandle = hit.RowIndex;
             info.InRow = hit.RowIndex >= 0;
             info.InRowCell = hit.Type == DataGridViewHitTestType.Cell;
-            info.InColumn = hit.Type == DataGridViewHitTestType.ColumnHeader;
             if (hit.ColumnIndex >= 0 && hit.ColumnIndex < GridControl.Columns.Count) info.Column = GridControl.Columns[hit.ColumnIndex].Tag as GridColumn;
             return info;
         }
-        public void PopulateColumns()
-        {
-            var r = Rows;
-            if (r == null || r.Count == 0) return;
-            Columns.Clear();
-            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(r[0]))
-                Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, Name = "col" + p.Name, Visible = true });
-            GridControl?.RefreshColumns();
-        }
         public void BestFitColumns() { GridControl?.AutoResizeColumns(); }
-        public void RefreshData() { GridControl?.RefreshDataSource(); }
+        public void RefreshData() { if (GridControl != null) { var ds = GridControl.DataSource; GridControl.DataSource = null; GridControl.DataSource = ds; } }
         public void ClearSelection() { GridControl?.ClearSelection(); }
-        public void SelectRow(int rowHandle) { if (GridControl != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count) GridControl.Rows[rowHandle].Selected = true; }
     }
 }
 
@@ -261,7 +202,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     {
         public bool InRow { get; internal set; }
         public bool InRowCell { get; internal set; }
-        public bool InColumn { get; internal set; }
         public int RowHandle { get; internal set; } = -1;
         public GridColumn Column { get; internal set; }
     }
@@ -272,7 +212,6 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
-        public bool AllowFocus { get; set; } = true;
         public bool AllowSort { get; set; } = true;
         public bool ReadOnly { get; set; }
     }
@@ -287,10 +226,6 @@ namespace DevExpress.XtraGrid.Columns
         public int Width { get; set; } = 75;
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
-        public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public bool Visible { get { return visible; } set { visible = value; if (value && visibleIndex < 0) visibleIndex = int.MaxValue; if (!value) visibleIndex = -1; } }
         public int VisibleIndex { get { return visible ? visibleIndex : -1; } set { visibleIndex = value; visible = value >= 0; } }
         public object Tag { get; set; }
@@ -305,10 +240,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn this[int index] { get { return list[index]; } }
         public GridColumn this[string fieldName] { get { return list.Find(c => c.FieldName == fieldName); } }
         public GridColumn ColumnByFieldName(string fieldName) { return this[fieldName]; }
-        public GridColumn ColumnByName(string name) { return list.Find(c => c.Name == name); }
         public void Add(GridColumn c) { list.Add(c); view.GridControl?.RefreshColumns(); }
-        public GridColumn AddField(string fieldName) { var c = new GridColumn { FieldName = fieldName, Caption = fieldName }; Add(c); return c; }
-        public GridColumn AddVisible(string fieldName) { var c = new GridColumn { FieldName = fieldName, Caption = fieldName, Visible = true }; Add(c); return c; }
         public void AddRange(GridColumn[] columns) { list.AddRange(columns); view.GridControl?.RefreshColumns(); }
         public void Remove(GridColumn c) { list.Remove(c); view.GridControl?.RefreshColumns(); }
         public void Clear() { list.Clear(); }

@@ -79,7 +79,6 @@ namespace DevExpress.XtraPrinting
         internal void RaiseMarginsChanged() { AfterMarginsChange?.Invoke(this, new MarginsChangeEventArgs(PageMargins.Left)); PageSettingsChanged?.Invoke(this, EventArgs.Empty); }
     }
 
-    public class PrintingSystem : PrintingSystemBase { }
 }
 
 namespace DevExpress.XtraPrinting.Control
@@ -118,7 +117,6 @@ namespace DevExpress.XtraReports.UI
 {
     public enum PageBreak { None, BeforeBand, AfterBand, BeforeBandExceptFirstEntry, AfterBandExceptLastEntry }
     public enum XRRichTextStreamType { RtfText, PlainText, HtmlText, XmlText }
-    public enum XRColumnSortOrder { None, Ascending, Descending }
 
     public class XRBinding
     {
@@ -197,7 +195,6 @@ namespace DevExpress.XtraReports.UI
         public bool Contains(XRControl c) { return List.Contains(c); }
     }
 
-    public class XRLabel : XRControl { }
     public class XRPageBreak : XRControl { }
 
     /// <summary>Rich text: the content is RTF; plain text and HTML files are turned into RTF.</summary>
@@ -258,17 +255,11 @@ namespace DevExpress.XtraReports.UI
     public class DetailBand : Band { }
     public class TopMarginBand : Band { }
     public class BottomMarginBand : Band { }
-    public class PageHeaderBand : Band { }
-    public class PageFooterBand : Band { }
-    public class ReportHeaderBand : Band { }
-    public class ReportFooterBand : Band { }
     public class GroupField
     {
         public GroupField() { }
         public GroupField(string fieldName) { FieldName = fieldName; }
-        public GroupField(string fieldName, XRColumnSortOrder sortOrder) { FieldName = fieldName; SortOrder = sortOrder; }
         public string FieldName { get; set; }
-        public XRColumnSortOrder SortOrder { get; set; }
     }
     public class GroupFieldCollection : CollectionBase
     {
@@ -291,7 +282,7 @@ namespace DevExpress.XtraReports.UI
     public class XtraReport : Band, ISupportInitialize, IPrintable
     {
         readonly List<List<string>> pages = new List<List<string>>();
-        public XtraReport() { PrintingSystem = new PrintingSystem(); }
+        public XtraReport() { PrintingSystem = new PrintingSystemBase(); }
         public BandCollection Bands { get; } = new BandCollection();
         public Margins Margins { get { return PrintingSystem.PageMargins; } set { PrintingSystem.PageMargins = value; } }
         public PaperKind PaperKind { get { return PrintingSystem.PageSettings.PaperKind; } set { PrintingSystem.PageSettings.PaperKind = value; } }
@@ -366,42 +357,71 @@ namespace DevExpress.XtraReports.UI
             PrintingSystem.Document.PageCount = pages.Count;
         }
 
-        PrintDocument MakeDocument()
+        /// <summary>The printed lines, and the line indexes where a new page must begin.</summary>
+        void Lines(out List<string> lines, out HashSet<int> breaks)
         {
             if (pages.Count == 0) CreateDocument();
-            var doc = new PrintDocument { DocumentName = PrintingSystem.Document.Name ?? DisplayName ?? Name ?? "Document" };
-            doc.DefaultPageSettings.Margins = Margins;
-            doc.DefaultPageSettings.Landscape = Landscape;
-            var font = new Font(FontFamily.GenericMonospace, 9f);
-            var lines = new List<string>();
-            var breaks = new HashSet<int>();
+            lines = new List<string>();
+            breaks = new HashSet<int>();
             foreach (var p in pages)
             {
                 if (lines.Count > 0) breaks.Add(lines.Count);
                 foreach (var block in p) lines.AddRange(block.Replace("\r\n", "\n").Split('\n'));
             }
+        }
+
+        static readonly Font PrintFont = new Font(FontFamily.GenericMonospace, 9f);
+
+        /// <summary>Draws one page from line next on; returns whether more pages follow.</summary>
+        static bool DrawPage(Graphics g, RectangleF area, List<string> lines, HashSet<int> breaks, ref int next)
+        {
+            float y = area.Top;
+            float lineHeight = PrintFont.GetHeight(g);
+            var fmt = new StringFormat(StringFormat.GenericTypographic) { Trimming = StringTrimming.Word };
+            bool first = true;
+            while (next < lines.Count)
+            {
+                if (!first && breaks.Contains(next)) break;
+                string line = lines[next].Length == 0 ? " " : lines[next];
+                SizeF sz = g.MeasureString(line, PrintFont, (int)area.Width, fmt);
+                float h = Math.Max(lineHeight, sz.Height);
+                if (!first && y + h > area.Bottom) break;
+                g.DrawString(line, PrintFont, Brushes.Black, new RectangleF(area.Left, y, area.Width, h), fmt);
+                y += h; next++; first = false;
+            }
+            return next < lines.Count;
+        }
+
+        PrintDocument MakeDocument()
+        {
+            List<string> lines; HashSet<int> breaks;
+            Lines(out lines, out breaks);
+            var doc = new PrintDocument { DocumentName = PrintingSystem.Document.Name ?? DisplayName ?? Name ?? "Document" };
+            doc.DefaultPageSettings.Margins = Margins;
+            doc.DefaultPageSettings.Landscape = Landscape;
             int next = 0;
             doc.BeginPrint += (s, e) => next = 0;
-            doc.PrintPage += (s, e) =>
-            {
-                RectangleF area = e.MarginBounds;
-                float y = area.Top;
-                float lineHeight = font.GetHeight(e.Graphics);
-                var fmt = new StringFormat(StringFormat.GenericTypographic) { Trimming = StringTrimming.Word };
-                bool first = true;
-                while (next < lines.Count)
-                {
-                    if (!first && breaks.Contains(next)) break;
-                    string line = lines[next].Length == 0 ? " " : lines[next];
-                    SizeF sz = e.Graphics.MeasureString(line, font, (int)area.Width, fmt);
-                    float h = Math.Max(lineHeight, sz.Height);
-                    if (!first && y + h > area.Bottom) break;
-                    e.Graphics.DrawString(line, font, Brushes.Black, new RectangleF(area.Left, y, area.Width, h), fmt);
-                    y += h; next++; first = false;
-                }
-                e.HasMorePages = next < lines.Count;
-            };
+            doc.PrintPage += (s, e) => e.HasMorePages = DrawPage(e.Graphics, e.MarginBounds, lines, breaks, ref next);
             return doc;
+        }
+
+        /// <summary>The pages as images (a hundredth of an inch a pixel), for a preview without a printer.</summary>
+        internal List<Bitmap> RenderPages()
+        {
+            List<string> lines; HashSet<int> breaks;
+            Lines(out lines, out breaks);
+            var result = new List<Bitmap>();
+            Size size = PageSize;
+            var area = new RectangleF(Margins.Left, Margins.Top, size.Width - Margins.Left - Margins.Right, size.Height - Margins.Top - Margins.Bottom);
+            int next = 0;
+            bool more = true;
+            while (more)
+            {
+                var bmp = new Bitmap(size.Width, size.Height);
+                using (Graphics g = Graphics.FromImage(bmp)) { g.Clear(Color.White); more = DrawPage(g, area, lines, breaks, ref next); }
+                result.Add(bmp);
+            }
+            return result;
         }
 
         /// <summary>Prints to the named printer (the default one when empty).</summary>
@@ -424,11 +444,23 @@ namespace DevExpress.XtraReports.UI
             }
         }
         public void ShowPreview() { ShowPreviewDialog(); }
+        /// <summary>The print preview dialog; without an installed printer, a window of the rendered pages.</summary>
         public void ShowPreviewDialog()
         {
-            using (var doc = MakeDocument())
-            using (var dlg = new PrintPreviewFormEx { Document = doc, PrintingSystem = PrintingSystem, Text = doc.DocumentName })
-                dlg.ShowDialog();
+            if (PrinterSettings.InstalledPrinters.Count > 0)
+            {
+                using (var doc = MakeDocument())
+                using (var dlg = new PrintPreviewFormEx { Document = doc, PrintingSystem = PrintingSystem, Text = doc.DocumentName })
+                    dlg.ShowDialog();
+                return;
+            }
+            using (var form = new Form { Text = PrintingSystem.Document.Name ?? DisplayName ?? "Preview", Size = new Size(900, 700), StartPosition = FormStartPosition.CenterScreen })
+            {
+                var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, FlowDirection = FlowDirection.TopDown, WrapContents = false, BackColor = SystemColors.AppWorkspace };
+                foreach (var page in RenderPages()) flow.Controls.Add(new PictureBox { Image = page, SizeMode = PictureBoxSizeMode.AutoSize, Margin = new Padding(10) });
+                form.Controls.Add(flow);
+                form.ShowDialog();
+            }
         }
         public void ShowRibbonPreviewDialog() { ShowPreviewDialog(); }
         public void ShowRibbonPreview() { ShowPreviewDialog(); }

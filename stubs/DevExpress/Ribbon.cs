@@ -17,7 +17,6 @@ namespace DevExpress.XtraBars.Ribbon
     public enum RibbonControlStyle { Default, Office2007, Office2010, Office2013, MacOffice, OfficeUniversal, Office2019 }
     public enum RibbonControlColorScheme { Default, Blue, Yellow, Green, Orange, Purple, DarkBlue }
     public enum RibbonPageGroupItemsLayout { Default, OneRow, TwoRows, ThreeRows }
-    public enum ShowPageHeadersMode { Default, Show, Hide, ShowOnMultiplePages }
 
     /// <summary>The manager behind a ribbon: it owns the ribbon's items.</summary>
     public class RibbonBarManager : BarManager
@@ -85,20 +84,11 @@ namespace DevExpress.XtraBars.Ribbon
         public string ApplicationButtonText { get; set; } = "File";
         public Image ApplicationIcon { get; set; }
         public bool AllowCustomization { get; set; } = true;
-        public bool AllowMinimizeRibbon { get; set; } = true;
-        public bool Minimized { get { return !tabs.Visible; } set { tabs.Visible = !value; Height = value ? header.Height + 24 : 130; } }
-        public ShowPageHeadersMode ShowPageHeadersMode { get; set; }
-        public bool ShowToolbarCustomizeItem { get; set; } = true;
-        public bool ShowExpandCollapseButton { get; set; } = true;
-        public bool ShowSearchItem { get; set; }
         public DefaultBoolean ShowApplicationButton { get { return showApplicationButton; } set { showApplicationButton = value; RequestRebuild(); } }
-        public BarItemLinkCollection PageHeaderItemLinks { get { return Toolbar.ItemLinks; } }
 
         public event EventHandler BeforeApplicationButtonContentControlShow;
         public event EventHandler ApplicationButtonClick;
         public event RibbonCustomizationMenuEventHandler ShowCustomizationMenu;
-        public event RibbonPageChangingEventHandler SelectedPageChanging;
-        public event EventHandler SelectedPageChanged;
         public event ItemClickEventHandler ItemClick { add { Manager.ItemClick += value; } remove { Manager.ItemClick -= value; } }
 
         public RibbonPage SelectedPage
@@ -109,12 +99,8 @@ namespace DevExpress.XtraBars.Ribbon
 
         void SelectPage(RibbonPage page)
         {
-            var e = new RibbonPageChangingEventArgs(page);
-            SelectedPageChanging?.Invoke(this, e);
-            if (e.Cancel) { RebuildTabsSelection(); return; }
             selectedPage = page;
             RebuildTabsSelection();
-            SelectedPageChanged?.Invoke(this, EventArgs.Empty);
         }
         void RebuildTabsSelection()
         {
@@ -126,6 +112,10 @@ namespace DevExpress.XtraBars.Ribbon
         public void EndInit() { if (initCount > 0) initCount--; RequestRebuild(); }
 
         internal void RequestRebuild() { if (initCount == 0 && !rebuilding) Rebuild(); }
+
+        /// <summary>The ribbon takes the whole top edge of its form, as it docks before the other controls.</summary>
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); (edge ?? (edge = new EdgeDock(this))).ParentChanged(); }
+        EdgeDock edge;
 
         /// <summary>Shows the application button, quick access links and the visible pages with their groups.</summary>
         void Rebuild()
@@ -152,7 +142,7 @@ namespace DevExpress.XtraBars.Ribbon
                 {
                     if (!page.Visible) continue;
                     var tp = new TabPage(page.Text ?? string.Empty) { Tag = page };
-                    var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
+                    var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
                     foreach (RibbonPageGroup group in page.Groups)
                     {
                         if (!group.Visible) continue;
@@ -186,13 +176,6 @@ namespace DevExpress.XtraBars.Ribbon
         public void ForceInitialize() { RequestRebuild(); }
     }
 
-    public class RibbonPageChangingEventArgs : CancelEventArgs
-    {
-        public RibbonPageChangingEventArgs(RibbonPage page) { Page = page; }
-        public RibbonPage Page { get; }
-    }
-    public delegate void RibbonPageChangingEventHandler(object sender, RibbonPageChangingEventArgs e);
-
     public class RibbonPage : Component
     {
         string text;
@@ -202,8 +185,6 @@ namespace DevExpress.XtraBars.Ribbon
         public string Text { get { return text; } set { text = value; Ribbon?.RequestRebuild(); } }
         public string Name { get; set; }
         public object Tag { get; set; }
-        public Image Image { get; set; }
-        public int ImageIndex { get; set; } = -1;
         public string KeyTip { get; set; }
         public bool Visible { get { return visible; } set { visible = value; Ribbon?.RequestRebuild(); } }
         public RibbonPageGroupCollection Groups { get; }
@@ -255,16 +236,11 @@ namespace DevExpress.XtraBars.Ribbon
         public bool Visible { get { return visible; } set { visible = value; LinksChanged(); } }
         public bool Enabled { get { return enabled; } set { enabled = value; LinksChanged(); } }
         public bool ShowCaptionButton { get; set; } = true;
-        public bool AllowTextClipping { get; set; } = true;
         public RibbonPageGroupItemsLayout ItemsLayout { get; set; }
-        public Image Glyph { get; set; }
-        public int ImageIndex { get; set; } = -1;
-        public string KeyTip { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public BarItemLinkCollection ItemLinks { get; }
         public RibbonPage Page { get; internal set; }
         public RibbonControl Ribbon { get { return ribbon; } }
-        public event RibbonPageGroupEventHandler CaptionButtonClick;
         public Control HostControl { get { return ribbon; } }
         public void LinksChanged() { ribbon?.RequestRebuild(); }
         internal void SetRibbon(RibbonControl r)
@@ -280,23 +256,10 @@ namespace DevExpress.XtraBars.Ribbon
             var box = new GroupBox { Text = text ?? string.Empty, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Enabled = enabled, Padding = new Padding(2), Margin = new Padding(2) };
             var strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Fill, LayoutStyle = ToolStripLayoutStyle.Flow, AutoSize = true, CanOverflow = false, BackColor = Color.Transparent };
             foreach (var v in ItemLinks.CreateViews(false, ItemsLayout == RibbonPageGroupItemsLayout.Default)) strip.Items.Add(v);
-            if (ShowCaptionButton && CaptionButtonClick != null)
-            {
-                var more = new ToolStripButton("\u2198") { ToolTipText = text };
-                more.Click += (s, e) => CaptionButtonClick?.Invoke(this, new RibbonPageGroupEventArgs(this));
-                strip.Items.Add(more);
-            }
             box.Controls.Add(strip);
             return box;
         }
     }
-
-    public class RibbonPageGroupEventArgs : EventArgs
-    {
-        public RibbonPageGroupEventArgs(RibbonPageGroup group) { PageGroup = group; }
-        public RibbonPageGroup PageGroup { get; }
-    }
-    public delegate void RibbonPageGroupEventHandler(object sender, RibbonPageGroupEventArgs e);
 
     /// <summary>The ribbon's status bar: a StatusStrip of its item links.</summary>
     public class RibbonStatusBar : StatusStrip, IBarLinksOwner
@@ -305,6 +268,9 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonStatusBar() { ItemLinks = new BarItemLinkCollection(this); Dock = DockStyle.Bottom; SizingGrip = false; }
         public RibbonControl Ribbon { get { return ribbon; } set { ribbon = value; LinksChanged(); } }
         public BarItemLinkCollection ItemLinks { get; }
+        /// <summary>The status bar takes the whole bottom edge of its form.</summary>
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); (edge ?? (edge = new EdgeDock(this))).ParentChanged(); }
+        EdgeDock edge;
         public Control HostControl { get { return (Control)ribbon ?? this; } }
         public void LinksChanged()
         {
@@ -315,12 +281,28 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
+    /// <summary>Keeps a control at the back of its parent's z-order, so that it docks first (the whole edge).</summary>
+    internal sealed class EdgeDock
+    {
+        readonly Control control;
+        Control parent;
+        internal EdgeDock(Control control) { this.control = control; }
+        internal void ParentChanged()
+        {
+            if (parent != null) parent.ControlAdded -= OnControlAdded;
+            parent = control.Parent;
+            if (parent == null) return;
+            parent.ControlAdded += OnControlAdded;
+            control.SendToBack();
+        }
+        void OnControlAdded(object sender, ControlEventArgs e) { if (e.Control != control && control.Parent == parent) control.SendToBack(); }
+    }
+
     /// <summary>A form with a ribbon; its command keys reach the bar items' shortcuts.</summary>
     public class RibbonForm : XtraForm
     {
         public RibbonControl Ribbon { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
-        public bool AllowFormGlass { get; set; }
     }
 
     // ---- customization menu ----
@@ -334,7 +316,6 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonCustomizationMenuEventArgs(RibbonCustomizationPopupMenu menu, BarItemLink link) { CustomizationMenu = menu; Link = link; }
         public RibbonCustomizationPopupMenu CustomizationMenu { get; }
         public BarItemLink Link { get; }
-        public bool ShowCustomizationMenu { get; set; } = true;
     }
     public delegate void RibbonCustomizationMenuEventHandler(object sender, RibbonCustomizationMenuEventArgs e);
 
@@ -347,10 +328,8 @@ namespace DevExpress.XtraBars.Ribbon
         public string Description { get; set; }
         public string Hint { get; set; }
         public Image Image { get; set; }
-        public Image HoverImage { get; set; }
         public int ImageIndex { get; set; } = -1;
         public object Tag { get; set; }
-        public object Value { get; set; }
         public bool Checked { get; set; }
         public bool Visible { get; set; } = true;
         public bool Enabled { get; set; } = true;
@@ -422,8 +401,6 @@ namespace DevExpress.XtraBars.Ribbon
     public class BaseGalleryAppearances
     {
         public StateAppearances ItemCaptionAppearance { get; } = new StateAppearances();
-        public StateAppearances ItemDescriptionAppearance { get; } = new StateAppearances();
-        public StateAppearances ItemCaption { get { return ItemCaptionAppearance; } }
     }
 
     /// <summary>Groups of items, one of which may be checked; a click raises ItemClick.</summary>
@@ -435,8 +412,6 @@ namespace DevExpress.XtraBars.Ribbon
         public int ColumnCount { get; set; }
         public Size ImageSize { get; set; }
         public ItemCheckMode ItemCheckMode { get; set; }
-        public bool AllowHoverImages { get; set; }
-        public object Images { get; set; }
         public BaseGalleryAppearances Appearance { get; } = new BaseGalleryAppearances();
         public event GalleryItemClickEventHandler ItemClick;
         public event GalleryItemClickEventHandler ItemCheckedChanged;
@@ -469,11 +444,6 @@ namespace DevExpress.XtraBars.Ribbon
     }
 
     // ---- backstage view ----
-    public class BackstageViewItemEventArgs : EventArgs
-    {
-        public BackstageViewItemEventArgs(BackstageViewItemBase item) { Item = item; }
-        public BackstageViewItemBase Item { get; }
-    }
     public delegate void BackstageViewItemEventHandler(object sender, BackstageViewItemEventArgs e);
 
     public class BackstageViewItemBase : Component
@@ -487,7 +457,6 @@ namespace DevExpress.XtraBars.Ribbon
         public bool Enabled { get { return enabled; } set { enabled = value; Owner?.RefreshItems(); } }
         public Image Glyph { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public string KeyTip { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public BackstageViewControl Owner { get; internal set; }
         public event BackstageViewItemEventHandler ItemClick;
@@ -495,7 +464,6 @@ namespace DevExpress.XtraBars.Ribbon
     }
     public class BackstageViewItem : BackstageViewItemBase { }
     public class BackstageViewButtonItem : BackstageViewItem { }
-    public class BackstageViewItemSeparator : BackstageViewItemBase { }
 
     public class BackstageViewTabItem : BackstageViewItem
     {
@@ -533,17 +501,15 @@ namespace DevExpress.XtraBars.Ribbon
     public class BackstageViewControl : UserControl
     {
         readonly FlowLayoutPanel menu = new FlowLayoutPanel { Dock = DockStyle.Left, Width = 170, FlowDirection = FlowDirection.TopDown, WrapContents = false, BackColor = SystemColors.ControlDark };
-        readonly Panel content = new Panel { Dock = DockStyle.Fill };
         Form host;
         public BackstageViewControl()
         {
             Items = new BackstageViewItemCollection(this);
             Visible = false;
-            base.Controls.Add(content);
-            base.Controls.Add(menu);
-            ControlAdded += (s, e) => { if (e.Control is BackstageViewClientControl) { var c = e.Control; BeginInvokeMove(c); } };
+            Controls.Add(menu);
+            // Client controls stay children of the view (their content reads Parent.Parent as the view).
+            ControlAdded += (s, e) => { if (e.Control is BackstageViewClientControl) { e.Control.Dock = DockStyle.Fill; e.Control.Visible = false; e.Control.BringToFront(); } };
         }
-        void BeginInvokeMove(Control c) { Controls.Remove(c); c.Dock = DockStyle.Fill; c.Visible = false; content.Controls.Add(c); }
         public BackstageViewItemCollection Items { get; }
         public object Images { get; set; }
         public RibbonControl Ribbon { get; set; }
@@ -570,8 +536,9 @@ namespace DevExpress.XtraBars.Ribbon
         internal void SelectTab(BackstageViewTabItem tab)
         {
             foreach (var t in Tabs()) if (t != tab && t.Selected) t.Selected = false;
-            foreach (Control c in content.Controls) c.Visible = c == tab.ContentControl;
-            if (tab.ContentControl != null && tab.ContentControl.Parent != content) { tab.ContentControl.Dock = DockStyle.Fill; content.Controls.Add(tab.ContentControl); tab.ContentControl.Visible = true; }
+            foreach (Control c in Controls) if (c is BackstageViewClientControl) c.Visible = c == tab.ContentControl;
+            if (tab.ContentControl != null && tab.ContentControl.Parent != this) Controls.Add(tab.ContentControl);
+            if (tab.ContentControl != null) { tab.ContentControl.Visible = true; tab.ContentControl.BringToFront(); }
             SelectedTabChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -581,12 +548,18 @@ namespace DevExpress.XtraBars.Ribbon
             foreach (BackstageViewItemBase item in Items)
             {
                 if (!item.Visible) continue;
-                if (item is BackstageViewItemSeparator) { menu.Controls.Add(new Label { Height = 2, Width = menu.Width - 8, BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D }); continue; }
                 var it = item;
-                var b = new Button { Text = item.Caption ?? string.Empty, Width = menu.Width - 8, Height = 32, FlatStyle = FlatStyle.Flat, TextAlign = ContentAlignment.MiddleLeft, Enabled = item.Enabled, Image = ShowImage ? item.Glyph : null, ImageAlign = ContentAlignment.MiddleLeft, TextImageRelation = TextImageRelation.ImageBeforeText };
+                var b = new Button { Text = item.Caption ?? string.Empty, Width = menu.Width - 8, Height = 32, FlatStyle = FlatStyle.Flat, TextAlign = ContentAlignment.MiddleLeft, Enabled = item.Enabled, Image = ShowImage ? ItemImage(item) : null, ImageAlign = ContentAlignment.MiddleLeft, TextImageRelation = TextImageRelation.ImageBeforeText };
                 b.Click += (s, e) => OnItemClick(it);
                 menu.Controls.Add(b);
             }
+        }
+
+        Image ItemImage(BackstageViewItemBase item)
+        {
+            if (item.Glyph != null) return item.Glyph;
+            ImageList list = ImageCollection.ToImageList(Images);
+            return list != null && item.ImageIndex >= 0 && item.ImageIndex < list.Images.Count ? list.Images[item.ImageIndex] : null;
         }
 
         void OnItemClick(BackstageViewItemBase item)
@@ -629,6 +602,18 @@ namespace DevExpress.XtraBars.Ribbon
     }
 }
 
+namespace DevExpress.XtraBars
+{
+    using DevExpress.XtraBars.Ribbon;
+
+    /// <summary>The item of a backstage view event (in this namespace, where the window's handlers see it).</summary>
+    public class BackstageViewItemEventArgs : EventArgs
+    {
+        public BackstageViewItemEventArgs(BackstageViewItemBase item) { Item = item; }
+        public BackstageViewItemBase Item { get; }
+    }
+}
+
 namespace DevExpress.XtraBars.Ribbon.Gallery
 {
     public enum ItemCheckMode { None, SingleCheck, SingleRadio, Multiple }
@@ -638,7 +623,6 @@ namespace DevExpress.XtraBars.Ribbon.Gallery
     {
         readonly RibbonGalleryBarItem owner;
         internal InRibbonGallery(RibbonGalleryBarItem owner) { this.owner = owner; }
-        public RibbonGalleryBarItem OwnerItem { get { return owner; } }
         internal override void ClickItem(GalleryItem item)
         {
             base.ClickItem(item);
@@ -648,4 +632,11 @@ namespace DevExpress.XtraBars.Ribbon.Gallery
 }
 
 namespace DevExpress.XtraBars.Ribbon.BackstageView { internal class Ns { } }
-namespace DevExpress.XtraBars.Ribbon.Drawing { internal class Ns { } }
+namespace DevExpress.XtraBars.Ribbon.Drawing
+{
+    /// <summary>Backstage images are not drawn; the view shows its items and content only.</summary>
+    public static class BackstageViewPainter
+    {
+        public static void DrawBackstageViewImage(PaintEventArgs e, Control control, BackstageViewControl view) { }
+    }
+}

@@ -19,7 +19,6 @@ namespace DevExpress.XtraTreeList
 {
     public enum LineStyle { None, Percent50, Dark, Solid, Light, Wide, Large }
     public enum HitInfoType { None, Empty, Cell, Button, StateImage, SelectImage, Row, RowIndent, RowIndicator, Column, ColumnEdge, HScrollBar, VScrollBar }
-    public enum TreeListState { Regular, Editing }
 
     public class NodeEventArgs : EventArgs
     {
@@ -42,13 +41,6 @@ namespace DevExpress.XtraTreeList
     }
     public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
 
-    public class BeforeCollapseEventArgs : NodeEventArgs
-    {
-        public BeforeCollapseEventArgs(TreeListNode node) : base(node) { }
-        public bool CanCollapse { get; set; } = true;
-    }
-    public delegate void BeforeCollapseEventHandler(object sender, BeforeCollapseEventArgs e);
-
     public class CellValueChangedEventArgs : NodeEventArgs
     {
         public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; }
@@ -66,13 +58,6 @@ namespace DevExpress.XtraTreeList
     }
     public delegate void GetCustomNodeCellEditEventHandler(object sender, GetCustomNodeCellEditEventArgs e);
 
-    public class GetStateImageEventArgs : NodeEventArgs
-    {
-        public GetStateImageEventArgs(TreeListNode node) : base(node) { NodeImageIndex = node.StateImageIndex; }
-        public int NodeImageIndex { get; set; }
-    }
-    public delegate void GetStateImageEventHandler(object sender, GetStateImageEventArgs e);
-
     public class TreeListHitInfo
     {
         public TreeListNode Node { get; internal set; }
@@ -89,27 +74,11 @@ namespace DevExpress.XtraTreeList
         public bool ShowVertLines { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
         public bool ShowButtons { get; set; } = true;
-        public bool ShowRoot { get; set; } = true;
-        public bool ShowFocusedFrame { get; set; } = true;
-        public bool ShowSummaryFooter { get; set; }
-        public bool ShowCheckBoxes { get; set; }
-        public bool ShowFilterPanelMode { get; set; }
-        public bool EnableAppearanceEvenRow { get; set; }
-        public bool EnableAppearanceOddRow { get; set; }
-        public bool ShowHierarchyIndentationLines { get; set; } = true;
     }
     public class TreeListOptionsBehavior
     {
         public bool Editable { get; set; } = true;
         public bool ImmediateEditor { get; set; } = true;
-        public bool AllowExpandOnDblClick { get; set; } = true;
-        public bool EnableFiltering { get; set; }
-        public bool AutoNodeHeight { get; set; } = true;
-        public bool AutoChangeParent { get; set; } = true;
-        public bool DragNodes { get; set; }
-        public bool ResizeNodes { get; set; } = true;
-        public bool AllowIncrementalSearch { get; set; }
-        public bool ShowToolTips { get; set; } = true;
         public bool CloseEditorOnLostFocus { get; set; } = true;
         public bool ReadOnly { get; set; }
     }
@@ -118,38 +87,17 @@ namespace DevExpress.XtraTreeList
         public bool MultiSelect { get; set; }
         public bool InvertSelection { get; set; }
         public bool UseIndicatorForSelection { get; set; }
-        public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
-        public bool SelectNodesOnRightClick { get; set; }
     }
     public class TreeListOptionsMenu
     {
-        public bool EnableColumnMenu { get; set; } = true;
-        public bool EnableFooterMenu { get; set; } = true;
-        public bool EnableNodeMenu { get; set; } = true;
         public bool ShowExpandCollapseItems { get; set; } = true;
-    }
-    public class TreeListOptionsCustomization
-    {
-        public bool AllowSort { get; set; } = true;
-        public bool AllowFilter { get; set; } = true;
-        public bool AllowColumnMoving { get; set; } = true;
-        public bool AllowColumnResizing { get; set; } = true;
-        public bool AllowQuickHideColumns { get; set; } = true;
     }
     public class TreeListAppearanceCollection
     {
         public AppearanceObject Row { get; } = new AppearanceObject();
         public AppearanceObject FocusedNode { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject FocusedCell { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
-        public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
-        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
         public AppearanceObject Empty { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
-        public AppearanceObject OddRow { get; } = new AppearanceObject();
-        public AppearanceObject TreeLine { get; } = new AppearanceObject();
     }
 
     /// <summary>The selected nodes; in single selection it is the focused node alone.</summary>
@@ -209,16 +157,12 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
-        public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public LineStyle TreeLineStyle { get { return ShowLines ? LineStyle.Percent50 : LineStyle.None; } set { ShowLines = value != LineStyle.None; } }
         public bool BestFitVisibleOnly { get; set; }
-        public string KeyFieldName { get; set; }
-        public string ParentFieldName { get; set; }
         public object DataSource { get; set; }
         public bool IsUpdateLocked { get { return lockCount > 0; } }
-        public TreeListState State { get { return editor != null ? TreeListState.Editing : TreeListState.Regular; } }
         public Control ActiveEditor { get { return editor; } }
         public object EditingValue { get { return editor == null ? null : editItem.GetEditorValue(editor); } }
 
@@ -235,7 +179,6 @@ namespace DevExpress.XtraTreeList
 
         public new event BeforeExpandEventHandler BeforeExpand;
         public new event NodeEventHandler AfterExpand;
-        public new event BeforeCollapseEventHandler BeforeCollapse;
         public new event NodeEventHandler AfterCollapse;
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event NodeEventHandler AfterFocusNode;
@@ -244,20 +187,12 @@ namespace DevExpress.XtraTreeList
         public event EventHandler ShownEditor;
         public event EventHandler HiddenEditor;
         public event CellValueChangedEventHandler CellValueChanged;
-        public event CellValueChangedEventHandler CellValueChanging;
         public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
-        public event GetStateImageEventHandler GetStateImage;
-        public event GetStateImageEventHandler GetSelectImage;
-        public event NodeEventHandler NodeChanged;
-        public event EventHandler FocusedColumnChanged;
 
         public void BeginInit() { }
         public void EndInit() { }
         public new void BeginUpdate() { lockCount++; base.BeginUpdate(); }
         public new void EndUpdate() { if (lockCount > 0) { lockCount--; base.EndUpdate(); } if (lockCount == 0) Invalidate(); }
-        public void BeginUnboundLoad() { BeginUpdate(); }
-        public void EndUnboundLoad() { EndUpdate(); }
-        public void LayoutChanged() { Invalidate(); }
 
         // ---- nodes ----
         internal int NewId() { return nextId++; }
@@ -285,22 +220,9 @@ namespace DevExpress.XtraTreeList
             NodesIterate(Nodes, n => { if (found == null && n.Id == id) found = n; });
             return found;
         }
-        public TreeListNode FindNodeByFieldValue(string fieldName, object value)
-        {
-            TreeListNode found = null;
-            var col = Columns[fieldName];
-            NodesIterate(Nodes, n => { if (found == null && col != null && Equals(n.GetValue(col), value)) found = n; });
-            return found;
-        }
         internal static void NodesIterate(TreeListNodes nodes, Action<TreeListNode> action)
         {
             foreach (TreeListNode n in nodes) { action(n); NodesIterate(n.Nodes, action); }
-        }
-        public TreeListNode GetNodeByVisibleIndex(int index)
-        {
-            int i = 0;
-            foreach (var n in VisibleNodes()) if (i++ == index) return n;
-            return null;
         }
         internal IEnumerable<TreeListNode> VisibleNodes()
         {
@@ -424,9 +346,6 @@ namespace DevExpress.XtraTreeList
         }
         internal bool CollapseNode(TreeListNode node)
         {
-            var e = new BeforeCollapseEventArgs(node);
-            BeforeCollapse?.Invoke(this, e);
-            if (!e.CanCollapse) return false;
             node.expandedFlag = false;
             if (node.viewNode != null) { syncing = true; try { node.viewNode.Collapse(true); } finally { syncing = false; } }
             AfterCollapse?.Invoke(this, new NodeEventArgs(node));
@@ -453,10 +372,7 @@ namespace DevExpress.XtraTreeList
         {
             base.OnBeforeCollapse(e);
             var vn = e.Node as ViewNode;
-            if (syncing || vn == null) return;
-            var args = new BeforeCollapseEventArgs(vn.ListNode);
-            BeforeCollapse?.Invoke(this, args);
-            if (!args.CanCollapse) e.Cancel = true; else vn.ListNode.expandedFlag = false;
+            if (!syncing && vn != null) vn.ListNode.expandedFlag = false;
         }
         protected override void OnAfterCollapse(TreeViewEventArgs e)
         {
@@ -466,7 +382,6 @@ namespace DevExpress.XtraTreeList
         }
         public new void ExpandAll() { NodesIterate(Nodes, n => { if (n.HasChildren) n.Expanded = true; }); }
         public new void CollapseAll() { NodesIterate(Nodes, n => { if (n.Expanded) n.Expanded = false; }); }
-        public void FullExpand() { ExpandAll(); }
 
         // ---- focus and selection ----
         public TreeListNode FocusedNode
@@ -474,11 +389,10 @@ namespace DevExpress.XtraTreeList
             get { return focusedNode; }
             set { SetFocusedNodeCore(value, true); }
         }
-        public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
         public TreeListColumn FocusedColumn
         {
             get { return focusedColumn; }
-            set { if (focusedColumn != value) { focusedColumn = value; FocusedColumnChanged?.Invoke(this, EventArgs.Empty); } }
+            set { focusedColumn = value; }
         }
 
         void SetFocusedNodeCore(TreeListNode node, bool syncView)
@@ -612,7 +526,7 @@ namespace DevExpress.XtraTreeList
                 {
                     if (Selection.Contains(hit.Node)) Selection.Remove(hit.Node); else Selection.Add(hit.Node);
                 }
-                else if (e.Button == MouseButtons.Left || OptionsSelection.SelectNodesOnRightClick || e.Button == MouseButtons.Right)
+                else if (e.Button == MouseButtons.Left || e.Button == MouseButtons.Right)
                 {
                     FocusedNode = hit.Node;
                 }
@@ -671,11 +585,7 @@ namespace DevExpress.XtraTreeList
             if (editor == null) return false;
             object value = editItem.GetEditorValue(editor);
             object old = editNode.GetValue(editColumn);
-            if (!Equals(value, old) && !(value == null && old == null))
-            {
-                CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(editColumn, editNode, value));
-                editNode.SetValue(editColumn, value);
-            }
+            if (!Equals(value, old)) editNode.SetValue(editColumn, value);
             return true;
         }
         /// <summary>Closes the editor without posting its value.</summary>
@@ -689,25 +599,16 @@ namespace DevExpress.XtraTreeList
             ed.Dispose();
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
-        public void CancelCurrentEdit() { HideEditor(); }
 
         internal void OnCellValueChanged(TreeListNode node, TreeListColumn column, object value)
         {
             UpdateViewNode(node);
             Invalidate();
             if (column != null) CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(column, node, value));
-            NodeChanged?.Invoke(this, new NodeEventArgs(node));
         }
 
         public void BestFitColumns() { foreach (var c in Columns.VisibleColumns()) c.BestFit(); }
         public void BestFitColumns(bool applyAutoWidth) { BestFitColumns(); }
-        public void RefreshDataSource() { Invalidate(); }
-        public void RefreshNode(TreeListNode node) { UpdateViewNode(node); Invalidate(); }
-        public void ForceInitialize() { }
-        public void PostRefresh() { Invalidate(); }
-        public void MakeNodeVisible(TreeListNode node) { node?.viewNode?.EnsureVisible(); }
-        public void MoveFirst() { FocusedNode = Nodes.FirstNode; }
-        public void MoveLast() { FocusedNode = Nodes.LastNode; }
 
         protected override void OnClientSizeChanged(EventArgs e) { base.OnClientSizeChanged(e); Invalidate(); }
     }
@@ -870,12 +771,7 @@ namespace DevExpress.XtraTreeList.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowSort { get; set; } = true;
-        public bool AllowFocus { get; set; } = true;
-        public bool AllowMove { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool ShowInCustomizationForm { get; set; } = true;
-        public bool FixedWidth { get; set; }
     }
 
     public class TreeListColumn : Component
@@ -888,11 +784,7 @@ namespace DevExpress.XtraTreeList.Columns
         public string Name { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
         public string Format { get; set; }
-        public int MinWidth { get; set; } = 20;
         public TreeList TreeList { get { return treeList; } }
         public int AbsoluteIndex { get { return treeList == null ? -1 : treeList.Columns.IndexOf(this); } }
         public bool Visible
@@ -905,7 +797,7 @@ namespace DevExpress.XtraTreeList.Columns
             get { return visible ? visibleIndex : -1; }
             set { visibleIndex = value; visible = value >= 0; treeList?.Invalidate(); }
         }
-        public int Width { get { return width; } set { width = Math.Max(MinWidth, value); treeList?.Invalidate(); } }
+        public int Width { get { return width; } set { width = Math.Max(20, value); treeList?.Invalidate(); } }
         public string GetDisplayText(object value)
         {
             if (value == null) return string.Empty;
@@ -931,11 +823,9 @@ namespace DevExpress.XtraTreeList.Columns
         public TreeListColumn this[int index] { get { return index >= 0 && index < list.Count ? list[index] : null; } }
         public TreeListColumn this[string fieldName] { get { return list.Find(c => c.FieldName == fieldName) ?? list.Find(c => c.Name == fieldName); } }
         public TreeListColumn ColumnByFieldName(string fieldName) { return list.Find(c => c.FieldName == fieldName); }
-        public TreeListColumn ColumnByName(string name) { return list.Find(c => c.Name == name); }
         public int IndexOf(TreeListColumn c) { return list.IndexOf(c); }
         public TreeListColumn Add() { var c = new TreeListColumn(); Add(c); return c; }
         public void Add(TreeListColumn c) { c.treeList = owner; if (c.VisibleIndex < 0 && c.Visible) c.VisibleIndex = list.Count; list.Add(c); owner.Invalidate(); }
-        public TreeListColumn AddField(string fieldName) { var c = new TreeListColumn { FieldName = fieldName, Caption = fieldName }; Add(c); return c; }
         public void AddRange(TreeListColumn[] columns) { foreach (var c in columns) Add(c); }
         public void Remove(TreeListColumn c) { list.Remove(c); c.treeList = null; owner.Invalidate(); }
         public void Clear() { list.Clear(); owner.Invalidate(); }

@@ -14,7 +14,6 @@ namespace DevExpress.Utils
     public enum VertAlignment { Default, Top, Center, Bottom }
     public enum WordWrap { Default, Wrap, NoWrap }
     public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
-    public enum HKeyPrefix { Default, None, Show, Hide }
 
     public class TextOptions
     {
@@ -22,7 +21,6 @@ namespace DevExpress.Utils
         public VertAlignment VAlignment { get; set; }
         public WordWrap WordWrap { get; set; }
         public Trimming Trimming { get; set; }
-        public HKeyPrefix HotkeyPrefix { get; set; }
     }
 
     public class AppearanceOptions
@@ -32,7 +30,6 @@ namespace DevExpress.Utils
         public bool UseForeColor { get; set; }
         public bool UseBackColor { get; set; }
         public bool UseImage { get; set; }
-        public bool UseBorderColor { get; set; }
     }
 
     /// <summary>Colours, font, image and text options; an owner control takes the values it can show.</summary>
@@ -41,23 +38,15 @@ namespace DevExpress.Utils
         static Font defaultFont = Control.DefaultFont;
         public static Font DefaultFont { get { return defaultFont; } set { defaultFont = value ?? Control.DefaultFont; } }
         internal Action Changed;
-        Color foreColor = Color.Empty, backColor = Color.Empty, borderColor = Color.Empty;
+        Color foreColor = Color.Empty, backColor = Color.Empty;
         Font font;
         Image image;
         public AppearanceOptions Options { get; } = new AppearanceOptions();
         public TextOptions TextOptions { get; } = new TextOptions();
         public Color ForeColor { get { return foreColor; } set { foreColor = value; Options.UseForeColor = true; Changed?.Invoke(); } }
         public Color BackColor { get { return backColor; } set { backColor = value; Options.UseBackColor = true; Changed?.Invoke(); } }
-        public Color BackColor2 { get; set; }
-        public Color BorderColor { get { return borderColor; } set { borderColor = value; } }
         public Font Font { get { return font ?? DefaultFont; } set { font = value; Options.UseFont = true; Changed?.Invoke(); } }
         public Image Image { get { return image; } set { image = value; Options.UseImage = true; Changed?.Invoke(); } }
-        public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
-        public void Assign(AppearanceObject other)
-        {
-            foreColor = other.foreColor; backColor = other.backColor; font = other.font; image = other.image;
-            Changed?.Invoke();
-        }
         internal void ApplyTo(Control c)
         {
             if (!foreColor.IsEmpty) c.ForeColor = foreColor;
@@ -67,8 +56,6 @@ namespace DevExpress.Utils
     }
 
     public class SerializableAppearanceObject : AppearanceObject { }
-
-    public class AppearanceObjectEx : AppearanceObject { }
 
     /// <summary>Appearances keyed by state, as a gallery item's caption has them.</summary>
     public class StateAppearances
@@ -88,24 +75,14 @@ namespace DevExpress.Utils
 
     public class KeyShortcut
     {
-        public static readonly KeyShortcut Empty = new KeyShortcut(Keys.None);
         public KeyShortcut(Keys key) { Key = key; }
         public Keys Key { get; }
-        public bool IsExist { get { return Key != Keys.None; } }
-        public override string ToString() { return Key == Keys.None ? string.Empty : new KeysConverter().ConvertToString(Key); }
     }
 
     /// <summary>A tool tip of title and text items; shown as the plain tool tip text.</summary>
     public class SuperToolTip
     {
         public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
-        public bool AllowHtmlText { get; set; }
-        public void Setup(SuperToolTipSetupArgs args)
-        {
-            Items.Clear();
-            if (!string.IsNullOrEmpty(args.Title.Text)) Items.Add(args.Title);
-            if (!string.IsNullOrEmpty(args.Contents.Text)) Items.Add(args.Contents);
-        }
         public override string ToString()
         {
             var parts = new List<string>();
@@ -113,27 +90,13 @@ namespace DevExpress.Utils
             return string.Join(Environment.NewLine, parts);
         }
     }
-    public class SuperToolTipSetupArgs
-    {
-        public ToolTipTitleItem Title { get; } = new ToolTipTitleItem();
-        public ToolTipItem Contents { get; } = new ToolTipItem();
-    }
     public class BaseToolTipItem { }
     public class ToolTipItem : BaseToolTipItem
     {
         public string Text { get; set; }
-        public Image Image { get; set; }
-        public int LeftIndent { get; set; }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool AllowHtmlText { get; set; }
     }
     public class ToolTipTitleItem : ToolTipItem { }
-    public class ToolTipSeparatorItem : BaseToolTipItem { }
-    public class ToolTipItemCollection : List<BaseToolTipItem>
-    {
-        public ToolTipItem Add(string text) { var i = new ToolTipItem { Text = text }; Add(i); return i; }
-        public void AddSeparator() { Add(new ToolTipSeparatorItem()); }
-    }
+    public class ToolTipItemCollection : List<BaseToolTipItem> { }
 
     /// <summary>Serialized image list data of a designer resource.</summary>
     [Serializable]
@@ -182,20 +145,17 @@ namespace DevExpress.Utils
         public IEnumerator GetEnumerator() { return owner.ImageList.Images.GetEnumerator(); }
     }
 
-    public class ToolTipController : Component
+}
+
+namespace DevExpress.Utils.Drawing { internal class Ns { } }
+
+namespace DevExpress.Utils.Design
+{
+    public static class DesignTimeTools
     {
-        public ToolTipController() { }
-        public ToolTipController(IContainer container) { container?.Add(this); }
-        public bool AllowHtmlText { get; set; }
+        public static bool IsDesignMode { get { return System.ComponentModel.LicenseManager.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime; } }
     }
 }
-
-namespace DevExpress.Utils.Drawing
-{
-    public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
-}
-
-namespace DevExpress.Utils.Design { internal class Ns { } }
 namespace DevExpress.Utils.Text
 {
     using DevExpress.Utils.Text.Internal;
@@ -271,15 +231,13 @@ namespace DevExpress.LookAndFeel
         string skinName = "DevExpress Style";
         LookAndFeelStyle style = LookAndFeelStyle.Skin;
         public UserLookAndFeel(object owner) { parent = owner == null ? null : Default; }
-        public bool UseDefaultLookAndFeel { get; set; } = true;
+        bool UseDefaultLookAndFeel { get { return true; } }
         public UserLookAndFeel ActiveLookAndFeel { get { return UseDefaultLookAndFeel && parent != null ? parent : this; } }
         public string SkinName { get { return skinName; } set { if (skinName != value) { skinName = value; OnStyleChanged(); } } }
         public string ActiveSkinName { get { return ActiveLookAndFeel.SkinName; } }
         public LookAndFeelStyle Style { get { return style; } set { if (style != value) { style = value; OnStyleChanged(); } } }
-        public bool UseWindowsXPTheme { get; set; }
         public event EventHandler StyleChanged;
         public void SetSkinStyle(string name) { style = LookAndFeelStyle.Skin; SkinName = name; }
-        public void SetDefaultStyle() { Style = LookAndFeelStyle.Skin; }
         void OnStyleChanged() { StyleChanged?.Invoke(this, EventArgs.Empty); }
     }
 }
@@ -290,19 +248,8 @@ namespace DevExpress.Skins
 
     public static class SkinManager
     {
-        public static bool FormSkinsEnabled { get; private set; }
-        public static void EnableFormSkins() { FormSkinsEnabled = true; }
+        public static void EnableFormSkins() { }
         public static void EnableMdiFormSkins() { }
-        public static SkinManager2 Default { get; } = new SkinManager2();
-    }
-    public class SkinManager2
-    {
-        public List<SkinContainer> Skins { get { return CommonSkins.GetSkins().ConvertAll(n => new SkinContainer(n)); } }
-    }
-    public class SkinContainer
-    {
-        public SkinContainer(string name) { SkinName = name; }
-        public string SkinName { get; }
     }
 
     public static class CommonColors
@@ -357,11 +304,7 @@ namespace DevExpress.UserSkins
     }
 }
 
-namespace DevExpress.Data
-{
-    public enum ColumnSortOrder { None, Ascending, Descending }
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
-}
+namespace DevExpress.Data { internal class Ns { } }
 
 namespace DevExpress.Data.Filtering { internal class Ns { } }
 
@@ -371,7 +314,5 @@ namespace DevExpress.Utils
     public class DXMouseEventArgs : MouseEventArgs
     {
         public DXMouseEventArgs(MouseButtons buttons, int clicks, int x, int y, int delta) : base(buttons, clicks, x, y, delta) { }
-        public bool Handled { get; set; }
-        public static DXMouseEventArgs GetMouseArgs(MouseEventArgs e) { return e as DXMouseEventArgs ?? new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta); }
     }
 }

@@ -164,7 +164,7 @@ namespace Zaltenor.Forms.Controls
 			Impl_AddSubfoldersToTree(parent, pst.FilePath, pst.FolderPath, ctrl, null);
 		}
 
-		private void Impl_AddSubfoldersToTree(TreeListNode parent, string pstFullPath, string pstPath, TreeControl ctrl, IMailReader reader)
+		private void Impl_AddSubfoldersToTree(TreeListNode parent, string pstFullPath, string pstPath, TreeControl ctrl, MailDex.Lib.Readers.IReader reader)
 		{
 			try
 			{

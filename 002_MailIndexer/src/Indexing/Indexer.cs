@@ -20,6 +20,7 @@ using MailDex.Lib.Readers;
 using MailDex.Lib.Util;
 using MailIndexer.Indexing.Resources;
 using MailIndexer.ProjectManagement;
+using MailIndexer.Search;
 using Lucene.Net.Index;
 using Lucene.Net.Documents;
 using Lucene.Net.Store;
@@ -121,7 +122,7 @@ namespace MailIndexer.Indexing
         /// <summary>
         /// File processing complete event handler
         /// </summary>
-        public event Action<object, Operation, Operation> IndexingComplete;
+        public event Action<object, Operation> IndexingComplete;
 
         /// <summary>
         /// Indexing operation started event handler
@@ -167,13 +168,12 @@ namespace MailIndexer.Indexing
         /// <param name="resource">Mail file resource to remove from index</param>
         public void RemoveFromIndex(FileResource resource)
         {
-            // When the resource is the one being processed, only the stop flag is raised and no
-            // Remove operation is queued. IndexMail stops between messages and sets
-            // _cancelCurrent, and Execute checks that flag once the queue is drained.
+            // When the resource is the one being processed, the stop flag is raised as well.
+            // IndexMail stops between messages and sets _cancelCurrent, Execute rolls the file's
+            // changes back, and the Remove operation queued below then deletes its documents.
             if (_currently_executing != null && resource == _currently_executing.Resource)
             {
                 _stopCurrent = true;
-                return;
             }
 
             // The Remove operation always goes to the end of the queue, behind any index or
@@ -236,6 +236,15 @@ namespace MailIndexer.Indexing
                 // methods, which are called from other threads, can see which resource is running.
                 _currently_executing = op;
                 Process(_currently_executing);
+
+                // A stopped or failed file leaves its changes for rollback. They are undone before
+                // the next operation, so that it neither commits them nor inherits the flag.
+                if (_indexWriter != null && _cancelCurrent)
+                {
+                    _indexWriter.Rollback();
+                    _indexWriter = null;
+                    _cancelCurrent = false;
+                }
             }
 
             // IndexMail commits and closes the writer after every file that indexes successfully.
@@ -573,9 +582,9 @@ namespace MailIndexer.Indexing
                 {
                     // A cached reader for the database is disposed before the project's index
                     // files are deleted.
-                    if (IndexReaderCache.Instance.DoesIndexReaderExistForFilePath(cancelOperation.Project.DatabaseLocation))
+                    if (SearcherCache.Instance().Contains(cancelOperation.Project.DatabaseLocation))
                     {
-                        IndexReaderCache.Instance.GetReader(cancelOperation.Project.DatabaseLocation).IndexReader.Dispose();
+                        SearcherCache.Instance().Get(cancelOperation.Project.DatabaseLocation).IndexReader.Dispose();
                     }
 
                     ProjectManager.Instance.DeleteProjectIndexFiles(cancelOperation.Project);
@@ -647,8 +656,9 @@ namespace MailIndexer.Indexing
                 {
                 } while (_queue.Count > 0 && !_queue.TryPeek(out nextOp));
 
-                // nextOp is the head of the queue, or null when the queue is empty.
-                IndexingComplete(this, op, nextOp);
+                // nextOp is the head of the queue, or null when the queue is empty; subscribers
+                // are told only of the completed operation.
+                IndexingComplete(this, op);
             }
         }
 

@@ -38,6 +38,11 @@ namespace MailIndexer.Indexing
         /// map.
         /// </summary>
         public static readonly string TYPE_MSG_VAL = "message";
+        /// <summary>
+        /// Names of the Project properties that lists of projects show and return.
+        /// </summary>
+        public static readonly string PROJECTNAME = nameof(ProjectManagement.Project.ProjectName);
+        public static readonly string PROJECTUID = nameof(ProjectManagement.Project.Uid);
     }
 
     public class AttachmentIndexingFields

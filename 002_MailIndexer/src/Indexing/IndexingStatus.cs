@@ -9,6 +9,7 @@ namespace MailIndexer.Indexing
 		Queued = 10,
 		Indexed = 1,
 		IndexingInProgress = 2,
+		INDEXING = IndexingInProgress,
 		IndexingError = 3,
 	}
 }

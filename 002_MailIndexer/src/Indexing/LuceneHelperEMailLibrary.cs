@@ -158,9 +158,10 @@ namespace MailIndexer.Indexing
             // its attachments and lets the delete find both.
             doc.Add(IndexingFieldsMap.CreateField(IndexingFields.FILEPATH, filePath.ToLower()));
 
-            doc.Add(IndexingFieldsMap.CreateField(MessageIndexingFields.ID, msg.EntryID));
             if (string.IsNullOrEmpty(msg.EntryID))
                 Console.WriteLine("EntryID NULL!");
+            else
+                doc.Add(IndexingFieldsMap.CreateField(MessageIndexingFields.ID, msg.EntryID));
 
             //---
             var field = new FieldType(TextField.TYPE_NOT_STORED)
@@ -453,9 +454,10 @@ namespace MailIndexer.Indexing
 
                         attDoc.Add(IndexingFieldsMap.CreateField(IndexingFields.TYPE, AttachmentIndexingFields.TYPE_ATT_VAL));
 
-                        attDoc.Add(IndexingFieldsMap.CreateField(AttachmentIndexingFields.ENTRYID, msg.EntryID));
                         if (string.IsNullOrWhiteSpace(msg.EntryID))
                             Console.WriteLine("EntryID NULL!");
+                        else
+                            attDoc.Add(IndexingFieldsMap.CreateField(AttachmentIndexingFields.ENTRYID, msg.EntryID));
 
                         // Content is lower-cased and added only when the extracted text is not
                         // blank.

@@ -91,6 +91,11 @@ namespace MailIndexer.ProjectManagement
         /// </summary>
         public MailFilesContainerStatus MailFilesContainerStatus => MailFilesContainerHelper.GetStatus(this);
 
+        /// <summary>
+        /// The same counts as statistics of the project, computed on every read.
+        /// </summary>
+        public ProjectStatus ProjectStatus => MailFilesContainerHelper.GetStatus(this).ToProjectStatus(new ProjectStatus());
+
         private string _projectName;
         /// <summary>
         /// Project name
@@ -254,7 +259,8 @@ namespace MailIndexer.ProjectManagement
 
         /// <summary>
         /// Restores the lock object and, for each top-level directory, its lock object and event
-        /// wiring; Projects calls this after loading and after adding a project.
+        /// wiring, and links each top-level resource's status to the project; Projects calls this
+        /// after loading and after adding a project.
         /// </summary>
         public void BindChangedEventRecursievly()
         {
@@ -273,6 +279,11 @@ namespace MailIndexer.ProjectManagement
                             DirectoryResource dir = res as DirectoryResource;
                             dir.InitLockObject();
                             dir.BindChangedEvent();
+                            dir.StatusChanged += Project_StatusChanged;
+                        }
+                        else
+                        {
+                            ( res as FileResource ).StatusChanged += Project_StatusChanged;
                         }
                     }
                 }

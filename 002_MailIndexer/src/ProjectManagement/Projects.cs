@@ -2,9 +2,9 @@
  * Holds the list of projects and stores it as XML in projects.xml, inside a folder built from the
  * user's application data folder, COMPANY_PART and PRODUCT_PART. Every change runs under one
  * static lock and sets Changed, which only Save clears, so callers decide when to write. Load
- * deserializes the file with DataContractSerializer, which restores only the data members and no
- * event subscriptions, so it rewires each project's status events and then sets a default for
- * IndexAttachments when the file predates that setting. Project status changes are passed on
+ * deserializes the file with DataContractSerializer, which fills the collection through Add, so
+ * each project's status events are wired there, and then sets a default for IndexAttachments
+ * when the file predates that setting. Project status changes are passed on
  * through ProjectStatusChanged, and resource removals through ProjectResourceRemoved.
  */
 using System.Collections;
@@ -32,6 +32,11 @@ namespace MailIndexer.ProjectManagement
     {
         public static string COMPANY_PART = "Zaltenor, LLC";
         public static string PRODUCT_PART = "MailIndexer";
+        /// <summary>
+        /// The folder, one path segment, under which the host keeps the projects' mail-flow
+        /// reports.
+        /// </summary>
+        public static string ProjectID = PRODUCT_PART;
 
         private static object locker = new object();
 
@@ -322,8 +327,8 @@ namespace MailIndexer.ProjectManagement
         }
 
         /// <summary>
-        /// Used only after Load; without it, status changes of loaded projects would not set
-        /// Changed or reach ProjectStatusChanged.
+        /// Binds the status events of every project again; Load no longer calls it, because the
+        /// serializer's calls to Add have bound them.
         /// </summary>
         private void bindChangedEvent()
         {
@@ -377,7 +382,8 @@ namespace MailIndexer.ProjectManagement
                 fs.Close();
             }
 
-            projectsHolder.bindChangedEvent();
+            // The serializer fills the collection through Add, which already wires each project's
+            // events, so they are not bound a second time here.
             projectsHolder.applyVersionChanges();
 
             return projectsHolder;

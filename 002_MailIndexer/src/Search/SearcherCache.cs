@@ -105,6 +105,8 @@ namespace MailIndexer.Search
                     {
                         _cache[reader].IndexReader.Dispose();
                     }
+                    // The closed searchers leave the cache, so the next Get opens a new one.
+                    _cache.Clear();
                 }
                 this._disposed = true;
             }

@@ -211,10 +211,10 @@ namespace MailIndexer.Search
 
         /// <summary>
         /// Combines the entries of one group, where each entry's LogicalOperator decides how it
-        /// joins the entry after it. An OR or AND_NOT entry opens a run in subGroup, and the next
-        /// entry joins that run as MUST after OR or MUST_NOT after AND_NOT. An AND entry that
+        /// joins the entry after it. An AND or AND_NOT entry opens a run in subGroup, and the next
+        /// entry joins that run as MUST after AND or MUST_NOT after AND_NOT. An OR entry that
         /// follows a run closes it, and the finished run becomes one SHOULD clause of all. Example:
-        /// A(OR), B(AND), C(AND) gives SHOULD(+A +B) and SHOULD(C); A(AND_NOT), B(AND) gives
+        /// A(AND), B(OR), C(OR) gives SHOULD(+A +B) and SHOULD(C); A(AND_NOT), B(OR) gives
         /// SHOULD(+A -B).
         /// </summary>
         private Query CreateGroupQuery(UI.Group group)
@@ -233,22 +233,22 @@ namespace MailIndexer.Search
                     // check if current entry is the last in group
                     var isLastInGroup = group.GroupsAndClauses.Count - 1 == group.GroupsAndClauses.IndexOf(clause);
 
-                    // OR and AND_NOT mark this entry as one that gets combined with the entry
+                    // AND and AND_NOT mark this entry as one that gets combined with the entry
                     // after it.
-                    if (clause.LogicalOperator == LogicalOperator.OR ||
+                    if (clause.LogicalOperator == LogicalOperator.AND ||
                         clause.LogicalOperator == LogicalOperator.AND_NOT)
                     {
                         // Continues an open run: the previous operator decides whether this entry
                         // is required or excluded within subGroup.
-                        if (prevLogOp == LogicalOperator.OR || prevLogOp == LogicalOperator.AND_NOT)
+                        if (prevLogOp == LogicalOperator.AND || prevLogOp == LogicalOperator.AND_NOT)
                         {
                             subGroup.Add(new BooleanClause(CreateQueryFromClause(clause),
-                                                          (prevLogOp == LogicalOperator.OR ? Occur.MUST : Occur.MUST_NOT)));
+                                                          (prevLogOp == LogicalOperator.AND ? Occur.MUST : Occur.MUST_NOT)));
 
                         }
                         else if (isLastInGroup)
                         {
-                            // A trailing OR or AND_NOT has nothing after it to pair with, so it
+                            // A trailing AND or AND_NOT has nothing after it to pair with, so it
                             // becomes a plain optional clause of all.
                             all.Add(new BooleanClause(CreateQueryFromClause(clause), Occur.SHOULD));
                         }
@@ -262,19 +262,19 @@ namespace MailIndexer.Search
                     }
                     else // first or and
                     {
-                        // An AND entry ends the run: it joins subGroup under the previous
+                        // An OR entry ends the run: it joins subGroup under the previous
                         // operator, and the whole run becomes one optional clause of all.
-                        if (prevLogOp == LogicalOperator.OR || prevLogOp == LogicalOperator.AND_NOT)
+                        if (prevLogOp == LogicalOperator.AND || prevLogOp == LogicalOperator.AND_NOT)
                         {
                             subGroup.Add(new BooleanClause(CreateQueryFromClause(clause),
-                                                          (prevLogOp == LogicalOperator.OR ? Occur.MUST : Occur.MUST_NOT)));
+                                                          (prevLogOp == LogicalOperator.AND ? Occur.MUST : Occur.MUST_NOT)));
 
                             all.Add(new BooleanClause(subGroup, Occur.SHOULD));
                             subGroup = null;
                         }
                         else
                         {
-                            // An AND entry that does not follow a run is simply one more optional
+                            // An OR entry that does not follow a run is simply one more optional
                             // clause of all.
                             all.Add(new BooleanClause(CreateQueryFromClause(clause), Occur.SHOULD));
                         }
@@ -293,13 +293,13 @@ namespace MailIndexer.Search
                         // check if current entry is the last in group
                         var isLastInGroup = group.GroupsAndClauses.Count - 1 == group.GroupsAndClauses.IndexOf(_group);
 
-                        if (_group.LogicalOperator == LogicalOperator.OR ||
+                        if (_group.LogicalOperator == LogicalOperator.AND ||
                             _group.LogicalOperator == LogicalOperator.AND_NOT)
                         {
-                            if (prevLogOp == LogicalOperator.OR || prevLogOp == LogicalOperator.AND_NOT)
+                            if (prevLogOp == LogicalOperator.AND || prevLogOp == LogicalOperator.AND_NOT)
                             {
                                 subGroup.Add(new BooleanClause(CreateGroupQuery(_group),
-                                                              (prevLogOp == LogicalOperator.OR ? Occur.MUST : Occur.MUST_NOT)));
+                                                              (prevLogOp == LogicalOperator.AND ? Occur.MUST : Occur.MUST_NOT)));
 
                             }
                             else if (isLastInGroup)
@@ -315,10 +315,10 @@ namespace MailIndexer.Search
                         }
                         else // first or and
                         {
-                            if (prevLogOp == LogicalOperator.OR || prevLogOp == LogicalOperator.AND_NOT)
+                            if (prevLogOp == LogicalOperator.AND || prevLogOp == LogicalOperator.AND_NOT)
                             {
                                 subGroup.Add(new BooleanClause(CreateGroupQuery(_group),
-                                                              (prevLogOp == LogicalOperator.OR ? Occur.MUST : Occur.MUST_NOT)));
+                                                              (prevLogOp == LogicalOperator.AND ? Occur.MUST : Occur.MUST_NOT)));
 
                                 all.Add(new BooleanClause(subGroup, Occur.SHOULD));
                                 subGroup = null;
@@ -356,7 +356,7 @@ namespace MailIndexer.Search
         private Query CreateQueryFromClause(UI.Clause clause)
         {
             Query q = null;
-            if (clause.ComparisonOperator == UI.ComparisonOperator.IS)
+            if (clause.ComparisonOperator == UI.ComparisonOperator.EQ)
             {
                 if (clause.Field == MessageIndexingFields.DELIVERYTIME || clause.Field == MessageIndexingFields.SUBMITTIME)
                 {

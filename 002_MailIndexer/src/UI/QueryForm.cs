@@ -27,7 +27,6 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using Zaltenor.Forms;
 using Zaltenor.Toys;
-using Zaltenor.Toys.Crypto;
 using log4net;
 using MailIndexer.Indexing;
 using MailIndexer.ProjectManagement;

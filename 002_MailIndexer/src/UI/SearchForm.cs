@@ -25,21 +25,17 @@ using DevExpress.XtraTreeList.Data;
 using System.IO;
 using MailIndexer.Indexing.Resources;
 using DevExpress.XtraTreeList.Nodes;
-using MailIndexer.Group;
 using DevExpress.XtraBars;
-using ExceptionHandling;
 using MailIndexer.Search;
 using DevExpress.Utils.Drawing;
 using System.Drawing.Design;
 using System.Drawing.Printing;
-using Zaltenor.Utility;
 using System.Configuration;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Controls;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 
-using Utilities.Encryption.Forms;
 
 namespace MailIndexer.UI
 {
@@ -303,7 +299,7 @@ namespace MailIndexer.UI
         }
     }
 
-    internal static class BarEditItemExtensions
+    internal static class BarEditItemHelper
     {
         /// <summary>
         /// Requires the item's editor to be a RepositoryItemComboBox; returns -1 when the current

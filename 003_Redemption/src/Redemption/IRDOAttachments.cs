@@ -1,5 +1,5 @@
 /*
- * Declares the attachment collection of a Redemption message as an embedded COM type, so only Add
+ * Declares the attachment collection of a Redemption message as a COM type, so only Add
  * and enumeration are callable through it.
  */
 namespace Redemption
@@ -13,7 +13,7 @@ namespace Redemption
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.CustomMarshalers;
 
-    [TypeIdentifier, ComImport, DefaultMember("_Item"), Guid("9ED8DA28-908D-4DA3-B7AC-8DF8587A9DD0")]
+    [ComImport, DefaultMember("_Item"), Guid("9ED8DA28-908D-4DA3-B7AC-8DF8587A9DD0")]
     public interface IRDOAttachments : IEnumerable
     {
         /// <summary>

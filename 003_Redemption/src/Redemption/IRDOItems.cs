@@ -1,5 +1,5 @@
 /*
- * Declares a Redemption item collection as an embedded COM type with only Add and enumeration.
+ * Declares a Redemption item collection as a COM type with only Add and enumeration.
  */
 namespace Redemption
 {
@@ -10,7 +10,7 @@ namespace Redemption
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.CustomMarshalers;
 
-    [TypeIdentifier, ComImport, DefaultMember("_Item"), Guid("F8408EB8-6B65-4704-810C-29795E67C0DD")]
+    [ComImport, DefaultMember("_Item"), Guid("F8408EB8-6B65-4704-810C-29795E67C0DD")]
     public interface IRDOItems : IEnumerable
     {
         /// <summary>

@@ -1,5 +1,5 @@
 /*
- * Declares the Redemption message interface as an embedded COM type: header and body text, import
+ * Declares the Redemption message interface as a COM type: header and body text, import
  * and save, reply and forward, recipients, sender, store and display. Each member is bound by its
  * dispatch id, so the ids decide which COM member is called, not the names or order here. Reply,
  * ReplyAll and Forward hand back other RDOMail objects, which can be edited through these same
@@ -12,7 +12,7 @@ namespace Redemption
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier, DefaultMember("Subject"), ComImport, Guid("D85047E0-7767-4D48-86B6-28BDB5728ABB")]
+    [DefaultMember("Subject"), ComImport, Guid("D85047E0-7767-4D48-86B6-28BDB5728ABB")]
     public interface IRDOMail : _MAPIProp
     {
         /// <summary>

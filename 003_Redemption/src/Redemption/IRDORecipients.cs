@@ -1,5 +1,5 @@
 /*
- * Declares the recipient collection of a Redemption message as an embedded COM type with
+ * Declares the recipient collection of a Redemption message as a COM type with
  * enumeration, AddEx and Clear.
  */
 namespace Redemption
@@ -12,7 +12,7 @@ namespace Redemption
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.CustomMarshalers;
 
-    [TypeIdentifier, ComImport, DefaultMember("_Item"), Guid("F17B2E04-2E64-4A50-86A3-BEC908D58097")]
+    [ComImport, DefaultMember("_Item"), Guid("F17B2E04-2E64-4A50-86A3-BEC908D58097")]
     public interface IRDORecipients : IEnumerable
     {
         /// <summary>

@@ -1,5 +1,5 @@
 /*
- * Declares the Redemption session as an embedded COM type: logging on and off, exchanging the raw
+ * Declares the Redemption session as a COM type: logging on and off, exchanging the raw
  * MAPI session, reaching default folders and accounts, and opening message files. Work happens
  * between Logon and Logoff, and LoggedOn reports which state the session is in.
  */
@@ -9,7 +9,7 @@ namespace Redemption
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier, ComImport, Guid("E54C5168-AA8C-405F-9C14-A4037302BD9D")]
+    [ComImport, Guid("E54C5168-AA8C-405F-9C14-A4037302BD9D")]
     public interface IRDOSession
     {
         [DispId(2)]

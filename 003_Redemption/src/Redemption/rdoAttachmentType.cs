@@ -5,7 +5,6 @@ namespace Redemption
 {
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier("2d5e2d34-bed5-4b9f-9793-a31e26e6806e", "Redemption.rdoAttachmentType")]
     public enum rdoAttachmentType
     {
         olByValue = 1,

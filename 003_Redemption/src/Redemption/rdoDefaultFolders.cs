@@ -7,7 +7,7 @@ namespace Redemption
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier("2d5e2d34-bed5-4b9f-9793-a31e26e6806e", "Redemption.rdoDefaultFolders"), Guid("0710311C-A3F3-4CF1-9407-87439D38C544")]
+    [Guid("0710311C-A3F3-4CF1-9407-87439D38C544")]
     public enum rdoDefaultFolders
     {
         /// <summary>

@@ -6,7 +6,7 @@ namespace Redemption
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier("2d5e2d34-bed5-4b9f-9793-a31e26e6806e", "Redemption.rdoSaveAsType"), Guid("CA23DA0B-87D1-4FEC-AA2D-A3B634E515E9")]
+    [Guid("CA23DA0B-87D1-4FEC-AA2D-A3B634E515E9")]
     public enum rdoSaveAsType
     {
         olDoc = 4,

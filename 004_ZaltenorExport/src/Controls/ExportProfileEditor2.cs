@@ -73,6 +73,7 @@ namespace Zaltenor.Export.Controls
             int row = table.RowCount++;
             table.Controls.Add(new Label { Text = string.IsNullOrEmpty(c) ? caption : c, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
             editor.Dock = DockStyle.Fill;
+            editor.Name = caption;
             table.Controls.Add(editor, 1, row);
         }
 

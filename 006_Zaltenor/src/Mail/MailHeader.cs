@@ -79,15 +79,15 @@ namespace Zaltenor.Mail
         public IDictionary<string, string> ExtraProperties { get { return _extraProperties; } }
 
         /// <summary>
-        /// A mail inside a container is saved as a file of its own, named after its subject in the
-        /// format Helper.GetFormatForSaving gives.
+        /// A mail file keeps its name; a mail inside a container is saved as a file of its own,
+        /// named after its subject in the format Helper.GetFormatForSaving gives.
         /// </summary>
         public override string FileNameForSaving
         {
             get
             {
                 MailFileFormat saveAs = Helper.GetFormatForSaving(SourceFormat);
-                if (saveAs == SourceFormat && EntryId == null)
+                if (saveAs == SourceFormat && !Helper.IsMailContainer(Filename))
                     return base.FileNameForSaving;
                 string name = string.IsNullOrWhiteSpace(Subject) ? "message" : Subject.Trim();
                 foreach (char c in Path.GetInvalidFileNameChars())

@@ -29,10 +29,25 @@ namespace Zaltenor.Toys
 
         public static string DateFormat { get; set; } = "g";
 
+        private static bool _initialized;
+
+        /// <summary>
+        /// Sets the mode and, once, routes the errors that reach the UI thread's message loop to
+        /// the crash report (NotifyBox.ShowCritical).
+        /// </summary>
         public static void Init(bool consoleMode)
         {
             ConsoleMode = consoleMode;
             DesignMode = false;
+            if (!_initialized)
+            {
+                _initialized = true;
+                Application.ThreadException += (sender, e) =>
+                {
+                    Tracer.TraceException(e.Exception, ErrorLevel.Severe);
+                    NotifyBox.ShowCritical(e.Exception.Message, e.Exception.ToString());
+                };
+            }
         }
 
         /// <summary>Lets the UI thread process its pending messages.</summary>

@@ -1,12 +1,14 @@
 /*
- * Zaltenor.Toys.FileAssociation: which program opens a file type, read and written in the
- * current user's registry classes (HKCU\Software\Classes\<.ext> -> ProgID -> shell\open\command).
+ * Zaltenor.Toys file associations: which program opens a file type or protocol (AssociationQuery),
+ * read and set (FileAssociation.AssociationManager) in the user's registry classes (HKCU\Software\Classes\<.ext> -> ProgID -> shell\open\command).
  */
 using System;
 using Microsoft.Win32;
 
-namespace Zaltenor.Toys.FileAssociation
+namespace Zaltenor.Toys
 {
+    using Zaltenor.Toys.FileAssociation;
+
     [Flags]
     public enum AssociationFlags
     {
@@ -49,7 +51,10 @@ namespace Zaltenor.Toys.FileAssociation
             }
         }
     }
+}
 
+namespace Zaltenor.Toys.FileAssociation
+{
     public class AssociationManager
     {
         private const string ClassesKey = @"Software\Classes\";

@@ -168,3 +168,31 @@ namespace Zaltenor.Toys
         void Stop();
     }
 }
+
+namespace Zaltenor.Toys
+{
+    /// <summary>List clean-ups before a list of mails is handed to a job.</summary>
+    public static class ListUtility
+    {
+        /// <summary>Drops null entries and later repeats of an entry, keeping the order.</summary>
+        public static void Normalize<T>(ref List<T> list) where T : class
+        {
+            if (list == null)
+                return;
+            var seen = new HashSet<T>();
+            var result = new List<T>(list.Count);
+            foreach (T item in list)
+                if (item != null && seen.Add(item))
+                    result.Add(item);
+            list = result;
+        }
+
+        /// <summary>A new list of the mails in their current order, without null entries.</summary>
+        public static void ReindexMailFix(ref List<IMailItem> items)
+        {
+            if (items == null)
+                return;
+            items = items.Where(i => i != null).ToList();
+        }
+    }
+}

@@ -11,5 +11,9 @@ namespace Zaltenor.Toys
         public static string Warning = "Warning";
         public static string Information = "Information";
         public static string Question = "Question";
+        public static string Ok = "Ok";
+        public static string Apply = "Apply";
+        public static string Close = "Close";
+        public static string ShortMilliseconds = "ShortMilliseconds";
     }
 }

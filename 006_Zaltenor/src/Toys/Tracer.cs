@@ -95,6 +95,8 @@ namespace Zaltenor.Toys
         public void Info(string text) { Tracer.TraceLine(_name + ": " + text); LogInformationEvent?.Invoke(text); }
         public void Warning(string text) { Tracer.TraceLine(_name + ": " + text); LogWarningEvent?.Invoke(text); }
         public void Error(string text) { Tracer.TraceLine(_name + ": " + text); LogErrorEvent?.Invoke(text); }
+        public void Warning(string text, Exception ex) { Warning(text + ": " + ex.Message); Tracer.TraceException(ex, _name, ErrorLevel.Warning); }
+        public void Error(string text, Exception ex) { Error(text + ": " + ex.Message); Tracer.TraceException(ex, _name, ErrorLevel.Error); }
 
         public void Dispose()
         {

@@ -184,7 +184,7 @@ namespace Catalog
 
         /// <summary>
         /// Shares ReadTable's node lookup and Kind check, then gives the reader the root entry,
-        /// _pST.b(), _pST.a as the block fetcher, and ownerBlockId.
+        /// _pST.GetBlockSize(), _pST.ReadBlockChain as the block fetcher, and ownerBlockId.
         /// </summary>
         internal IEnumerable<TObject> ReadContents<TObject>(AttachDataObject node, byte[] ownerBlockId) where TObject : MessagingObject, new()
         {

@@ -17,6 +17,7 @@ using Zaltenor.MV;
 using Zaltenor.MV.Detail;
 using Zaltenor.MV.Mail;
 using Zaltenor.Export.Exporters;
+using Localizer = Zaltenor.MV.Localizer;
 
 namespace Licensing
 {
@@ -29,6 +30,17 @@ namespace Licensing
 		{
 			// Adding to the container ties the report's disposal to the owner's.
 			container.Add(this);
+			InitializeComponent();
+		}
+
+		///////////////////////////////////////////////////////////////////////////
+		/// <summary>
+		/// A report whose mail headers are written with the given date format (the format that
+		/// MailHTMLHeader.Save takes).
+		/// </summary>
+		internal MailPrintReport(string headerFolder)
+		{
+			this.headerFolder = headerFolder;
 			InitializeComponent();
 		}
 

@@ -29,6 +29,14 @@ namespace Licensing
         public object State { get; set; }
 
         /// <summary>
+        /// The item (project, resource or mail folder) that the running search goes through.
+        /// </summary>
+        internal object GetResource()
+        {
+            return State;
+        }
+
+        /// <summary>
         /// A negative limit means no limit; ReadMessages treats zero as no limit too.
         /// </summary>
         internal async Task SearchAsync(object item, bool recursive, int limit, int batchSize, IProgress<ErrorReport> progress, int delay, CancellationToken cancellationToken)

@@ -38,7 +38,7 @@ namespace MailViewer {
 
     private bool _excludeCui;
 
-    public Action completedCallback;
+    public System.Action completedCallback;
 
     public ExportJob(ExportProfile profile, List<MailHeader> mails) {
       this._header_list = mails;
@@ -73,9 +73,8 @@ namespace MailViewer {
       try {
         MailCollection mailCollection = new MailCollection();
         mailCollection.AddRange(this._header_list);
-        // The returned count is not used; success is only whether DoExport returned without
-        // throwing.
-        int ret_i = this._exportManager.DoExport(
+        // Success is only whether DoExport returned without throwing.
+        this._exportManager.DoExport(
           mailCollection,
           this._profile);
         flag = true;

@@ -35,6 +35,8 @@ using Zaltenor.MV.Detail;
 using App.FolderJobs;
 using App.Localization;
 using Licensing;
+using Action = System.Action;
+using LicenseManager = Licensing.LicenseManager;
 using AppContext = Zaltenor.MV.AppContext;
 using Localizer = Zaltenor.MV.Localizer;
 
@@ -503,7 +505,7 @@ namespace MailViewer
       }
     }
 
-    private ProgressForm ShowProgressForm(string caption, Action toRun)
+    private ProgressForm ShowProgressForm(string caption, System.Action toRun)
     {
       // Any earlier progress dialog is hidden and disposed first; only one is kept in
       // progressDialog.

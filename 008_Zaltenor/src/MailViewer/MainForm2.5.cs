@@ -11,6 +11,7 @@ namespace MailViewer
     using Zaltenor.MV;
     using Zaltenor.MV.Actions;
     using Zaltenor.MV.Interfaces;
+    using Zaltenor.MV.Jobs;
     using Zaltenor.MV.Mail;
     using Zaltenor.MV.Ribbon;
     using Zaltenor.Toys;
@@ -19,6 +20,7 @@ namespace MailViewer
     using System.Threading;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using Localizer = Zaltenor.MV.Localizer;
 
     internal partial class MainForm2 : RibbonBaseForm, IViewerStatus, IViewer, IAppModule
     {
@@ -334,30 +336,30 @@ namespace MailViewer
         private void DisplayResults(ProgressReport report, IMailTable table, bool isSearch)
         {
             table.Begin();
-            table.Add(report.Headers().ToArray());
+            table.Add(report.Headers.ToArray());
             table.Commit();
 
             var limit = Zaltenor.MV.AppContext.Settings.DisplayResultsLimit;
             // The count shown is capped by the display limit. With limit 1000 and 2500 processed,
             // the status shows 1000 of the total.
-            long shown = limit < report.Processed() ? limit : report.Processed();
-            this.SetProgressStatus(shown, report.Total());
+            long shown = limit < report.Processed ? limit : report.Processed;
+            this.SetProgressStatus(shown, report.Total);
 
             ResultsDisplayMode mode;
             if (isSearch)
             {
                 // The "Limited" modes are used only when more were processed than the limit
                 // allows. Reaching the limit exactly still counts as unlimited here.
-                mode = limit < report.Processed() ? ResultsDisplayMode.ResultsLimited : ResultsDisplayMode.Results;
+                mode = limit < report.Processed ? ResultsDisplayMode.ResultsLimited : ResultsDisplayMode.Results;
             }
             else
             {
-                mode = limit < report.Processed() ? ResultsDisplayMode.AllLimited : ResultsDisplayMode.All;
+                mode = limit < report.Processed ? ResultsDisplayMode.AllLimited : ResultsDisplayMode.All;
             }
 
             this.GetMailRibbon().SetDisplayMode(mode);
             // Processed is narrowed to int for the ribbon.
-            this.GetMailRibbon().Total = (int)report.Processed();
+            this.GetMailRibbon().Total = (int)report.Processed;
             this.GetMailRibbon().UpdateStatusMessage();
         }
 
@@ -645,9 +647,9 @@ namespace MailViewer
         /// </summary>
         private void OnSearchCompleted(ErrorReport report)
         {
-            if (report.Error() != null)
+            if (report.Error != null)
             {
-                MessageBox.Show(this, StringTable.GetText1864() + report.Note() + StringTable.GetText1865() + report.Error().Message, StringTable.GetText49(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, StringTable.GetText1864() + report.Note + StringTable.GetText1865() + report.Error.Message, StringTable.GetText49(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
@@ -663,7 +665,7 @@ namespace MailViewer
         /// </summary>
         private void HandleSearchResult(FlagReport report)
         {
-            if (report.Flag())
+            if (report.Flag)
             {
                 this.ResetResultStatus();
                 return;
@@ -671,10 +673,10 @@ namespace MailViewer
 
             this.DisplayResults(report, this.MailList, true);
 
-            if (report.IsFinal())
+            if (report.IsFinal)
             {
                 this.ShowResultsTab(this, new EventArgs());
-                this.SearchOutcomeAcknowledged(this, new SearchOutcomeAcknowledgedEventArgs() { QueryIndexedResultData = new QueryIndexedResultData() { Count = report.Processed() } });
+                this.SearchOutcomeAcknowledged(this, new SearchOutcomeAcknowledgedEventArgs() { QueryIndexedResultData = new QueryIndexedResultData() { Count = report.Processed } });
             }
         }
 
@@ -684,7 +686,7 @@ namespace MailViewer
         /// </summary>
         private void HandleSearchResultOnUi(FlagReport report)
         {
-            if (report.Flag())
+            if (report.Flag)
             {
                 this.ResetResultStatus();
                 return;
@@ -692,7 +694,7 @@ namespace MailViewer
 
             this.DisplayResults(report, this.MailList, true);
 
-            if (report.IsFinal())
+            if (report.IsFinal)
             {
                 Action<object, EventArgs> showResults = new Action<object, EventArgs>(this.ShowResultsTab);
                 if (this.InvokeRequired)
@@ -706,7 +708,7 @@ namespace MailViewer
 
                 // Runs right after the post, so the counts may update before the results tab is
                 // shown.
-                this.SearchOutcomeAcknowledged(this, new SearchOutcomeAcknowledgedEventArgs() { QueryIndexedResultData = new QueryIndexedResultData() { Count = report.Processed() } });
+                this.SearchOutcomeAcknowledged(this, new SearchOutcomeAcknowledgedEventArgs() { QueryIndexedResultData = new QueryIndexedResultData() { Count = report.Processed } });
             }
         }
     }

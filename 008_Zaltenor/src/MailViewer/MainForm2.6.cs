@@ -13,6 +13,7 @@ using Zaltenor.MV.Interfaces;
 using Zaltenor.Toys;
 using Licensing;
 using MailIndexer.UI;
+using Localizer = Zaltenor.MV.Localizer;
 
 namespace MailViewer
 {

@@ -14,7 +14,6 @@ using Zaltenor.MV.Actions;
 using Zaltenor.MV.Jobs;
 using Zaltenor.MV;
 using AppContext = Zaltenor.MV.AppContext;
-using Zaltenor.MV.Drawing;
 
 
 using System.IO;
@@ -23,7 +22,6 @@ using System.Drawing.Drawing2D;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.Data.Filtering;
-using Zaltenor.MV.Security;
 using DevExpress.XtraBars.ToolbarForm;
 using DevExpress.XtraTab;
 using Zaltenor.MV.Ribbon;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using Zaltenor.MV;
+using AppContext = Zaltenor.MV.AppContext;
 using Zaltenor.Toys;
 
 namespace MailViewer

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Zaltenor.MV;
+using AppContext = Zaltenor.MV.AppContext;
 
 namespace MailViewer.Tests.Start
 {
@@ -80,17 +80,27 @@ namespace MailViewer.Tests.Start
         private readonly Timer timer;
         internal readonly List<string> Seen = new List<string>();
 
-        internal DialogAnswerer(DialogResult answer)
+        /// <param name="answer">the result given to each modal window</param>
+        /// <param name="closeMainWindow">whether a shown main window (MainForm2) is closed too, once a
+        /// modal window was answered (or after ten seconds)</param>
+        internal DialogAnswerer(DialogResult answer, bool closeMainWindow = false)
         {
+            int ticks = 0;
             timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
+                ticks++;
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (form.Modal && form.Visible)
                     {
                         Seen.Add(TextOf(form));
                         form.DialogResult = answer;
+                    }
+                    else if (closeMainWindow && (Seen.Count > 0 || ticks > 100) && form.Visible && form.GetType().Name == "MainForm2")
+                    {
+                        Seen.Add(TextOf(form));
+                        form.Close();
                     }
                 }
             };

@@ -117,7 +117,7 @@ namespace MailIndexer.Indexing.Resources
                     // "errors". The result is appended to the Localizer.Emails___0_duration_1
                     // format, whose {0} and {1} the outer string.Format fills with TotalItems and
                     // IndexingDuration.
-                    return string.Format($"{Localizer.Emails___0_duration_1}{string.Format($"; {Localizer.Errors}: <a href=\"errors\">{{0}}</href>", Errors?.Count)}", TotalItems, IndexingDuration);
+                    return string.Format($"{Localizer.Emails___0_duration_1}{string.Format($"; {Localizer.Errors}: <a href=\"errors\">{{0}}</a>", Errors?.Count)}", TotalItems, IndexingDuration);
                 }   
                 else if (Status == IndexingStatus.Indexed)
                 {

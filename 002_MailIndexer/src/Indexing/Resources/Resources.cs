@@ -71,6 +71,20 @@ namespace MailIndexer.Indexing.Resources
         public int QueuedFilesCount { get; set; }
         public int InErrorFilesCount { get; set; }
         public bool IndexingInProgress { get; set; }
+
+        /// <summary>
+        /// Copies the counts into the statistics object that the host reads and returns it.
+        /// </summary>
+        public T ToProjectStatus<T>(T status) where T : ProjectStatus
+        {
+            status.TotalCount = FilesCount;
+            status.IndexedCount = IndexedFilesCount;
+            status.InError = InErrorFilesCount;
+            status.IndexingInProgress = IndexingInProgress;
+            status.IndexedMailCount = IndexedEmailMessagesCount;
+            return status;
+        }
+
         /// <summary>
         /// Fills five placeholders in order: files count, indexed count, in-progress flag, queued
         /// count and error count; the message counts are not shown.
@@ -321,8 +335,7 @@ namespace MailIndexer.Indexing.Resources
         /// </summary>
         internal void InitLockObject()
         {
-            // Creates locks for this node and its direct child directories only; deeper levels
-            // need their own call.
+            // Creates locks for this node and, recursively, for every directory below it.
             if (lobj == null)
                 lobj = new object();
 
@@ -333,8 +346,7 @@ namespace MailIndexer.Indexing.Resources
             {
                 if (res.IsDirectory)
                 {
-                    if ((res as DirectoryResource).lobj == null)
-                        (res as DirectoryResource).lobj = new object();
+                    (res as DirectoryResource).InitLockObject();
                 }
             }
         }
@@ -391,23 +403,22 @@ namespace MailIndexer.Indexing.Resources
                 subDirRes.Parent = dres;
                 // Example: path C:\Mail and subfolder C:\Mail\Archive give the name "Archive".
                 subDirRes.Name = subDirRes.Path.Replace(path, string.Empty).Trim('\\');
-                // Links the child's status changes to this node, so changes reach the root of the
-                // tree.
-                subDirRes.StatusChanged += new EventHandler(dres.SubDirRes_StatusChanged);
+                // AddSubItem links the child's status changes to this node, so changes reach the
+                // root of the tree.
                 dres.AddSubItem(subDirRes);
             }
 
             foreach (System.IO.FileInfo file in files)
             {
 
-                // Each non-empty file gets its parent, a name relative to this folder and a status
-                // link to this node.
+                // Each non-empty file gets its parent and a name relative to this folder, and is
+                // added to this node, which links its status to this node.
                 if (file.Length > 0)
                 {
                     FileResource fileRes = FileResource.FromPath(file.FullName, project);
                     fileRes.Parent = dres;
                     fileRes.Name = fileRes.Path.Replace(path, string.Empty).Trim('\\');
-                    fileRes.StatusChanged += new EventHandler(dres.SubFileRes_StatusChanged);
+                    dres.AddSubItem(fileRes);
                 }
             }
 
@@ -560,8 +571,8 @@ namespace MailIndexer.Indexing.Resources
         }
 
         /// <summary>
-        /// Rebinds status events for direct children after deserialization; each call adds another
-        /// subscription, so calling it twice makes events fire twice.
+        /// Rebinds status events for the children after deserialization, and recursively below
+        /// them; each call adds another subscription, so calling it twice makes events fire twice.
         /// </summary>
         public void BindChangedEvent()
         {
@@ -574,6 +585,7 @@ namespace MailIndexer.Indexing.Resources
                     if (res.IsDirectory)
                     {
                         (res as DirectoryResource).StatusChanged += new EventHandler(SubDirRes_StatusChanged);
+                        (res as DirectoryResource).BindChangedEvent();
                     }
                     else
                     {
@@ -604,6 +616,11 @@ namespace MailIndexer.Indexing.Resources
                 return MailFilesContainerHelper.GetStatus(this);
             }
         }
+
+        /// <summary>
+        /// The same counts as statistics of the directory, computed on every read.
+        /// </summary>
+        public DirectoryStatus DirectoryStatus => MailFilesContainerHelper.GetStatus(this).ToProjectStatus(new DirectoryStatus());
 
         /// <summary>
         /// Collects the files at this level first, then each subfolder's files depth-first; for

@@ -14,6 +14,7 @@ using System.Reflection;
 using Zaltenor.Mail;
 using Zaltenor.MailDex;
 using Zaltenor.Toys;
+using Zaltenor.MV.Actions;
 using MailDex.Lib.License;
 
 namespace Zaltenor.EmailSender

@@ -50,7 +50,7 @@ namespace Zaltenor.MV.Mail
 
             // When the underlying message is flagged with errors, this text replaces whatever body
             // was built above. The as-cast expects Header.Tag to hold a MailDex Message.
-            if ((mail.Header.Tag as MailDex.Lib.Messaging.Message).HasErrors)
+            if ((mail.Header.Tag as global::MailDex.Lib.Messaging.Message).HasErrors)
             {
                 body = "Error parsing message body.";
             }
@@ -156,16 +156,16 @@ namespace Zaltenor.MV.Mail
         }
 
         /// <summary>
-        /// Only the first match of each tag is used, and the patterns are case-sensitive, so
-        /// uppercase tags are not matched. The closing body tag is searched after the earlier
+        /// Only the first match of each tag is used, in any letter case (a header or bodyx tag is
+        /// not taken for head or body). The closing body tag is searched after the earlier
         /// inserts, so its index already accounts for them. Without a closing body tag, the wrapper
         /// div opened after the body tag is left unclosed.
         /// </summary>
         private static string reformatHTMLDocument(string htmlDocument)
         {
-            Regex bodyreg = new Regex("\\<body[^>]*>");
-            Regex headreg = new Regex("\\<head[^>]*>");
-            Regex bodyEndReg = new Regex("\\</body>");
+            Regex bodyreg = new Regex("\\<body(\\s[^>]*)?>", RegexOptions.IgnoreCase);
+            Regex headreg = new Regex("\\<head(\\s[^>]*)?>", RegexOptions.IgnoreCase);
+            Regex bodyEndReg = new Regex("\\</body>", RegexOptions.IgnoreCase);
 
             string mailScript = getTemplatePart("Zaltenor.Mail.Resources.HTMLTemplates.MailScript.html");
             string mailHeader = getTemplatePart("Zaltenor.Mail.Resources.HTMLTemplates.MailHeader.html");

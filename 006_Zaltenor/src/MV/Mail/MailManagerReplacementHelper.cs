@@ -45,7 +45,7 @@ namespace Zaltenor.MV.Mail
             // input is read.
             if (_busy)
             {
-                throw new WarningException(Localizer.MailManager_WarningBusy);
+                throw new WarningException(Zaltenor.Mail.Localizer.MailManager_WarningBusy);
             }
 
             _busy = true;
@@ -81,7 +81,7 @@ namespace Zaltenor.MV.Mail
             // Same guard and reset as the MailLink overload.
             if (_busy)
             {
-                throw new WarningException(Localizer.MailManager_WarningBusy);
+                throw new WarningException(Zaltenor.Mail.Localizer.MailManager_WarningBusy);
             }
 
             _busy = true;
@@ -131,15 +131,14 @@ namespace Zaltenor.MV.Mail
             {
                 var filePathAndFolderPath = MVCOMPathToFilePathAndMailFolderPath(path.Path);
 
-                // Paths that carry entry identifiers read just those messages and tag each header
-                // with the full original path. Otherwise every message in the resolved folder is
-                // read, and each header carries only the file path.
+                // Paths that carry entry identifiers read just those messages; otherwise every
+                // message in the resolved folder is read. Each header carries the file path.
                 if (path.Entries != null && path.Entries.GetLength(0) > 0)
                 {
                     foreach (var entry in path.Entries)
                     {
                         var msg = MailReaderManager.Instance.ReadMessage(filePathAndFolderPath.Item1, entry);
-                        to.Add(MessageToMailHeader.Wrap(msg, path.Path));
+                        to.Add(MessageToMailHeader.Wrap(msg, filePathAndFolderPath.Item1));
                         messagesExtracted++;
                     }
                 }

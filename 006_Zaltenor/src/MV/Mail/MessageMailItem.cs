@@ -28,7 +28,7 @@ namespace Zaltenor.MV.Mail
     {
         #region Fields
         private MailHeader _header;
-        private MailDex.Lib.Messaging.Message _msg;
+        private global::MailDex.Lib.Messaging.Message _msg;
         /// <summary>
         /// Cache for BodyAsPlainText, filled on first read.
         /// </summary>
@@ -42,14 +42,14 @@ namespace Zaltenor.MV.Mail
         public MessageMailItem(MailHeader header)
         {
             _header = header;
-            _msg = header.Tag as MailDex.Lib.Messaging.Message;
+            _msg = header.Tag as global::MailDex.Lib.Messaging.Message;
         }
 
         /// <summary>
         /// The header is built by MessageToMailHeader.Wrap, so filePath's extension must name a
         /// MailFileFormat member.
         /// </summary>
-        public MessageMailItem(MailDex.Lib.Messaging.Message msg, string filePath)
+        public MessageMailItem(global::MailDex.Lib.Messaging.Message msg, string filePath)
         {
             _header = MessageToMailHeader.Wrap(msg, filePath);
             _msg = msg;
@@ -112,7 +112,7 @@ namespace Zaltenor.MV.Mail
             }
         }
 
-        private static string MessageBodyToPlainText(MailDex.Lib.Messaging.Message msg)
+        private static string MessageBodyToPlainText(global::MailDex.Lib.Messaging.Message msg)
         {
             // An unspecified format counts as HTML only when an HTML document exists. Otherwise it
             // falls through to the plain Body, with null becoming an empty string.
@@ -180,8 +180,8 @@ namespace Zaltenor.MV.Mail
         /// <summary>
         /// Returns null rather than an empty array when the message has no top-level properties,
         /// even if named properties, recipients or attachments exist. Null-valued entries are
-        /// skipped. Rows come in this order: message properties, named properties, then Recipients,
-        /// BCC, CC and attachments.
+        /// skipped. Rows come in this order: message properties, named properties, then recipients
+        /// and attachments.
         /// </summary>
         public Zaltenor.Mail.MailProperty[] Properties
         {
@@ -238,18 +238,9 @@ namespace Zaltenor.MV.Mail
 
                 if (_msg.Recipients != null)
                 {
-                    // Each collection restarts its numbering at zero, so the first entries of
-                    // Recipients, BCC and CC all get parent id 0x0C000000.
+                    // Recipients already holds the CC and BCC entries, so it is listed alone and
+                    // each recipient gets its own parent id.
                     processChildProperties(_msg.Recipients, 0x0C000000, "Recipient", ref properties);
-                }
-                if (_msg.BCC != null)
-                {
-                    processChildProperties(_msg.BCC, 0x0C000000, "Recipient", ref properties);
-                }
-
-                if (_msg.CC != null)
-                {
-                    processChildProperties(_msg.CC, 0x0C000000, "Recipient", ref properties);
                 }
 
                 if (_msg.Attachments != null)
@@ -539,10 +530,11 @@ namespace Zaltenor.MV.Mail
             mimeMsg = new MimeMessage();
 
             mimeMsg.Subject = _msg.Subject ?? string.Empty;
-            // A delivery time of DateTime.MinValue counts as missing and leaves ReceivedDate
-            // unset.
+            // A delivery time of DateTime.MinValue counts as missing and adds no Received
+            // header.
             mimeMsg.Date = _msg.SubmittedTime;
-            mimeMsg.ReceivedDate = _msg.DeliveryTime != DateTime.MinValue ? (DateTime?)_msg.DeliveryTime : null;
+            if (_msg.DeliveryTime != DateTime.MinValue)
+                mimeMsg.Headers.Add(HeaderId.Received, "; " + MimeKit.Utils.DateUtils.FormatDate(_msg.DeliveryTime));
 
             // Non-SMTP senders use the stored SMTP address, while SMTP senders use the stored
             // address. A null address becomes empty, and spaces become underscores, so "a b" turns
@@ -630,9 +622,9 @@ namespace Zaltenor.MV.Mail
             return mimeMsg;
         }
 
-        private void addRecipientsToMIMEMsg(MimeMessage target, List<MailDex.Lib.Messaging.Recipient> rcpts)
+        private void addRecipientsToMIMEMsg(MimeMessage target, List<global::MailDex.Lib.Messaging.Recipient> rcpts)
         {
-            foreach (MailDex.Lib.Messaging.Recipient r in rcpts)
+            foreach (global::MailDex.Lib.Messaging.Recipient r in rcpts)
             {
                 // SMTP recipients use EmailAddress. Other types use SmtpAddress, falling back to
                 // EmailAddress when that is null.
@@ -655,15 +647,15 @@ namespace Zaltenor.MV.Mail
                 }
 
                 // Recipient types other than To, Cc and Bcc are not added.
-                if (r.RecipientType == MailDex.Lib.PST.Messaging.RecipientType.mapiTo)
+                if (r.RecipientType == global::MailDex.Lib.PST.Messaging.RecipientType.mapiTo)
                 {
                     target.To.Add(ia);
                 }
-                else if (r.RecipientType == MailDex.Lib.PST.Messaging.RecipientType.mapiCc)
+                else if (r.RecipientType == global::MailDex.Lib.PST.Messaging.RecipientType.mapiCc)
                 {
                     target.Cc.Add(ia);
                 }
-                else if (r.RecipientType == MailDex.Lib.PST.Messaging.RecipientType.mapiBcc)
+                else if (r.RecipientType == global::MailDex.Lib.PST.Messaging.RecipientType.mapiBcc)
                 {
                     target.Bcc.Add(ia);
                 }

@@ -14,7 +14,7 @@ namespace Zaltenor.MV.Mail
 {
     public static class MessageToMailHeader
     {
-        public static MailHeader Wrap(MailDex.Lib.Messaging.Message msg, string filePath)
+        public static MailHeader Wrap(global::MailDex.Lib.Messaging.Message msg, string filePath)
         {
             // From is null only when both the sender name and the SMTP address are empty;
             // otherwise it is typed SMTP even if one part is missing. msg.Folder is read
@@ -42,7 +42,7 @@ namespace Zaltenor.MV.Mail
             if (msg.To != null && msg.To.Count > 0)
             {
                 MailAddresses mailAddresses = new MailAddresses();
-                foreach (MailDex.Lib.Messaging.Recipient r in msg.To)
+                foreach (global::MailDex.Lib.Messaging.Recipient r in msg.To)
                 {
                     mailAddresses.Add(new MailAddress(
                         r.DisplayName,
@@ -56,7 +56,7 @@ namespace Zaltenor.MV.Mail
             if (msg.CC != null && msg.CC.Count > 0)
             {
                 MailAddresses mailAddresses = new MailAddresses();
-                foreach (MailDex.Lib.Messaging.Recipient r in msg.CC)
+                foreach (global::MailDex.Lib.Messaging.Recipient r in msg.CC)
                 {
                     mailAddresses.Add(new MailAddress(
                         r.DisplayName,
@@ -70,7 +70,7 @@ namespace Zaltenor.MV.Mail
             if (msg.BCC != null && msg.BCC.Count > 0)
             {
                 MailAddresses mailAddresses = new MailAddresses();
-                foreach (MailDex.Lib.Messaging.Recipient r in msg.BCC)
+                foreach (global::MailDex.Lib.Messaging.Recipient r in msg.BCC)
                 {
                     mailAddresses.Add(new MailAddress(
                         r.DisplayName,

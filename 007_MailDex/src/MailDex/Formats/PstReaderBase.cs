@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using NodeId = Interop.AttachDataObject;
+using NodeRecord = PropertyMapping.NodeRecord;
 
 namespace MailDex.Formats
 {
@@ -172,7 +174,7 @@ namespace MailDex.Formats
             NodeEntry entry;
             uint parentId;
 
-            NodeHeader header = blockResolver.GetNode(msg.GetEntryKey(), out entry, out parentId);
+            NodeHeader header = blockResolver.GetNode(((MailDex.Lib.PST.Messaging.MessagingObject)msg).GetEntryKey(), out entry, out parentId);
 
             if (header == null)
             {
@@ -241,7 +243,7 @@ namespace MailDex.Formats
             if (item.GetParentObject() == null)
             {
                 NodeId folderId = new NodeId(parentId);
-                item.SetParentEntryId(EntryIdHelper.CreateEntryId(messageStore.GetEntryIdBytes(), folderId));
+                item.SetParentEntryId(d.A(messageStore.GetEntryIdBytes(), folderId));
                 item.SetParentObject(ReadFolder(folderId, false));
             }
         }
@@ -356,7 +358,7 @@ namespace MailDex.Formats
 
                     // Make sure that all the attachments have valid methods and those with
                     // no name or an invalid name and a null DisplayName are not made available. This happens with SMIME messages.
-                    atts = atts.Where(item => item.AttachMethod != MailDex.Lib.PST.Messaging.AttachMethod.ATTACH_NO_ATTACHMENT);
+                    atts = (atts ?? Enumerable.Empty<MailDex.Lib.Messaging.Attachment>()).Where(item => item.AttachMethod != MailDex.Lib.PST.Messaging.AttachMethod.ATTACH_NO_ATTACHMENT);
 
                     if (!message.HasAttachments && message.MessageFlags == 0 && atts != null && atts.Count() > 0)
                     {
@@ -461,7 +463,7 @@ namespace MailDex.Formats
                 else
                 {
                     NodeEntry parentmsghn;
-                    blockResolver.GetNode(attMsg.GetEntryKey(), out parentmsghn);
+                    blockResolver.GetNode(((MailDex.Lib.PST.Messaging.MessagingObject)attMsg).GetEntryKey(), out parentmsghn);
                     var attsoba = NodeSearch.FindNode(parentmsghn.Children(), att.GetEntryKey().GetValue()) as NodeRecord;
 
                     if (attsoba.Size() > 0) // Has Streams

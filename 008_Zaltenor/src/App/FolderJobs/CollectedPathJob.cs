@@ -8,12 +8,15 @@ namespace App.FolderJobs {
   using App.Localization;
   using MailDex.Lib.Readers;
   using Zaltenor.Mail;
+  using Zaltenor.Mail.Classes;
   using Zaltenor.MV;
   using Zaltenor.MV.Jobs;
   using Zaltenor.MV.Mail;
   using Zaltenor.Toys;
 
   using log4net;
+
+  using Localizer = Zaltenor.MV.Localizer;
 
   /// <summary>
   /// Loads collected links, grouped into a CollectList, and for containers can read only the chosen

@@ -4,7 +4,8 @@
 // the table, so the accessors return it without decoding. Where a caller parses the value, the
 // placeholder has the shape the caller reads: slot 44 has length 0 in the table; slot 51 is the
 // one-character separator that SettingsForm splits DateFormat at; slot 1769 is read as a GUID;
-// slots 538-540 are licence messages formatted with the key, computer and reason.
+// slots 538-540 are licence messages formatted with the key, computer and reason; slot 578 is the
+// root folder of a mail container path.
 // The accessors below are those the callers use that the table lacks; they read the same slots.
 namespace App.Localization
 {
@@ -20,6 +21,8 @@ namespace App.Localization
             CachedStrings[44] = string.Empty;
             CachedStrings[51] = " ";
             CachedStrings[1769] = "00000000-0000-0000-0000-000000001769";
+            // The root folder of a mail container, as MailContainerPath writes it (OpenFolder).
+            CachedStrings[578] = Zaltenor.Toys.MailContainerPath.FolderSeparator;
             // The licence messages that string.Format fills with the key, computer and reason.
             CachedStrings[538] += " {0} {1} {2}";
             CachedStrings[539] += " {0} {1}";

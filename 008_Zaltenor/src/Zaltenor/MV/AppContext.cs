@@ -247,7 +247,7 @@ namespace Zaltenor.MV
             LocalizerContext.AddLocalizer(typeof(Export.Localizer));
             LocalizerContext.AddLocalizer(typeof(Zaltenor.Forms.Localizer));
             LocalizerContext.AddLocalizer(typeof(LP.Localizer));
-            LocalizerContext.AddLocalizer(typeof(Mail.Localizer));
+            LocalizerContext.AddLocalizer(typeof(Zaltenor.Mail.Localizer));
             LocalizerContext.AddLocalizer(typeof(Toys.Localizer));
             LocalizerContext.AddLocalizer(typeof(SmartFormats.Localizer));
             LocalizerContext.AddLocalizer(typeof(MailIndexer.Localizer));

@@ -433,10 +433,11 @@ namespace Zaltenor.MV
         public static string CommandLineProcessor__CommandExport_Nothing_found_to_export_ = "CommandLineProcessor__CommandExport_Nothing_found_to_export_";
         public static string CommandLineProcessor__CommandExport_Scanning_directory = "CommandLineProcessor__CommandExport_Scanning_directory";
         public static string CommandLineProcessor__CommandExport__Found_ = "CommandLineProcessor__CommandExport__Found_";
-        public static string CommandLineProcessor__CommandExport__Root = "CommandLineProcessor__CommandExport__Root";
         public static string CommandLineProcessor__CommandExport__adding_for_export_ = "CommandLineProcessor__CommandExport__adding_for_export_";
         public static string CommandLineProcessor__CommandKey_Trying_to_activate_product_key = "CommandLineProcessor__CommandKey_Trying_to_activate_product_key";
         public static string MailManager_WarningBusy = "MailManager_WarningBusy";
+        // Appended to a container file to name its root folder, so it has the shape MailContainerPath reads.
+        public static string CommandLineProcessor__CommandExport__Root = Zaltenor.Toys.MailContainerPath.Separator + Zaltenor.Toys.MailContainerPath.FolderSeparator;
         // A file dialog filter: the text names the field, the pattern part keeps the filter's shape.
         public static string Action_ExportMails_Files_PDF = "Action_ExportMails_Files_PDF|*.pdf";
     }

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using Zaltenor.Mail;
-using Zaltenor.Mail.Forms;
 using Zaltenor.Forms;
 using Zaltenor.MV.Mail;
 using log4net;

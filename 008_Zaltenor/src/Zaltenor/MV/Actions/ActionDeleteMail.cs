@@ -29,7 +29,7 @@ namespace Zaltenor.MV.Actions
                 Canceled = true;
                 return;
             }
-            Forms.ProgressForm prForm = new Forms.ProgressForm();
+            Zaltenor.Forms.ProgressForm prForm = new Zaltenor.Forms.ProgressForm();
             prForm.CancelEnabled = true;
             prForm.Delayed = false;
             prForm.Show();

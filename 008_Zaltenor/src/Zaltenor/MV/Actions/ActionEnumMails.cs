@@ -156,7 +156,7 @@ namespace Zaltenor.MV.Actions
 
                     if(!string.IsNullOrEmpty(container))
                     {
-                        MailContainerPath mccontainer = Zaltenor.Mail.MailContainerPath.Parse(container);
+                        MailContainerPath mccontainer = Zaltenor.Toys.MailContainerPath.Parse(container);
 
                         if (mccontainer != null)
                         {

@@ -29,7 +29,7 @@ namespace Zaltenor.MV.Actions
 
           this.mailItems = new List<IMailItem>();
           int counter = 50;
-          foreach (MailItem mailItem in mailItems)
+          foreach (IMailItem mailItem in mailItems)
           {
             this.mailItems.Add(mailItem);
             // The counter is decremented before the test, so the loop stops right after the 50th

@@ -19,13 +19,18 @@ namespace Zaltenor.MV.Actions
         EditAndForward
     }
 
-    /// <summary>The desktop mail client that handles mailto.</summary>
+    /// <summary>
+    /// The desktop mail client that handles mailto; the reply helper also takes MAPI and MailTo,
+    /// the ways it sends by itself.
+    /// </summary>
     public enum DefaultMailClient
     {
         OL,
         Thunderbird,
         WindowsMail,
-        Other
+        Other,
+        MAPI,
+        MailTo
     }
 
     /// <summary>An Office program whose install path is looked up.</summary>

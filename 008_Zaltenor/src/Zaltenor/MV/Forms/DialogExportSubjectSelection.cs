@@ -62,6 +62,14 @@ namespace Zaltenor.MV.Forms
             return this.exportOptions;
         }
 
+        /// <summary>
+        /// Offers the project tree selection of the main window.
+        /// </summary>
+        internal void SetParameter(global::MailViewer.SelectionArgs args)
+        {
+            SetExportOptions(args.ToExportOptions());
+        }
+
         internal void SetExportOptions(ExportOptions c) {
             this.exportOptions = c;
             if (this.MailControl != null)

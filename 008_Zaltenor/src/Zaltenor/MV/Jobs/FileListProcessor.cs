@@ -9,6 +9,7 @@ namespace Zaltenor.MV.Jobs {
   using Zaltenor.Toys;
   using MailIndexer.Indexing.Resources;
   using MailIndexer.ProjectManagement;
+  using Localizer = Zaltenor.MV.Localizer;
 
   /// <summary>
   /// Loads an explicit list of paths: container paths are opened non-recursively, anything else

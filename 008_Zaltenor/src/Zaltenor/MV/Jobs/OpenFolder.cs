@@ -11,6 +11,7 @@ namespace Zaltenor.MV.Jobs {
 
   using global::MailDex.Lib.Messaging;
   using global::MailDex.Lib.Readers;
+  using global::MailDex.Lib.PST.Messaging;
 
   using Zaltenor.Mail;
   using Zaltenor.MV.Mail;
@@ -20,6 +21,7 @@ namespace Zaltenor.MV.Jobs {
 
   using AppContext = Zaltenor.MV.AppContext;
   using MailHeader = Zaltenor.Mail.MailHeader;
+  using Localizer = Zaltenor.MV.Localizer;
 
   /// <summary>
   /// Loads headers from a mail container path, a single file or a directory and hands them to the

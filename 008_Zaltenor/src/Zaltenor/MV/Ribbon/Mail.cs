@@ -10,6 +10,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
+using System.Xml.Linq;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraPrinting;
@@ -24,9 +25,9 @@ namespace Zaltenor.MV.Ribbon
     /// containers, the mail list (a grid that groups, sorts, filters and selects) and the viewer
     /// pane that shows the chosen mail. Choosing a folder in the tree lists its mails; focusing a
     /// row raises MailChose, a double click or Enter raises MailOpen, Delete raises MailDelete.
-    /// The grid and the viewer can be laid out side by side or one above the other (RotateLayout)
-    /// and swapped (FlipLayout); the layout is saved at exit (SaveLayout) and restored when the
-    /// module is created.
+    /// The list and the viewer can be laid out one above the other or side by side (RotateLayout)
+    /// and swapped (FlipLayout); the layout and the list's columns are saved at exit (SaveLayout)
+    /// and restored when the module is created.
     /// </summary>
     public class Mail : BaseModule
     {
@@ -36,7 +37,13 @@ namespace Zaltenor.MV.Ribbon
 
         private readonly MailHeaderTable headers = new MailHeaderTable();
         private readonly LayoutControl layoutControl;
-        private readonly LayoutControlGroup mailGroup;
+        private readonly SplitContainer treeSplit;
+        private readonly Panel mailPanel;
+        private readonly Splitter viewerSplitter;
+        private bool sideBySide;
+        private bool flipped;
+        private int restoredTreeWidth = -1;
+        private int restoredViewerSize = -1;
         private readonly GridControl gridControl;
         private readonly GridView gridView;
         private readonly LabelControl statusLabel;
@@ -61,6 +68,9 @@ namespace Zaltenor.MV.Ribbon
             explorerTree = new ExplorerTreeControl(AppContext.Settings.OpenPSTWithExplorerTree);
             explorerTree.Dock = DockStyle.Fill;
             explorerTree.SelectTimeout = AppContext.Settings.WaitBeforeExploreTimeout;
+            // The start lists the command-line paths or the last folder (ActionAppPostStart), not
+            // the tree's root.
+            explorerTree.SelectedRootAtStart = false;
             explorerTree.PathSelected += OnExplorerPathSelected;
             explorerTree.EnumerateBarItem.ItemClick += OnEnumerateFolderClick;
 
@@ -91,39 +101,44 @@ namespace Zaltenor.MV.Ribbon
             statusLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
             statusLabel.Padding = new Padding(4, 2, 4, 2);
             Panel listPanel = new Panel();
+            listPanel.Dock = DockStyle.Fill;
             listPanel.Controls.Add(gridControl);
             listPanel.Controls.Add(statusLabel);
 
             mailViewer = new ucMailViewer();
-            mailViewer.Dock = DockStyle.Fill;
             mailViewer.WebViewZoomChanged += (s, zoom) =>
             {
                 if (MailViewerZoomChanged != null)
                     MailViewerZoomChanged(this, zoom);
             };
 
-            // Items[0] is the root group, Items[1] the explorer tree (the item a restricted GUI
-            // hides), then the group of the list above the viewer.
+            // The tree on the left; beside it the list above the viewer. LayoutControl.Items[0] is
+            // the list and viewer, Items[1] the explorer tree (the item a restricted GUI hides).
+            // The viewer and a splitter are docked at one edge of the mail panel, the list fills the
+            // rest; rotating and flipping only change that edge, so no control changes its parent.
+            mailViewer.Size = new System.Drawing.Size(450, 300);
+            viewerSplitter = new Splitter();
+            mailPanel = new Panel();
+            mailPanel.Dock = DockStyle.Fill;
+            mailPanel.Controls.Add(listPanel);
+            mailPanel.Controls.Add(viewerSplitter);
+            mailPanel.Controls.Add(mailViewer);
+            ApplyViewerDock();
+            treeSplit = new SplitContainer();
+            treeSplit.Size = new System.Drawing.Size(1000, 600);
+            treeSplit.FixedPanel = FixedPanel.Panel1;
+            treeSplit.SplitterDistance = 250;
+            treeSplit.Dock = DockStyle.Fill;
+            treeSplit.Panel1.Controls.Add(explorerTree);
+            treeSplit.Panel2.Controls.Add(mailPanel);
             layoutControl = new LayoutControl();
             layoutControl.Dock = DockStyle.Fill;
-            layoutControl.Root.DefaultLayoutType = LayoutType.Horizontal;
-            LayoutControlItem treeItem = layoutControl.Root.AddItem(string.Empty, explorerTree);
-            treeItem.TextVisible = false;
-            treeItem.Size = new System.Drawing.Size(250, 400);
-            mailGroup = layoutControl.Root.AddGroup();
-            mailGroup.DefaultLayoutType = LayoutType.Vertical;
-            mailGroup.GroupBordersVisible = false;
-            mailGroup.Size = new System.Drawing.Size(750, 400);
-            LayoutControlItem listItem = mailGroup.AddItem(string.Empty, listPanel);
-            listItem.TextVisible = false;
-            listItem.Size = new System.Drawing.Size(750, 200);
-            LayoutControlItem viewerItem = mailGroup.AddItem(string.Empty, mailViewer);
-            viewerItem.TextVisible = false;
-            viewerItem.Size = new System.Drawing.Size(750, 200);
+            layoutControl.Controls.Add(treeSplit);
+            layoutControl.Items.Add(new LayoutControlItem { Control = mailPanel, TextVisible = false });
+            layoutControl.Items.Add(new PanelLayoutItem(treeSplit, explorerTree));
             Controls.Add(layoutControl);
 
             RestoreLayout();
-            mailViewer.ShowMail(null);
         }
 
         private static GridColumn NewColumn(string fieldName, string caption, int visibleIndex, int width)
@@ -414,16 +429,45 @@ namespace Zaltenor.MV.Ribbon
 
         #region Layout
 
+        /// <summary>An item whose visibility also folds its split panel away.</summary>
+        private sealed class PanelLayoutItem : LayoutControlItem
+        {
+            private readonly SplitContainer split;
+
+            internal PanelLayoutItem(SplitContainer split, Control control)
+            {
+                this.split = split;
+                Control = control;
+                TextVisible = false;
+            }
+
+            protected override void OnVisibilityChanged()
+            {
+                base.OnVisibilityChanged();
+                split.Panel1Collapsed = Visibility == LayoutVisibility.Never || Visibility == LayoutVisibility.OnlyInCustomization;
+            }
+        }
+
         /// <summary>Puts the list and the viewer side by side, or back one above the other.</summary>
         public void RotateLayout()
         {
-            mailGroup.RotateLayout();
+            sideBySide = !sideBySide;
+            ApplyViewerDock();
         }
 
         /// <summary>Swaps the places of the list and the viewer.</summary>
         public void FlipLayout()
         {
-            mailGroup.FlipLayout();
+            flipped = !flipped;
+            ApplyViewerDock();
+        }
+
+        /// <summary>The viewer below the list (or beside it, at its right), or above (at its left) when flipped.</summary>
+        private void ApplyViewerDock()
+        {
+            DockStyle dock = sideBySide ? (flipped ? DockStyle.Left : DockStyle.Right) : (flipped ? DockStyle.Top : DockStyle.Bottom);
+            mailViewer.Dock = dock;
+            viewerSplitter.Dock = dock;
         }
 
         /// <summary>Saves the layout and the list's columns and view options for the next run.</summary>
@@ -433,7 +477,12 @@ namespace Zaltenor.MV.Ribbon
             {
                 try
                 {
-                    layoutControl.SaveLayoutToXml(Path.Combine(AppContext.SettingsPath, LayoutFileName));
+                    new XElement("MailLayout",
+                        new XAttribute("SideBySide", sideBySide),
+                        new XAttribute("Flipped", flipped),
+                        new XAttribute("TreeWidth", treeSplit.SplitterDistance),
+                        new XAttribute("ViewerSize", sideBySide ? mailViewer.Width : mailViewer.Height))
+                        .Save(Path.Combine(AppContext.SettingsPath, LayoutFileName));
                     gridView.SaveLayoutToXml(Path.Combine(AppContext.SettingsPath, GridLayoutFileName));
                 }
                 catch (Exception ex)
@@ -443,24 +492,49 @@ namespace Zaltenor.MV.Ribbon
             }
         }
 
-        /// <summary>A missing or unreadable layout file leaves the built-in layout.</summary>
+        /// <summary>
+        /// A missing or unreadable layout file leaves the built-in layout. The sizes are applied
+        /// when the module is first shown, at its real size.
+        /// </summary>
         private void RestoreLayout()
         {
             using (new GlobalLocker())
             {
                 try
                 {
-                    string layoutPath = Path.Combine(AppContext.SettingsPath, LayoutFileName);
-                    if (File.Exists(layoutPath))
-                        layoutControl.RestoreLayoutFromXml(layoutPath);
                     string gridPath = Path.Combine(AppContext.SettingsPath, GridLayoutFileName);
                     if (File.Exists(gridPath))
                         gridView.RestoreLayoutFromXml(gridPath);
+                    string layoutPath = Path.Combine(AppContext.SettingsPath, LayoutFileName);
+                    if (File.Exists(layoutPath))
+                    {
+                        XElement layout = XElement.Load(layoutPath);
+                        sideBySide = (bool)layout.Attribute("SideBySide");
+                        flipped = (bool)layout.Attribute("Flipped");
+                        ApplyViewerDock();
+                        restoredTreeWidth = (int)layout.Attribute("TreeWidth");
+                        restoredViewerSize = (int)layout.Attribute("ViewerSize");
+                    }
                 }
                 catch (Exception ex)
                 {
                     Tracer.TraceException(ex, false, ErrorLevel.High);
                 }
+            }
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (restoredTreeWidth > treeSplit.Panel1MinSize && restoredTreeWidth < treeSplit.Width - treeSplit.Panel2MinSize)
+                treeSplit.SplitterDistance = restoredTreeWidth;
+            int length = sideBySide ? mailPanel.Width : mailPanel.Height;
+            if (restoredViewerSize > 0 && restoredViewerSize < length - viewerSplitter.MinExtra)
+            {
+                if (sideBySide)
+                    mailViewer.Width = restoredViewerSize;
+                else
+                    mailViewer.Height = restoredViewerSize;
             }
         }
 

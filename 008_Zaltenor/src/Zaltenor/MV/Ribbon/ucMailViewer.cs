@@ -117,7 +117,7 @@ namespace Zaltenor.MV.Ribbon
             // the UI thread without waiting for it to apply.
             if (webView21.InvokeRequired)
             {
-                webView21.BeginInvoke(new Action(() => webView21.ZoomFactor = pvalue));
+                webView21.BeginInvoke(new System.Action(() => webView21.ZoomFactor = pvalue));
             }
             else
             {

@@ -1,0 +1,195 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+using Zaltenor.MV;
+using static MailViewer.Tests.Start.StartHarness;
+using AppContext = Zaltenor.MV.AppContext;
+
+namespace MailViewer.Tests.Start
+{
+    /// <summary>
+    /// The program's start and its command line (jobs S1, C1-C9), run through Main, each with a
+    /// settings profile of its own.
+    /// </summary>
+    [Collection("Start")]
+    public class StartTests
+    {
+        private static string SettingsFile(string profile)
+        {
+            return Path.Combine(ProfileFolder(profile), "Zaltenor.MV.Settings.xml");
+        }
+
+        [Fact]
+        public void Help_PrintsHeaderAndUsage()
+        {
+            string output = RunMain("-h", "-r", NewProfile());
+
+            Assert.Contains("Copyright (C) 2009 - 2022", output);
+            // The usage text is a hidden resource: its placeholder names it.
+            Assert.Contains("Text01", output);
+            Assert.Equal(0, Environment.ExitCode);
+        }
+
+        [Fact]
+        public void NoArguments_StopsAtSmartFormatsActivation()
+        {
+            string profile = NewProfile();
+            string log = Path.Combine(Path.GetTempPath(), profile + ".log");
+            using (var dialogs = new DialogAnswerer(DialogResult.OK))
+            {
+                string output = RunMain("-r", profile, "-l", log);
+
+                // Shown in a message box once the GUI has taken the messages, else on the console.
+                Assert.Contains(Localizer.AppContext_InitSmartFormats_SmartFormats_activation_error, output + string.Join(" ", dialogs.Seen));
+            }
+            Assert.Equal(-1, Environment.ExitCode);
+            // -l: the trace log holds the error too.
+            Assert.Contains(Localizer.AppContext_InitSmartFormats_SmartFormats_activation_error, File.ReadAllText(log));
+            File.Delete(log);
+        }
+
+        [Fact]
+        public void UnknownSwitch_IsRefusedAsError()
+        {
+            string output = RunMain("--nosuchswitch");
+
+            Assert.Contains(Localizer.CommandLineProcessor_Run_Unable_to_parse_command_line_arguments_, output);
+            Assert.Equal(-1, Environment.ExitCode);
+        }
+
+        [Fact]
+        public void Key_ActivationIsRefused()
+        {
+            using (var dialogs = new DialogAnswerer(DialogResult.OK))
+            {
+                RunMain("-k", "ABCD-1234-EFGH", "-r", NewProfile());
+
+                // The licence library refuses the key: the activation failure is shown, naming the key.
+                Assert.Contains(dialogs.Seen, text => text.Contains(Localizer.QLM5LicProtector_Activate_Unable_to_activate_application) && text.Contains("ABCD-1234-EFGH"));
+            }
+            Assert.Equal(LicenseState("Unlicensed"), CallStatic("Licensing.LicenseManager", "GetLicenseState"));
+        }
+
+        [Fact]
+        public void DelKey_ChecksTheLicenceAndAppendsTheLog()
+        {
+            string output;
+            using (new DialogAnswerer(DialogResult.OK))
+            {
+                output = RunMain("--delkey", "-r", NewProfile());
+            }
+
+            Assert.Contains(Localizer.CommandLineProcessor__CommandDelKey_Trying_to_remove_stored_keys_, output);
+            // The log's folder and name are hidden strings: their placeholders name them.
+            string product = AppContext.ProductName;
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GetText152" + product + "GetText153");
+            Assert.True(File.Exists(Path.Combine(folder, "GetText154")));
+            Assert.Equal(0, Environment.ExitCode);
+        }
+
+        [Fact]
+        public void RemoveLang_ClearsTheStoredLanguage()
+        {
+            string profile = NewProfile();
+            Directory.CreateDirectory(ProfileFolder(profile));
+            File.WriteAllText(SettingsFile(profile), "<settings><setting name=\"Language\">German.de-DE</setting><setting name=\"DateFormat\">dd.MM.yyyy HH:mm:ss</setting></settings>");
+
+            RunMain("--removelang", "-r", profile);
+
+            string saved = File.ReadAllText(SettingsFile(profile));
+            Assert.DoesNotContain("German.de-DE", saved);
+            // The other settings of the profile are kept.
+            Assert.Contains("dd.MM.yyyy HH:mm:ss", saved);
+        }
+
+        [Fact]
+        public void Associate_SetsKnownTypesAndStopsAtAnUnknownOne()
+        {
+            var manager = new Zaltenor.Toys.FileAssociation.AssociationManager();
+            try
+            {
+                string output = RunMain("-a", "msg", "xyz", "eml", "-r", NewProfile());
+
+                // The extensions and the program are hidden resources: their placeholders name them.
+                Assert.True(manager.IsAssociated("Text12", "Text08"));
+                Assert.Contains(Localizer.CommandLineProcessor__CommandAssociate_Unknown_extension, output);
+                Assert.False(manager.IsAssociated("Text12", "Text03"));
+                Assert.Equal(-1, Environment.ExitCode);
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\.Text08", false);
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\Text12.Text08", false);
+                Environment.ExitCode = 0;
+            }
+        }
+
+        [Fact]
+        public void CommandFile_RunsTheCommandLineItHolds()
+        {
+            string file = Path.Combine(Path.GetTempPath(), NewProfile() + ".txt");
+            File.WriteAllText(file, "-h -r \"" + NewProfile() + "\"");
+            try
+            {
+                string output = RunMain("-c", file);
+
+                Assert.Contains("Text01", output);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void PrintAndExport_StopAtSmartFormatsActivation()
+        {
+            string mail = Path.Combine(Path.GetTempPath(), NewProfile() + ".eml");
+            File.WriteAllText(mail, "From: a@example.org\r\nTo: b@example.org\r\nSubject: S\r\n\r\nBody\r\n");
+            try
+            {
+                foreach (string[] args in new[] { new[] { "-p", mail }, new[] { "-e", "Profile", mail } })
+                {
+                    string output = RunMain(args.Concat(new[] { "-r", NewProfile() }).ToArray());
+
+                    Assert.Contains(Localizer.AppContext_InitSmartFormats_SmartFormats_activation_error, output);
+                    Assert.Equal(-1, Environment.ExitCode);
+                }
+            }
+            finally
+            {
+                File.Delete(mail);
+                Environment.ExitCode = 0;
+            }
+        }
+
+        [Fact]
+        public void Start_BehindTheActivationCheck_ShowsEvaluationThenMainWindow()
+        {
+            Reset();
+            AppContext.InitContext();
+            AppContext.InitCommandLineProcessor();
+            new CommandLine.CommandLineParser().ParseArguments(new[] { "-r", NewProfile() }, typeof(AppContext).GetProperty("CommandLine", All).GetValue(null));
+            // CommandGUI's steps, less the SmartFormats activation check.
+            AppContext.InitSettings();
+            AppContext.InitBaseGUI();
+            AppContext.InitExporting(string.Empty);
+            AppContext.InitMailManager();
+            bool exit = false;
+            using (var dialogs = new DialogAnswerer(DialogResult.Cancel, closeMainWindow: true))
+            {
+                AppContext.InitViewer(ref exit);
+                AppContext.Viewer.Run();
+
+                Assert.False(exit);
+                // Not licensed: the evaluation form comes first, then the main window.
+                Assert.StartsWith("EvaluationForm", dialogs.Seen.First());
+                Assert.Contains(dialogs.Seen, text => text.StartsWith("MainForm2"));
+            }
+            AppContext.Done();
+        }
+    }
+}
