@@ -164,7 +164,7 @@ namespace Zaltenor.Forms.Controls
 			Impl_AddSubfoldersToTree(parent, pst.FilePath, pst.FolderPath, ctrl, null);
 		}
 
-		private void Impl_AddSubfoldersToTree(TreeListNode parent, string pstFullPath, string pstPath, TreeControl ctrl, MailDex.Lib.Readers.IReader reader)
+		private void Impl_AddSubfoldersToTree(TreeListNode parent, string pstFullPath, string pstPath, TreeControl ctrl, global::MailDex.Lib.Readers.IReader reader)
 		{
 			try
 			{
@@ -189,7 +189,7 @@ namespace Zaltenor.Forms.Controls
 				if (subFolders != null)
 				{
 
-					foreach (MailDex.Lib.PST.Messaging.Folder subFolder in subFolders)
+					foreach (global::MailDex.Lib.PST.Messaging.Folder subFolder in subFolders)
 					{
 						TreeListNode childNode = null;
 						string psPathName = pstPath;

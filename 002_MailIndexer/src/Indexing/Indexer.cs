@@ -248,8 +248,8 @@ namespace MailIndexer.Indexing
             }
 
             // IndexMail commits and closes the writer after every file that indexes successfully.
-            // A writer is therefore still open here only after remove operations, or after a file
-            // that was aborted, failed or empty. A clean run commits it now.
+            // A writer is therefore still open here only after remove operations or an empty file,
+            // since an aborted or failed file was rolled back in the loop. A clean run commits it now.
             if (_indexWriter != null && !_cancelCurrent)
             {
                 CloseDatabaseIO();

@@ -232,7 +232,13 @@ namespace MailIndexer.UI
                 {
                     var node = treeList.AppendNode(new object[] { project.ProjectName, ProjectStatusText(project) }, null, project);
                     if (project.Resources != null)
-                        AppendResources(node, project.Resources);
+                    {
+                        // Copied under the project's lock, since the watcher changes the list on
+                        // the indexing thread.
+                        var resources = new List<Resource>();
+                        project.ForEachInResources(resources.Add);
+                        AppendResources(node, resources);
+                    }
                 }
             }
             finally

@@ -852,9 +852,9 @@ namespace Zaltenor.Export.Repositories
                         {
                             storedFiles.RemoveAt(i);
 
-                            using (MailDex.Lib.Readers.IReader reader = MailDex.Lib.Readers.ReaderFactory.GetReader(currentExtractedFileName))
+                            using (global::MailDex.Lib.Readers.IReader reader = global::MailDex.Lib.Readers.ReaderFactory.GetReader(currentExtractedFileName))
                             {
-                                foreach (MailDex.Lib.Messaging.Message msg in reader.ReadMessages(reader.RootFolder, false))
+                                foreach (global::MailDex.Lib.Messaging.Message msg in reader.ReadMessages(reader.RootFolder, false))
                                 {
                                     Zaltenor.MV.Mail.MessageMailItem msgItem = new MV.Mail.MessageMailItem(msg, currentExtractedFileName);
                                     // A clone handles each message so the nested export does not

@@ -35,12 +35,12 @@ namespace Licensing
 
 		///////////////////////////////////////////////////////////////////////////
 		/// <summary>
-		/// A report whose mail headers are written with the given date format (the format that
-		/// MailHTMLHeader.Save takes).
+		/// The report of the print action, for mails whose dates read in the given format (the one
+		/// the mail manager set for the headers). The headers are written into the report's temp folder.
 		/// </summary>
-		internal MailPrintReport(string headerFolder)
+		internal MailPrintReport(string dateFormat)
 		{
-			this.headerFolder = headerFolder;
+			this.headerFolder = tempFilesPath;
 			InitializeComponent();
 		}
 

@@ -8,6 +8,7 @@ using Zaltenor.Forms;
 using Zaltenor.Mail;
 using Zaltenor.MV.Forms;
 using Licensing;
+using App.Localization;
 
 namespace MailViewer
 {

@@ -386,7 +386,7 @@ private void LocalizeRibbon() {
   SetItemCaption(openMailBackstageItem,Zaltenor.MV.Localizer.BarItemLoc_OpenMail,Zaltenor.MV.Localizer.BarItemLoc_OpenMail_Desc);
   SetItemCaption(mailListViewMenu,Zaltenor.MV.Localizer.BarItemLoc_MailListViewMenu,Zaltenor.MV.Localizer.BarItemLoc_MailListViewMenu_Desc);
   SetItemCaption(mailListGroupingItem,Zaltenor.MV.Localizer.BarItemLoc_MailListGroupingVisible,Zaltenor.MV.Localizer.BarItemLoc_MailListGroupingVisible_Desc);
-  SetItemCaption(mailListSearchVisibleItem,Zaltenor.MV.Localizer.BarItemLoc_MailListSearchVisible,Zaltenor.Mail.Localizer.BarItemLoc_MailListSearchVisible_Desc);
+  SetItemCaption(mailListSearchVisibleItem,Zaltenor.MV.Localizer.BarItemLoc_MailListSearchVisible,Zaltenor.MV.Localizer.BarItemLoc_MailListSearchVisible_Desc);
   SetItemCaption(flagItem,Zaltenor.MV.Localizer.BarItemLoc_SaveMail,Zaltenor.MV.Localizer.BarItemLoc_SaveMail_Desc);
   SetItemCaption(closeItem2,Zaltenor.MV.Localizer.BarItemLoc_SaveMailAs,Zaltenor.MV.Localizer.BarItemLoc_SaveMailAs_Desc);
   SetItemCaption(deleteMailButton,Zaltenor.MV.Localizer.BarItemLoc_ExportMail,Zaltenor.MV.Localizer.BarItemLoc_ExportMail_Desc);

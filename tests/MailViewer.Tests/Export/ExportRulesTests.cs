@@ -84,6 +84,47 @@ namespace MailViewer.Tests.Export
             }
         }
 
+        /// <summary>A zip attachment is unpacked where the attachments go; ZipTarget packs each mail with its attachments.</summary>
+        [Fact]
+        public void ZipAttachment_IsUnpacked_AndZipTargetPacksEachMail()
+        {
+            byte[] pack;
+            using (var zip = new Ionic.Zip.ZipFile())
+            using (var ms = new MemoryStream())
+            {
+                zip.AddEntry("inside.txt", "Zipped content");
+                zip.Save(ms);
+                pack = ms.ToArray();
+            }
+            string mbox = Path.Combine(dir, "zipped.mbox");
+            using (var fs = File.Create(mbox))
+            {
+                var sep = Encoding.ASCII.GetBytes("From alice@example.com Mon Jan  1 10:00:00 2024\n");
+                fs.Write(sep, 0, sep.Length);
+                ExportTests.Message("Zipped", new MimeKit.TextPart("plain") { Text = "Zip body" }, ExportTests.Attachment("pack.zip", pack)).WriteTo(fs);
+            }
+            IReader reader = ReaderSetup.Open("MboxReader", mbox);
+            MailDex.Lib.Util.MailReaderManager.Instance.PooledReaders.Enqueue(new MailDex.Lib.Util.ReaderWithUsage(reader));
+            foreach (bool zipTarget in new[] { false, true })
+            {
+                var p = ExportTests.Profile("TXT", att: ExportAttachmentAction.InSubFolder);
+                p.ZipTarget = zipTarget;
+                string outDir = Path.Combine(dir, "out" + zipTarget);
+                new ExportManager("yyyy-MM-dd HH:mm:ss", 600, 1) { OutputDir = outDir }.DoExport(ExportTests.Items(reader, mbox), p);
+                if (!zipTarget)
+                {
+                    Assert.Equal("Zipped content", File.ReadAllText(Path.Combine(outDir, "Zipped", "inside.txt")));
+                    Assert.False(File.Exists(Path.Combine(outDir, "Zipped", "pack.zip")));
+                }
+                else
+                {
+                    Assert.Equal(new[] { "Zipped.zip" }, Directory.GetFileSystemEntries(outDir).Select(Path.GetFileName));
+                    using (var zip = Ionic.Zip.ZipFile.Read(Path.Combine(outDir, "Zipped.zip")))
+                        Assert.Equal(new[] { "Zipped.txt", "Zipped/inside.txt" }, zip.EntryFileNames.OrderBy(n => n, StringComparer.Ordinal));
+                }
+            }
+        }
+
         /// <summary>Text of a saved web page (MHT) is read from the page as the browser engine shows it.</summary>
         [Fact]
         public void Txt_OfMhtMail_HoldsThePageText()
@@ -108,9 +149,9 @@ namespace MailViewer.Tests.Export
             }
         }
 
-        /// <summary>The editor shows a profile, and OK writes the edited rows (naming schema chips included) back into it.</summary>
+        /// <summary>The editor shows a profile, and OK of the export dialog writes the edited rows (naming schema chips included) back into it.</summary>
         [Fact]
-        public void ProfileEditor_WritesEditedRowsBack()
+        public void ProfileEditorAndWizard_WriteTheEditedRows()
         {
             var profile = ExportTests.Profile("HTML");
             profile.MethodProperties.SetPropertyValue("PickString", "<From:Email>_<Subject:>");
@@ -119,18 +160,52 @@ namespace MailViewer.Tests.Export
                 Func<string, Control> row = caption => editor.Controls.Find(caption, true).Single();
                 var pick = (Zaltenor.Export.PickControls.ExportNamePickEdit)row(Localizer.PE_Caption_editorRowPickString);
                 editor.CurrentProfile = profile;
-                Assert.Equal("<From:Email>_<Subject:>", pick.PickString);
-                row(Localizer.PE_Caption_editorRowName).Text = "Edited";
-                ((ComboBox)row(Localizer.PE_Caption_editorRowFormat)).SelectedItem = "PDF";
-                ((ComboBox)row(Localizer.PE_Caption_editorRowGroup)).SelectedItem = "SingleFile";
-                pick.PickString = "mail_<Sent:YYYY>";
-                editor.AcceptChanges();
+
+                // The main window shows the editor in the export dialog; its OK button hands the rows over.
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.OfType<Zaltenor.Export.Forms.ExportAdvancedForm>().FirstOrDefault();
+                    if (form != null && form.Visible)
+                    {
+                        timer.Stop();
+                        Assert.Equal("<From:Email>_<Subject:>", pick.PickString);
+                        row(Localizer.PE_Caption_editorRowName).Text = "Edited";
+                        ((ComboBox)row(Localizer.PE_Caption_editorRowFormat)).SelectedItem = "PDF";
+                        ((ComboBox)row(Localizer.PE_Caption_editorRowGroup)).SelectedItem = "SingleFile";
+                        pick.PickString = "mail_<Sent:YYYY>";
+                        ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                    }
+                };
+                timer.Start();
+                Assert.Equal(DialogResult.OK, Zaltenor.Export.Forms.ExportAdvancedForm.ShowUserControl(editor, "Edit", null, Localizer.Button_OK, Localizer.Button_Cancel));
+                timer.Dispose();
             }
             Assert.Equal("Edited", profile.Name);
             Assert.Equal("PDF", profile.Format);
             Assert.Equal(ExportProfile.epMethod.SingleFile, profile.Method);
             Assert.Equal("mail_<Sent:YYYY>", profile.MethodProperties.GetPropertyValue("PickString"));
             Assert.Equal("A4", profile.FormatProperties.GetPropertyValue("PageSize"));
+
+            // A new profile: the wizard starts from the default profile and Finish gives it back.
+            using (var wizard = new Zaltenor.Export.Forms.WizardEditProfile())
+            {
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    if (!wizard.Visible)
+                        return;
+                    timer.Stop();
+                    wizard.Controls.Find(Localizer.PE_Caption_editorRowName, true).Single().Text = "New one";
+                    ((Button)wizard.AcceptButton).PerformClick();
+                };
+                timer.Start();
+                Assert.Equal(DialogResult.OK, wizard.ShowDialog());
+                timer.Dispose();
+                Assert.Equal("New one", wizard.CurrentProfile.Name);
+                Assert.Equal("Source Format", wizard.CurrentProfile.Format);
+                Assert.Equal("All files (*.*)", wizard.CurrentProfile.AttachmentProperties.GetPropertyValue("AttachmentFileTypes"));
+            }
         }
 
         [Fact]

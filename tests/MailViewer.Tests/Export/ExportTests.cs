@@ -71,12 +71,12 @@ namespace MailViewer.Tests.Export
             return path;
         }
 
-        private static MimePart Attachment(string name, byte[] data)
+        internal static MimePart Attachment(string name, byte[] data)
         {
             return new MimePart("application", "octet-stream") { Content = new MimeContent(new MemoryStream(data)), ContentDisposition = new ContentDisposition("attachment"), ContentTransferEncoding = ContentEncoding.Base64, FileName = name };
         }
 
-        private static MimeMessage Message(string subject, MimeEntity body, params MimeEntity[] attachments)
+        internal static MimeMessage Message(string subject, MimeEntity body, params MimeEntity[] attachments)
         {
             var m = new MimeMessage();
             m.From.Add(new MailboxAddress("Alice Sender", "alice@example.com"));

@@ -5,6 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 using DocumentFormat.OpenXml.Packaging;
 using MailDex.Lib.Util;
 using MailIndexer.Indexing;
@@ -133,6 +137,14 @@ namespace MailViewer.Tests.Indexing
             MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(ReaderSetup.Open(readerType, path)));
         }
 
+        /// <summary>Closes the pooled reader of a file, so that the test can write the file again.</summary>
+        private static void Unpool(string path)
+        {
+            var pooled = MailReaderManager.Instance.PooledReaders.Where(r => r.Reader.FilePath == path).ToList();
+            MailReaderManager.Instance.PooledReaders = new System.Collections.Concurrent.ConcurrentQueue<ReaderWithUsage>(MailReaderManager.Instance.PooledReaders.Except(pooled));
+            pooled.ForEach(r => r.Dispose());
+        }
+
         /// <summary>Four mails in EML files (one three folders deep) and two in an MBOX file.</summary>
         private Project MakeProject()
         {
@@ -254,6 +266,151 @@ namespace MailViewer.Tests.Indexing
 
             Assert.Equal(new[] { "a.eml" }, Search(project, Group.SearchAllFieldsGroup("zebra", false)));
             Assert.Empty(Search(project, Group.SearchAllFieldsGroup("narwhal", false)));
+        }
+
+        private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
+
+        private static List<TreeListNode> Nodes(TreeListNodes nodes) => nodes.Cast<TreeListNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes))).ToList();
+
+        [Fact]
+        public void ProjectTree_ShowsTheProject_SelectsNodes_AndHandsChangesToTheIndexer()
+        {
+            var project = MakeProject();
+            IndexingPass();
+            using (var form = new Form())
+            using (var tree = new IndexingProjectsTreeDevX { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(tree);
+                form.Show();
+                var list = Field<TreeList>(tree, "treeList");
+                var all = Nodes(list.Nodes);
+                Assert.Same(project, list.Nodes[0].Tag);
+                var c = all.Single(n => n.Tag is FileResource f && f.Path.EndsWith("c.eml"));
+                Assert.IsType<DirectoryResource>(c.ParentNode.Tag);
+                Assert.IsType<DirectoryResource>(c.ParentNode.ParentNode.Tag);
+                Assert.Contains(all, n => n.Tag is MailFolder);
+
+                var selected = new List<object>();
+                tree.NodeSelected += (s, e) => selected.Add(e.Subject);
+                list.FocusedNode = c;
+                Assert.Same(c.Tag, selected.Single());
+                Assert.Same(c.Tag, tree.Resource);
+                Assert.Same(project, tree.Project);
+
+                object subfolders = null;
+                tree.DisplaySearchSubFoldersChanged += (s, e) => subfolders = e.Subject;
+                Field<ToolStripButton>(tree, "subfoldersButton").PerformClick();
+                Assert.True(tree.IncludeMailFolderSubfolders);
+                Assert.Same(c.Tag, subfolders);
+
+                // The watcher's findings reach the indexer through the tree: a changed file is
+                // indexed again, a deleted one leaves the index.
+                File.Delete(Path.Combine(mail, "a.eml"));
+                Unpool(Path.Combine(mail, "sub", "deeper", "c.eml"));
+                Eml(Path.Combine("sub", "deeper", "c.eml"), Message("alpha", "Hello okapi"));
+                IndexingPass();
+                IndexingPass();
+                Assert.Equal(new[] { "b.eml" }, Search(project, Group.SearchAllFieldsGroup("zebra", false)));
+                Assert.Equal(new[] { "c.eml" }, Search(project, Group.SearchAllFieldsGroup("okapi", false)));
+
+                // Restart indexing queues the selected file again.
+                tree.RestartIndexing();
+                Assert.Equal(IndexingStatus.Queued, ((FileResource)c.Tag).Status);
+
+                tree.RefreshStatuses();
+                Assert.DoesNotContain(Nodes(list.Nodes), n => n.Tag is FileResource f && f.Path.EndsWith("a.eml"));
+                tree.Sort();
+                var names = list.Nodes[0].Nodes[0].Nodes.Cast<TreeListNode>().Select(n => (string)n.GetValue(0)).ToList();
+                Assert.Equal(names.OrderBy(n => n, StringComparer.CurrentCultureIgnoreCase), names);
+            }
+        }
+
+        [Fact]
+        public void ProjectTree_NewRenameAndDeleteProject_ThroughTheirDialogs()
+        {
+            using (var form = new Form())
+            using (var tree = new IndexingProjectsTreeDevX())
+            using (var answer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                form.Controls.Add(tree);
+                form.Show();
+                var name = "Project A";
+                // Answers the dialog that the command opens: a name in the project dialog, Yes in a message box.
+                answer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form);
+                    if (dialog is NewProjectDialog np)
+                    {
+                        np.ProjectName = name;
+                        np.AcceptButton.PerformClick();
+                    }
+                    else
+                    {
+                        dialog?.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes")?.PerformClick();
+                    }
+                };
+                answer.Start();
+
+                var project = tree.NewProject();
+                Assert.Same(project, ProjectManager.Instance.Projects.Single());
+                Assert.Same(project, tree.Selection);
+
+                name = "Project B";
+                tree.RenameProject();
+                Assert.Equal("Project B", project.ProjectName);
+
+                tree.DeleteProject();
+                Assert.Empty(ProjectManager.Instance.Projects);
+                Assert.False(Directory.Exists(project.DatabaseLocation));
+            }
+        }
+
+        [Fact]
+        public void QueryForm_AddsAClause_FindsWithIt_AndASavedQueryLoadsAgain()
+        {
+            Directory.CreateDirectory(Projects.ProjectsDirectoryPath);
+            using (var form = new Form())
+            using (var query = new QueryForm { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(query);
+                form.Show();
+                var list = Field<TreeList>(query, "m_treeList");
+                list.FocusedNode = list.Nodes[0];
+                list.Selection.Set(list.Nodes[0]);
+                Field<BarItem>(query, "m_addTermMenuItem").PerformClick();
+                var clause = (Clause)query.RootGroup.GroupsAndClauses.Single();
+                Assert.Equal(MessageIndexingFields.SENDER, clause.Field);
+                clause.Value = "ann";
+
+                Group found = null;
+                query.QuerySearch += (s, e) => found = e.RootGroup;
+                Field<BarItem>(query, "m_findButton").PerformClick();
+                Assert.Same(query.RootGroup, found);
+
+                Field<BarItem>(query, "m_saveNewMenuItem").PerformClick();
+            }
+            Assert.True(File.Exists(Path.Combine(Projects.ProjectsDirectoryPath, QueryForm.QUERIES_FILE_NAME)));
+
+            using (var again = new QueryForm())
+            {
+                var clause = (Clause)again.RootGroup.GroupsAndClauses.Single();
+                Assert.Equal(MessageIndexingFields.SENDER, clause.Field);
+                Assert.Equal("ann", clause.Value);
+            }
+        }
+
+        [Fact]
+        public void DrivesDialog_AsksTheWmiStandInForRemovableAndNetworkDrives()
+        {
+            using (var dialog = new ImportFilesFromAttachedDrivesDialog())
+            {
+                var mounted = DriveInfo.GetDrives().Select(d => d.Name).ToList();
+                foreach (var method in new[] { "GetRemovableDrives", "GetNetworkDrives" })
+                {
+                    var drives = (List<DriveInfoWrapper>)typeof(ImportFilesFromAttachedDrivesDialog).GetMethod(method, Any).Invoke(dialog, null);
+                    Assert.All(drives, d => Assert.Contains(d.DriveInfo.Name, mounted));
+                }
+            }
         }
     }
 }

@@ -40,10 +40,16 @@ namespace MailViewer.Tests.MainWindow
 
         private static Mail NewMail(Form host)
         {
+            host.Size = new System.Drawing.Size(1000, 700);
             Mail mail = new Mail { Dock = DockStyle.Fill };
             host.Controls.Add(mail);
             host.Show();
-            Application.DoEvents();
+            // The explorer tree fits its root on a 20 ms timer after loading.
+            DateTime until = DateTime.Now.AddMilliseconds(200);
+            while (DateTime.Now < until)
+            {
+                Application.DoEvents();
+            }
             return mail;
         }
 
@@ -156,9 +162,7 @@ namespace MailViewer.Tests.MainWindow
                 mail.LayoutControl.Items[1].Visibility = LayoutVisibility.Never;
 
                 Mail next = NewMail(nextHost);
-                SplitContainer split = Field<SplitContainer>(next, "mailSplit");
-                Assert.Equal(Orientation.Vertical, split.Orientation);
-                Assert.IsType<ucMailViewer>(split.Panel1.Controls[0]);
+                Assert.Equal(DockStyle.Left, Field<Control>(next, "mailViewer").Dock);
                 Assert.False(next.GridView.OptionsView.ShowIndicator);
                 Assert.True(Field<SplitContainer>(mail, "treeSplit").Panel1Collapsed);
                 Assert.False(Field<SplitContainer>(next, "treeSplit").Panel1Collapsed);
@@ -184,7 +188,7 @@ namespace MailViewer.Tests.MainWindow
                     mail.CopyToClipboard();
                     IDataObject data = Clipboard.GetDataObject();
                     Assert.Contains("one", (string)data.GetData(DataFormats.UnicodeText));
-                    Assert.Equal(new[] { eml }, (string[])data.GetData(DataFormats.FileDrop));
+                    Assert.Equal(new[] { eml }, Clipboard.GetFileDropList().Cast<string>());
 
                     Clipboard.SetText("before");
                     settings.GetType().GetProperty("CopyPasteEmails").SetValue(settings, false);

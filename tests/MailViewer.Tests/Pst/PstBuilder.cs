@@ -7,32 +7,44 @@ using System.Text;
 namespace MailViewer.Tests.Pst
 {
     /// <summary>
-    /// Writes a small PST file (MS-PST) for the tests: ANSI or Unicode, every node in one block,
+    /// Writes a small PST file (MS-PST) for the tests: ANSI, Unicode or Unicode with 4K pages, every node in one block,
     /// one-level subnode lists, heaps of one block, B-trees of leaf pages under at most one
-    /// intermediate page. The Unicode file is written with the permutation encoding.
+    /// intermediate page, data over one block under an XBLOCK. Data blocks are encoded with the given encoding (the header's bCryptMethod).
     /// </summary>
     internal sealed class PstBuilder
     {
         internal const ushort Int32 = 0x0003, Bool = 0x000B, Time = 0x0040, Binary = 0x0102, Obj = 0x000D;
 
-        private readonly bool unicode;
-        private readonly byte[] encode;
+        private readonly bool unicode, fourK;
+        private readonly Action<byte[], ulong> encode;
+        private readonly byte cryptMethod;
         private readonly SortedDictionary<ulong, byte[]> blocks = new SortedDictionary<ulong, byte[]>();
         private readonly List<ulong[]> nodes = new List<ulong[]>();
         private ulong nextBid = 4;
 
-        internal PstBuilder(bool unicode, byte[] permutation)
+        internal PstBuilder(bool unicode, bool fourK, byte cryptMethod, Action<byte[], ulong> encode)
         {
             this.unicode = unicode;
-            encode = unicode ? permutation : null;
+            this.fourK = fourK;
+            this.cryptMethod = cryptMethod;
+            this.encode = encode;
         }
 
         internal ushort Str => unicode ? (ushort)0x001F : (ushort)0x001E;
 
         internal byte[] Text(string s) => unicode ? Encoding.Unicode.GetBytes(s) : Encoding.GetEncoding(1252).GetBytes(s);
 
+        /// <summary>A block; data longer than one block goes into data blocks under an XBLOCK.</summary>
         internal ulong Block(byte[] data, bool isInternal = false)
         {
+            int max = unicode ? 8176 : 8180;
+            if (!isInternal && data.Length > max)
+            {
+                var parts = Enumerable.Range(0, (data.Length + max - 1) / max).Select(i => Block(data.Skip(i * max).Take(max).ToArray())).ToList();
+                var x = new Writer().U8(1).U8(1).U16(parts.Count).U32(data.Length);
+                parts.ForEach(part => x.Id(part, unicode));
+                return Block(x.ToArray(), true);
+            }
             ulong bid = nextBid | (isInternal ? 2UL : 0UL);
             nextBid += 4;
             blocks[bid] = data;
@@ -121,17 +133,14 @@ namespace MailViewer.Tests.Pst
 
         internal byte[] ToArray()
         {
-            int headerSize = unicode ? 564 : 512, trailer = unicode ? 16 : 12, page = 512;
+            int headerSize = unicode ? 564 : 512, page = fourK ? 4096 : 512, area = fourK ? 4056 : unicode ? 488 : 496;
             var file = new MemoryStream();
             file.Write(new byte[1024], 0, 1024);
             var placed = new List<ulong[]>();
             foreach (var b in blocks)
             {
                 var data = (byte[])b.Value.Clone();
-                if (encode != null && (b.Key & 2) == 0)
-                {
-                    for (int i = 0; i < data.Length; i++) data[i] = encode[data[i]];
-                }
+                if ((b.Key & 2) == 0) encode(data, b.Key);
                 long ib = file.Position;
                 var w = new Writer();
                 w.Bytes(data).U16(data.Length).U16(Sig(ib, b.Key));
@@ -146,7 +155,7 @@ namespace MailViewer.Tests.Pst
             Func<byte, int, List<(ulong key, byte[] entry)>, ulong[]> tree = null;
             tree = (ptype, level, entries) =>
             {
-                int max = (unicode ? 488 : 496) / entries[0].entry.Length;
+                int max = area / entries[0].entry.Length;
                 if (entries.Count > max)
                 {
                     var children = new List<(ulong, byte[])>();
@@ -162,31 +171,32 @@ namespace MailViewer.Tests.Pst
                 ulong bid = pageBid += 4;
                 var w = new Writer();
                 foreach (var e in entries) w.Bytes(e.entry);
-                w.Bytes(new byte[(unicode ? 488 : 496) - entries.Count * entries[0].entry.Length]);
-                w.U8(entries.Count).U8(max).U8(entries[0].entry.Length).U8(level);
-                if (unicode) w.U32(0).U8(ptype).U8(ptype).U16(Sig(pib, bid)).U32(0).Id(bid, true);
-                else w.U8(ptype).U8(ptype).U16(Sig(pib, bid)).U32((uint)bid).U32(0);
+                w.Bytes(new byte[area - entries.Count * entries[0].entry.Length]);
+                if (fourK) w.U16(entries.Count).U16(max).U8(entries[0].entry.Length).U8(level).Bytes(new byte[10]).U8(ptype).U8(ptype).U16(Sig(pib, bid)).U32(0).Id(bid, true).Id(0, true);
+                else if (unicode) w.U8(entries.Count).U8(max).U8(entries[0].entry.Length).U8(level).U32(0).U8(ptype).U8(ptype).U16(Sig(pib, bid)).U32(0).Id(bid, true);
+                else w.U8(entries.Count).U8(max).U8(entries[0].entry.Length).U8(level).U8(ptype).U8(ptype).U16(Sig(pib, bid)).U32((uint)bid).U32(0);
                 var bytes = w.ToArray();
                 file.Write(bytes, 0, bytes.Length);
                 return new[] { bid, (ulong)pib };
             };
-            var bbt = tree(0x80, 0, placed.Select(p => (p[0], new Writer().Id(p[0], unicode).Id(p[1], unicode).U16((int)p[2]).U16(2).Bytes(new byte[unicode ? 4 : 0]).ToArray())).ToList());
+            var bbt = tree(0x80, 0, placed.Select(p => (p[0], fourK ? new Writer().Id(p[0], true).Id(p[1], true).U16((int)p[2]).U16((int)p[2]).U16(2).U16(0).ToArray()
+                : new Writer().Id(p[0], unicode).Id(p[1], unicode).U16((int)p[2]).U16(2).Bytes(new byte[unicode ? 4 : 0]).ToArray())).ToList());
             var nbt = tree(0x81, 0, nodes.OrderBy(n => n[0]).Select(n => (n[0], new Writer().Id(n[0], unicode).Id(n[1], unicode).Id(n[2], unicode).U32((uint)n[3]).Bytes(new byte[unicode ? 4 : 0]).ToArray())).ToList());
             long eof = file.Length;
 
             var h = new Writer();
-            h.Bytes(Encoding.ASCII.GetBytes("!BDN")).U32(0).Bytes(Encoding.ASCII.GetBytes("SM")).U16(unicode ? 23 : 14).U16(19).U8(1).U8(1).U32(0).U32(0);
+            h.Bytes(Encoding.ASCII.GetBytes("!BDN")).U32(0).Bytes(Encoding.ASCII.GetBytes("SM")).U16(fourK ? 36 : unicode ? 23 : 14).U16(19).U8(1).U8(1).U32(0).U32(0);
             if (unicode)
             {
                 h.Id(0, true).Id(pageBid + 4, true).U32(0).Bytes(new byte[128]).Id(0, true)
                  .U32(0).Id((ulong)eof, true).Id(0, true).Id(0, true).Id(0, true).Id(nbt[0], true).Id(nbt[1], true).Id(bbt[0], true).Id(bbt[1], true)
-                 .U8(0).U8(0).U16(0).U32(0).Bytes(new byte[256]).U8(0x80).U8(encode != null ? 1 : 0).U16(0).Id(nextBid, true).U32(0).Bytes(new byte[36]);
+                 .U8(0).U8(0).U16(0).U32(0).Bytes(new byte[256]).U8(0x80).U8(cryptMethod).U16(0).Id(nextBid, true).U32(0).Bytes(new byte[36]);
             }
             else
             {
                 h.U32((uint)nextBid).U32((uint)pageBid + 4).U32(0).Bytes(new byte[128])
                  .U32(0).U32((uint)eof).U32(0).U32(0).U32(0).U32((uint)nbt[0]).U32((uint)nbt[1]).U32((uint)bbt[0]).U32((uint)bbt[1])
-                 .U8(0).U8(0).U16(0).Bytes(new byte[256]).U8(0x80).U8(0).Bytes(new byte[50]);
+                 .U8(0).U8(0).U16(0).Bytes(new byte[256]).U8(0x80).U8(cryptMethod).Bytes(new byte[50]);
             }
             var header = h.ToArray();
             if (header.Length != headerSize) throw new InvalidOperationException("header size " + header.Length);

@@ -15,12 +15,18 @@ using Xunit;
 
 namespace MailViewer.Tests.Pst
 {
+    /// <summary>The library's licence info is process-wide: these tests set it, so they run apart from the others.</summary>
+    [CollectionDefinition("LicenceInfo", DisableParallelization = true)]
+    public class LicenceInfoCollection
+    {
+    }
+
     [Collection("LicenceInfo")]
     public class PstReaderTests : IDisposable
     {
         private const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         private static readonly Assembly Library = typeof(ReaderFactory).Assembly;
-        private static readonly byte[] Data = Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray();
+        private static readonly byte[] Data = Enumerable.Range(0, 20000).Select(i => (byte)(i * 7)).ToArray();
         private static readonly byte[] StoreKey = new Guid("0f1e2d3c-4b5a-6978-8796-a5b4c3d2e1f0").ToByteArray();
 
         private readonly string dir = Path.Combine(Path.GetTempPath(), "pst-" + Guid.NewGuid().ToString("N"));
@@ -40,16 +46,16 @@ namespace MailViewer.Tests.Pst
         }
 
         /// <summary>The reader of a PST, made behind the licence check: what PstReaderBase's constructor does after it.</summary>
-        private IReader OpenPst(string path, bool unicode)
+        private IReader OpenPst(string path, bool unicode, bool fourK = false)
         {
-            var type = Library.GetType(unicode ? "Interop.c" : "Interop.AnsiPstReader", true);
+            var type = Library.GetType(fourK ? "Interop.D" : unicode ? "Interop.c" : "Interop.AnsiPstReader", true);
             var reader = (BaseReader)FormatterServices.GetUninitializedObject(type);
             var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
             typeof(BaseReader).GetProperty("InputStream", All).SetValue(reader, stream);
             reader.FilePath = path;
             var pst = type.BaseType;
             var resolverField = pst.GetField("blockResolver", All);
-            var resolver = Activator.CreateInstance(resolverField.FieldType, All, null, new object[] { stream, 8192u }, null);
+            var resolver = Activator.CreateInstance(resolverField.FieldType, All, null, new object[] { stream, fourK ? 65536u : 8192u }, null);
             resolverField.SetValue(reader, resolver);
             var tableField = pst.GetField("propertyReader", All);
             tableField.SetValue(reader, Activator.CreateInstance(tableField.FieldType, All, null, new[] { resolver }, null));
@@ -76,10 +82,13 @@ namespace MailViewer.Tests.Pst
         private static byte[] T(int day) => BitConverter.GetBytes(new DateTime(2024, 5, day, 9, 30, 0, DateTimeKind.Utc).ToFileTimeUtc());
 
         /// <summary>Two folders; three messages with To/CC recipients; an HTML body; a file and a message attached; bulk more messages in Sent Items.</summary>
-        internal static byte[] BuildPst(bool unicode, int bulk = 0)
+        internal static byte[] BuildPst(bool unicode, int bulk = 0, bool fourK = false)
         {
-            var R = (byte[])Library.GetType("MailDex.Lib.PST.NDB.BlockCodec", true).GetField("R", All).GetValue(null);
-            var b = new PstBuilder(unicode, R);
+            // The Unicode file is written with the permutation encoding, the ANSI file with the cyclic one (which is its own inverse).
+            var codec = Library.GetType("MailDex.Lib.PST.NDB.BlockCodec", true);
+            var R = (byte[])codec.GetField("R", All).GetValue(null);
+            var b = unicode ? new PstBuilder(true, fourK, 1, (data, bid) => { for (int i = 0; i < data.Length; i++) data[i] = R[data[i]]; })
+                : new PstBuilder(false, false, 2, (data, bid) => codec.GetMethod("Decode", All).Invoke(null, new object[] { data, (byte)2, (uint)bid }));
             ushort S = b.Str;
             uint name = (uint)(0x3001 << 16 | S);
             b.Node(0x21, 0, b.Pc((0x0FF9, PstBuilder.Binary, StoreKey), (0x3001, S, b.Text("Test store")),
@@ -136,17 +145,18 @@ namespace MailViewer.Tests.Pst
         }
 
         [Theory]
-        [InlineData(true, 23)]
-        [InlineData(false, 14)]
-        public void ReadsFoldersMessagesAttachmentsAndEmbeddedMessages(bool unicode, int version)
+        [InlineData(true, false, 23)]
+        [InlineData(false, false, 14)]
+        [InlineData(true, true, 36)]
+        public void ReadsFoldersMessagesAttachmentsAndEmbeddedMessages(bool unicode, bool fourK, int version)
         {
             var path = Path.Combine(dir, "test.pst");
-            File.WriteAllBytes(path, BuildPst(unicode));
+            File.WriteAllBytes(path, BuildPst(unicode, 0, fourK));
             using (var s = File.OpenRead(path))
             {
                 Assert.Equal((ushort)version, typeof(ReaderFactory).GetMethod("ReadPstVersion", All).Invoke(null, new object[] { s }));
             }
-            var reader = OpenPst(path, unicode);
+            var reader = OpenPst(path, unicode, fourK);
 
             // Folder tree.
             Assert.Equal(new[] { "Inbox", "Sent Items" }, reader.RootFolder.SubFolders.Select(f => f.Name));
@@ -173,7 +183,7 @@ namespace MailViewer.Tests.Pst
             Assert.Equal("Inbox", ((Folder)again.Folder).Name);
             Assert.Equal("named value", again.NamedProperties["TestName"].Item2);
 
-            // Attachment bytes from the attachment's subnode.
+            // Attachment bytes from the attachment's subnode (three data blocks under an XBLOCK).
             var file = report.Attachments.Single(a => a.AttachMethod == AttachMethod.ATTACH_BY_VALUE);
             Assert.Equal("data.bin", file.SafeAttachmentFileName);
             var bytes = new MemoryStream();
@@ -202,10 +212,11 @@ namespace MailViewer.Tests.Pst
         {
             var path = Path.Combine(dir, "bulk.pst");
             File.WriteAllBytes(path, BuildPst(true, 14));
-            var sent = OpenPst(path, true).GetFolder("Sent Items");
-            Assert.Equal(15, OpenPst(path, true).ReadMessages(sent).Count());
+            var reader = OpenPst(path, true);
+            var sent = reader.GetFolder("Sent Items");
+            Assert.Equal(15, reader.ReadMessages(sent).Count());
             typeof(LicenseInfo).GetProperty("Trial").SetValue(LicenseManager.LicenseInfo, true);
-            Assert.Equal(10, OpenPst(path, true).ReadMessages(sent).Count());
+            Assert.Equal(10, reader.ReadMessages(sent).Count());
         }
 
         [Fact]

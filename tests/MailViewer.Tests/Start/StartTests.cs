@@ -167,6 +167,78 @@ namespace MailViewer.Tests.Start
         }
 
         [Fact]
+        public void Export_BehindTheChecks_WritesTheMailsWithTheProfile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), NewProfile());
+            string outDir = Path.Combine(dir, "out");
+            Directory.CreateDirectory(outDir);
+            string mail = Path.Combine(dir, "one.eml");
+            File.WriteAllText(mail, "From: a@example.org\r\nTo: b@example.org\r\nSubject: Exported\r\nDate: Mon, 01 Jan 2024 10:00:00 +0000\r\n\r\nBody\r\n");
+            try
+            {
+                Reset();
+                AppContext.InitContext();
+                AppContext.InitCommandLineProcessor();
+                new CommandLine.CommandLineParser().ParseArguments(new[] { "-e", "Source Format", mail, "-o", outDir, "-r", NewProfile() }, typeof(AppContext).GetProperty("CommandLine", All).GetValue(null));
+                // CommandExport's steps after the SmartFormats activation check; the mail is read
+                // behind the reader library's licence check.
+                AppContext.InitSettings();
+                AppContext.InitExporting(string.Empty);
+                AppContext.InitMailManager();
+                Zaltenor.Toys.Context.ConsoleMode = true;
+                var reader = MailViewer.Tests.Reading.ReaderSetup.Open("EmlReader", mail);
+                var items = reader.ReadMessages(reader.RootFolder).Select(m => (Zaltenor.Mail.IMailItem)new Zaltenor.MV.Mail.MessageMailItem(m, mail)).ToList();
+                Zaltenor.Toys.ListUtility.ReindexMailFix(ref items);
+                new Zaltenor.MV.Actions.ActionExportMails(items, outDir) { ExportProfileName = "Source Format" }.Run();
+                reader.Dispose();
+
+                Assert.NotEmpty(Directory.GetFiles(outDir, "*.eml", SearchOption.AllDirectories));
+                AppContext.Done();
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Print_BehindTheChecks_PrintsOrReportsTheMissingPrinter()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), NewProfile());
+            Directory.CreateDirectory(dir);
+            string mail = Path.Combine(dir, "one.eml");
+            File.WriteAllText(mail, "From: a@example.org\r\nTo: b@example.org\r\nSubject: Printed\r\nDate: Mon, 01 Jan 2024 10:00:00 +0000\r\n\r\nBody\r\n");
+            TextWriter previous = Console.Out;
+            StringWriter output = new StringWriter();
+            try
+            {
+                Reset();
+                AppContext.InitContext();
+                AppContext.InitCommandLineProcessor();
+                new CommandLine.CommandLineParser().ParseArguments(new[] { "-p", mail, "-r", NewProfile() }, typeof(AppContext).GetProperty("CommandLine", All).GetValue(null));
+                // CommandPrint's steps after the SmartFormats activation check; the mail is read
+                // behind the reader library's licence check.
+                AppContext.InitSettings();
+                AppContext.InitMailManager();
+                Zaltenor.Toys.Context.ConsoleMode = true;
+                var reader = MailViewer.Tests.Reading.ReaderSetup.Open("EmlReader", mail);
+                var items = reader.ReadMessages(reader.RootFolder).Select(m => (Zaltenor.Mail.IMailItem)new Zaltenor.MV.Mail.MessageMailItem(m, mail)).ToList();
+                Console.SetOut(output);
+                new Zaltenor.MV.Actions.ActionPrintMail(items) { ShowPreview = false, ShowPrintDialog = false, PrinterName = string.Empty }.Run();
+                reader.Dispose();
+                AppContext.Done();
+            }
+            finally
+            {
+                Console.SetOut(previous);
+                Directory.Delete(dir, true);
+            }
+
+            bool noPrinter = System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count == 0;
+            Assert.Equal(noPrinter, output.ToString().Contains(Localizer.Action_PrintMail_DefaultPrinterIsAbsent));
+        }
+
+        [Fact]
         public void Start_BehindTheActivationCheck_ShowsEvaluationThenMainWindow()
         {
             Reset();

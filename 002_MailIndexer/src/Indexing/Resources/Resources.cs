@@ -402,7 +402,7 @@ namespace MailIndexer.Indexing.Resources
                 DirectoryResource subDirRes = DirectoryResource.FromPath(subDir.FullName, project);
                 subDirRes.Parent = dres;
                 // Example: path C:\Mail and subfolder C:\Mail\Archive give the name "Archive".
-                subDirRes.Name = subDirRes.Path.Replace(path, string.Empty).Trim('\\');
+                subDirRes.Name = subDirRes.Path.Replace(path, string.Empty).Trim('\\', '/');
                 // AddSubItem links the child's status changes to this node, so changes reach the
                 // root of the tree.
                 dres.AddSubItem(subDirRes);
@@ -417,7 +417,7 @@ namespace MailIndexer.Indexing.Resources
                 {
                     FileResource fileRes = FileResource.FromPath(file.FullName, project);
                     fileRes.Parent = dres;
-                    fileRes.Name = fileRes.Path.Replace(path, string.Empty).Trim('\\');
+                    fileRes.Name = fileRes.Path.Replace(path, string.Empty).Trim('\\', '/');
                     dres.AddSubItem(fileRes);
                 }
             }

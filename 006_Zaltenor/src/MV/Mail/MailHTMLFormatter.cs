@@ -25,6 +25,22 @@ namespace Zaltenor.MV.Mail
 {
     public class MailHTMLFormatter
     {
+        private static string _blankTmpFile;
+
+        /// <summary>A blank page (the empty mail view), written once to a temporary folder.</summary>
+        public static string BlankTmpFile
+        {
+            get
+            {
+                if (_blankTmpFile == null || !File.Exists(_blankTmpFile))
+                {
+                    _blankTmpFile = Path.Combine(TempFolder.CreateFolder(), "blank.html");
+                    writeHTMLDocToFile(_blankTmpFile, "<html><head></head><body></body></html>");
+                }
+                return _blankTmpFile;
+            }
+        }
+
         public static string FormatMessage(IMailItem mail, bool usePlainTextBody, string dateFormat, string fontFamilyName)
         {
             string body = null;

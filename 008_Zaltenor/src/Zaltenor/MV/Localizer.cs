@@ -436,6 +436,7 @@ namespace Zaltenor.MV
         public static string CommandLineProcessor__CommandExport__adding_for_export_ = "CommandLineProcessor__CommandExport__adding_for_export_";
         public static string CommandLineProcessor__CommandKey_Trying_to_activate_product_key = "CommandLineProcessor__CommandKey_Trying_to_activate_product_key";
         public static string MailManager_WarningBusy = "MailManager_WarningBusy";
+        public static string BarItemLoc_MailListSearchVisible_Desc = "BarItemLoc_MailListSearchVisible_Desc";
         // Appended to a container file to name its root folder, so it has the shape MailContainerPath reads.
         public static string CommandLineProcessor__CommandExport__Root = Zaltenor.Toys.MailContainerPath.Separator + Zaltenor.Toys.MailContainerPath.FolderSeparator;
         // A file dialog filter: the text names the field, the pattern part keeps the filter's shape.

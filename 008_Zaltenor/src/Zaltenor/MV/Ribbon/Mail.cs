@@ -99,7 +99,6 @@ namespace Zaltenor.MV.Ribbon
             statusLabel = new LabelControl();
             statusLabel.Dock = DockStyle.Top;
             statusLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
-            statusLabel.Padding = new Padding(4, 2, 4, 2);
             Panel listPanel = new Panel();
             listPanel.Dock = DockStyle.Fill;
             listPanel.Controls.Add(gridControl);
