@@ -353,6 +353,7 @@ namespace DevExpress.XtraBars
             get { return editValue; }
             set
             {
+                if (Equals(editValue, value)) return;
                 editValue = value;
                 updating = true;
                 try { foreach (var v in views) { var h = v as ToolStripControlHost; if (h != null && Edit != null) Edit.SetEditorValue(h.Control, value); } }

@@ -1,8 +1,8 @@
 /*
  * The rendered forms of one item that the exporters hand to the repositories. BaseExportData is
  * their common base; the others hold the item itself (source format), nothing but its attachments,
- * a text, a converter's result or a finished file. XML and CSV data are written by their exporter
- * at commit time, so the repository only reserves their file (SaveFileManually).
+ * a text, a converter's result or a finished file. XML and CSV data are written by their exporter,
+ * so the repository only reserves and lists their file.
  */
 using System;
 using System.Collections.Generic;
@@ -119,7 +119,10 @@ namespace Zaltenor.Export.Exporters
         }
     }
 
-    /// <summary>A document its exporter writes itself at commit time; only the extension is known here.</summary>
+    /// <summary>
+    /// A document its exporter writes itself; only the extension is known here. Saving it only
+    /// lists the file among the saved ones (to be zipped with the attachments).
+    /// </summary>
     public class XMLExportData : BaseExportData
     {
         private readonly string extension;
@@ -130,8 +133,6 @@ namespace Zaltenor.Export.Exporters
         }
 
         public override string FileExtension => extension;
-
-        public override bool SaveFileManually => true;
 
         public override void Save(string path)
         {

@@ -1123,7 +1123,7 @@ namespace Zaltenor.Export.Repositories
 				for (int i = 0; i < filesToZip.Count; i++)
 				{
 					string f = string.Empty;
-					if (filesToZip[i].StartsWith(basePath + "\\", StringComparison.InvariantCultureIgnoreCase))
+					if (filesToZip[i].StartsWith(basePath + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase))
 					{
 						f = filesToZip[i].Substring(basePath.Length + 1, filesToZip[i].Length - basePath.Length - 1);
 						if (!string.IsNullOrEmpty(f))

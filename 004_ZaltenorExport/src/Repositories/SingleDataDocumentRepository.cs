@@ -123,10 +123,10 @@ namespace Zaltenor.Export.Repositories
                     string attFileName = string.Empty;
 
                     // Entries under basePath become relative, so with basePath "C:\out" the path
-                    // "C:\out\att\a.txt" becomes "att\a.txt". The added backslash keeps
+                    // "C:\out\att\a.txt" becomes "att\a.txt". The added separator keeps
                     // "C:\output\x" from matching, and entries elsewhere keep their full paths;
                     // the comparison ignores case.
-                    if (filesToZip[i].StartsWith(basePath + "\\", StringComparison.InvariantCultureIgnoreCase))
+                    if (filesToZip[i].StartsWith(basePath + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase))
                     {
                         attFileName = filesToZip[i].Substring(basePath.Length + 1,
                                                               filesToZip[i].Length - basePath.Length - 1);

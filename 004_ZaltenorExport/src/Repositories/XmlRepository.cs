@@ -174,7 +174,7 @@ namespace Zaltenor.Export.Repositories
                 {
                     string path = string.Empty;
 
-                    if (filesToZip[i].StartsWith(basePath + "\\", StringComparison.InvariantCultureIgnoreCase))
+                    if (filesToZip[i].StartsWith(basePath + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase))
                     {
                         path = filesToZip[i].Substring(basePath.Length + 1, filesToZip[i].Length - basePath.Length - 1);
                         if (!string.IsNullOrEmpty(path))

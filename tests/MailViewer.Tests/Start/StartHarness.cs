@@ -9,6 +9,15 @@ using AppContext = Zaltenor.MV.AppContext;
 namespace MailViewer.Tests.Start
 {
     /// <summary>
+    /// The start tests change the process-wide state of the program (application context, console,
+    /// message box handlers), so they run alone, after the tests that may run in parallel.
+    /// </summary>
+    [Xunit.CollectionDefinition("Start", DisableParallelization = true)]
+    public class StartCollection
+    {
+    }
+
+    /// <summary>
     /// Runs the program's start (Main) in-process, each run from a fresh application context, with
     /// its settings in a run profile of its own (-r), and captures what it writes to the console.
     /// </summary>
@@ -42,6 +51,9 @@ namespace MailViewer.Tests.Start
             return Path.Combine(Zaltenor.Toys.Folders.DataFolder, profile);
         }
 
+        /// <summary>The exit code that the last RunMain set.</summary>
+        internal static int LastExitCode;
+
         /// <summary>Runs Main with the arguments; returns the console output.</summary>
         internal static string RunMain(params string[] args)
         {
@@ -56,8 +68,26 @@ namespace MailViewer.Tests.Start
             finally
             {
                 Console.SetOut(previous);
+                LastExitCode = Environment.ExitCode;
+                Cleanup();
             }
             return output.ToString();
+        }
+
+        /// <summary>
+        /// Leaves no trace of a start for the other tests of the process: the splash screen closed,
+        /// the GUI's message box handlers gone, console mode and exit code as at the beginning.
+        /// </summary>
+        internal static void Cleanup()
+        {
+            Zaltenor.MV.Forms.SplashScreen.HideIt();
+            foreach (string name in new[] { "NotifyMessage", "NotifyCritical" })
+            {
+                typeof(Zaltenor.Toys.NotifyBox).GetField(name, All).SetValue(null, null);
+            }
+            Zaltenor.Toys.Context.ConsoleMode = false;
+            Zaltenor.Toys.Context.MainForm = null;
+            Environment.ExitCode = 0;
         }
 
         internal static object LicenseState(string name)

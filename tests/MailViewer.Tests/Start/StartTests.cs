@@ -30,7 +30,7 @@ namespace MailViewer.Tests.Start
             Assert.Contains("Copyright (C) 2009 - 2022", output);
             // The usage text is a hidden resource: its placeholder names it.
             Assert.Contains("Text01", output);
-            Assert.Equal(0, Environment.ExitCode);
+            Assert.Equal(0, LastExitCode);
         }
 
         [Fact]
@@ -45,7 +45,7 @@ namespace MailViewer.Tests.Start
                 // Shown in a message box once the GUI has taken the messages, else on the console.
                 Assert.Contains(Localizer.AppContext_InitSmartFormats_SmartFormats_activation_error, output + string.Join(" ", dialogs.Seen));
             }
-            Assert.Equal(-1, Environment.ExitCode);
+            Assert.Equal(-1, LastExitCode);
             // -l: the trace log holds the error too.
             Assert.Contains(Localizer.AppContext_InitSmartFormats_SmartFormats_activation_error, File.ReadAllText(log));
             File.Delete(log);
@@ -57,7 +57,7 @@ namespace MailViewer.Tests.Start
             string output = RunMain("--nosuchswitch");
 
             Assert.Contains(Localizer.CommandLineProcessor_Run_Unable_to_parse_command_line_arguments_, output);
-            Assert.Equal(-1, Environment.ExitCode);
+            Assert.Equal(-1, LastExitCode);
         }
 
         [Fact]
@@ -87,7 +87,7 @@ namespace MailViewer.Tests.Start
             string product = AppContext.ProductName;
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GetText152" + product + "GetText153");
             Assert.True(File.Exists(Path.Combine(folder, "GetText154")));
-            Assert.Equal(0, Environment.ExitCode);
+            Assert.Equal(0, LastExitCode);
         }
 
         [Fact]
@@ -117,13 +117,12 @@ namespace MailViewer.Tests.Start
                 Assert.True(manager.IsAssociated("Text12", "Text08"));
                 Assert.Contains(Localizer.CommandLineProcessor__CommandAssociate_Unknown_extension, output);
                 Assert.False(manager.IsAssociated("Text12", "Text03"));
-                Assert.Equal(-1, Environment.ExitCode);
+                Assert.Equal(-1, LastExitCode);
             }
             finally
             {
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\.Text08", false);
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\Text12.Text08", false);
-                Environment.ExitCode = 0;
             }
         }
 
@@ -156,13 +155,12 @@ namespace MailViewer.Tests.Start
                     string output = RunMain(args.Concat(new[] { "-r", NewProfile() }).ToArray());
 
                     Assert.Contains(Localizer.AppContext_InitSmartFormats_SmartFormats_activation_error, output);
-                    Assert.Equal(-1, Environment.ExitCode);
+                    Assert.Equal(-1, LastExitCode);
                 }
             }
             finally
             {
                 File.Delete(mail);
-                Environment.ExitCode = 0;
             }
         }
 
@@ -197,6 +195,7 @@ namespace MailViewer.Tests.Start
             }
             finally
             {
+                Cleanup();
                 Directory.Delete(dir, true);
             }
         }
@@ -231,6 +230,7 @@ namespace MailViewer.Tests.Start
             finally
             {
                 Console.SetOut(previous);
+                Cleanup();
                 Directory.Delete(dir, true);
             }
 
@@ -238,30 +238,60 @@ namespace MailViewer.Tests.Start
             Assert.Equal(noPrinter, output.ToString().Contains(Localizer.Action_PrintMail_DefaultPrinterIsAbsent));
         }
 
-        [Fact]
-        public void Start_BehindTheActivationCheck_ShowsEvaluationThenMainWindow()
+        /// <summary>
+        /// Runs CommandGUI's steps after the SmartFormats activation check with the arguments; the
+        /// modal windows are cancelled and the main window is closed once shown. Returns what showed.
+        /// </summary>
+        private static System.Collections.Generic.List<string> StartBehindTheActivationCheck(params string[] args)
         {
             Reset();
             AppContext.InitContext();
             AppContext.InitCommandLineProcessor();
-            new CommandLine.CommandLineParser().ParseArguments(new[] { "-r", NewProfile() }, typeof(AppContext).GetProperty("CommandLine", All).GetValue(null));
-            // CommandGUI's steps, less the SmartFormats activation check.
-            AppContext.InitSettings();
-            AppContext.InitBaseGUI();
-            AppContext.InitExporting(string.Empty);
-            AppContext.InitMailManager();
-            bool exit = false;
-            using (var dialogs = new DialogAnswerer(DialogResult.Cancel, closeMainWindow: true))
+            new CommandLine.CommandLineParser().ParseArguments(args, typeof(AppContext).GetProperty("CommandLine", All).GetValue(null));
+            try
             {
-                AppContext.InitViewer(ref exit);
-                AppContext.Viewer.Run();
-
-                Assert.False(exit);
-                // Not licensed: the evaluation form comes first, then the main window.
-                Assert.StartsWith("EvaluationForm", dialogs.Seen.First());
-                Assert.Contains(dialogs.Seen, text => text.StartsWith("MainForm2"));
+                AppContext.InitSettings();
+                AppContext.InitBaseGUI();
+                AppContext.InitExporting(string.Empty);
+                AppContext.InitMailManager();
+                bool exit = false;
+                using (var dialogs = new DialogAnswerer(DialogResult.Cancel, closeMainWindow: true))
+                {
+                    AppContext.InitViewer(ref exit);
+                    Assert.False(exit);
+                    AppContext.Viewer.Run();
+                    return dialogs.Seen;
+                }
             }
+            finally
+            {
+                Cleanup();
+            }
+        }
+
+        [Fact]
+        public void Start_BehindTheActivationCheck_ShowsEvaluationThenMainWindow()
+        {
+            var seen = StartBehindTheActivationCheck("-r", NewProfile());
+
+            // Not licensed: the evaluation form comes first, then the main window.
+            Assert.StartsWith("EvaluationForm", seen.First());
+            Assert.Contains(seen, text => text.StartsWith("MainForm2"));
             AppContext.Done();
+        }
+
+        [Fact]
+        public void RestrictedGui_DisablesWhatTheOptionsName()
+        {
+            string profile = NewProfile();
+            // The option names are hidden strings: their placeholders name them.
+            StartBehindTheActivationCheck("-r", profile, "-g", "GuiDisableDelete,GuiDisableReply");
+
+            // The window saved the settings it restricted when it closed.
+            string saved = File.ReadAllText(SettingsFile(profile));
+            Assert.Contains("<setting name=\"DeleteMailEnabled\">False</setting>", saved);
+            Assert.Contains("<setting name=\"ReplyEnabled\">False</setting>", saved);
+            Assert.Contains("<setting name=\"ForwardEnabled\">True</setting>", saved);
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * The library's string table. Its texts are hidden and the table itself is missing, so every
  * accessor returns a placeholder that names its slot. Where the caller parses the value (a format
- * split again, a GUID, a regular expression with a named group, a path separator), the
+ * split again, a GUID, a regular expression with a named group, a path separator, HTML), the
  * placeholder has that shape, derived from the reading code.
  */
 namespace App.Resources
@@ -477,8 +477,8 @@ namespace App.Resources
         internal static string CachedString488() => "cachedstring488";
         internal static string CachedString489() => "cachedstring489";
         internal static string CachedString490() => "CachedString490";
-        internal static string CachedString491() => "CachedString491";
-        internal static string CachedString492() => "CachedString492";
+        internal static string CachedString491() => "<!--CachedString491-->";
+        internal static string CachedString492() => "<!--CachedString492-->";
         internal static string CachedString493() => "CachedString493";
         internal static string CachedString494() => "CachedString494";
         internal static string CachedString495() => "CachedString495";

@@ -5,7 +5,7 @@
 // placeholder has the shape the caller reads: slot 44 has length 0 in the table; slot 51 is the
 // one-character separator that SettingsForm splits DateFormat at; slot 1769 is read as a GUID;
 // slots 538-540 are licence messages formatted with the key, computer and reason; slot 578 is the
-// root folder of a mail container path.
+// root folder of a mail container path; slots 508, 527, 1478, 1480 and 1481 are file dialog filters.
 // The accessors below are those the callers use that the table lacks; they read the same slots.
 namespace App.Localization
 {
@@ -23,6 +23,11 @@ namespace App.Localization
             CachedStrings[1769] = "00000000-0000-0000-0000-000000001769";
             // The root folder of a mail container, as MailContainerPath writes it (OpenFolder).
             CachedStrings[578] = Zaltenor.Toys.MailContainerPath.FolderSeparator;
+            // File dialog filters ("description|pattern").
+            foreach (int i in new[] { 508, 527, 1478, 1480, 1481 })
+            {
+                CachedStrings[i] += "|*.*";
+            }
             // The licence messages that string.Format fills with the key, computer and reason.
             CachedStrings[538] += " {0} {1} {2}";
             CachedStrings[539] += " {0} {1}";
