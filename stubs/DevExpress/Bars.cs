@@ -413,6 +413,7 @@ namespace DevExpress.XtraBars
         public BarItemLink this[int index] { get { return list[index]; } }
         public BarItemLink Add(BarItem item) { return Insert(list.Count, item); }
         public BarItemLink Add(BarItem item, bool beginGroup) { var l = Add(item); l.BeginGroup = beginGroup; return l; }
+        public BarItemLink Add(BarItem item, bool beginGroup, string keyTip, string dropDownKeyTip, bool rememberLastCommand) { return Add(item, beginGroup); }
         public BarItemLink Insert(int index, BarItem item)
         {
             var link = new BarItemLink(item, owner);

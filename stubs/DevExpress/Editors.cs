@@ -21,6 +21,9 @@ namespace DevExpress.XtraEditors
 
     public class XtraForm : Form
     {
+        /// <summary>XtraForm's stores of the background image: the form's background image and its layout.</summary>
+        public Image BackgroundImageStore { get { return BackgroundImage; } set { BackgroundImage = value; } }
+        public ImageLayout BackgroundImageLayoutStore { get { return BackgroundImageLayout; } set { BackgroundImageLayout = value; } }
         public XtraForm()
         {
             LookAndFeel = new UserLookAndFeel(this);

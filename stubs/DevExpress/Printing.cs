@@ -281,6 +281,8 @@ namespace DevExpress.XtraReports.UI
     /// <summary>A report: its detail band printed once per record of DataSource (or once without one).</summary>
     public class XtraReport : Band, ISupportInitialize, IPrintable
     {
+        /// <summary>The printer that Print() uses (the default one when empty).</summary>
+        public string PrinterName { get; set; }
         readonly List<List<string>> pages = new List<List<string>>();
         public XtraReport() { PrintingSystem = new PrintingSystemBase(); }
         public BandCollection Bands { get; } = new BandCollection();
@@ -433,7 +435,7 @@ namespace DevExpress.XtraReports.UI
                 doc.Print();
             }
         }
-        public void Print() { Print(string.Empty); }
+        public void Print() { Print(PrinterName ?? string.Empty); }
         public DialogResult PrintDialog()
         {
             using (var doc = MakeDocument())
