@@ -327,7 +327,9 @@ namespace DevExpress.XtraEditors
         readonly RepositoryItemTrackBar properties = new RepositoryItemTrackBar();
         public TrackBarControl() { properties.Attach(this); }
         public RepositoryItemTrackBar Properties { get { return properties; } }
-        public object EditValue { get { return Value; } set { Value = Math.Max(Minimum, Math.Min(Maximum, Convert.ToInt32(value))); } }
+        public object EditValue { get { return Value; } set { Value = Convert.ToInt32(value); } }
+        /// <summary>A value out of Minimum..Maximum is brought into the range (it doesn't throw).</summary>
+        public new int Value { get { return base.Value; } set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); } }
         public event EventHandler EditValueChanged;
         protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
         internal void ApplyProperties()

@@ -40,7 +40,7 @@ namespace Zaltenor.MV.Actions
                 {
                     itemNo++;
 
-                    if (item.SourceFormat == MailFileFormat.OutlookMailPack || item.SourceFormat == MailFileFormat.PstNative || item.SourceFormat == MailFileFormat.VaultNative)
+                    if (item.SourceFormat == MailFileFormat.OutlookMailPack || item.SourceFormat == MailFileFormat.PstNative || item.SourceFormat == MailFileFormat.VaultNative || Helper.IsMailContainer(item.SourcePath))
                     {
                         NotifyBox.ShowQuestion(Localizer.Action_DeleteMail_NotSingle, MessageBoxButtons.OK);
                         Canceled = true;

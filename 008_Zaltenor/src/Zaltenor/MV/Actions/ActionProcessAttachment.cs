@@ -103,7 +103,7 @@ namespace Zaltenor.MV.Actions
                     // new process of this executable.
                     if( ft == MailFileFormat.MBOX || ft == MailFileFormat.DAT || ft == MailFileFormat.MHTML || ft == MailFileFormat.MSG)
                     {
-                        ActionOpenPaths action = new ActionOpenPaths( new string[] {destFilename }, null );
+                        ActionOpenPaths action = new ActionOpenPaths( new string[] {destFilename }, (Context.MainForm as global::MailViewer.MainForm2).GetOpenFileHandler() );
                         action.OpenFromCommandLine = true;
                         action.OpenAttachment = true;
                         action.Run();

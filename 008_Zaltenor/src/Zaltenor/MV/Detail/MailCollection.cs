@@ -93,11 +93,9 @@ namespace Zaltenor.MV.Detail
 		///////////////////////////////////////////////////////////////////////////
 		public void CopyTo(IMailItem[] array, int arrayIndex)
 		{
-			// The loop starts at arrayIndex and writes array[i] with the same i, so headers before
-			// arrayIndex are skipped and items land at their own index, not shifted by arrayIndex.
-			for (int i = arrayIndex; i < headers.Count; i++)
+			for (int i = 0; i < headers.Count; i++)
 			{
-				array[i] = new MessageMailItem(headers[i]);
+				array[arrayIndex + i] = new MessageMailItem(headers[i]);
 			}
 		} // CopyTo
 
