@@ -2,7 +2,8 @@
 // Windows-only Edge WebView2 runtime). The control loads the page it is given (a local file or
 // file: URI; other addresses are not fetched), shows the page's text plainly in a read-only text
 // box, scales it with ZoomFactor and raises CoreWebView2InitializationCompleted, NavigationCompleted
-// and ZoomFactorChanged. No script runs, so the page posts no web messages.
+// and ZoomFactorChanged. No script runs; a right click on a link's text posts the message the page's
+// context-menu script posts ({Key:'click', Value:{X, Y, Href}}) through WebMessageReceived.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -206,6 +207,13 @@ namespace Microsoft.Web.WebView2.WinForms
                 BorderStyle = BorderStyle.None,
                 BackColor = Color.White
             };
+            view.MouseUp += (s, e) =>
+            {
+                if (e.Button == MouseButtons.Right)
+                {
+                    PostClickMessage(e.Location);
+                }
+            };
             Controls.Add(view);
         }
 
@@ -327,7 +335,62 @@ namespace Microsoft.Web.WebView2.WinForms
             {
                 CoreWebView2.Source = uri;
             }
-            view.Text = ToPlainText(html);
+            // Links are marked before the tags go, so their spans in the shown text are known.
+            List<string> hrefs = new List<string>();
+            string marked = Regex.Replace(html ?? string.Empty, @"<a\b[^>]*?\bhref\s*=\s*[""']([^""']*)[""'][^>]*>", m =>
+            {
+                hrefs.Add(WebUtility.HtmlDecode(m.Groups[1].Value));
+                return "\u0001" + (hrefs.Count - 1) + "\u0002";
+            }, RegexOptions.IgnoreCase);
+            string text = ToPlainText(Regex.Replace(marked, @"</a\s*>", "\u0003", RegexOptions.IgnoreCase));
+            links.Clear();
+            System.Text.StringBuilder shown = new System.Text.StringBuilder();
+            int open = -1, start = 0;
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] == '\u0001' && text.IndexOf('\u0002', i) > i)
+                {
+                    int end = text.IndexOf('\u0002', i);
+                    open = int.Parse(text.Substring(i + 1, end - i - 1));
+                    start = shown.Length;
+                    i = end;
+                }
+                else if (text[i] == '\u0003')
+                {
+                    if (open >= 0)
+                    {
+                        links.Add(new KeyValuePair<int, string>(start, hrefs[open]));
+                        links.Add(new KeyValuePair<int, string>(shown.Length, null));
+                    }
+                    open = -1;
+                }
+                else
+                {
+                    shown.Append(text[i]);
+                }
+            }
+            view.Text = shown.ToString();
+        }
+
+        /// <summary>Link starts (with the href) and ends (null), in the order of the shown text.</summary>
+        private readonly List<KeyValuePair<int, string>> links = new List<KeyValuePair<int, string>>();
+
+        /// <summary>What the page's context-menu script posts for a right click at the point.</summary>
+        internal void PostClickMessage(Point point)
+        {
+            int index = view.GetCharIndexFromPosition(point);
+            string href = null;
+            foreach (KeyValuePair<int, string> mark in links)
+            {
+                if (mark.Key > index)
+                {
+                    break;
+                }
+                href = mark.Value;
+            }
+            string json = "{\"Key\":\"click\",\"Value\":{\"X\":" + point.X + ",\"Y\":" + point.Y + ",\"Href\":"
+                + (href == null ? "null" : "\"" + href.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"") + "}}";
+            WebMessageReceived?.Invoke(this, new CoreWebView2WebMessageReceivedEventArgs(json));
         }
 
         /// <summary>The text of an HTML page: no scripts, styles or tags; blocks on their own lines.</summary>

@@ -53,13 +53,13 @@ namespace Zaltenor.Mail
             }
         }
 
-        /// <summary>True for a mail file; containers count only with withContainers.</summary>
+        /// <summary>True for a mail file; containers other than MBOX count only with withContainers.</summary>
         public static bool IsMailFile(string path, bool withContainers)
         {
             MailFileFormat format = GetFileTypeByExtension(path);
             if (format == MailFileFormat.Unknown)
                 return false;
-            return withContainers || !IsMailContainer(path);
+            return withContainers || !IsMailContainer(path) || format == MailFileFormat.MBOX;
         }
 
         /// <summary>True when the item was read from an MHT file.</summary>

@@ -84,7 +84,7 @@ namespace Zaltenor.Mail
         }
 
         /// <summary>
-        /// The attachment list: one link per attachment, href "attachment:&lt;index&gt;", its text the
+        /// The attachment list: one link per attachment, href "http://locahost/attachment/&lt;index&gt;" (the address WebViewActionsHandler reads), its text the
         /// attachment's name; an empty string without attachments.
         /// </summary>
         public static string GenerateAttachments(IMailItem item, MailHTMLConfiguration cfg)
@@ -98,7 +98,7 @@ namespace Zaltenor.Mail
                 if (sb.Length > 0)
                     sb.Append("; ");
                 sb.Append("<a class=\"att").Append(cfg.AttachmentIcons ? " att-icon" : string.Empty)
-                  .Append("\" href=\"attachment:").Append(i).Append("\">")
+                  .Append("\" href=\"http://locahost/attachment/").Append(i).Append("\">")
                   .Append(HttpUtility.HtmlEncode(name)).Append("</a>");
             }
             return sb.ToString();

@@ -722,6 +722,7 @@ namespace MailViewer
         }
 
         private void OnSecondaryItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+            modulesNavigator.CurrentModule.ButtonClick(string.Format(StringTable.CachedString604(), e.Item.Tag));
         }
 
         private void OnDataSourceChanged(object sender, Zaltenor.MV.Ribbon.DataSourceChangedEventArgs e) {

@@ -56,7 +56,7 @@ namespace MailViewer.Tests.Core
             Assert.Contains("2024-01-01", html);
             Assert.Contains("font-family:Verdana", html);
             Assert.Contains("data:image/png;base64,iVBORw0KGgo=", html);
-            Assert.Contains("href=\"attachment:0\">data.bin</a>", html);
+            Assert.Contains("href=\"http://locahost/attachment/0\">data.bin</a>", html);
             Assert.DoesNotContain("@@@", html);
             Assert.DoesNotContain("{att}", html);
         }

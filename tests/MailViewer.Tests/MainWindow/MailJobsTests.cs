@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.Web.WebView2.Core;
 using Xunit;
 using Zaltenor.Mail;
 using Zaltenor.MV;
@@ -42,7 +41,8 @@ namespace MailViewer.Tests.MainWindow
             AppContext.InitSettings();
             settings = typeof(AppContext).GetProperty("Settings", All).GetValue(null);
             mbox = files.WriteMbox("box.mbox");
-            eml = files.Write("one.eml", "From: Dave <dave@example.com>\nTo: Erin <erin@example.com>\nSubject: Single file\nDate: Tue, 02 Jan 2024 09:00:00 +0000\n\nHello <b>there</b>\n");
+            eml = files.Write("one.eml", "From: Dave <dave@example.com>\nTo: Erin <erin@example.com>\nSubject: Single file\nDate: Tue, 02 Jan 2024 09:00:00 +0000\nMIME-Version: 1.0\n" +
+                "Content-Type: multipart/alternative; boundary=\"alt\"\n\n--alt\nContent-Type: text/plain\n\nPlain version\n--alt\nContent-Type: text/html\n\n<p>Html <b>version</b></p>\n--alt--\n");
             files.Pooled("MboxReader", mbox);
             files.Pooled("EmlReader", eml);
             mail = new Mail { Dock = DockStyle.Fill };
@@ -88,9 +88,11 @@ namespace MailViewer.Tests.MainWindow
             Assert.Equal(1.5, mail.ZoomFactor);
 
             mail.ShowMailItem(new MessageMailItem(Listed("Single file")));
+            Assert.Contains("Html version", Shown());
             settings.GetType().GetProperty("UsePlainTextBody").SetValue(settings, true);
             mail.RefreshMessage();
-            Assert.Contains("Hello <b>there</b>", Shown());
+            ucMailViewer viewer = (ucMailViewer)typeof(Mail).GetField("mailViewer", All).GetValue(mail);
+            Assert.Contains("<pre>Html version</pre>", File.ReadAllText(viewer.WebView2.Source.LocalPath));
         }
 
         [Fact]
@@ -161,10 +163,11 @@ namespace MailViewer.Tests.MainWindow
             mail.ShowMailItem(new MessageMailItem(Listed("Quarterly report")));
             ucMailViewer viewer = (ucMailViewer)typeof(Mail).GetField("mailViewer", All).GetValue(mail);
             object handler = typeof(ucMailViewer).GetField("_webViewManage", All).GetValue(viewer);
-            CoreWebView2WebMessageReceivedEventArgs click = (CoreWebView2WebMessageReceivedEventArgs)Activator.CreateInstance(typeof(CoreWebView2WebMessageReceivedEventArgs), All, null,
-                new object[] { "{\"Key\":\"click\",\"Value\":{\"X\":5,\"Y\":5,\"Href\":\"http://locahost/attachment/0\"}}" }, null);
+            // A right click on the attachment's name posts the page's click message.
+            TextBox page = viewer.WebView2.Controls.OfType<TextBox>().Single();
+            System.Drawing.Point onName = page.GetPositionFromCharIndex(page.Text.IndexOf("data.bin") + 2);
+            viewer.WebView2.GetType().GetMethod("PostClickMessage", All).Invoke(viewer.WebView2, new object[] { onName });
 
-            ((WebViewActionsHandler)handler).HandleMessage(viewer.WebView2, click);
             ContextMenuStrip menu = (ContextMenuStrip)typeof(WebViewActionsHandler).GetField("_attachmentMenu", All).GetValue(handler);
             Assert.Equal(0, menu.Tag);
             menu.Hide();

@@ -39,6 +39,12 @@ namespace MailViewer.Tests.MainWindow
         {
             if (window != null)
             {
+                // The window's load started the background indexing thread; it ends within its pause.
+                MailIndexer.Indexing.IndexingManager.Instance.Stop();
+                System.Threading.Thread.Sleep(1500);
+                // The window is one of a run's; its indexer handler would outlive it between tests.
+                EventInfo complete = typeof(MailIndexer.Indexing.Indexer).GetEvent("IndexingComplete");
+                complete.RemoveEventHandler(MailIndexer.Indexing.Indexer.Instance, Delegate.CreateDelegate(complete.EventHandlerType, window, window.GetType().GetMethod("OnIndexingComplete", All)));
                 window.Dispose();
             }
             typeof(AppContext).GetField("_viewer", All).SetValue(null, null);
@@ -50,10 +56,13 @@ namespace MailViewer.Tests.MainWindow
         private Form Window()
         {
             Reset();
+            foreach (string flag in new[] { "_stop", "_stopCurrent", "_cancelCurrent" })
+                typeof(MailIndexer.Indexing.Indexer).GetField(flag, All).SetValue(MailIndexer.Indexing.Indexer.Instance, false);
             AppContext.InitContext();
             AppContext.InitCommandLineProcessor();
             new CommandLine.CommandLineParser().ParseArguments(new[] { "-r", NewProfile() }, typeof(AppContext).GetProperty("CommandLine", All).GetValue(null));
             AppContext.InitSettings();
+            AppContext.InitBaseGUI();
             AppContext.InitExporting(string.Empty);
             AppContext.InitMailManager();
             bool exit = false;
@@ -120,6 +129,17 @@ namespace MailViewer.Tests.MainWindow
         /// <summary>EML files written by the test, their readers pooled, their headers listed and selected.</summary>
         private List<MailHeader> ListMails(Form main, int count)
         {
+            List<MailHeader> headers = new List<MailHeader>();
+            MailManagerReplacementHelper.CollectHeaders(WriteMails(dir, count), headers);
+            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
+            mail.Headers.Add(headers.ToArray());
+            mail.GridView.SelectAll();
+            return headers;
+        }
+
+        private static List<string> WriteMails(string folder, int count)
+        {
+            Directory.CreateDirectory(folder);
             List<string> paths = new List<string>();
             for (int i = 0; i < count; i++)
             {
@@ -128,18 +148,13 @@ namespace MailViewer.Tests.MainWindow
                 m.To.Add(new MailboxAddress("Bob", "bob@example.com"));
                 m.Subject = "mail " + i;
                 m.Date = new DateTimeOffset(2024, 1, 2, 10, 0, 0, TimeSpan.Zero);
-                m.Body = new TextPart("plain") { Text = "body of mail " + i };
-                string path = Path.Combine(dir, "m" + i + ".eml");
+                m.Body = new TextPart("plain") { Text = "body of mail " + i + (i == 0 ? " zebra" : " walrus") };
+                string path = Path.Combine(folder, "m" + i + ".eml");
                 m.WriteTo(path);
                 MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(ReaderSetup.Open("EmlReader", path)));
                 paths.Add(path);
             }
-            List<MailHeader> headers = new List<MailHeader>();
-            MailManagerReplacementHelper.CollectHeaders(paths, headers);
-            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
-            mail.Headers.Add(headers.ToArray());
-            mail.GridView.SelectAll();
-            return headers;
+            return paths;
         }
 
         [Fact]
@@ -152,8 +167,112 @@ namespace MailViewer.Tests.MainWindow
             {
                 Call(main, "OnAddToPdfClick", null, null);
                 Pump(300);
-                Assert.True(File.Exists(pdf), string.Join(",", answerer.Seen));
+                using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
+                {
+                    string text = string.Join(" ", doc.GetPages().SelectMany(pg => pg.GetWords()).Select(w => w.Text));
+                    Assert.Contains("zebra", text);
+                    Assert.Contains("walrus", text);
+                }
             }
+        }
+
+        [Fact]
+        public void PrintPreview_OfMailsAndOfTheGrid_ShowsWithoutPrinter()
+        {
+            Form main = Window();
+            ListMails(main, 2);
+            // The printer is kept for the run, with its temp folder that other tests' clean-up removes.
+            typeof(Zaltenor.MV.Actions.ActionPrintMail).GetField("printManager", All).SetValue(null, null);
+            foreach (bool table in new[] { false, true })
+            {
+                using (Answerer answerer = new Answerer(f =>
+                {
+                    if (f is Zaltenor.MV.Forms.DialogPrintSubjectSelection)
+                    {
+                        Field<RadioButton>(f, table ? "tableStyleRadioButton" : "listStyleRadioButton").Checked = true;
+                        f.DialogResult = DialogResult.OK;
+                    }
+                    else
+                    {
+                        f.Close();
+                    }
+                    return true;
+                }))
+                {
+                    Call(main, "PrintPreviewClick", null, null);
+                    Pump(300);
+                    // No printer here: the preview is a window of the rendered pages.
+                    Assert.Contains(answerer.Seen, t => t.StartsWith("System.Windows.Forms.Form:") && t.Contains("PictureBox"));
+                }
+            }
+        }
+
+        [Fact]
+        public void ExportSelection_WithTheChosenProfile_WritesEachMail()
+        {
+            Form main = Window();
+            ListMails(main, 2);
+            string outDir = Path.Combine(dir, "export");
+            ExportProfile profile = Export.ExportTests.Profile("EML");
+            profile.StoreProperties.SetPropertyValue("RootFolder", outDir);
+            ExportManager.SaveProfile(profile);
+            Call(main, "LoadExportProfiles");
+            Field<DevExpress.XtraBars.BarEditItem>(main, "exportProfileEdit").EditValue = profile.Name;
+            // The export's progress form closes itself when the job ends.
+            using (Answerer answerer = new Answerer(f => { if (f.GetType().Name == "ProgressForm") return false; f.DialogResult = f is Zaltenor.MV.Forms.DialogExportSubjectSelection ? DialogResult.OK : DialogResult.Cancel; return true; }))
+            {
+                Call(main, "OnBackgroundActionClick", null, null);
+                for (int i = 0; i < 150 && (!Directory.Exists(outDir) || Directory.GetFiles(outDir, "*.eml", SearchOption.AllDirectories).Length < 2); i++)
+                    Pump(100);
+                Assert.Equal(2, Directory.GetFiles(outDir, "*.eml", SearchOption.AllDirectories).Length);
+            }
+        }
+
+        [Fact]
+        public void Profiles_ChooseEditNewDeleteAndRestore()
+        {
+            Form main = Window();
+            DevExpress.XtraBars.BarEditItem edit = Field<DevExpress.XtraBars.BarEditItem>(main, "exportProfileEdit");
+            Func<List<string>> names = () => ((DevExpress.XtraEditors.Repository.RepositoryItemComboBox)edit.Edit).Items.Cast<object>().Select(o => o.ToString()).ToList();
+            using (new Answerer(f => { f.DialogResult = f.GetType().Name == "MessageBoxForm" ? DialogResult.Yes : DialogResult.OK; return true; }))
+            {
+                Call(main, "OnRestoreDefaultsClick", null, null);
+                List<string> shipped = names();
+                edit.EditValue = shipped[1];
+                Assert.Equal(shipped[1], ((ExportProfile)Call(main, "GetExportProfile")).Name);
+                Call(main, "OnEditProfileClick", null, null);
+                Call(main, "OnNewProfileClick", null, null);
+                Pump(200);
+                string added = ((ExportProfile)Call(main, "GetExportProfile")).Name;
+                Assert.Equal(shipped.Concat(new[] { added }), names());
+                Call(main, "DeleteProfileClick", null, null);
+                Call(main, "DeleteProfileClick", null, null);
+                Pump(200);
+                Assert.Equal(shipped.Skip(1), names());
+                Call(main, "OnRestoreDefaultsClick", null, null);
+                Pump(200);
+                Assert.Equal(shipped, names());
+            }
+        }
+
+        [Fact]
+        public void NewProject_IsIndexedInTheBackground_AndQuickSearchListsItsMails()
+        {
+            Form main = Window();
+            string folder = Path.Combine(dir, "mail");
+            WriteMails(folder, 2);
+            MailIndexer.ProjectManagement.Project project = MailIndexer.ProjectManagement.ProjectManager.Instance.CreateIndexingProject("Project one");
+            MailIndexer.ProjectManagement.ProjectManager.Instance.AddDirectoryToProject(project.Uid, folder);
+            Field<DevExpress.XtraBars.BarEditItem>(main, "searchEditItem").EditValue = "zebra";
+            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
+            for (int i = 0; i < 30 && mail.Headers.Count == 0; i++)
+            {
+                // The tree re-selects as the indexer reports; the search runs on the project.
+                Field<MailIndexer.UI.IndexingProjectsTreeDevX>(main, "projectsTree").Project = project;
+                Call(main, "RunSearch");
+                Pump(500);
+            }
+            Assert.Equal("mail 0", Assert.Single(mail.Headers).Subject);
         }
 
         /// <summary>Types the path into Mono's file dialog and presses its accept button.</summary>
@@ -164,12 +283,10 @@ namespace MailViewer.Tests.MainWindow
                 form.DialogResult = DialogResult.Cancel;
                 return true;
             }
-            List<Control> all = new List<Control>();
-            Action<Control> walk = null;
-            walk = c => { all.Add(c); foreach (Control child in c.Controls) walk(child); };
-            walk(form);
-            all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox)).Text = path;
-            all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+            // Mono's dialog form: its owner is the FileDialog, which reads its file name box on accept.
+            object dialog = form.GetType().GetField("owner", All).GetValue(form);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", All).GetValue(dialog)).Text = path;
+            typeof(FileDialog).GetMethod("OnClickOpenSaveButton", All).Invoke(dialog, new object[] { null, EventArgs.Empty });
             return true;
         }
     }

@@ -39,7 +39,16 @@ namespace MailViewer.Tests.MainWindow
                 bool exit = false;
                 using (var dialogs = new DialogAnswerer(DialogResult.Cancel))
                 using (Timer run = new Timer { Interval = 300 })
+                using (Timer watchdog = new Timer { Interval = 60000 })
                 {
+                    // A window left hanging ends the test instead of the run.
+                    watchdog.Tick += (s, e) =>
+                    {
+                        watchdog.Stop();
+                        failure = new TimeoutException(string.Join(" / ", dialogs.Seen));
+                        Application.ExitThread();
+                    };
+                    watchdog.Start();
                     run.Tick += (s, e) =>
                     {
                         Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MainForm2");
@@ -51,14 +60,17 @@ namespace MailViewer.Tests.MainWindow
                         run.Stop();
                         try
                         {
+                            answerer = dialogs;
                             step(window);
                         }
                         catch (Exception ex)
                         {
                             failure = ex;
                         }
-                        File.AppendAllText("/tmp/hw2-progress.txt", "closing " + failure + "\n" + string.Join("\n", dialogs.Seen) + "\n");
-                        window.Close();
+                        if (!window.IsDisposed)
+                        {
+                            window.Close();
+                        }
                     };
                     AppContext.InitViewer(ref exit);
                     run.Start();
@@ -75,6 +87,9 @@ namespace MailViewer.Tests.MainWindow
                 Cleanup();
             }
         }
+
+        /// <summary>The answerer of modal windows while a step runs.</summary>
+        private static DialogAnswerer answerer;
 
         internal static T Field<T>(object owner, string name)
         {
@@ -99,26 +114,209 @@ namespace MailViewer.Tests.MainWindow
             }
         }
 
-        [Fact]
-        public void Explore()
+        private static string Text(string slot)
         {
-            var log = new List<string>();
+            return (string)Program.GetType("App.Localization.StringTable", true).GetMethod(slot, All).Invoke(null, null);
+        }
+
+        /// <summary>Clicks a skin of the window's skin gallery other than the active one; returns its name.</summary>
+        private static string ChooseOtherSkin(Form window)
+        {
+            object gallery = Field<DevExpress.XtraBars.RibbonGalleryBarItem>(window, "layoutGallery").Gallery;
+            var items = (List<DevExpress.XtraBars.Ribbon.GalleryItem>)gallery.GetType().GetMethod("GetAllItems").Invoke(gallery, null);
+            var other = items.First(i => (string)i.Tag != DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveSkinName);
+            gallery.GetType().GetMethod("ClickItem", All).Invoke(gallery, new object[] { other });
+            return (string)other.Tag;
+        }
+
+        [Fact]
+        public void ViewOptions_ChangeTheMailModule()
+        {
+            OnWindow(w =>
+            {
+                Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(w, "GetMailRibbon");
+                bool indicator = mail.GridView.OptionsView.ShowIndicator;
+                Click(w, "rotateLayoutItem");
+                Click(w, "flipLayoutItem");
+                Click(w, "showIndicatorItem");
+                Click(w, "mailListGroupingItem");
+                Click(w, "mailListSearchVisibleItem");
+                string skin = ChooseOtherSkin(w);
+                Field<DevExpress.XtraBars.BarEditItem>(w, "zoomEditItem").EditValue = 15;
+
+                Assert.Equal(DockStyle.Left, Field<Control>(mail, "mailViewer").Dock);
+                Assert.Equal(Field<DevExpress.XtraBars.BarCheckItem>(w, "showIndicatorItem").Checked, mail.GridView.OptionsView.ShowIndicator);
+                Assert.NotEqual(indicator, mail.GridView.OptionsView.ShowIndicator);
+                Assert.Equal(Field<DevExpress.XtraBars.BarCheckItem>(w, "mailListGroupingItem").Checked, mail.GridView.OptionsView.ShowGroupPanel);
+                Assert.Equal(Field<DevExpress.XtraBars.BarCheckItem>(w, "mailListSearchVisibleItem").Checked, mail.GridView.OptionsView.ShowAutoFilterRow);
+                Assert.Equal(skin, DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveSkinName);
+                Assert.Equal(1.5, mail.ZoomFactor);
+            }, "-r", NewProfile());
+        }
+
+        [Fact]
+        public void SettingsAndFileAssociationDialogs_Open()
+        {
             var seen = OnWindow(w =>
             {
-                foreach (string item in new[] { "rotateLayoutItem", "flipLayoutItem", "showIndicatorItem", "mailListGroupingItem", "mailListSearchVisibleItem",
-                    "settingsButtonItem", "registrationItem",  "aboutMenuItem", "helpMenuItem", 
-                    "checkUpdatesItem", "updateSettingsItem", "loggingCheckItem", "openLogFileItem", "exportPdfItem", "boldItem", "markReadItem" })
-                {
-                                        try { Click(w, item); log.Add(item + ": ok"); }
-                    catch (Exception ex) { log.Add(item + ": " + (ex.InnerException ?? ex)); }
-                    File.AppendAllText("/tmp/hw2-progress.txt", log.Last() + "\n");
-                    Application.DoEvents();
-                }
-                try { Call(w, "HandleKeyDown", w, new KeyEventArgs(Keys.Control | Keys.D)); log.Add("ctrl-d ok " + string.Join(",", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name))); }
-                catch (Exception ex) { log.Add("ctrl-d: " + (ex.InnerException ?? ex)); }
-                File.AppendAllText("/tmp/hw2-progress.txt", log.Last() + "\n");
+                Click(w, "settingsButtonItem");
+                Click(w, "fileAssocButtonItem");
             }, "-r", NewProfile());
-            File.WriteAllLines("/tmp/hw2-explore.txt", log.Concat(new[] { "---seen" }).Concat(seen));
+
+            Assert.Contains(seen, t => t.StartsWith("SettingsForm"));
+            Assert.Contains(seen, t => t.StartsWith("FileAssocSettings"));
+        }
+
+        [Fact]
+        public void Registration_About_AndBuyLink()
+        {
+            var seen = OnWindow(w =>
+            {
+                Click(w, "registrationItem");
+                Click(w, "aboutMenuItem");
+                // Not licensed: Buy now is on; its address is a hidden string, so the system
+                // opener is handed the slot's placeholder and finds nothing.
+                Assert.True(Field<DevExpress.XtraBars.BarItem>(w, "buyNowItem").Enabled);
+                var failure = Assert.Throws<System.ComponentModel.Win32Exception>(() => Click(w, "buyNowItem"));
+                Assert.Contains("ShellExecute.Open", failure.StackTrace);
+            }, "-r", NewProfile());
+
+            // After the registration form the licence check runs again and shows the evaluation form.
+            int registration = seen.FindIndex(t => t.StartsWith("RegistrationForm"));
+            Assert.True(registration > 0);
+            Assert.StartsWith("EvaluationForm", seen[registration + 1]);
+            Assert.Contains(seen, t => t.StartsWith("AboutForm"));
+        }
+
+        [Fact]
+        public void UpdateCommands_StartTheLauncher()
+        {
+            string launcher = Zaltenor.MV.Updater.UpdateLauncher;
+            string record = Path.Combine(Path.GetTempPath(), "hw2-launcher-" + Guid.NewGuid().ToString("N"));
+            File.WriteAllText(launcher, "#!/bin/sh\necho \"$@\" >> " + record + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + launcher).WaitForExit();
+            try
+            {
+                string handle = null;
+                OnWindow(w =>
+                {
+                    handle = w.Handle.ToString();
+                    Click(w, "checkUpdatesItem");
+                    Click(w, "updateSettingsItem");
+                }, "-r", NewProfile());
+                DateTime until = DateTime.Now.AddSeconds(5);
+                while ((!File.Exists(record) || File.ReadAllLines(record).Length < 2) && DateTime.Now < until)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+
+                // The start runs the launcher's own check too.
+                Assert.Equal(new[] { Text("GetText170"), Text("GetText169"), Text("GetText171") + handle }, File.ReadAllLines(record));
+            }
+            finally
+            {
+                File.Delete(launcher);
+                File.Delete(record);
+            }
+        }
+
+        [Fact]
+        public void StartLogging_WritesTheLogToTheChosenFile()
+        {
+            string log = Path.Combine(Path.GetTempPath(), "hw2-log-" + Guid.NewGuid().ToString("N") + ".txt");
+            bool openLogEnabled = false;
+            try
+            {
+                OnWindow(w =>
+                {
+                    // The file dialog is answered with the log's path (not cancelled).
+                    Timer cancel = Field<Timer>(answerer, "timer");
+                    cancel.Stop();
+                    bool answered = false;
+                    using (Timer answer = new Timer { Interval = 100 })
+                    {
+                        answer.Tick += (s, e) =>
+                        {
+                            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                            ComboBox name = dialog == null ? null : Descendants<ComboBox>(dialog).FirstOrDefault(c => c.Text.EndsWith(Text("GetLogFileSuffix")));
+                            if (name != null && !answered)
+                            {
+                                answered = true;
+                                answer.Stop();
+                                name.Text = log;
+                                Descendants<Button>(dialog).First(b => b.Text == "Open").PerformClick();
+                            }
+                        };
+                        answer.Start();
+                        Click(w, "loggingCheckItem");
+                    }
+                    cancel.Start();
+                    new Zaltenor.Toys.Log("test").Info("logged line");
+                    openLogEnabled = Field<DevExpress.XtraBars.BarItem>(w, "openLogFileItem").Enabled;
+                }, "-r", NewProfile());
+
+                Assert.True(openLogEnabled);
+                Assert.Contains(Text("GetInfoPrefix") + "logged line", File.ReadAllText(log));
+            }
+            finally
+            {
+                Zaltenor.Toys.Tracer.LogFile = null;
+                foreach (string name in new[] { "LogInformationEvent", "LogWarningEvent", "LogErrorEvent" })
+                {
+                    typeof(Zaltenor.Toys.Log).GetField(name, All).SetValue(null, null);
+                }
+                File.Delete(log);
+            }
+        }
+
+        private static IEnumerable<T> Descendants<T>(Control control) where T : Control
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is T)
+                {
+                    yield return (T)child;
+                }
+                foreach (T inner in Descendants<T>(child))
+                {
+                    yield return inner;
+                }
+            }
+        }
+
+        [Fact]
+        public void CtrlD_ShowsTheReaderManager()
+        {
+            string shown = null;
+            OnWindow(w =>
+            {
+                Call(w, "HandleKeyDown", w, new KeyEventArgs(Keys.Control | Keys.D));
+                shown = string.Join(",", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name));
+            }, "-r", NewProfile());
+
+            Assert.Contains("ReaderManagerDiag", shown);
+        }
+
+        [Fact]
+        public void Exit_SavesSkinAndLayout_RestoredAtNextStart()
+        {
+            string profile = NewProfile();
+            string skin = null, before = null;
+            OnWindow(w =>
+            {
+                before = DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveSkinName;
+                Click(w, "rotateLayoutItem");
+                skin = ChooseOtherSkin(w);
+                Click(w, "exitButtonItem");
+            }, "-r", profile);
+            DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(before);
+
+            OnWindow(w =>
+            {
+                Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(w, "GetMailRibbon");
+                Assert.Equal(skin, DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveSkinName);
+                Assert.Equal(DockStyle.Right, Field<Control>(mail, "mailViewer").Dock);
+            }, "-r", profile);
         }
     }
 }

@@ -57,10 +57,12 @@ namespace Zaltenor.MV.Actions
       if (exportProfile == null)
       {
         var profile = ExportManager.CreateDefaultProfile();                
-        profile.Format = EnumHelper.GetDescription(ExportFormat.PdfPortfolio);
+        // The export manager has no PDF Portfolio exporter nor a Store method: the portfolio is
+        // the single PDF file with the attachments attached.
+        profile.Format = EnumHelper.GetDescription(ExportFormat.PDF);
         var helper = new ExportProfile();
         profile.FormatProperties = helper.GetDefaultProperties(profile.Format);        
-        profile.Method = ExportProfile.epMethod.Store;
+        profile.Method = ExportProfile.epMethod.SingleFile;
         profile.MethodProperties.SetPropertyValue(CONSTANTS.ActionPdfAdd_RdExportAddin_MethodPropertyName, CONSTANTS.ActionPdfAdd_RdExportAddin_MailListName);
         profile.StoreProperties.SetPropertyValue(CONSTANTS.ActionPdfAdd_RdExportAddin_StoreProperties, AppContext.Settings.LastOpenFolder);
         profile.MiscProperties.SetPropertyValue(CONSTANTS.ActionPdfAdd_RdExportAddin_MiscProperties, CONSTANTS.ActionPdfAdd_RdExportAddin_MailListName);
