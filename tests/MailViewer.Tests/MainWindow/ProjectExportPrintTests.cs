@@ -158,20 +158,39 @@ namespace MailViewer.Tests.MainWindow
         }
 
         [Fact]
-        public void AddToPdf_WritesNewPdf()
+        public void AddToPdf_Unlicensed_WritesTheFirst50MailsToANewPdf()
         {
             Form main = Window();
-            ListMails(main, 2);
+            // 51 mails in one MBOX: the reader pool keeps 8 readers, one per file.
+            string mbox = Path.Combine(dir, "box.mbox");
+            using (FileStream stream = File.Create(mbox))
+            {
+                for (int i = 0; i < 51; i++)
+                {
+                    byte[] separator = Encoding.ASCII.GetBytes((i == 0 ? "" : "\n") + "From ann@example.com Tue Jan  2 10:00:00 2024\n");
+                    stream.Write(separator, 0, separator.Length);
+                    new MimeMessage(new[] { new MailboxAddress("Ann", "ann@example.com") }, new[] { new MailboxAddress("Bob", "bob@example.com") },
+                        "mail " + i, new TextPart("plain") { Text = "body of mail " + i + (i == 0 ? " zebra" : "") }).WriteTo(stream);
+                }
+            }
+            MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(ReaderSetup.Open("MboxReader", mbox)));
+            List<MailHeader> headers = new List<MailHeader>();
+            MailManagerReplacementHelper.CollectHeaders(new[] { mbox }, headers);
+            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
+            mail.Headers.Add(headers.ToArray());
+            mail.GridView.SelectAll();
             string pdf = Path.Combine(dir, "out.pdf");
             using (Answerer answerer = new Answerer(f => FileDialog(f, pdf)))
             {
                 Call(main, "OnAddToPdfClick", null, null);
                 Pump(300);
+                // The licence reads Unlicensed: a warning, then 50 of the 51 mails.
+                Assert.Contains(answerer.Seen, t => t.Contains(Zaltenor.MV.Localizer.Action_ExportMails_Only50));
                 using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
                 {
                     string text = string.Join(" ", doc.GetPages().SelectMany(pg => pg.GetWords()).Select(w => w.Text));
                     Assert.Contains("zebra", text);
-                    Assert.Contains("walrus", text);
+                    Assert.Equal(50, System.Text.RegularExpressions.Regex.Matches(text, @"body of mail \d+").Count);
                 }
             }
         }
@@ -273,6 +292,35 @@ namespace MailViewer.Tests.MainWindow
                 Pump(500);
             }
             Assert.Equal("mail 0", Assert.Single(mail.Headers).Subject);
+        }
+
+        [Fact]
+        public void Reply_StartsTheHelperWithTheShownMail()
+        {
+            Form main = Window();
+            MailHeader shown = ListMails(main, 1)[0];
+            main.GetType().GetProperty("ShownMail").SetValue(main, shown);
+            // The mail client is the mailto association (here Mono's registry); the command the
+            // action starts is written to its log before the start.
+            const string mailto = @"Software\Classes\mailto";
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(mailto + @"\shell\open\command"))
+                key.SetValue(string.Empty, "thunderbird -compose \"%1\"");
+            log4net.Appender.MemoryAppender log = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(log);
+            try
+            {
+                Field<DevExpress.XtraBars.BarItem>(main, "replyButton").PerformClick();
+                for (int i = 0; i < 50 && log.GetEvents().Length == 0; i++)
+                    Pump(100);
+                string started = log.GetEvents().Select(e => e.RenderedMessage).Single(m => m.Contains("EmailSender.exe"));
+                Assert.Contains("\"Thunderbird\" \"Reply\" \"EML\" \"" + shown.SourcePath + "\" \"" + shown.EntryId + "\" \"False\"", started);
+                Assert.EndsWith("\"MailViewer\" ", started);
+            }
+            finally
+            {
+                log4net.LogManager.GetRepository().ResetConfiguration();
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(mailto);
+            }
         }
 
         /// <summary>Types the path into Mono's file dialog and presses its accept button.</summary>

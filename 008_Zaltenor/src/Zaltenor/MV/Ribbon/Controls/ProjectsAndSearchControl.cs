@@ -238,7 +238,7 @@ namespace Zaltenor.MV.Ribbon.Controls
 			AutoScaleMode = AutoScaleMode.Font;
 			Controls.Add(splitContainer);
 			Name = "ProjectsAndSearchControl";
-			Size = new Size(474, 455);
+			Size = new Size(260, 455);
 			((ISupportInitialize)splitContainer).EndInit();
 			splitContainer.ResumeLayout(false);
 			searchHeaderPanel.ResumeLayout(false);
