@@ -4,6 +4,9 @@
 // box, scales it with ZoomFactor and raises CoreWebView2InitializationCompleted, NavigationCompleted
 // and ZoomFactorChanged. No script runs; a right click on a link's text posts the message the page's
 // context-menu script posts ({Key:'click', Value:{X, Y, Href}}) through WebMessageReceived.
+// Ctrl+F opens a find box over the page that selects the next match of its text (Enter: again),
+// Esc closes it. Each of the page's images whose address matches a resource filter is announced
+// through WebResourceRequested; the handler's response replaces that image.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -169,6 +172,22 @@ namespace Microsoft.Web.WebView2.Core
             filters.Add(new KeyValuePair<string, CoreWebView2WebResourceContext>(uri, resourceContext));
         }
 
+        /// <summary>Raises WebResourceRequested for an address that matches a filter ('*' matches any text); the handler's response or null.</summary>
+        internal CoreWebView2WebResourceResponse Request(string uri, CoreWebView2WebResourceContext context)
+        {
+            foreach (KeyValuePair<string, CoreWebView2WebResourceContext> filter in filters)
+            {
+                if ((filter.Value == context || filter.Value == CoreWebView2WebResourceContext.All)
+                    && Regex.IsMatch(uri, "^" + Regex.Escape(filter.Key).Replace(@"\*", ".*") + "$", RegexOptions.IgnoreCase))
+                {
+                    CoreWebView2WebResourceRequestedEventArgs e = new CoreWebView2WebResourceRequestedEventArgs(uri, context);
+                    WebResourceRequested?.Invoke(this, e);
+                    return e.Response;
+                }
+            }
+            return null;
+        }
+
         public void Navigate(string uri)
         {
             owner.Load(uri);
@@ -190,7 +209,7 @@ namespace Microsoft.Web.WebView2.WinForms
     }
 
     /// <summary>The WebView2 control: shows the text of the page it loads.</summary>
-    public class WebView2 : Control, ISupportInitialize
+    public class WebView2 : Control, ISupportInitialize, IMessageFilter
     {
         private readonly TextBox view;
         private double zoomFactor = 1d;
@@ -215,6 +234,86 @@ namespace Microsoft.Web.WebView2.WinForms
                 }
             };
             Controls.Add(view);
+            find = new TextBox { Dock = DockStyle.Top, Visible = false };
+            find.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Enter)
+                {
+                    FindNext(view.SelectionStart + view.SelectionLength);
+                    e.SuppressKeyPress = true;
+                }
+            };
+            find.TextChanged += (s, e) => FindNext(view.SelectionStart);
+            Controls.Add(find);
+        }
+
+        private readonly TextBox find;
+
+        private bool controlDown;
+
+        /// <summary>
+        /// Ctrl+F opens the find box, Esc closes it, while the page has the focus. A message filter,
+        /// as the keys may be sent to the window's active container rather than to the page itself.
+        /// </summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            const int WM_KEYDOWN = 0x100, WM_KEYUP = 0x101;
+            if (m.Msg != WM_KEYDOWN && m.Msg != WM_KEYUP || !ContainsFocus)
+            {
+                return false;
+            }
+            Keys key = (Keys)(m.WParam.ToInt64() & 0xFFFF);
+            if (key == Keys.ControlKey)
+            {
+                controlDown = m.Msg == WM_KEYDOWN;
+                return false;
+            }
+            if (m.Msg == WM_KEYUP || !(key == Keys.F && (controlDown || ModifierKeys == Keys.Control) || key == Keys.Escape && find.Visible))
+            {
+                return false;
+            }
+            find.Visible = key == Keys.F;
+            if (find.Visible)
+            {
+                find.Focus();
+                find.SelectAll();
+            }
+            else
+            {
+                view.Focus();
+            }
+            return true;
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            Application.AddMessageFilter(this);
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            Application.RemoveMessageFilter(this);
+            base.OnHandleDestroyed(e);
+        }
+
+        /// <summary>Selects the next match of the find box's text from the index on, wrapping to the start.</summary>
+        private void FindNext(int from)
+        {
+            if (find.Text.Length == 0)
+            {
+                return;
+            }
+            int at = from < view.TextLength ? view.Text.IndexOf(find.Text, from, StringComparison.CurrentCultureIgnoreCase) : -1;
+            if (at < 0)
+            {
+                at = view.Text.IndexOf(find.Text, StringComparison.CurrentCultureIgnoreCase);
+            }
+            if (at >= 0)
+            {
+                view.Select(at, find.Text.Length);
+                view.ScrollToCaret();
+            }
         }
 
         public CoreWebView2CreationProperties CreationProperties { get; set; }
@@ -334,6 +433,13 @@ namespace Microsoft.Web.WebView2.WinForms
             if (CoreWebView2 != null)
             {
                 CoreWebView2.Source = uri;
+                // Images are not drawn; an answered request is kept as the image's content.
+                images.Clear();
+                foreach (Match img in Regex.Matches(html ?? string.Empty, @"<img\b[^>]*?\bsrc\s*=\s*[""']([^""']*)[""']", RegexOptions.IgnoreCase))
+                {
+                    string src = WebUtility.HtmlDecode(img.Groups[1].Value);
+                    images[src] = CoreWebView2.Request(src, CoreWebView2WebResourceContext.Image);
+                }
             }
             // Links are marked before the tags go, so their spans in the shown text are known.
             List<string> hrefs = new List<string>();
@@ -371,6 +477,9 @@ namespace Microsoft.Web.WebView2.WinForms
             }
             view.Text = shown.ToString();
         }
+
+        /// <summary>The shown page's images that went through a resource filter, with the response that replaced them (null: none).</summary>
+        private readonly Dictionary<string, CoreWebView2WebResourceResponse> images = new Dictionary<string, CoreWebView2WebResourceResponse>();
 
         /// <summary>Link starts (with the href) and ends (null), in the order of the shown text.</summary>
         private readonly List<KeyValuePair<int, string>> links = new List<KeyValuePair<int, string>>();

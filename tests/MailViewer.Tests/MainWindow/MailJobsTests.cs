@@ -164,7 +164,7 @@ namespace MailViewer.Tests.MainWindow
             ucMailViewer viewer = (ucMailViewer)typeof(Mail).GetField("mailViewer", All).GetValue(mail);
             object handler = typeof(ucMailViewer).GetField("_webViewManage", All).GetValue(viewer);
             // A right click on the attachment's name posts the page's click message.
-            TextBox page = viewer.WebView2.Controls.OfType<TextBox>().Single();
+            TextBox page = viewer.WebView2.Controls.OfType<TextBox>().Single(t => t.ReadOnly);
             System.Drawing.Point onName = page.GetPositionFromCharIndex(page.Text.IndexOf("data.bin") + 2);
             viewer.WebView2.GetType().GetMethod("PostClickMessage", All).Invoke(viewer.WebView2, new object[] { onName });
 

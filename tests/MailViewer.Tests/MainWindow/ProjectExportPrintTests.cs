@@ -53,7 +53,7 @@ namespace MailViewer.Tests.MainWindow
         }
 
         /// <summary>The main window as the start shows it; the evaluation form is cancelled.</summary>
-        private Form Window()
+        internal Form Window()
         {
             Reset();
             foreach (string flag in new[] { "_stop", "_stopCurrent", "_cancelCurrent" })

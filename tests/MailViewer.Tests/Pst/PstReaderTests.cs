@@ -46,7 +46,7 @@ namespace MailViewer.Tests.Pst
         }
 
         /// <summary>The reader of a PST, made behind the licence check: what PstReaderBase's constructor does after it.</summary>
-        private IReader OpenPst(string path, bool unicode, bool fourK = false)
+        internal static IReader OpenPst(string path, bool unicode, bool fourK = false)
         {
             var type = Library.GetType(fourK ? "Interop.D" : unicode ? "Interop.c" : "Interop.AnsiPstReader", true);
             var reader = (BaseReader)FormatterServices.GetUninitializedObject(type);
@@ -61,7 +61,6 @@ namespace MailViewer.Tests.Pst
             tableField.SetValue(reader, Activator.CreateInstance(tableField.FieldType, All, null, new[] { resolver }, null));
             resolverField.FieldType.GetMethod("Initialize", All).Invoke(resolver, null);
             pst.GetMethod("LoadMessageStore", All).Invoke(reader, null);
-            readers.Add(reader);
             return reader;
         }
 
@@ -157,6 +156,7 @@ namespace MailViewer.Tests.Pst
                 Assert.Equal((ushort)version, typeof(ReaderFactory).GetMethod("ReadPstVersion", All).Invoke(null, new object[] { s }));
             }
             var reader = OpenPst(path, unicode, fourK);
+            readers.Add(reader);
 
             // Folder tree.
             Assert.Equal(new[] { "Inbox", "Sent Items" }, reader.RootFolder.SubFolders.Select(f => f.Name));
@@ -213,6 +213,7 @@ namespace MailViewer.Tests.Pst
             var path = Path.Combine(dir, "bulk.pst");
             File.WriteAllBytes(path, BuildPst(true, 14));
             var reader = OpenPst(path, true);
+            readers.Add(reader);
             var sent = reader.GetFolder("Sent Items");
             Assert.Equal(15, reader.ReadMessages(sent).Count());
             typeof(LicenseInfo).GetProperty("Trial").SetValue(LicenseManager.LicenseInfo, true);
