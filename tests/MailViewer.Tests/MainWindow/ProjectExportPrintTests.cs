@@ -25,7 +25,7 @@ namespace MailViewer.Tests.MainWindow
     [Collection("Start")]
     public class ProjectExportPrintTests : IDisposable
     {
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "h009x-" + Guid.NewGuid().ToString("N"));
+        internal readonly string dir = Path.Combine(Path.GetTempPath(), "h009x-" + Guid.NewGuid().ToString("N"));
         private Form window;
 
         public ProjectExportPrintTests()
@@ -87,7 +87,7 @@ namespace MailViewer.Tests.MainWindow
         }
 
         /// <summary>Answers each modal window that opens with the given step; keeps their type names.</summary>
-        private sealed class Answerer : IDisposable
+        internal sealed class Answerer : IDisposable
         {
             private readonly Timer timer = new Timer { Interval = 100 };
             internal readonly List<string> Seen = new List<string>();
@@ -116,12 +116,12 @@ namespace MailViewer.Tests.MainWindow
             }
         }
 
-        private static object Call(object owner, string name, params object[] args)
+        internal static object Call(object owner, string name, params object[] args)
         {
             return owner.GetType().GetMethod(name, All).Invoke(owner, args);
         }
 
-        private static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, All).GetValue(owner);
         }
@@ -137,7 +137,7 @@ namespace MailViewer.Tests.MainWindow
             return headers;
         }
 
-        private static List<string> WriteMails(string folder, int count)
+        internal static List<string> WriteMails(string folder, int count)
         {
             Directory.CreateDirectory(folder);
             List<string> paths = new List<string>();
