@@ -6,7 +6,7 @@
 // context-menu script posts ({Key:'click', Value:{X, Y, Href}}) through WebMessageReceived.
 // Ctrl+F opens a find box over the page that selects the next match of its text (Enter: again),
 // Esc closes it. Each of the page's images whose address matches a resource filter is announced
-// through WebResourceRequested; the handler's response replaces that image.
+// through WebResourceRequested (images are not drawn, so the handler's response goes unused).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -172,8 +172,8 @@ namespace Microsoft.Web.WebView2.Core
             filters.Add(new KeyValuePair<string, CoreWebView2WebResourceContext>(uri, resourceContext));
         }
 
-        /// <summary>Raises WebResourceRequested for an address that matches a filter ('*' matches any text); the handler's response or null.</summary>
-        internal CoreWebView2WebResourceResponse Request(string uri, CoreWebView2WebResourceContext context)
+        /// <summary>Raises WebResourceRequested for an address that matches a filter ('*' matches any text).</summary>
+        internal void Request(string uri, CoreWebView2WebResourceContext context)
         {
             foreach (KeyValuePair<string, CoreWebView2WebResourceContext> filter in filters)
             {
@@ -182,10 +182,9 @@ namespace Microsoft.Web.WebView2.Core
                 {
                     CoreWebView2WebResourceRequestedEventArgs e = new CoreWebView2WebResourceRequestedEventArgs(uri, context);
                     WebResourceRequested?.Invoke(this, e);
-                    return e.Response;
+                    return;
                 }
             }
-            return null;
         }
 
         public void Navigate(string uri)
@@ -433,12 +432,11 @@ namespace Microsoft.Web.WebView2.WinForms
             if (CoreWebView2 != null)
             {
                 CoreWebView2.Source = uri;
-                // Images are not drawn; an answered request is kept as the image's content.
-                images.Clear();
+                // Images are not drawn; each is only requested.
                 foreach (Match img in Regex.Matches(html ?? string.Empty, @"<img\b[^>]*?\bsrc\s*=\s*[""']([^""']*)[""']", RegexOptions.IgnoreCase))
                 {
                     string src = WebUtility.HtmlDecode(img.Groups[1].Value);
-                    images[src] = CoreWebView2.Request(src, CoreWebView2WebResourceContext.Image);
+                    CoreWebView2.Request(src, CoreWebView2WebResourceContext.Image);
                 }
             }
             // Links are marked before the tags go, so their spans in the shown text are known.
@@ -477,9 +475,6 @@ namespace Microsoft.Web.WebView2.WinForms
             }
             view.Text = shown.ToString();
         }
-
-        /// <summary>The shown page's images that went through a resource filter, with the response that replaced them (null: none).</summary>
-        private readonly Dictionary<string, CoreWebView2WebResourceResponse> images = new Dictionary<string, CoreWebView2WebResourceResponse>();
 
         /// <summary>Link starts (with the href) and ends (null), in the order of the shown text.</summary>
         private readonly List<KeyValuePair<int, string>> links = new List<KeyValuePair<int, string>>();

@@ -16,6 +16,7 @@ using Zaltenor.Forms;
 using Zaltenor.Mail;
 using Zaltenor.MV.Mail;
 using static MailViewer.Tests.Start.StartHarness;
+using static MailViewer.Tests.MainWindow.ProjectExportPrintTests;
 using AppContext = Zaltenor.MV.AppContext;
 
 namespace MailViewer.Tests.MainWindow
@@ -61,16 +62,16 @@ namespace MailViewer.Tests.MainWindow
         /// <summary>Selects the path in the explorer tree and waits for the OpenFolder job; the listed subjects.</summary>
         private static List<string> Select(Zaltenor.MV.Ribbon.Mail mail, string path)
         {
-            mail.GetType().GetMethod("OnExplorerPathSelected", All).Invoke(mail, new object[] { null, new PathSelectArgs(path) });
+            Call(mail, "OnExplorerPathSelected", null, new PathSelectArgs(path));
             return Wait(mail);
         }
 
         private static List<string> Wait(Zaltenor.MV.Ribbon.Mail mail)
         {
-            object worker = AppContext.Viewer.GetType().GetField("indexWorker", All).GetValue(AppContext.Viewer);
-            for (int i = 0; i < 200 && ((System.ComponentModel.BackgroundWorker)worker).IsBusy; i++)
-                ProjectExportPrintTests.Pump(50);
-            ProjectExportPrintTests.Pump(200);
+            System.ComponentModel.BackgroundWorker worker = Field<System.ComponentModel.BackgroundWorker>(AppContext.Viewer, "indexWorker");
+            for (int i = 0; i < 200 && worker.IsBusy; i++)
+                Pump(50);
+            Pump(200);
             return ((IEnumerable<MailHeader>)mail.Headers).Select(h => h.Subject).OrderBy(s => s).ToList();
         }
 
@@ -85,8 +86,8 @@ namespace MailViewer.Tests.MainWindow
         public void ExplorerTree_ListsAFolderAnMboxAPstAndAnMsg()
         {
             Form main = start.Window();
-            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)main.GetType().GetMethod("GetMailRibbon", All).Invoke(main, null);
-            ((ExplorerTreeControl)typeof(Zaltenor.MV.Ribbon.Mail).GetField("explorerTree", All).GetValue(mail)).RecursiveBarItem.Checked = true;
+            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
+            Field<ExplorerTreeControl>(mail, "explorerTree").RecursiveBarItem.Checked = true;
             string folder = Directory.CreateDirectory(Path.Combine(files.Dir, "folder")).FullName;
             string msg = Path.Combine(folder, "note.msg");
             using (Email email = new Email(new Sender("alice@example.com", "Alice"), "Msg subject"))
@@ -110,7 +111,7 @@ namespace MailViewer.Tests.MainWindow
         public void FindInMessage_SelectsTheTextInTheShownMail()
         {
             Form main = start.Window();
-            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)main.GetType().GetMethod("GetMailRibbon", All).Invoke(main, null);
+            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
             string eml = files.Write("find.eml", "From: Dave <dave@example.com>\nSubject: Find me\nDate: Tue, 02 Jan 2024 09:00:00 +0000\nContent-Type: text/html\n\n<p>alpha beta gamma</p>\n");
             files.Pooled("EmlReader", eml);
             List<MailHeader> headers = new List<MailHeader>();
@@ -122,11 +123,11 @@ namespace MailViewer.Tests.MainWindow
             object hwnd = typeof(Form).Assembly.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle", All).Invoke(null, new object[] { main.Handle });
             MethodInfo focus = x11.GetMethod("XSetInputFocus", All);
             focus.Invoke(null, new[] { x11.GetField("DisplayHandle", All).GetValue(null), hwnd.GetType().GetProperty("WholeWindow", All).GetValue(hwnd), Enum.ToObject(focus.GetParameters()[2].ParameterType, 2), IntPtr.Zero });
-            main.GetType().GetMethod("ShowSearchDialogClick", All).Invoke(main, new object[] { null, null });
-            ProjectExportPrintTests.Pump(500);
-            Microsoft.Web.WebView2.WinForms.WebView2 web = ((Zaltenor.MV.Ribbon.ucMailViewer)typeof(Zaltenor.MV.Ribbon.Mail).GetField("mailViewer", All).GetValue(mail)).WebView2;
-            TextBox find = (TextBox)web.GetType().GetField("find", All).GetValue(web);
-            TextBox view = (TextBox)web.GetType().GetField("view", All).GetValue(web);
+            Call(main, "ShowSearchDialogClick", null, null);
+            Pump(500);
+            Microsoft.Web.WebView2.WinForms.WebView2 web = Field<Zaltenor.MV.Ribbon.ucMailViewer>(mail, "mailViewer").WebView2;
+            TextBox find = Field<TextBox>(web, "find");
+            TextBox view = Field<TextBox>(web, "view");
             Assert.True(find.Visible);
             find.Text = "BETA";
             Assert.Equal("beta", view.SelectedText);

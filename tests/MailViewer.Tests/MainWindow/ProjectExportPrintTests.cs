@@ -129,8 +129,14 @@ namespace MailViewer.Tests.MainWindow
         /// <summary>EML files written by the test, their readers pooled, their headers listed and selected.</summary>
         private List<MailHeader> ListMails(Form main, int count)
         {
+            return ListMails(main, WriteMails(dir, count));
+        }
+
+        /// <summary>The mails of the files (their readers pooled) listed in the window and selected.</summary>
+        private static List<MailHeader> ListMails(Form main, IEnumerable<string> paths)
+        {
             List<MailHeader> headers = new List<MailHeader>();
-            MailManagerReplacementHelper.CollectHeaders(WriteMails(dir, count), headers);
+            MailManagerReplacementHelper.CollectHeaders(paths, headers);
             Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
             mail.Headers.Add(headers.ToArray());
             mail.GridView.SelectAll();
@@ -174,11 +180,7 @@ namespace MailViewer.Tests.MainWindow
                 }
             }
             MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(ReaderSetup.Open("MboxReader", mbox)));
-            List<MailHeader> headers = new List<MailHeader>();
-            MailManagerReplacementHelper.CollectHeaders(new[] { mbox }, headers);
-            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
-            mail.Headers.Add(headers.ToArray());
-            mail.GridView.SelectAll();
+            ListMails(main, new[] { mbox });
             string pdf = Path.Combine(dir, "out.pdf");
             using (Answerer answerer = new Answerer(f => FileDialog(f, pdf)))
             {

@@ -192,9 +192,10 @@ namespace Zaltenor.MV.Jobs {
         // extension is also opened as one.
         string fileExtension = Path.GetExtension(this._path).ToLower().Trim('.').Trim();
         bool isWAB_NKD = this._path.ToLower().Contains("nks_ngsk") && string.IsNullOrEmpty(fileExtension);
+        MailFileFormat format = Helper.GetFileTypeByExtension(this._path);
         if (fileExtension == "pab" || fileExtension == "PAB" || fileExtension == "wab" || fileExtension == "WAB" || fileExtension == "wgz") {
           this.HandleAddressBook(new MailContainerPath(this._path, StringTable.CachedString578(), this._recursively));
-        } else if ((!is_dir && (Helper.GetFileTypeByExtension(this._path) == MailFileFormat.PST || Helper.GetFileTypeByExtension(this._path) == MailFileFormat.MBOX)) || Helper.GetFileTypeByExtension(this._path) == MailFileFormat.OST || isWAB_NKD) {
+        } else if ((!is_dir && (format == MailFileFormat.PST || format == MailFileFormat.MBOX)) || format == MailFileFormat.OST || isWAB_NKD) {
 
           this.HanldleMailsST(new MailContainerPath(this._path, StringTable.CachedString578(), this._recursively));
         }
