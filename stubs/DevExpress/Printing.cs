@@ -426,11 +426,12 @@ namespace DevExpress.XtraReports.UI
             return result;
         }
 
-        /// <summary>Prints to the named printer (the default one when empty).</summary>
+        /// <summary>Prints to the named printer (the report's PrinterName, then the default one, when empty).</summary>
         public void Print(string printerName)
         {
             using (var doc = MakeDocument())
             {
+                if (string.IsNullOrEmpty(printerName)) printerName = PrinterName;
                 if (!string.IsNullOrEmpty(printerName)) doc.PrinterSettings.PrinterName = printerName;
                 doc.Print();
             }

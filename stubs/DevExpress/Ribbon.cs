@@ -136,8 +136,9 @@ namespace DevExpress.XtraBars.Ribbon
                 foreach (var v in Toolbar.ItemLinks.CreateViews(false, false)) header.Items.Add(v);
                 header.Visible = header.Items.Count > 0;
 
-                foreach (TabPage tp in tabs.TabPages) tp.Dispose();
+                var oldPages = new ArrayList(tabs.TabPages);
                 tabs.TabPages.Clear();
+                foreach (TabPage tp in oldPages) tp.Dispose();
                 foreach (RibbonPage page in Pages)
                 {
                     if (!page.Visible) continue;

@@ -160,7 +160,7 @@ namespace DevExpress.Utils.Text
 {
     using DevExpress.Utils.Text.Internal;
 
-    /// <summary>Text with &lt;href&gt; tags laid out in blocks: each block's text, kind and bounds.</summary>
+    /// <summary>Text with &lt;href&gt; or &lt;a href&gt; tags laid out in blocks: each block's text, kind and bounds.</summary>
     public class StringInfo
     {
         public List<StringBlock> Blocks { get; } = new List<StringBlock>();
@@ -168,7 +168,7 @@ namespace DevExpress.Utils.Text
         public bool HasHyperlink { get { return Blocks.Exists(b => b.Type == StringBlockType.Link); } }
 
         static readonly System.Text.RegularExpressions.Regex Tag = new System.Text.RegularExpressions.Regex(
-            @"<href(?:=[^>]*)?>(.*?)</href>|<[^>]+>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+            @"<(?:href|a\s+href)(?:=[^>]*)?>(.*?)</(?:href|a)>|<[^>]+>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
 
         /// <summary>Splits text into plain and link blocks and measures them in one line from the bounds' origin.</summary>
         public static StringInfo Calc(Graphics g, Font font, string text, Rectangle bounds)

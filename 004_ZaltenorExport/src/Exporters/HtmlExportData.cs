@@ -5,8 +5,10 @@
  * name relative to BaseDir, before Save runs. DeleteTempData removes the whole staging folder
  * afterwards.
  */
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace Zaltenor.Export.Exporters {
 	internal class HtmlExportData:BaseExportData {
@@ -30,6 +32,12 @@ namespace Zaltenor.Export.Exporters {
 
 		public string SourceFileName { get; set; }
 
+		/// <summary>Under a link policy, the names under which the attachments are stored; null otherwise.</summary>
+		public string[] AttachmentNames { get; set; }
+
+		/// <summary>Whether those files lie in the subfolder named after the page.</summary>
+		public bool AttachmentsInSubFolder { get; set; }
+
 		public HtmlExportData(string base_dir, bool clearOnExit = false) {
 			this.base_dir = base_dir;
 			this.clearOnExit = clearOnExit;
@@ -48,6 +56,11 @@ namespace Zaltenor.Export.Exporters {
 			// Document must not be null here, since Path.Combine throws on a null argument.
 			string from = Path.Combine( BaseDir, Document );
 			File.Copy( from, path, true);
+			if (AttachmentNames != null) {
+				// The viewer's attachment links become links to the stored files, relative to the page.
+				string prefix = AttachmentsInSubFolder ? Uri.EscapeDataString(Path.GetFileNameWithoutExtension(path)) + "/" : string.Empty;
+				File.WriteAllText(path, Regex.Replace(File.ReadAllText(path), @"http://locahost/attachment/(\d+)", m => prefix + Uri.EscapeDataString(AttachmentNames[int.Parse(m.Groups[1].Value)])));
+			}
 			if (outSavedFiles != null) {
 				outSavedFiles.Add(path);
 			}

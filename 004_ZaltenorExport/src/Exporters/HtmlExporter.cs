@@ -35,7 +35,14 @@ namespace Zaltenor.Export.Exporters {
 		/// Ignores processAttachment and attachmentFiles, and always uses a fresh random base name.
 		/// </summary>
 		public override IExportData ProcessItem(IMailItem item, DateTime maxExportTime, bool processAttachment, ref List<FileData> attachmentFiles) {
-			return ProcessItemImpl(item, maxExportTime);
+			HtmlExportData ed = ProcessItemImpl(item, maxExportTime);
+			// Under a link policy the saved page's attachment links name the files that the
+			// repository stores beside the page or in its subfolder.
+			if (Profile.AttachmentPolicy == ExportAttachmentAction.InSameFolderLink || Profile.AttachmentPolicy == ExportAttachmentAction.InSubFolderLink) {
+				ed.AttachmentNames = Enumerable.Range(0, item.AttachmentCount).Select(i => ExportProfileHelper.ValidateName(item.GetAttachmentFileName(i) ?? string.Empty, Path.GetInvalidFileNameChars(), '_')).ToArray();
+				ed.AttachmentsInSubFolder = Profile.AttachmentPolicy == ExportAttachmentAction.InSubFolderLink;
+			}
+			return ed;
 		}
 
 		internal HtmlExportData ProcessItemImpl(IMailItem item, DateTime maxExportTime, bool processAttachment = false) {

@@ -97,7 +97,7 @@ namespace Zaltenor.Export.Exporters {
 
 		public override IExportData ProcessItem(IMailItem item, DateTime maxExportTime) {
 			lock (MboxExporter.processItemLocker) {
-				Encoding encoding = Encoding.Default;
+				Encoding encoding = Encoding.GetEncoding(1252);
 
 				// The separator holds the sender address, or "-" when there is none, followed by
 				// the UTC submit time in the form "ddd MMM d HH:mm:ss yyyy".
@@ -106,7 +106,7 @@ namespace Zaltenor.Export.Exporters {
 				string ts = processedTime.ToString("ddd MMM d HH:mm:ss yyyy");
 
 				string head = "From " + sender + " " + ts;
-				// The writer is created on the first message, using the system default encoding.
+				// The writer is created on the first message, with the code page the EML is read in.
 				if (this.stream_writer == null) {
 					this._CreateStream(encoding);
 				}
@@ -115,8 +115,8 @@ namespace Zaltenor.Export.Exporters {
 					String path=Path.Combine( this.tmpdir, Guid.NewGuid().ToString("N")+".eml");
 					item.SaveToEML(path);
 					using (Stream stream = new FileStream(path, FileMode.Open)) {
-						// The EML is read as code page 1252, while the archive is written with the
-						// default encoding.
+						// The EML is read as code page 1252, the archive's own, so its bytes come
+						// through unchanged.
 						using (StreamReader sr = new StreamReader(stream, Encoding.GetEncoding(1252))) {
 							while (!sr.EndOfStream) {
 								string tmp = sr.ReadLine();

@@ -188,7 +188,7 @@ namespace Zaltenor.Toys
         /// <summary>Opens a file, folder or address with its associated program.</summary>
         public static void Open(string path)
         {
-            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+            Start(new ProcessStartInfo(path) { UseShellExecute = true });
         }
 
         public static void Open(string program, string arguments)
@@ -199,7 +199,17 @@ namespace Zaltenor.Toys
         /// <summary>Asks which program opens the file.</summary>
         public static void OpenWith(string path)
         {
-            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true, Verb = "openas" });
+            Start(new ProcessStartInfo(path) { UseShellExecute = true, Verb = "openas" });
+        }
+
+        /// <summary>Off Windows the file or address goes to xdg-open: Mono's shell execute calls no desktop opener.</summary>
+        private static void Start(ProcessStartInfo info)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX)
+            {
+                info = new ProcessStartInfo("xdg-open", "\"" + info.FileName + "\"") { UseShellExecute = false };
+            }
+            Process.Start(info);
         }
 
         /// <summary>Shows the properties of a file or folder.</summary>

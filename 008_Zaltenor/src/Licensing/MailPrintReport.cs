@@ -42,6 +42,7 @@ namespace Licensing
 		{
 			this.headerFolder = tempFilesPath;
 			InitializeComponent();
+			DataSource = pathList;
 		}
 
 		///////////////////////////////////////////////////////////////////////////

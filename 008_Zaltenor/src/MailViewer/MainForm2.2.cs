@@ -207,6 +207,7 @@ namespace MailViewer
             LoadSearchHistory();
             DisableSearchItems();
             if (!base.DesignMode) Zaltenor.Toys.LocalizerContext.EventUpdate += new System.EventHandler(MainFormLoad);
+            FormClosed += delegate { Zaltenor.Toys.LocalizerContext.EventUpdate -= new System.EventHandler(MainFormLoad); };
             projectsTree.Settings = (MailIndexer.UI.ISettings)new global::Licensing.SettingsAdapter(Zaltenor.MV.Properties.Settings.Default);
             projectsTree.NodeSelected += new System.EventHandler<MailIndexer.UI.NodeSelectedEventArgs>(ResourceNodeSelected);
             projectsTree.DisplaySearchSubFoldersChanged += new System.EventHandler<MailIndexer.UI.NodeSelectedEventArgs>(ProjectNodeSelected);

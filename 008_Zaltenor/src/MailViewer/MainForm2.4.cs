@@ -111,10 +111,10 @@ namespace MailViewer
         return;
       IMailTable mailList = this.MailList;
       // A snapshot of the current list is copied to an array before re-enumeration, because
-      // ActionEnumMails is given both the links and the live list.
+      // ActionEnumMails is given both the links and the live list; mails whose files are gone are left out.
       MailHeader[] array = new MailHeader[((ICollection<MailHeader>) mailList).Count];
       ((ICollection<MailHeader>) mailList).CopyTo(array, 0);
-      MailLink[] links = array;
+      MailLink[] links = Array.FindAll(array, m => File.Exists(m.SourcePath));
       new ActionEnumMails(links, mailList) { NotifyIfError = false }.Run();
     }
 

@@ -56,7 +56,7 @@ namespace MailViewer.Tests.Export
 
             var first = Message("Quarterly report", new TextPart("html") { Text = "<p>Report body text</p>" },
                 Attachment("notes.txt", Encoding.UTF8.GetBytes("Attachment notes")), new MessagePart { Message = inner, ContentDisposition = new ContentDisposition("attachment") { FileName = "inner.eml" } });
-            var second = Message("Plain hello", new TextPart("plain") { Text = "Plain body text" });
+            var second = Message("Plain hello", new TextPart("plain") { Text = "Plain body text café" });
             var third = Message("With notes", new TextPart("plain") { Text = "Third body text" }, Attachment("notes.txt", Encoding.UTF8.GetBytes("Attachment notes")));
             using (var fs = File.Create(path))
             {
@@ -217,9 +217,11 @@ namespace MailViewer.Tests.Export
             Assert.Equal(4, lines.Length);
             Assert.Contains(lines, l => l.StartsWith("With notes,") && l.Contains("bob@example.com"));
 
-            string mboxOut = File.ReadAllText(Only(Export(Profile("MBOX", ExportProfile.epMethod.SingleFile)), "all.mbox"));
+            // The mails' bytes come through unchanged, after no byte-order mark.
+            string mboxOut = Encoding.UTF8.GetString(File.ReadAllBytes(Only(Export(Profile("MBOX", ExportProfile.epMethod.SingleFile)), "all.mbox")));
             Assert.Equal(3, mboxOut.Split('\n').Count(l => l.StartsWith("From ")));
             Assert.Contains("Subject: Plain hello", mboxOut);
+            Assert.Contains("Plain body text café", mboxOut);
         }
 
         [Fact]
@@ -261,6 +263,14 @@ namespace MailViewer.Tests.Export
 
             var x = XDocument.Load(Only(Export(Profile("XML", att: ExportAttachmentAction.XMLInclude), "With notes"), "*.xml"));
             Assert.Equal("Attachment notes", Encoding.UTF8.GetString(Convert.FromBase64String(x.Root.Element("Attachments").Element("Attachment").Element("Content").Value)));
+
+            // Under a link policy the page's attachment link opens the stored file.
+            foreach (var policy in new[] { ExportAttachmentAction.InSubFolderLink, ExportAttachmentAction.InSameFolderLink })
+            {
+                string page = Only(Export(Profile("HTML", att: policy), "With notes"), "*.html");
+                string href = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(page), "class=\"att\" href=\"([^\"]+)\"").Groups[1].Value;
+                Assert.Equal("Attachment notes", File.ReadAllText(Path.Combine(Path.GetDirectoryName(page), Uri.UnescapeDataString(href))));
+            }
 
             string none = Export(Profile("TXT"), "With notes");
             Assert.Single(Directory.GetFiles(none, "*", SearchOption.AllDirectories));

@@ -276,8 +276,9 @@ namespace MailViewer.Tests.Indexing
         public void ProjectTree_ShowsTheProject_SelectsNodes_AndHandsChangesToTheIndexer()
         {
             var project = MakeProject();
+            Eml("broken.eml", Message("broken", "Hello", "broken.pdf", Encoding.ASCII.GetBytes("%PDF-1.4 broken")));
             IndexingPass();
-            using (var form = new Form())
+            using (var form = new Form { Size = new System.Drawing.Size(800, 600) })
             using (var tree = new IndexingProjectsTreeDevX { Dock = DockStyle.Fill })
             {
                 form.Controls.Add(tree);
@@ -322,6 +323,16 @@ namespace MailViewer.Tests.Indexing
                 tree.Sort();
                 var names = list.Nodes[0].Nodes[0].Nodes.Cast<TreeListNode>().Select(n => (string)n.GetValue(0)).ToList();
                 Assert.Equal(names.OrderBy(n => n, StringComparer.CurrentCultureIgnoreCase), names);
+
+                // A file's error count is a link in its status cell that opens the error report.
+                var broken = Nodes(list.Nodes).Single(n => n.Tag is FileResource f && f.HasErrors);
+                broken.ParentNode.ParentNode.Expanded = broken.ParentNode.Expanded = true;
+                var cell = list.ViewInfo.RowsInfo[broken].Cells.Select(i => (i.EditorViewInfo as MailIndexer.TreeListLinkHelper.MyRepositoryItemViewInfo)?.StringInfo).Single(i => i != null && i.HasHyperlink);
+                var at = cell.BlocksBounds[cell.Blocks.FindIndex(b => b.Type == DevExpress.Utils.Text.Internal.StringBlockType.Link)];
+                list.GetType().GetMethod("OnMouseDown", Any).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X + 2, at.Y + at.Height / 2, 0) });
+                var report = Application.OpenForms.OfType<ErrorReport>().Single();
+                Assert.Same(broken.Tag, report.FileResource);
+                report.Close();
             }
         }
 

@@ -179,6 +179,18 @@ namespace MailViewer.Tests.MainWindow
                 new ActionProcessAttachment(viewer.MailItem, 0, OpenAttachmentType.Save).Run();
             }
             Assert.Equal(MailFiles.AttachmentBytes, File.ReadAllBytes(Path.Combine(outDir, "data.bin")));
+
+            // Open and Open with hand the saved copy to the system opener, with no error box.
+            using (RecordingOpener opener = new RecordingOpener())
+            using (DialogAnswerer errors = new DialogAnswerer(DialogResult.OK))
+            {
+                new ActionProcessAttachment(viewer.MailItem, 0, OpenAttachmentType.Open).Run();
+                new ActionProcessAttachment(viewer.MailItem, 0, OpenAttachmentType.OpenWith).Run();
+                string[] opened = opener.Opened(2);
+                Assert.Equal(2, opened.Length);
+                Assert.All(opened, p => Assert.Equal(MailFiles.AttachmentBytes, File.ReadAllBytes(p)));
+                Assert.Empty(errors.Seen);
+            }
         }
 
         [Fact]

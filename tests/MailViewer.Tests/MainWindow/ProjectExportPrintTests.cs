@@ -175,8 +175,10 @@ namespace MailViewer.Tests.MainWindow
                 {
                     byte[] separator = Encoding.ASCII.GetBytes((i == 0 ? "" : "\n") + "From ann@example.com Tue Jan  2 10:00:00 2024\n");
                     stream.Write(separator, 0, separator.Length);
-                    new MimeMessage(new[] { new MailboxAddress("Ann", "ann@example.com") }, new[] { new MailboxAddress("Bob", "bob@example.com") },
-                        "mail " + i, new TextPart("plain") { Text = "body of mail " + i + (i == 0 ? " zebra" : "") }).WriteTo(stream);
+                    MimeEntity body = new TextPart("plain") { Text = "body of mail " + i + (i == 0 ? " zebra" : "") };
+                    if (i == 0)
+                        body = new Multipart("mixed") { body, Export.ExportTests.Attachment("notes.txt", Encoding.UTF8.GetBytes("notes")) };
+                    new MimeMessage(new[] { new MailboxAddress("Ann", "ann@example.com") }, new[] { new MailboxAddress("Bob", "bob@example.com") }, "mail " + i, body).WriteTo(stream);
                 }
             }
             MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(ReaderSetup.Open("MboxReader", mbox)));
@@ -188,6 +190,7 @@ namespace MailViewer.Tests.MainWindow
                 Pump(300);
                 // The licence reads Unlicensed: a warning, then 50 of the 51 mails.
                 Assert.Contains(answerer.Seen, t => t.Contains(Zaltenor.MV.Localizer.Action_ExportMails_Only50));
+                Assert.DoesNotContain(answerer.Seen, t => t.Contains(Zaltenor.Export.Localizer.Folder_ErrorSavingAttachment.Trim()));
                 using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
                 {
                     string text = string.Join(" ", doc.GetPages().SelectMany(pg => pg.GetWords()).Select(w => w.Text));
@@ -198,7 +201,24 @@ namespace MailViewer.Tests.MainWindow
         }
 
         [Fact]
-        public void PrintPreview_OfMailsAndOfTheGrid_ShowsWithoutPrinter()
+        public void Delete_FromTheList_LeavesTheOtherMailsListed()
+        {
+            Form main = Window();
+            List<MailHeader> listed = ListMails(main, 3);
+            Zaltenor.MV.Ribbon.Mail mail = (Zaltenor.MV.Ribbon.Mail)Call(main, "GetMailRibbon");
+            mail.GridView.FocusedRowHandle = 0;
+            MailHeader deleted = (MailHeader)mail.GridView.GetFocusedRow();
+            using (new Answerer(f => { f.DialogResult = DialogResult.Yes; return true; }))
+            {
+                Call(mail, "HandleListKey", new KeyEventArgs(Keys.Delete | Keys.Shift));
+            }
+
+            Assert.False(File.Exists(deleted.SourcePath));
+            Assert.Equal(listed.Where(h => h != deleted).Select(h => h.Subject), ((IEnumerable<MailHeader>)mail.Headers).Select(h => h.Subject).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void PrintPreview_OfMailsAndOfTheGrid_ShowsTheirContent()
         {
             Form main = Window();
             ListMails(main, 2);
@@ -222,8 +242,16 @@ namespace MailViewer.Tests.MainWindow
                 {
                     Call(main, "PrintPreviewClick", null, null);
                     Pump(300);
-                    // No printer here: the preview is a window of the rendered pages.
-                    Assert.Contains(answerer.Seen, t => t.StartsWith("System.Windows.Forms.Form:") && t.Contains("PictureBox"));
+                    // The preview dialog, or without a printer a window of the rendered pages.
+                    Assert.Contains(answerer.Seen, t => t.StartsWith("DevExpress.XtraPrinting.Preview.PrintPreviewFormEx:") || (t.StartsWith("System.Windows.Forms.Form:") && t.Contains("PictureBox")));
+                }
+                if (!table)
+                {
+                    // The list style lays out each mail's header and body.
+                    object report = typeof(Zaltenor.MV.Actions.ActionPrintMail).GetField("printManager", All).GetValue(null);
+                    string laidOut = string.Join("\n", ((List<List<string>>)typeof(DevExpress.XtraReports.UI.XtraReport).GetField("pages", All).GetValue(report)).SelectMany(pg => pg));
+                    Assert.Contains("mail 1", laidOut);
+                    Assert.Contains("body of mail 0", laidOut);
                 }
             }
         }

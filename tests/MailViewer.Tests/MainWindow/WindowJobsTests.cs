@@ -145,6 +145,7 @@ namespace MailViewer.Tests.MainWindow
                 Field<DevExpress.XtraBars.BarEditItem>(w, "zoomEditItem").EditValue = 15;
 
                 Assert.Equal(DockStyle.Left, Field<Control>(mail, "mailViewer").Dock);
+                Assert.True(mail.GridView.GridControl.Width > 100 && Field<Control>(mail, "mailViewer").Width > 100);
                 Assert.Equal(Field<DevExpress.XtraBars.BarCheckItem>(w, "showIndicatorItem").Checked, mail.GridView.OptionsView.ShowIndicator);
                 Assert.NotEqual(indicator, mail.GridView.OptionsView.ShowIndicator);
                 Assert.Equal(Field<DevExpress.XtraBars.BarCheckItem>(w, "mailListGroupingItem").Checked, mail.GridView.OptionsView.ShowGroupPanel);
@@ -170,16 +171,20 @@ namespace MailViewer.Tests.MainWindow
         [Fact]
         public void Registration_About_AndBuyLink()
         {
-            var seen = OnWindow(w =>
+            List<string> seen;
+            using (RecordingOpener opener = new RecordingOpener())
             {
-                Click(w, "registrationItem");
-                Click(w, "aboutMenuItem");
-                // Not licensed: Buy now is on; its address is a hidden string, so the system
-                // opener is handed the slot's placeholder and finds nothing.
-                Assert.True(Field<DevExpress.XtraBars.BarItem>(w, "buyNowItem").Enabled);
-                var failure = Assert.Throws<System.ComponentModel.Win32Exception>(() => Click(w, "buyNowItem"));
-                Assert.Contains("ShellExecute.Open", failure.StackTrace);
-            }, "-r", NewProfile());
+                seen = OnWindow(w =>
+                {
+                    Click(w, "registrationItem");
+                    Click(w, "aboutMenuItem");
+                    // Not licensed: Buy now is on; its address is a hidden string, so the system
+                    // opener is handed the slot's placeholder.
+                    Assert.True(Field<DevExpress.XtraBars.BarItem>(w, "buyNowItem").Enabled);
+                    Click(w, "buyNowItem");
+                }, "-r", NewProfile());
+                Assert.Single(opener.Opened(1));
+            }
 
             // After the registration form the licence check runs again and shows the evaluation form.
             int registration = seen.FindIndex(t => t.StartsWith("RegistrationForm"));
@@ -225,6 +230,7 @@ namespace MailViewer.Tests.MainWindow
         {
             string log = Path.Combine(Path.GetTempPath(), "hw2-log-" + Guid.NewGuid().ToString("N") + ".txt");
             bool openLogEnabled = false;
+            RecordingOpener opener = new RecordingOpener();
             try
             {
                 OnWindow(w =>
@@ -253,13 +259,16 @@ namespace MailViewer.Tests.MainWindow
                     cancel.Start();
                     new Zaltenor.Toys.Log("test").Info("logged line");
                     openLogEnabled = Field<DevExpress.XtraBars.BarItem>(w, "openLogFileItem").Enabled;
+                    Click(w, "openLogFileItem");
                 }, "-r", NewProfile());
 
                 Assert.True(openLogEnabled);
+                Assert.Equal(new[] { log }, opener.Opened(1));
                 Assert.Contains(Text("GetInfoPrefix") + "logged line", File.ReadAllText(log));
             }
             finally
             {
+                opener.Dispose();
                 Zaltenor.Toys.Tracer.LogFile = null;
                 foreach (string name in new[] { "LogInformationEvent", "LogWarningEvent", "LogErrorEvent" })
                 {

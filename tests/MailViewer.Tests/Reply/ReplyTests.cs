@@ -171,6 +171,22 @@ namespace MailViewer.Tests.Reply
             Assert.Equal(new[] { "FW: Quarterly figures" }, Lines(forward, "Subject"));
             Assert.Empty(Lines(forward, "To"));
             Assert.Equal(new[] { "data.bin", "Quarterly figures.eml" }, Lines(forward, "Attachment"));
+
+            // From a PST, a message attached to the mail is forwarded as the .msg it is written as.
+            string pst = Path.Combine(dir, "archive.pst");
+            File.WriteAllBytes(pst, Pst.PstReaderTests.BuildPst(true));
+            var pstReader = Pst.PstReaderTests.OpenPst(pst, true);
+            MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(pstReader));
+            MailDex.Lib.License.LicenseManager.LicenseInfo = new MailDex.Lib.License.LicenseInfo("ANY-KEY");
+            try
+            {
+                string id = pstReader.ReadMessages(pstReader.GetFolder("Inbox")).First().EntryID;
+                Assert.Equal(new[] { "data.bin", "Forwarded note.msg" }, Lines(Run("OL", "EditAndForward", "False", "False", "PST", pst, id), "Attachment"));
+            }
+            finally
+            {
+                MailDex.Lib.License.LicenseManager.LicenseInfo = null;
+            }
         }
     }
 }

@@ -101,6 +101,38 @@ namespace MailViewer.Tests.Start
         }
     }
 
+    /// <summary>While alive, an xdg-open first in PATH that records each file or address it is handed.</summary>
+    internal sealed class RecordingOpener : IDisposable
+    {
+        private readonly string bin = Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"));
+        private readonly string path = Environment.GetEnvironmentVariable("PATH");
+
+        internal RecordingOpener()
+        {
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> \"" + Path.Combine(bin, "record") + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
+        }
+
+        /// <summary>What the opener was handed, once it holds count lines (or after five seconds).</summary>
+        internal string[] Opened(int count)
+        {
+            string record = Path.Combine(bin, "record");
+            for (int i = 0; i < 50 && (!File.Exists(record) || File.ReadAllLines(record).Length < count); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            return File.Exists(record) ? File.ReadAllLines(record) : new string[0];
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
+            Directory.Delete(bin, true);
+        }
+    }
+
     /// <summary>
     /// While alive, answers every modal window that opens (message boxes, the evaluation form)
     /// with the given result and keeps the texts it showed.

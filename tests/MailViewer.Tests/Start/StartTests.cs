@@ -201,12 +201,20 @@ namespace MailViewer.Tests.Start
         }
 
         [Fact]
-        public void Print_BehindTheChecks_PrintsOrReportsTheMissingPrinter()
+        public void Print_BehindTheChecks_PrintsTheMailsOnTheNamedPrinter()
         {
+            // The printer is the cups-pdf queue PDF that .ci/test adds; it writes each job to ~/PDF.
             string dir = Path.Combine(Path.GetTempPath(), NewProfile());
+            string pdfs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             Directory.CreateDirectory(dir);
-            string mail = Path.Combine(dir, "one.eml");
-            File.WriteAllText(mail, "From: a@example.org\r\nTo: b@example.org\r\nSubject: Printed\r\nDate: Mon, 01 Jan 2024 10:00:00 +0000\r\n\r\nBody\r\n");
+            string[] mails = new[] { "alpha", "beta" }.Select(name => Path.Combine(dir, name + ".eml")).ToArray();
+            foreach (string mail in mails)
+            {
+                File.WriteAllText(mail, "From: a@example.org\r\nTo: b@example.org\r\nSubject: Printed " + Path.GetFileNameWithoutExtension(mail) +
+                    "\r\nDate: Mon, 01 Jan 2024 10:00:00 +0000\r\n\r\nBody of " + Path.GetFileNameWithoutExtension(mail) + "\r\n");
+                global::MailDex.Lib.Util.MailReaderManager.Instance.PooledReaders.Enqueue(new global::MailDex.Lib.Util.ReaderWithUsage(MailViewer.Tests.Reading.ReaderSetup.Open("EmlReader", mail)));
+            }
+            string[] before = Directory.Exists(pdfs) ? Directory.GetFiles(pdfs) : new string[0];
             TextWriter previous = Console.Out;
             StringWriter output = new StringWriter();
             try
@@ -214,17 +222,19 @@ namespace MailViewer.Tests.Start
                 Reset();
                 AppContext.InitContext();
                 AppContext.InitCommandLineProcessor();
-                new CommandLine.CommandLineParser().ParseArguments(new[] { "-p", mail, "-r", NewProfile() }, typeof(AppContext).GetProperty("CommandLine", All).GetValue(null));
-                // CommandPrint's steps after the SmartFormats activation check; the mail is read
+                object commandLine = typeof(AppContext).GetProperty("CommandLine", All).GetValue(null);
+                new CommandLine.CommandLineParser().ParseArguments(new[] { "-p" }.Concat(mails).Concat(new[] { "-sb", "J", "-so", "D", "-i", "PDF", "-r", NewProfile() }).ToArray(), commandLine);
+                Func<string, object> option = name => commandLine.GetType().GetField(name).GetValue(commandLine);
+                // CommandPrint's steps after the SmartFormats activation check; the mails are read
                 // behind the reader library's licence check.
                 AppContext.InitSettings();
                 AppContext.InitMailManager();
                 Zaltenor.Toys.Context.ConsoleMode = true;
-                var reader = MailViewer.Tests.Reading.ReaderSetup.Open("EmlReader", mail);
-                var items = reader.ReadMessages(reader.RootFolder).Select(m => (Zaltenor.Mail.IMailItem)new Zaltenor.MV.Mail.MessageMailItem(m, mail)).ToList();
+                var col = new Zaltenor.MV.Detail.MailCollection();
+                col.AddRange((System.Collections.Generic.IList<string>)option("CommValueList"));
+                commandLine.GetType().GetMethod("SortMailList", All).Invoke(commandLine, new[] { option("CommSortBy"), option("CommSortOrder"), col });
                 Console.SetOut(output);
-                new Zaltenor.MV.Actions.ActionPrintMail(items) { ShowPreview = false, ShowPrintDialog = false, PrinterName = string.Empty }.Run();
-                reader.Dispose();
+                new Zaltenor.MV.Actions.ActionPrintMail(col) { ShowPreview = false, ShowPrintDialog = false, PrinterName = (string)option("CommPrinter") }.Run();
                 AppContext.Done();
             }
             finally
@@ -234,8 +244,19 @@ namespace MailViewer.Tests.Start
                 Directory.Delete(dir, true);
             }
 
-            bool noPrinter = System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count == 0;
-            Assert.Equal(noPrinter, output.ToString().Contains(Localizer.Action_PrintMail_DefaultPrinterIsAbsent));
+            Assert.DoesNotContain(Localizer.Action_PrintMail_DefaultPrinterIsAbsent, output.ToString());
+            string printed = null;
+            for (int i = 0; i < 300 && printed == null; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                printed = Directory.Exists(pdfs) ? Directory.GetFiles(pdfs, "*.pdf").Except(before).FirstOrDefault() : null;
+            }
+            Assert.NotNull(printed);
+            System.Threading.Thread.Sleep(500);
+            var text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + printed + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+            string pdf = text.StandardOutput.ReadToEnd();
+            text.WaitForExit();
+            Assert.All(new[] { "Printed alpha", "Body of alpha", "Printed beta", "Body of beta" }, t => Assert.Contains(t, pdf));
         }
 
         /// <summary>

@@ -172,6 +172,10 @@ namespace Zaltenor.MailDex
                 string folder = Path.Combine(tempFolder, (n++).ToString());
                 Directory.CreateDirectory(folder);
                 string path = Path.Combine(folder, SafeName(attachment.AttachLongFilename ?? attachment.AttachFilename ?? attachment.DisplayName, "attachment" + n));
+                if (attachment.AttachMethod == global::MailDex.Lib.PST.Messaging.AttachMethod.ATTACH_EMBEDDED_MSG && !path.EndsWith(".msg", StringComparison.OrdinalIgnoreCase))
+                {
+                    path += ".msg";
+                }
                 using (var stream = new FileStream(path, FileMode.Create, FileAccess.Write))
                 {
                     MailReaderManager.Instance.WriteAttachment(sourcePath, attachment, stream);

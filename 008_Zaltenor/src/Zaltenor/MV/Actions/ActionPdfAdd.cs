@@ -68,6 +68,7 @@ namespace Zaltenor.MV.Actions
         profile.MiscProperties.SetPropertyValue(CONSTANTS.ActionPdfAdd_RdExportAddin_MiscProperties, CONSTANTS.ActionPdfAdd_RdExportAddin_MailListName);
         // Attachments are attached only, not converted, so the portfolio holds them as they are.
         profile.AttachmentPolicy = ExportAttachmentAction.AttachOnly;
+        profile.AttachmentProperties.SetPropertyValue("AttachmentFileTypes", "All files (*.*)");
         exportProfile = profile;
       }
     }

@@ -452,6 +452,10 @@ namespace Zaltenor.MV.Ribbon
         {
             sideBySide = !sideBySide;
             ApplyViewerDock();
+            if (sideBySide)
+                mailViewer.Width = mailPanel.Width / 2;
+            else
+                mailViewer.Height = mailPanel.Height / 2;
         }
 
         /// <summary>Swaps the places of the list and the viewer.</summary>
