@@ -55,11 +55,12 @@ namespace Zaltenor.Export.Exporters {
 			EnsureDestinationDirectory(path);
 			// Document must not be null here, since Path.Combine throws on a null argument.
 			string from = Path.Combine( BaseDir, Document );
-			File.Copy( from, path, true);
-			if (AttachmentNames != null) {
+			if (AttachmentNames == null) {
+				File.Copy( from, path, true);
+			} else {
 				// The viewer's attachment links become links to the stored files, relative to the page.
 				string prefix = AttachmentsInSubFolder ? Uri.EscapeDataString(Path.GetFileNameWithoutExtension(path)) + "/" : string.Empty;
-				File.WriteAllText(path, Regex.Replace(File.ReadAllText(path), @"http://locahost/attachment/(\d+)", m => prefix + Uri.EscapeDataString(AttachmentNames[int.Parse(m.Groups[1].Value)])));
+				File.WriteAllText(path, Regex.Replace(File.ReadAllText(from), @"http://locahost/attachment/(\d+)", m => prefix + Uri.EscapeDataString(AttachmentNames[int.Parse(m.Groups[1].Value)])));
 			}
 			if (outSavedFiles != null) {
 				outSavedFiles.Add(path);
