@@ -104,7 +104,7 @@ namespace Zaltenor.Forms {
 		private void _BaseControl_MouseDown(object sender, MouseEventArgs e) {
 			// A press with any modifier key or a non-left button does not arm a drag.
 			if (this.StartDragging == null || Control.ModifierKeys != 0 || e.Button != MouseButtons.Left) return;
-			_mouseDragPoint = e.Location;
+			_mouseDragPoint = this.PointToClient(((Control)sender).PointToScreen(e.Location));
 		}
 
 		private void _BaseControl_MouseUp(object sender, MouseEventArgs e) {
@@ -125,7 +125,7 @@ namespace Zaltenor.Forms {
 				),
 				dragSize
 			);
-			if (!dragRect.Contains(e.Location)) {
+			if (!dragRect.Contains(this.PointToClient(((Control)sender).PointToScreen(e.Location)))) {
 				// The press point, not the current pointer, is sent in screen coordinates, so
 				// handlers learn where the drag began.
 				System.Drawing.Point p = this.PointToScreen(_mouseDragPoint);
@@ -135,6 +135,9 @@ namespace Zaltenor.Forms {
 		}
 
 		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				LocalizerContext.EventUpdate -= new EventHandler(_LocalizerContext_EventUpdate);
+			}
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}

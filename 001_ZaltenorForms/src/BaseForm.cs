@@ -70,7 +70,9 @@ namespace Zaltenor.Forms
             if (!Zaltenor.Toys.Context.DesignMode)
             {
                 _UpdateLocalization();
-                LocalizerContext.EventUpdate += delegate { _UpdateLocalization(); };
+                EventHandler update = delegate { _UpdateLocalization(); };
+                LocalizerContext.EventUpdate += update;
+                FormClosed += delegate { LocalizerContext.EventUpdate -= update; };
             }
         }
 
