@@ -238,7 +238,12 @@ namespace Zaltenor.Forms {
 						if (DialogResult.Yes != NotifyBox.ShowQuestion(message, MessageBoxButtons.YesNo))
 							continue;
 					}
-					File.Copy(sf, df, true);
+					try {
+						File.Copy(sf, df, true);
+					}
+					catch (Exception ex) {
+						Tracer.TraceException(ex, "Drop copy exception");
+					}
 				}
 			}
 		}
