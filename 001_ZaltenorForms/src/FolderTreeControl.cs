@@ -254,6 +254,7 @@ namespace Zaltenor.Forms
                 // caller's update block is left for that caller to close.
                 bool u = !this.Tree.IsUpdateLocked;
                 if (u) this.Tree.BeginUpdate();
+                try {
                 // Strips one trailing backslash except on a drive root, for example "C:\Data\"
                 // becomes "C:\Data" while "C:\" (length 3) stays. This lets the path equal a node
                 // path exactly.
@@ -276,7 +277,10 @@ namespace Zaltenor.Forms
                     }
                     Tree.TreeList.FocusedNode = node;
                 }
-                if (u) this.Tree.TreeList.EndUpdate();
+                }
+                finally {
+                    if (u) this.Tree.EndUpdate();
+                }
             }
             if (node == null)
             {
