@@ -163,14 +163,15 @@ namespace Zaltenor.Forms
 		}
 
 		/// <summary>
-		/// Closing for any reason except the owner closing raises Cancel and sets Canceled. A
-		/// worker still polling Progress therefore stops even when the window was closed directly.
+		/// Closing for any reason except the owner closing raises Cancel and sets Canceled, unless
+		/// already canceled. A worker still polling Progress therefore stops even when the window
+		/// was closed directly.
 		/// </summary>
 		private void ProgressForm_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			_timer.Stop();
 			// if the process is already finished
-			if (e.CloseReason != CloseReason.FormOwnerClosing)
+			if (e.CloseReason != CloseReason.FormOwnerClosing && !_canceled)
 			{
 				CancelOperationKeepProgressFormEventArgs kpargs;
 				CallCancel(out kpargs); 
@@ -216,7 +217,7 @@ namespace Zaltenor.Forms
 		/// </summary>
 		public bool Progress(long total, long step, string desc)
 		{
-			progressBarControl1.EditValue = ((float)step / (float)total) * 100;
+			progressBarControl1.EditValue = total == 0 ? 0f : ((float)step / (float)total) * 100;
 			Description = desc;
 			Refresh();
 			return _canceled;
@@ -232,7 +233,7 @@ namespace Zaltenor.Forms
 		/// <returns>True if operation has been canceled, otherwise - false.</returns>
 		public bool Progress(long total, long step, int failedItemsCount, string desc)
 		{
-			progressBarControl1.EditValue = ((float)step / (float)total) * 100;
+			progressBarControl1.EditValue = total == 0 ? 0f : ((float)step / (float)total) * 100;
 			// E.g. desc "Copying" with 3 failures shows "Copying; Failed items count: 3".
 			Description = string.Format("{0}; Failed items count: {1}", desc, failedItemsCount);
 			Refresh();
