@@ -275,6 +275,7 @@ namespace Zaltenor.Forms {
           node.TreeList.BeginUpdate();
         }
 
+        try {
         // The shape must be taken before Clear, because clearing discards the expanded state of
         // every child.
         string model = CalcExpandModel(node);
@@ -297,9 +298,11 @@ namespace Zaltenor.Forms {
         PrepareNodeTree.Invoke(this, new TreeNodeEventArgs(node));
         // The replay runs inside the update lock, so the user never sees the collapsed tree.
         ApplyExpandModel(node, model);
-
-        if (reload) {
-          node.TreeList.EndUpdate();
+        }
+        finally {
+          if (reload) {
+            node.TreeList.EndUpdate();
+          }
         }
       }
     }
@@ -640,8 +643,12 @@ namespace Zaltenor.Forms {
       if (PrepareNodeTree != null) {
         // The update lock keeps the placeholder swap from being drawn partway.
         e.Node.TreeList.BeginUpdate();
-        _PrepareNodeForVisualization(e.Node);
-        e.Node.TreeList.EndUpdate();
+        try {
+          _PrepareNodeForVisualization(e.Node);
+        }
+        finally {
+          e.Node.TreeList.EndUpdate();
+        }
       }
     }
 
@@ -689,6 +696,7 @@ namespace Zaltenor.Forms {
         e.Handled = true;
         // The menu opens at the centre of the focused row. Example: bounds X=0, Y=40, W=200, H=18
         // give (100, 49).
+        treeList1.MakeNodeVisible(treeList1.FocusedNode);
         Rectangle r = treeList1.ViewInfo.RowsInfo[treeList1.FocusedNode].Bounds;
         _ShowPopupMenu(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
       }

@@ -382,6 +382,7 @@ namespace DevExpress.XtraTreeList
         }
         public new void ExpandAll() { NodesIterate(Nodes, n => { if (n.HasChildren) n.Expanded = true; }); }
         public new void CollapseAll() { NodesIterate(Nodes, n => { if (n.Expanded) n.Expanded = false; }); }
+        public void MakeNodeVisible(TreeListNode node) { node?.viewNode?.EnsureVisible(); }
 
         // ---- focus and selection ----
         public TreeListNode FocusedNode
