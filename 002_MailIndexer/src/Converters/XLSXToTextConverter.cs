@@ -46,7 +46,7 @@ namespace MailIndexer.Converters
             WorkbookPart wbPart = package.WorkbookPart;
 
             // load shared string table
-            List<SharedStringItem> sharedStringTable = new List<SharedStringItem>(wbPart.SharedStringTablePart.SharedStringTable.Elements<SharedStringItem>());
+            List<SharedStringItem> sharedStringTable = new List<SharedStringItem>(wbPart.SharedStringTablePart?.SharedStringTable.Elements<SharedStringItem>() ?? Enumerable.Empty<SharedStringItem>());
 
             // iterate through worksheet parts
             foreach (WorksheetPart part in wbPart.WorksheetParts)
