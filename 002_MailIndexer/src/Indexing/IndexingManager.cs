@@ -34,6 +34,11 @@ namespace MailIndexer.Indexing
         private volatile bool _while;
 
         /// <summary>
+        /// Thread that currently owns the indexing loop
+        /// </summary>
+        private volatile Thread _worker;
+
+        /// <summary>
         /// Indexing manager instance getter
         /// </summary>
         public static IndexingManager Instance
@@ -65,12 +70,14 @@ namespace MailIndexer.Indexing
             // The flag is set before the thread starts, so the loop runs at least once. Each call
             // to Start launches another thread.
             _while = true;
-            new Thread(IndexingStart)
+            var worker = new Thread(IndexingStart)
             {
                 // The thread gets a fixed name and the highest priority.
                 Name = "F2FE1B99-2479-44A2-8A65-7801C8F84626",
                 Priority = ThreadPriority.Highest
-            }.Start();
+            };
+            _worker = worker;
+            worker.Start();
         }
 
         /// <summary>
@@ -98,7 +105,7 @@ namespace MailIndexer.Indexing
         /// </summary>
         private void IndexingStart()
         {
-            while (_while)
+            while (_while && _worker == Thread.CurrentThread)
             {
                 // Runs before the Indexer in every pass, so any operations it queues are executed
                 // in the same iteration.
