@@ -328,7 +328,7 @@ namespace MailIndexer.Indexing
                         // path is deleted after a factory conversion.
                         string tempFilePath = Path.Combine(TempFolder.CreateFolder(), fileName);
 
-                        string ext = Path.GetExtension(tempFilePath);
+                        string ext = Path.GetExtension(tempFilePath).ToLower();
 
                         // Rebuilt for every attachment: the base list plus each presentation
                         // format, given a leading dot if it lacks one.
@@ -341,9 +341,8 @@ namespace MailIndexer.Indexing
 
                         string attTextValue = null;
 
-                        // List lookup is case-sensitive: an attachment named Report.DOCX has
-                        // extension ".DOCX", is not found, and gets a document with its name but
-                        // no content.
+                        // The extension is lower-cased above, so an attachment named Report.DOCX
+                        // is looked up as ".docx".
                         bool isSupported = allExts.IndexOf(ext) >= 0;
 
                         if (isSupported)
