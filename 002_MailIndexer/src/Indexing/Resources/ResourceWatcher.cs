@@ -168,6 +168,9 @@ namespace MailIndexer.Indexing.Resources
         /// </summary>
         private void ProcessResource(Resource resource, Project project, DirectoryResource parent, ref List<Resource> toRemoves)
         {
+            if (!_running)
+                return;
+
             if (resource.IsDirectory)
             {
                 DirectoryResource dr = resource as DirectoryResource;
