@@ -184,8 +184,9 @@ namespace MailIndexer.ProjectManagement
         public event ResourceRemovingEventHandler ProjectResourceRemoving;
 
         /// <summary>
-        /// Retries until Save succeeds, logging each InvalidOperationException; exceptions of any
-        /// other type stop the loop and propagate to the caller.
+        /// Logs an InvalidOperationException from Save and gives up this try; the list still
+        /// reports changes, so the indexing loop saves again on its next pass. Exceptions of any
+        /// other type propagate to the caller.
         /// </summary>
         public void SaveProjects()
         {
@@ -200,6 +201,7 @@ namespace MailIndexer.ProjectManagement
                 catch( InvalidOperationException ex )
                 {
                     Log.Error( "Error saving projects file.", ex );
+                    return;
                 }
             }
         }
