@@ -82,7 +82,10 @@ namespace MailIndexer.Search
         {
             // TryAdd keeps the first searcher returned for a key; a later one for the same key is
             // not stored.
-            _cache.TryAdd(key, val);
+            if (!_cache.TryAdd(key, val))
+            {
+                val.IndexReader.Dispose();
+            }
         }
 
         internal static IndexSearcher CreateSearcher(string path)
