@@ -95,7 +95,11 @@ namespace MailIndexer.Search
                 // When the root group put no entry into its own clause list, this can be the inner
                 // run query that CreateGroupQuery returns in its place.
                 var groupQuery = CreateGroupQuery(rootGroup);
-                all.Add(groupQuery, Occur.MUST);
+                var groupBooleanQuery = groupQuery as BooleanQuery;
+                if (groupQuery != null && (groupBooleanQuery == null || groupBooleanQuery.Clauses.Count > 0))
+                {
+                    all.Add(groupQuery, Occur.MUST);
+                }
                 var returnValue = new List<MailDescriptor>();
 
                 // CreateGroupQuery sets this flag as a side effect, so this test must stay after
