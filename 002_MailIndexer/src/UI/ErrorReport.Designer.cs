@@ -44,7 +44,7 @@ namespace MailIndexer.UI
    // colSubject
    // 
    this.colSubject.Caption = Localizer.Subject;
-   this.colSubject.FieldName = Localizer.Subject;
+   this.colSubject.FieldName = nameof(IndexingErrorDisplayWrapper.Subject);
    this.colSubject.Name = "colSubject";
    this.colSubject.Visible = true;
    this.colSubject.VisibleIndex = 1;
@@ -68,7 +68,7 @@ namespace MailIndexer.UI
    // colFile
    // 
    this.colFile.Caption = Localizer.File;
-   this.colFile.FieldName = Localizer.File;
+   this.colFile.FieldName = nameof(IndexingErrorDisplayWrapper.File);
    this.colFile.Name = "colFile";
    this.colFile.Visible = true;
    this.colFile.VisibleIndex = 4;
@@ -76,7 +76,7 @@ namespace MailIndexer.UI
    // colProject
    // 
    this.colProject.Caption = Localizer.Project;
-   this.colProject.FieldName = Localizer.Project;
+   this.colProject.FieldName = nameof(IndexingErrorDisplayWrapper.Project);
    this.colProject.Name = "colProject";
    this.colProject.Visible = true;
    this.colProject.VisibleIndex = 5;
