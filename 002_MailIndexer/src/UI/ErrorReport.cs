@@ -96,6 +96,10 @@ namespace MailIndexer.UI
   /// <param name="disposing">indicates if disposing unmanaged resources or not</param>
   protected override void Dispose(bool disposing)
   {
+   if (disposing)
+   {
+    LocalizerContext.EventUpdate -= LocalizerContext_EventUpdate;
+   }
    if (disposing && (components != null))
    {
     components.Dispose();
