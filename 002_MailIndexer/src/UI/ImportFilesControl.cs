@@ -89,7 +89,9 @@ namespace MailIndexer.UI
                 // every entry is checked; an empty list leaves it checked.
                 all &= lvi.Checked = cfi.Checked;
             }
+            selectAllCheckBox.CheckedChanged -= checkAllCheckBox_CheckedChanged;
             selectAllCheckBox.Checked = all;
+            selectAllCheckBox.CheckedChanged += checkAllCheckBox_CheckedChanged;
 
             InitializeProjectsCombo();
             // Syncs the two inputs with the radio buttons, which InitializeProjectsCombo may have
