@@ -125,7 +125,7 @@ namespace MailIndexer.UI
 						item.DisplayName,
 						item.Path
 					}));
-					listViewItem.Checked = (checkedDrives == null || checkedDrives.Any((DriveInfo c) => c.VolumeLabel == item.DriveInfo.VolumeLabel && c.Name == item.DriveInfo.Name));
+					listViewItem.Checked = (checkedDrives == null || checkedDrives.Any((DriveInfo c) => c.Name == item.DriveInfo.Name && c.VolumeLabel == item.DriveInfo.VolumeLabel));
 					// The wrapper is kept so the Back handler can recover each ticked row's
 					// DriveInfo.
 					listViewItem.Tag = item;
@@ -135,7 +135,10 @@ namespace MailIndexer.UI
 			this.importFilesControl1.Visible = false;
 			// Both views fill the same area, so visibility alone decides which one is seen.
 			this.importFilesControl1.Dock = (this.panelAttachedDrives.Dock = DockStyle.Fill);
-			this.chkSelectAllAttachedDrives.Checked = true;
+			if (checkedDrives == null)
+			{
+				this.chkSelectAllAttachedDrives.Checked = true;
+			}
 		}
 
 		private void chkSelectAllAttachedDrives_CheckedChanged(object sender, System.EventArgs e)
