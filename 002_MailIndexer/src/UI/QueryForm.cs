@@ -625,8 +625,13 @@ namespace MailIndexer.UI
     /// </summary>
     void ReloadTree()
     {
+      int index = BarEditItemHelper.GetSelectedIndex(m_loadQueryComboBox);
+      if (index < 0)
+      {
+        return;
+      }
       logger.Debug("Reloading tree to reset queryString.");
-      Group query = m_queries[BarEditItemHelper.GetSelectedIndex(m_loadQueryComboBox)];
+      Group query = m_queries[index];
       m_treeList.Nodes.Clear();
       Group newRoot = Utils.DeepCopy<Group>(query);
       bool init = true;
@@ -681,13 +686,13 @@ namespace MailIndexer.UI
     }
 
     /// <summary>
-    /// With no saved queries this behaves as Save As New. Otherwise a copy of the tree replaces the
+    /// With no saved query, or none selected, this behaves as Save As New. Otherwise a copy of the tree replaces the
     /// selected entry, the combo is refilled with the same index still selected, and the list is
     /// written.
     /// </summary>
     void m_saveMenuItem_Click(object sender, EventArgs e)
     {
-      if (m_queries == null || m_queries.Count <= 0)
+      if (m_queries == null || m_queries.Count <= 0 || BarEditItemHelper.GetSelectedIndex(m_loadQueryComboBox) < 0)
       {
         SaveAsNew();
         return;
@@ -722,6 +727,10 @@ namespace MailIndexer.UI
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+      {
+        LocalizerContext.EventUpdate -= new EventHandler(local_LocalizerUpdate);
+      }
       if (disposing && components != null)
       {
         components.Dispose();
