@@ -15,7 +15,7 @@ namespace Zaltenor.Export
         {
 
             XmlSerializer xmlSer = new XmlSerializer(typeof(AttachmentFileTypes));
-            using (Stream loadStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read))
+            using (Stream loadStream = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 profiles = (AttachmentFileTypes)xmlSer.Deserialize(loadStream);
             }
