@@ -131,7 +131,7 @@ namespace Zaltenor.Export
                     //root element
                     XmlSerializer ser = new XmlSerializer(typeof(ExportProfile));
                     subr.ReadStartElement(RootTagName);
-                    while (subr.NodeType != XmlNodeType.EndElement)
+                    while (subr.NodeType != XmlNodeType.EndElement && subr.ReadState != ReadState.EndOfFile)
                     {
                         ExportProfile obj = (ExportProfile)ser.Deserialize(subr);
                         if (obj == null)
