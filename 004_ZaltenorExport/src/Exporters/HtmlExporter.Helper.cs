@@ -34,7 +34,9 @@ namespace Zaltenor.Export.Exporters {
 			}
 			object domDocument=webBrowser.Document.DomDocument;
 			Html2Txt html2Txt=new Html2Txt();
-			return html2Txt.ExtractTextFromObject(domDocument);
+			res=html2Txt.ExtractTextFromObject(domDocument);
+			webBrowser.Dispose();
+			return res;
 		}
 
 		public void MHT2HTML(string from, string to) {
@@ -54,6 +56,7 @@ namespace Zaltenor.Export.Exporters {
 			// Passing false leaves the document's current file unchanged instead of making the
 			// saved copy its working file.
 			obj.Save(to, false);
+			webBrowser.Dispose();
 		}
 	}
 }
