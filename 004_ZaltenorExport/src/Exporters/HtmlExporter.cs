@@ -73,9 +73,10 @@ namespace Zaltenor.Export.Exporters {
 			// the header built above is not used on this path.
 			if (Zaltenor.Mail.Helper.IsMHT(item)) {
 				string htmlpath = Path.Combine(basedir, place + ".html");
-				IConvData cdHtml = ExportMailItemToHTML(item, htmlpath, ed, maxExportTime);
-				ed.Document = "message.html";
-				cdHtml.Save(Path.Combine(basedir, ed.Document));
+				using (IConvData cdHtml = ExportMailItemToHTML(item, htmlpath, ed, maxExportTime)) {
+					ed.Document = "message.html";
+					cdHtml.Save(Path.Combine(basedir, ed.Document));
+				}
 			} else {
 				// save body to `guid.html` (template)
 				string temppath = Path.Combine(basedir, Guid.NewGuid().ToString("N") + ".html");
@@ -220,7 +221,7 @@ namespace Zaltenor.Export.Exporters {
 										data.AddFile(tmppath);
 										foundMatches.Add(ix);
 									}
-									body = body.Replace(singlematch.Groups[1].Value, tmpname + Path.DirectorySeparatorChar + attachmentName);
+									body = body.Replace(singlematch.Groups[1].Value, tmpname + Path.DirectorySeparatorChar + Path.GetFileName(tmppath));
 									break;
 								}
 							} catch (Exception exc) {
@@ -263,7 +264,8 @@ namespace Zaltenor.Export.Exporters {
 							if (!hasChanges) {
 								hasChanges = true;
 							}
-							imageNode.Attributes.Add("style", "max-width: 1024px");
+							string style = imageNode.GetAttributeValue("style", string.Empty).Trim().TrimEnd(';');
+							imageNode.SetAttributeValue("style", style.Length == 0 ? "max-width: 1024px" : style + "; max-width: 1024px");
 						}
 					}
 				}
