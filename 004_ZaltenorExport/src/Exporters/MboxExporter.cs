@@ -103,7 +103,7 @@ namespace Zaltenor.Export.Exporters {
 				// the UTC submit time in the form "ddd MMM d HH:mm:ss yyyy".
 				string sender = item.Header.From?.Address ?? "-";
 				DateTime processedTime = item.Header.SubmitTimeUTC;
-				string ts = processedTime.ToString("ddd MMM d HH:mm:ss yyyy");
+				string ts = processedTime.ToString("ddd MMM d HH:mm:ss yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
 				string head = "From " + sender + " " + ts;
 				// The writer is created on the first message, with the code page the EML is read in.
@@ -121,9 +121,9 @@ namespace Zaltenor.Export.Exporters {
 							while (!sr.EndOfStream) {
 								string tmp = sr.ReadLine();
 								// A line beginning with "From " would read as a new message
-								// separator, so "From " in it becomes ">From ".
-								if( tmp.StartsWith( "From ", System.StringComparison.InvariantCultureIgnoreCase ) ) {
-									tmp=tmp.Replace("From ", ">From ");
+								// separator, so the line is prefixed with ">".
+								if( tmp.StartsWith( "From ", System.StringComparison.Ordinal ) ) {
+									tmp=">" + tmp;
 								}
 								stream_writer.WriteLine(tmp);
 							}
