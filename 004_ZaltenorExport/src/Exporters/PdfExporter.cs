@@ -45,11 +45,14 @@ namespace Zaltenor.Export.Exporters {
 				// In this mode attachmentFiles must not be null. The entry pairs the staged
 				// message.html with the item's source file name.
 				if (processAttachment) {
-					if (iex != null) {
+					if (iex != null && iex.Document != null) {
 						String doc = Path.Combine(iex.BaseDir, iex.Document);
 						attachmentFiles.Add(base.exportHelper.CreateFileInfoFromName(doc, iex.SourceFileName));
 					}
 					return iex;
+				}
+				if (iex == null || iex.Document == null) {
+					return null;
 				}
 				step = 2;
 				if (DateTime.Now > maxExportTime) {
