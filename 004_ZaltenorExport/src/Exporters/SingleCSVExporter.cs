@@ -114,9 +114,10 @@ namespace Zaltenor.Export.Exporters
 			}
 			catch (Exception e)
 			{
-				// A failure is only written to the console. That message's line is missing from
-				// the file, and the export goes on with the next message.
+				// A failure is written to the console and passed on to the caller, since that
+				// message's line is missing from the file.
 				Console.WriteLine(e.Message);
+				throw new ExportItemException(Localizer.Folder_ErrorCantCommitFile + file_name, e);
 			}
 		}
 
