@@ -104,9 +104,11 @@ namespace Zaltenor.Export.Exporters
 		public override void Commit(string path, IMailItem item, List<FileData> storedFiles)
 		{
 			string lastStep = "Begin saving item";
+			XmlWriter xmlWriter = null;
 			try
 			{
-				XmlExporterWriterHelper xmlWriterHelper = new XmlExporterWriterHelper(CreateWriter(path));
+				xmlWriter = CreateWriter(path);
+				XmlExporterWriterHelper xmlWriterHelper = new XmlExporterWriterHelper(xmlWriter);
 				xmlWriterHelper.StartMailItem();
 				xmlWriterHelper.CreateMailItemXMLDocument(item);
 				// ProcessAtts is called before the list is read. The list comes from the
@@ -146,6 +148,11 @@ namespace Zaltenor.Export.Exporters
 				sb.AppendFormat("Last message: {0}", lastStep);
 				sb.AppendLine();
 				throw new ExportItemException(sb.ToString(), ex);
+			}
+			finally
+			{
+				if (xmlWriter != null)
+					xmlWriter.Close();
 			}
 		}
 	}
