@@ -163,6 +163,7 @@ namespace Zaltenor.Export.PickControls
 				Cursor = DefaultCursor;
 
 			DoHighlightElement(data);
+			base.OnMouseMove(mevent);
 		}
 
 		////////////////////////////////////////////////////////////
@@ -170,6 +171,7 @@ namespace Zaltenor.Export.PickControls
 		{
 			// Passing null clears the highlight from every chip.
 			DoHighlightElement(null);
+			base.OnMouseLeave(e);
 		}
 
 		////////////////////////////////////////////////////////////
@@ -181,6 +183,7 @@ namespace Zaltenor.Export.PickControls
 				UnselectCurrentElement();
 				PostUnselect = false;
 			}
+			base.OnSelectionChanged(e);
 		}
         protected override void WndProc(ref Message m)
         {
@@ -305,7 +308,7 @@ namespace Zaltenor.Export.PickControls
 			Size size = new Size(reoObject.sizel.Width, reoObject.sizel.Height);
 
 			size.Width = (int)(((double)size.Width*xDpi)/2540.0 + 0.5);
-			size.Height = (int)(((double)size.Height*xDpi)/2540.0 + 0.5);
+			size.Height = (int)(((double)size.Height*yDpi)/2540.0 + 0.5);
 
 			return new Rectangle(ptStart, size);
 		}
@@ -330,7 +333,10 @@ namespace Zaltenor.Export.PickControls
 			// tag "<Sent:Time>", two items appear and the second one is checked.
 			string[] arrMods = sMods.Split(new Char [] {','});
 
+			if (lastContextMenu != null)
+				lastContextMenu.Dispose();
 			ContextMenu contMenu = new ContextMenu();
+			lastContextMenu = contMenu;
 			// The menu's Tag carries the chip so that OnContextMenuClick can find it again from
 			// the clicked item.
 			contMenu.Tag = data;
@@ -410,10 +416,16 @@ namespace Zaltenor.Export.PickControls
 		} 
 
 		private System.ComponentModel.IContainer components;
+		private ContextMenu lastContextMenu;
 
 		////////////////////////////////////////////////////////////
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing && lastContextMenu != null )
+			{
+				lastContextMenu.Dispose();
+				lastContextMenu = null;
+			}
 			if( disposing && components != null )
 			{
 				components.Dispose();
