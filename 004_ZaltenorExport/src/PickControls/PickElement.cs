@@ -251,7 +251,8 @@ namespace Zaltenor.Export.PickControls
 			else
 				canvColor = canvasHighColor;
 
-			g.FillPath(new SolidBrush(canvColor), gp);
+			using (SolidBrush canvBrush = new SolidBrush(canvColor))
+				g.FillPath(canvBrush, gp);
 
 			if (Icon != null)
 				g.DrawImage(Icon, 5, 3);
@@ -272,6 +273,8 @@ namespace Zaltenor.Export.PickControls
 			DrawSelector(g);
 			DrawText(g);
 			g.SmoothingMode = origMode;
+			pen.Dispose();
+			gp.Dispose();
 		}
 		private int GetTextLen( Graphics g, string text)
 		{
@@ -289,7 +292,8 @@ namespace Zaltenor.Export.PickControls
 			if (Icon != null)
 				offset += 2 + Icon.Width;
 
-			g.DrawString(text, this.Font, new SolidBrush(ForeColor), offset, (Size.Height-(int)(textSize.Height+0.5))/2 + 1);
+			using (SolidBrush textBrush = new SolidBrush(ForeColor))
+				g.DrawString(text, this.Font, textBrush, offset, (Size.Height-(int)(textSize.Height+0.5))/2 + 1);
 		}
 
 		////////////////////////////////////////////////////////////
@@ -317,7 +321,8 @@ namespace Zaltenor.Export.PickControls
 				points[i].Y += selPointY + 2;
 			}
 
-			g.FillPolygon(new SolidBrush(SelectorShadowColor), points);
+			using (SolidBrush shadowBrush = new SolidBrush(SelectorShadowColor))
+				g.FillPolygon(shadowBrush, points);
 
 			g.SmoothingMode = SmoothingMode.Default;
 
@@ -325,7 +330,8 @@ namespace Zaltenor.Export.PickControls
 			{
 				points[i].Y -= 2;
 			}
-			g.FillPolygon(new SolidBrush(SelectorColor), points);
+			using (SolidBrush selBrush = new SolidBrush(SelectorColor))
+				g.FillPolygon(selBrush, points);
 
 			g.SmoothingMode = origMode;
 		}
