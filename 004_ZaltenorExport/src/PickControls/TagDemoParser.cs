@@ -131,10 +131,10 @@ namespace Zaltenor.Export.PickControls
                     return dt.ToString("yyyy-MM-dd", Thread.CurrentThread.CurrentCulture);
                 else if (mod == "Time")
                 {
-                    // Hours use the 24-hour "HH" in both cases, and without militaryTime an AM/PM
-                    // designator is appended. For example, the Received date in an English culture
-                    // gives "193601 PM", and with militaryTime it gives "193601".
-                    String formatTime = "HHmmss";
+                    // Without militaryTime, hours use the 12-hour "hh" and an AM/PM designator is
+                    // appended. For example, the Received date in an English culture gives
+                    // "073601 PM", and with militaryTime it gives "193601".
+                    String formatTime = militaryTime ? "HHmmss" : "hhmmss";
                     if (!militaryTime)
                         formatTime += " tt";
                     return dt.ToString(formatTime, Thread.CurrentThread.CurrentCulture);
@@ -149,7 +149,7 @@ namespace Zaltenor.Export.PickControls
                     return dt.ToString("dd", Thread.CurrentThread.CurrentCulture);
                 else if (mod == "hh")
                 {
-                    String formatTime = "HH";
+                    String formatTime = militaryTime ? "HH" : "hh";
                     if (!militaryTime)
                         formatTime += " tt";
                     return dt.ToString(formatTime, Thread.CurrentThread.CurrentCulture);
