@@ -157,6 +157,8 @@ namespace Zaltenor.Export.Repositories
             DeleteTempFiles();
 
             // Compress all files in directory  
+            try
+            {
             if (!string.IsNullOrEmpty(singleFile) && !ExportStopped &&
                 ((Profile.ZipTarget) || (Profile.Store == ExportProfile.epStore.Zip)))
             {
@@ -190,12 +192,15 @@ namespace Zaltenor.Export.Repositories
                 // singleFile.
                 Folders.DirectoryCopy(rootFolder, dir, true, true);
             }
+            }
+            finally
+            {
+                // The temporary root folder is removed on both paths, whether or not packaging succeeded.
+                if (Directory.Exists(rootFolder))
+                    Directory.Delete(rootFolder, true);
 
-            // The temporary root folder is removed on both paths once packaging has succeeded.
-            if (Directory.Exists(rootFolder))
-                Directory.Delete(rootFolder, true);
-
-            _DestroyAccumulator();
+                _DestroyAccumulator();
+            }
         }
 
         #endregion
