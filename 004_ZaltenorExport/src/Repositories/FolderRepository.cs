@@ -603,6 +603,7 @@ namespace Zaltenor.Export.Repositories
                         // returned instead of overwriting.
                         if (File.Exists(fileName + ".mrk"))
                         {
+                            currentFileName = string.Empty;
                             return "";
                         }
 						currentFileName = fileName;
@@ -1003,6 +1004,7 @@ namespace Zaltenor.Export.Repositories
 		{
 			// The time is only passed through by reference; the call also ends with CleanUp.
 			DateTime maxExportTime = new DateTime(); // заглушка, чтобы не менять сигнатуру, можно пока везде рассмотреть. В FolderRepository  не используется. Если использовавется для первого прогона, то можно переработать
+			storedFiles = new List<FileData>();
 			Commit(false, storedFiles, ref maxExportTime, true);
 		}
 
@@ -1155,6 +1157,19 @@ namespace Zaltenor.Export.Repositories
 		public virtual void Revert()
 		{
 			// Drops the current item without saving it.
+			if (!string.IsNullOrEmpty(currentFileName) && !(this is SingleCSVRepository || this is XmlRepository))
+			{
+				string l_fileMarkerTemp = new Zaltenor.Toys.Folders().TruncateFileName(currentFileName + ".mrk", 0, 242);
+				lock (fileMarkerLocker)
+				{
+					if (File.Exists(l_fileMarkerTemp))
+					{
+						File.Delete(l_fileMarkerTemp);
+						if (File.Exists(currentFileName) && new FileInfo(currentFileName).Length == 0)
+							File.Delete(currentFileName);
+					}
+				}
+			}
 			CleanUp();
 		}
 
