@@ -31,6 +31,7 @@ namespace Zaltenor.Export.Repositories
 		{
 			String fileNameTemp = Path.Combine(rootFolder, Path.GetFileName(singleFile));
 			accumulator.Save(fileNameTemp);
+            Exception embedError = null;
             if (this._accumulatorAttList.Count > 0)
             {
                 try
@@ -42,8 +43,9 @@ namespace Zaltenor.Export.Repositories
                         embed.EmbedAttachmentList(ref fileNameTemp_data, _accumulatorAttList, fileNameTemp);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    embedError = ex;
                     // If embedding throws, the saved PDF is moved to singleFile, or copied when
                     // the move fails; after a successful embed, nothing is moved here.
                     try
@@ -57,6 +59,8 @@ namespace Zaltenor.Export.Repositories
                 }
             }
 			base.Finish();
+            if (embedError != null)
+                throw new InvalidOperationException("The attachments could not be embedded into the PDF.", embedError);
 		}
 	}
 }
