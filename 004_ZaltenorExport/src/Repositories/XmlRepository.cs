@@ -200,7 +200,7 @@ namespace Zaltenor.Export.Repositories
             if (_profile.ZipTarget)
             {
                 PrepareZipFiles(_filesToZip, _basePath);
-                if (_filesToZip.Count > 0)
+                if (_filesToZip != null && _filesToZip.Count > 0)
                 {
                     ZipFiles(_filesToZip, _basePath);
                 }
