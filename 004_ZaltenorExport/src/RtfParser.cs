@@ -90,6 +90,12 @@ namespace Zaltenor.Export
                         var text = ReadText(rd);
                         AddText("\\" + text, ref current);
                     }
+                    else if (c2 == LeftCurlyBracket || c2 == RightCurlyBracket)
+                    {
+                        // escaped brace
+                        rd.Read();
+                        AddText(c2 + ReadText(rd), ref current);
+                    }
                     else if (c2 == Apostrophe)
                     {
                         // hex textValue
@@ -97,7 +103,7 @@ namespace Zaltenor.Export
                         char[] chars;
                         // [encoding] contains code page information,
                         // use text as chars
-                        var bytes = StringToBytes(ReadText(rd));
+                        var bytes = StringToBytes(new string(new[] { (char) rd.Read(), (char) rd.Read() }));
                         if (encoding != null)
                         {
                             chars = encoding.GetChars(bytes);
@@ -202,7 +208,14 @@ namespace Zaltenor.Export
                     // Any other character starts a text node that takes the whole run up to the
                     // next brace or backslash.
                     node.data = c + ReadText(rd);
-                    current.next = node;
+                    if (current.type == RtfNode.Type.Section && current.opened)
+                    {
+                        current.child = node;
+                    }
+                    else
+                    {
+                        current.next = node;
+                    }
                     current = node;
                 }
             }
@@ -266,7 +279,7 @@ namespace Zaltenor.Export
         private string ReadTag(StringReader rd)
         {
             var tag = string.Empty;
-            for (var c = (char)rd.Peek(); char.IsLetterOrDigit(c) || c == Asterisk; c = (char)rd.Peek())
+            for (var c = (char)rd.Peek(); char.IsLetterOrDigit(c) || c == Asterisk || (c == '-' && tag.Length > 0 && char.IsLetter(tag[tag.Length - 1])); c = (char)rd.Peek())
             {
                 tag += ((char) rd.Read()).ToString();
             }
@@ -319,8 +332,8 @@ namespace Zaltenor.Export
             for (var i = 0; i < text.Length; i += 2)
             {
                 // hex string to byte
-                var c1 = text[i + 1];
-                var c0 = text[i];
+                var c1 = char.ToLowerInvariant(text[i + 1]);
+                var c0 = char.ToLowerInvariant(text[i]);
                 // Digits map to 0 to 9 and letters map from 'a' upward starting at 10. For
                 // example, 'e' gives 14 and '9' gives 9, so "e9" becomes (14 << 4) | 9 = 233.
                 var cl = (byte) (c1 >= '0' && c1 <= '9' ? c1 - '0' : c1 - 'a' + 10);
