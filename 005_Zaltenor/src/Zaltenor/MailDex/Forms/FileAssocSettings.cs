@@ -1,5 +1,5 @@
 /*
- * Shows a dialog of check boxes, one per e-mail file extension, and registers the fixed executable
+ * Shows a dialog of check boxes, one per e-mail file extension, and registers the running executable
  * path in ApplicationPath as the handler for each checked extension through AM. The constructor
  * presets each box from the extension's current association, then disables the boxes whose
  * extension is already associated. The Load handler puts each extension's ProgId into its box's
@@ -37,7 +37,7 @@ namespace Zaltenor.MV.Forms
         /// The same path is passed to every IsAssociated and SetAssociation call in the form, so
         /// the checks and the writes always refer to one executable.
         /// </summary>
-        private static string ApplicationPath = "C:\\Program Files\\MalDex\\maldex.exe";
+        private static string ApplicationPath = Application.ExecutablePath;
 
         /// <summary>
         /// startup selects the first-run layout, which hides Apply and moves OK into its place.
