@@ -64,6 +64,8 @@ namespace Zaltenor.MV.Jobs
                 {
                     do
                     {
+                        if (queue.Count > 0)
+                            break;
                         var signaled = Monitor.Wait(locker, 100);
                         if (go == false)
                             return;
