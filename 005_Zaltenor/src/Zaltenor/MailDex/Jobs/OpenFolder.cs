@@ -66,6 +66,7 @@ namespace Zaltenor.MailDex.Jobs
         private int countFileNames = 0;
         private int countFileIncome = 0;
         private int countSearchedFiles = 0;
+        private int numEmailsFound = 0;
 
         private const int CHECK_TIMER_S = 1;
 
@@ -296,7 +297,6 @@ namespace Zaltenor.MailDex.Jobs
         private void Header(MailHeader mailheader, bool matched)
         {
             int curProgress = 0;
-            int numEmailsFound = 0;
             if (mailheader != null)
             {
                 // Without search every header is kept; with search only matched ones are.
