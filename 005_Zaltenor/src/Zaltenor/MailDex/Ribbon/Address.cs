@@ -99,10 +99,10 @@ namespace Zaltenor.MailDex.Ribbon
         /// </summary>
         public override string ToString()
 		{
-			// Every non-empty part gets a leading ", ", so the example above gives ", 12 Main St,
-			// Springfield, IL 62704", which begins with a comma.
+			// Every non-empty part after the address line gets a leading ", ", so the example above
+			// gives "12 Main St, Springfield, IL 62704".
 			return string.Format("{0}{1}{2} {3}", 
-				StringPrepend(AddressLine),
+				AddressLine,
 				StringPrepend(City),
 				StringPrepend(State),
 				Zip);
