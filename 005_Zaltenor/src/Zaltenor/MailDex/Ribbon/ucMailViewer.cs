@@ -295,6 +295,7 @@ namespace Zaltenor.MailDex.Ribbon
         protected override void Dispose(bool disposing)
         {
             webView2.Visible = false;
+            Zaltenor.Toys.LocalizerContext.EventUpdate -= new EventHandler(FormUpdate);
             // The container owns the attachment context menu, which is not a child control, so
             // disposing the container releases the menu.
             if (disposing && (Components != null))

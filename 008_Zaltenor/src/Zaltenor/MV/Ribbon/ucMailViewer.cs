@@ -277,6 +277,7 @@ namespace Zaltenor.MV.Ribbon
         {
             // The browser is hidden before the container and its components are disposed.
             webView21.Visible = false;
+            LocalizerContext.EventUpdate -= LocalizerContextUpdate;
             if (disposing && (Components != null))
             {
                 Components.Dispose();
