@@ -22,10 +22,13 @@ namespace Zaltenor.Read64bitRegistryFrom32bitApp
 	public static class RegistryWOW6432
 	{
 		[DllImport("Advapi32.dll")]
-		static extern uint RegOpenKeyEx(nuint hKey, string subKey, uint ulOptions, int samDesired, out int hkResult);
+		static extern uint RegOpenKeyEx(nuint hKey, string subKey, uint ulOptions, int samDesired, out nuint hkResult);
 
 		[DllImport("Advapi32.dll")]
-		static extern uint RegCloseKey(int hKey);
+		static extern uint RegCloseKey(nuint hKey);
+
+		[DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx")]
+		static extern int RegQueryValueEx(nuint hKey, string lpValueName, int lpReserved, ref uint lpType, System.Text.StringBuilder lpData, ref uint lpcbData);
 
 		[DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx")]
 		public static extern int RegQueryValueEx(int hKey, string lpValueName, int lpReserved, ref uint lpType, System.Text.StringBuilder lpData, ref uint lpcbData);
@@ -41,7 +44,7 @@ namespace Zaltenor.Read64bitRegistryFrom32bitApp
 
 		public static string GetRegKey64(nuint inHive, String inKeyName, RegSAM in32or64key, string inPropertyName)
 		{
-			int hkey = 0;
+			nuint hkey = 0;
 			try
 			{
 				// Combines query-value access with the view flag. Any non-zero status means the
@@ -55,7 +58,9 @@ namespace Zaltenor.Read64bitRegistryFrom32bitApp
 				// 1024-character buffer to match.
 				uint len = 1024;
 				StringBuilder szValueBuf = new StringBuilder(1024);
-				RegQueryValueEx((int)hkey, inPropertyName, 0, ref typeReg, szValueBuf, ref len);
+				// REG_SZ = 1, REG_EXPAND_SZ = 2, REG_MULTI_SZ = 7
+				if (RegQueryValueEx(hkey, inPropertyName, 0, ref typeReg, szValueBuf, ref len) != 0 || (typeReg != 1 && typeReg != 2 && typeReg != 7))
+					return null;
 				return szValueBuf.ToString();
 			}
 			finally
