@@ -59,8 +59,8 @@ namespace Catalog
 
         Guid Id => new Guid(guidBytes);
 
-        DateTimeOffset FirstTime => DateTimeOffset.FromFileTime(BitConverter.ToUInt16(firstTimeBytes, 0));
+        DateTimeOffset FirstTime => DateTimeOffset.FromFileTime(BitConverter.ToInt64(firstTimeBytes, 0));
 
-        DateTimeOffset SecondTime => DateTimeOffset.FromFileTime(BitConverter.ToUInt16(secondTimeBytes, 0));
+        DateTimeOffset SecondTime => DateTimeOffset.FromFileTime(BitConverter.ToInt64(secondTimeBytes, 0));
     }
 }
