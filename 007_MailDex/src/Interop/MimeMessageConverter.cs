@@ -69,7 +69,7 @@ namespace Interop
             // Each From mailbox appends its name and its address, each followed by a string-table
             // separator, to two parallel builders; both results are later trimmed of whitespace
             // and commas at either end.
-            foreach (MailboxAddress mailboxAddress in mimeMessage.From)
+            foreach (MailboxAddress mailboxAddress in mimeMessage.From.Mailboxes)
             {
                 stringBuilder.Append(mailboxAddress.Name);
                 stringBuilder.Append(StringTable.CachedString11());
