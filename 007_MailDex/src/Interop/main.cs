@@ -149,7 +149,7 @@ namespace Interop
 	{
 		[global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 496)]
 		private byte[] Data;
-		[global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 16)]
+		[global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)]
 		private global::PropertyMapping.DataBlock Block;
 	}
 	internal interface IStatusReader
