@@ -159,20 +159,20 @@ namespace MailDex.Formats
                     Size = (int)fileSize
                 };
 
-                msg.Body = mail.OPFMessageCopyBody.Value;
-                msg.HTMLBody = mail.OPFMessageCopyHTMLBody.Value;
+                msg.Body = mail.OPFMessageCopyBody?.Value;
+                msg.HTMLBody = mail.OPFMessageCopyHTMLBody?.Value;
 
                 // Neither body gives Unknown, only plain gives BodyText, and only HTML gives
                 // BodyHtml. When both exist, IsHtml decides from the HTML text.
-                if (mail.OPFMessageCopyHTMLBody.Value == null && mail.OPFMessageCopyBody.Value == null)
+                if (msg.HTMLBody == null && msg.Body == null)
                 {
                     msg.NativeBodyType = BodyType.Unknown;
                 }
-                else if (mail.OPFMessageCopyHTMLBody.Value == null)
+                else if (msg.HTMLBody == null)
                 {
                     msg.NativeBodyType = BodyType.BodyText;
                 }
-                else if (mail.OPFMessageCopyBody.Value == null)
+                else if (msg.Body == null)
                 {
                     msg.NativeBodyType = BodyType.BodyHtml;
                 }
@@ -182,8 +182,8 @@ namespace MailDex.Formats
                 }
 
                 // The Read flag is set whenever the value differs from the StringTable value,
-                // including when it is null.
-                if (mail.OPFMessageGetIsRead.Value != StringTable.CachedString507())
+                // including when it or its element is missing.
+                if (mail.OPFMessageGetIsRead?.Value != StringTable.CachedString507())
                 {
                     msg.MessageFlags |= MessageFlags.Read;
                 }
@@ -196,15 +196,15 @@ namespace MailDex.Formats
                     foreach (var att in email.email[0].OPFMessageCopyAttachmentList.messageAttachment)
                     {
                         // AttachmentSize keeps the text before the last StringTable separator,
-                        // parses it as decimal, truncates to int and only then multiplies: a
-                        // prefix of "12.7" gives 12 * 1024 = 12288. With no separator, LastIndexOf
+                        // parses it as decimal, multiplies and only then truncates to int: a
+                        // prefix of "12.7" gives 13004. With no separator, LastIndexOf
                         // returns -1 and Substring throws.
                         var pstAtt = new Attachment
                         {
                             EntryID = att.OPFAttachmentURL,
                             AttachFilename = att.OPFAttachmentName,
                             AttachExtension = att.OPFAttachmentContentExtension,
-                            AttachmentSize = (int)decimal.Parse(att.OPFAttachmentContentFileSize.Substring(0, att.OPFAttachmentContentFileSize.LastIndexOf(StringTable.CachedString508()))) * 1024,
+                            AttachmentSize = (int)(decimal.Parse(att.OPFAttachmentContentFileSize.Substring(0, att.OPFAttachmentContentFileSize.LastIndexOf(StringTable.CachedString508()))) * 1024),
                             ContentID = att.OPFAttachmentContentID,
                             AttachMethodCode = AttachmentMethod.IByValue
                         };
