@@ -369,7 +369,7 @@ namespace MailDex.Formats
                     if (message.MessageClass == StringTable.CachedString499() || message.MessageClass == StringTable.CachedString500())
                     {
                         message.Attachments = atts.Where(item => !IsUnnamedAttachment(item)).ToList();
-                        message.SMIMEAttachment = atts.SingleOrDefault(item => IsUnnamedAttachment(item));
+                        message.SMIMEAttachment = atts.FirstOrDefault(item => IsUnnamedAttachment(item));
                     }
                     else
                     {
@@ -381,14 +381,15 @@ namespace MailDex.Formats
                         var attr = NodeSearch.FindNode(subnodes.Children(), att.GetEntryKey().GetValue()) as NodeRecord;
 
                         // Load embedded message if any.
+                        NodeEntry attSOBA = null;
                         if (attr.Size() > 0)
                         {
-                            var attSOBA = blockResolver.GetNodeEntry(attr.Size());
+                            attSOBA = blockResolver.GetNodeEntry(attr.Size());
                             att.SetPayload(attSOBA);
                         }
 
                         var attl = blockResolver.GetNodeHeader(attr.Offset());
-                        var attProps = propertyReader.GetPropertyContext(attl).ReadProperties<MailDex.Lib.Messaging.Attachment>(subnodes, new Func<NodeEntry, uint, byte[]>(blockResolver.ReadBlock), null, -1);
+                        var attProps = propertyReader.GetPropertyContext(attl).ReadProperties<MailDex.Lib.Messaging.Attachment>(attSOBA, new Func<NodeEntry, uint, byte[]>(blockResolver.ReadBlock), null, -1);
                         att.LoadProperties(attProps);
                     }
                 }
