@@ -171,7 +171,7 @@ namespace Zaltenor.MailDex
             {
                 string folder = Path.Combine(tempFolder, (n++).ToString());
                 Directory.CreateDirectory(folder);
-                string path = Path.Combine(folder, SafeName(attachment.AttachLongFilename ?? attachment.AttachFilename ?? attachment.DisplayName, "attachment" + n));
+                string path = Path.Combine(folder, SafeName(new[] { attachment.AttachLongFilename, attachment.AttachFilename, attachment.DisplayName }.FirstOrDefault(s => !string.IsNullOrEmpty(s)), "attachment" + n));
                 if (attachment.AttachMethod == global::MailDex.Lib.PST.Messaging.AttachMethod.ATTACH_EMBEDDED_MSG && !path.EndsWith(".msg", StringComparison.OrdinalIgnoreCase))
                 {
                     path += ".msg";

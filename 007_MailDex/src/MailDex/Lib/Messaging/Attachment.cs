@@ -169,7 +169,7 @@ namespace MailDex.Lib.Messaging
         /// </summary>
         public string SafeAttachmentFileName
         {
-            // Takes the first non-null name in the order long name, AttachFilenameW,
+            // Takes the first non-empty name in the order long name, AttachFilenameW,
             // AttachFilename, display name, or the cached default when all four are null or empty.
             get
             {
@@ -184,12 +184,12 @@ namespace MailDex.Lib.Messaging
                 }
                 else
                 {
-                    // The checks test for null, not emptiness, so an empty long name still wins
+                    // The checks skip null and empty names, so an empty long name does not win
                     // here when another name is non-empty.
-                    if (AttachLongFilename != null) { fileName = AttachLongFilename; }
-                    else if (AttachFilenameW != null) { fileName = AttachFilenameW; }
-                    else if (AttachFilename != null) { fileName = AttachFilename; }
-                    else if (DisplayName != null) { fileName = DisplayName; }
+                    if (!string.IsNullOrEmpty(AttachLongFilename)) { fileName = AttachLongFilename; }
+                    else if (!string.IsNullOrEmpty(AttachFilenameW)) { fileName = AttachFilenameW; }
+                    else if (!string.IsNullOrEmpty(AttachFilename)) { fileName = AttachFilename; }
+                    else if (!string.IsNullOrEmpty(DisplayName)) { fileName = DisplayName; }
 
                     // Split and Join replace every invalid character with the cached separator,
                     // one per character. For example, "a//b" splits into "a", "", "b", and the
