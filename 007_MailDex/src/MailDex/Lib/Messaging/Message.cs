@@ -230,16 +230,24 @@ namespace MailDex.Lib.Messaging
                             }
                             else
                             {
-                                // An unrecognised charset name makes GetEncoding throw, and
-                                // nothing here catches it, so it leaves LoadProperties.
-                                Encoding = System.Text.Encoding.GetEncoding(charset);
+                                // An unrecognised charset name makes GetEncoding throw; the
+                                // error is recorded and UTF-8 is used instead.
+                                try
+                                {
+                                    Encoding = System.Text.Encoding.GetEncoding(charset);
+                                }
+                                catch (ArgumentException ex)
+                                {
+                                    AddError(ex);
+                                    Encoding = System.Text.Encoding.UTF8;
+                                }
                             }
                         }
                         else
                         {
                             // Looked up in the full property set, so it works whatever order the
                             // code page and the HTML body arrive in.
-                            var intprop = props.SingleOrDefault(d => d.GetPropertyId() == PropertyID.PidTagInternetCodepage);
+                            var intprop = props.FirstOrDefault(d => d.GetPropertyId() == PropertyID.PidTagInternetCodepage);
                             if (intprop != null)
                             {
                                 Encoding = Encoding.GetEncoding((int)intprop.GetValue());
@@ -433,7 +441,8 @@ namespace MailDex.Lib.Messaging
                 if (line.StartsWith(StringTable.CachedString485()) || line.StartsWith(StringTable.CachedString486()))
                 {
                     // Mulitline header.
-                    retHeaders[lastKey] = retHeaders[lastKey] + StringTable.CachedString9() + line;
+                    if (lastKey != null && retHeaders.ContainsKey(lastKey))
+                        retHeaders[lastKey] = retHeaders[lastKey] + StringTable.CachedString9() + line;
                 }
                 else
                 {
@@ -443,7 +452,7 @@ namespace MailDex.Lib.Messaging
                     string[] arrKeyValue = line.Split(new char[] { ':' }, 2, StringSplitOptions.RemoveEmptyEntries);
                     lastKey = arrKeyValue[0].Trim();
                     if (arrKeyValue.Length >= 2)
-                        retHeaders[arrKeyValue[0]] = arrKeyValue[1];
+                        retHeaders[lastKey] = arrKeyValue[1];
                 }
             }
             return retHeaders;
