@@ -281,8 +281,8 @@ namespace MailDex.Lib.PST.Messaging
 
         /// <summary>
         /// Walks every attributed member of the runtime type and assigns the record whose id
-        /// matches the attribute, or null when none matches. SingleOrDefault throws
-        /// InvalidOperationException if props holds two records with that id.
+        /// matches the attribute, or null when none matches. If props holds several records with
+        /// that id, the first one is used.
         /// </summary>
         internal void ApplyPropertyAttributes(List<BaseProperty> props)
         {
@@ -291,7 +291,7 @@ namespace MailDex.Lib.PST.Messaging
                 var attrib = prop.GetCustomAttribute<MapiPropertyAttribute>();
                 if (attrib != null)
                 {
-                    var found = props.SingleOrDefault(_ => _.GetPropertyId() == attrib.A());
+                    var found = props.FirstOrDefault(_ => _.GetPropertyId() == attrib.A());
 
 
                     // String members whose record holds a byte array are decoded instead of
@@ -313,9 +313,9 @@ namespace MailDex.Lib.PST.Messaging
                             var v = code_page_named_prop.GetValue().ToString();
                             var match = named_code_page_extractor.Match(v);
 
-                            encoding = Encoding.GetEncoding(match.Groups[StringTable.CachedString469()].Value);
+                            try { encoding = Encoding.GetEncoding(match.Groups[StringTable.CachedString469()].Value); } catch (ArgumentException) { }
                         }
-                        else if (props.SingleOrDefault(_ => _.GetPropertyId() == PropertyID.PidTagInternetCodepage) is BaseProperty)
+                        else if (props.FirstOrDefault(_ => _.GetPropertyId() == PropertyID.PidTagInternetCodepage) is BaseProperty)
                         {
                             // Only the presence of the InternetCodepage record is checked; the
                             // code page number itself is read from the object's InternetCodePage
