@@ -79,9 +79,18 @@ namespace MailDex.Lib.Readers
 
         public static IReader GetReader(string filePath, MailContainerType mailContainerType)
         {
-            // The FileStream opened here is handed to the reader and is not disposed in this
-            // method.
-            return GetReader(new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read), mailContainerType, filePath);
+            // The FileStream opened here is handed to the reader and is disposed in this
+            // method only when choosing or constructing the reader throws.
+            FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
+            try
+            {
+                return GetReader(stream, mailContainerType, filePath);
+            }
+            catch
+            {
+                stream.Dispose();
+                throw;
+            }
         }
 
         public static IReader GetReader(string filePath)
