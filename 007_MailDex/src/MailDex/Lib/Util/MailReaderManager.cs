@@ -2,8 +2,8 @@
  * Keeps a shared, size-limited pool of open mail-container readers so that repeated calls on the
  * same file reuse one reader. Each public operation gets a reader from GetReader, locks it and
  * marks it in use with the calling thread's ID. It then delegates to the reader and clears the
- * marks in a finally block. GetReader holds readerLock while it evicts idle readers to stay under
- * MAX_CONCURRENT, then finds or opens a reader for the path. FreeQueueSlot disposes only readers
+ * marks in a finally block. GetReader holds readerLock while it evicts idle readers to keep the pool
+ * near MAX_CONCURRENT, then finds or opens a reader for the path and marks it in use. FreeQueueSlot disposes only readers
  * whose InUse flag is false.
  */
 using System;
@@ -41,8 +41,8 @@ namespace MailDex.Lib.Util
         private object readerLock = new object();
 
         /// <summary>
-        /// Pool size at which GetReader starts evicting; a new reader is opened only after the
-        /// count has dropped below it.
+        /// Pool size at which GetReader starts evicting; when every pooled reader is busy, a new
+        /// reader is opened anyway.
         /// </summary>
         private const int MAX_CONCURRENT = 8;
 
@@ -89,8 +89,8 @@ namespace MailDex.Lib.Util
             try
             {
                 reader = GetReader(sourceMailFilePath);
-                // The lock serializes callers that GetReader handed the same reader, because InUse
-                // is set only after GetReader returns.
+                // GetReader has already marked the reader in use for this thread; the lock also
+                // guards it during the call.
                 lock (reader)
                 {
                     reader.InUse = true;
@@ -100,9 +100,9 @@ namespace MailDex.Lib.Util
             }
             finally
             {
-                // The marks are cleared outside the lock, which lets a later GetReader call evict
-                // this reader.
-                if (reader != null)
+                // The marks are cleared outside the lock, unless an outer call on this thread still
+                // holds it, which lets a later GetReader call evict this reader.
+                if (reader != null && !Monitor.IsEntered(reader))
                 {
                     reader.InUse = false;
                     reader.InUseByThreadWithAnId = 0;
@@ -125,7 +125,7 @@ namespace MailDex.Lib.Util
             }
             finally
             {
-                if (reader != null)
+                if (reader != null && !Monitor.IsEntered(reader))
                 {
                     reader.InUse = false;
                     reader.InUseByThreadWithAnId = 0;
@@ -150,7 +150,7 @@ namespace MailDex.Lib.Util
             }
             finally
             {
-                if (reader != null)
+                if (reader != null && !Monitor.IsEntered(reader))
                 {
                     reader.InUse = false;
                     reader.InUseByThreadWithAnId = 0;
@@ -179,7 +179,7 @@ namespace MailDex.Lib.Util
             }
             finally
             {
-                if (reader != null)
+                if (reader != null && !Monitor.IsEntered(reader))
                 {
                     reader.InUse = false;
                     reader.InUseByThreadWithAnId = 0;
@@ -204,7 +204,7 @@ namespace MailDex.Lib.Util
             }
             finally
             {
-                if (reader != null)
+                if (reader != null && !Monitor.IsEntered(reader))
                 {
                     reader.InUse = false;
                     reader.InUseByThreadWithAnId = 0;
@@ -227,7 +227,7 @@ namespace MailDex.Lib.Util
             }
             finally
             {
-                if (reader != null)
+                if (reader != null && !Monitor.IsEntered(reader))
                 {
                     reader.InUse = false;
                     reader.InUseByThreadWithAnId = 0;
@@ -250,13 +250,22 @@ namespace MailDex.Lib.Util
                 // Matching on the thread ID lets nested calls on one thread share a reader.
                 // Monitor locks are re-entrant, so that thread's lock(reader) does not block
                 // itself.
-                var searchResults = PooledReaders.Where(c => (c.InUseByThreadWithAnId == Thread.CurrentThread.ManagedThreadId || !c.InUse) && c.Reader.FilePath.ToLower().Trim() == path.ToLower());
+                var searchResults = PooledReaders.Where(c => (c.InUseByThreadWithAnId == Thread.CurrentThread.ManagedThreadId || !c.InUse) && c.Reader.FilePath.ToLower().Trim() == path.ToLower()).ToList();
                 if (searchResults == null || searchResults.Count() <= 0)
                 {
                     var dummy = IsExtensionlessThunderbirdMBOXFile(path) ? ReaderFactory.GetReader(path, MailContainerType.MBOX) : ReaderFactory.GetReader(path);
                     // Reading RootFolder opens the container here, so if that throws, the reader
                     // is never added to the pool.
-                    var dummyRTNMessageStoreNC = dummy.RootFolder;
+                    try
+                    {
+                        var dummyRTNMessageStoreNC = dummy.RootFolder;
+                    }
+                    catch
+                    {
+                        if ((object)dummy is IDisposable disposableDummy)
+                            disposableDummy.Dispose();
+                        throw;
+                    }
                     reader = new ReaderWithUsage(dummy);
                     PooledReaders.Enqueue(reader);
                 }
@@ -265,19 +274,22 @@ namespace MailDex.Lib.Util
                     reader = searchResults.First<ReaderWithUsage>();
                 }
 
+                reader.InUse = true;
+                reader.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                 return reader;
             }
         }
 
         /// <summary>
         /// While the pool is at or over MAX_CONCURRENT, an idle reader at the head is disposed and
-        /// a busy one is moved to the tail. If every reader is busy, the loop keeps rotating while
-        /// holding readerLock until some caller's finally clears InUse. Example: with 8 readers and
+        /// a busy one is moved to the tail. If every reader is busy, the loop stops after one pass
+        /// and the pool may grow past MAX_CONCURRENT. Example: with 8 readers and
         /// an idle head, one reader is disposed, the count drops to 7 and the loop ends.
         /// </summary>
         protected void FreeQueueSlot()
         {
-            while (PooledReaders.Count >= MAX_CONCURRENT)
+            int busyCount = 0;
+            while (PooledReaders.Count >= MAX_CONCURRENT && busyCount < PooledReaders.Count)
             {
                 if (PooledReaders.TryPeek(out var reader))
                 {
@@ -291,6 +303,7 @@ namespace MailDex.Lib.Util
                     }
                     else
                     {
+                        busyCount++;
                         if (PooledReaders.TryDequeue(out reader))
                         {
                             PooledReaders.Enqueue(reader);
