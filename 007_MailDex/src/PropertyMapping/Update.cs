@@ -32,12 +32,12 @@ namespace PropertyMapping
         }
 
         private static uint _MinNameIdPropID = 0x8000u;
-        private static uint _MaxNameIdPropID = 0x8FFFu;
+        private static uint _MaxNameIdPropID = 0xFFFEu;
 
         private string _name;
 
         /// <summary>
-        /// True for ids 0x8000 through 0x8FFF inclusive: 0x8005 passes, 0x9000 fails.
+        /// True for ids 0x8000 through 0xFFFE inclusive: 0x9000 passes, 0xFFFF fails.
         /// </summary>
         internal static bool IsNamedPropertyId(PropertyID id)
         {
