@@ -262,8 +262,9 @@ namespace Licensing
                     else
                     {
                         Tracer.TraceLine("PrintingManager.GenerateData() - Invalid BodyFormat specified!");
-                        // An unknown body type returns after the header record is queued, so that
-                        // message prints a header with no body.
+                        // An unknown body type drops the queued header record and returns, so that
+                        // message is not printed at all.
+                        pathList.RemoveAt(pathList.Count - 1);
                         return;
                     }
 
