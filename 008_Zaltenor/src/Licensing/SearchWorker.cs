@@ -190,7 +190,7 @@ namespace Licensing
         {
             Folder mailFolder = MailReaderManager.Instance.GetFolder(file.Path, folder?.Path);
             IEnumerable<Message> messages = MailReaderManager.Instance.ReadMessages(file.Path, mailFolder, recursive);
-            List<MailHeader> headers = new List<MailHeader>(batchSize);
+            List<MailHeader> headers = new List<MailHeader>(Math.Max(batchSize, 0));
             long total = GetTotalCount(file, folder, mailFolder, owner);
 
             foreach (Message message in messages)
