@@ -75,7 +75,7 @@ namespace Licensing
         {
             private IntPtr handle;
             private int id;
-            private uint flags;
+            private UIntPtr flags;
             private IntPtr data;
             private uint time;
             private uint extra;
