@@ -369,9 +369,9 @@ namespace MailViewer
                 Windows.UI.ViewManagement.UISettings uiSettings = new Windows.UI.ViewManagement.UISettings();
                 string fontName = Zaltenor.MV.AppContext.Settings.FontFamilyName;
                 // Without a configured font, the alternative family is used only if creating it
-                // yields a different family name; the font is then sized by the system text scale
+                // yields the same family name; the font is then sized by the system text scale
                 // factor.
-                if (string.IsNullOrEmpty(fontName) && new System.Drawing.Font(StringTable.CachedString1482(), DevExpress.Utils.AppearanceObject.DefaultFont.Size).Name != StringTable.CachedString1482()) {
+                if (string.IsNullOrEmpty(fontName) && new System.Drawing.Font(StringTable.CachedString1482(), DevExpress.Utils.AppearanceObject.DefaultFont.Size).Name == StringTable.CachedString1482()) {
                     fontName = StringTable.CachedString1482();
                 }
                 if (!string.IsNullOrEmpty(fontName)) {
