@@ -536,7 +536,7 @@ namespace MailViewer
       BackgroundWorker reportChanges = sender as BackgroundWorker;
       IJob iJob = e.Argument as IJob;
       // Result is set only when Run reports success, so a failed or stopped job completes with a
-      // null Result and OnJobCompleted takes neither branch.
+      // null Result and OnJobCompleted only closes the progress dialog and resets the status.
       if (!iJob.Run(reportChanges))
         return;
       e.Result = (object) iJob;
@@ -592,7 +592,7 @@ namespace MailViewer
       // older worker that was replaced is ignored, so stale results never reach the mail list.
       if (sender != this.indexWorker)
         return;
-      if (e.Result is OpenFolder)
+      if (e.Error == null && e.Result is OpenFolder)
       {
         OpenFolder result = e.Result as OpenFolder;
         Log.Error((object) StringTable.GetMailListUpdating());
@@ -625,7 +625,9 @@ namespace MailViewer
       }
       else
       {
-        if (!(e.Result is ExportJob))
+        if (e.Error != null)
+          Tracer.TraceException(e.Error, true, ErrorLevel.error);
+        else if (e.Result != null && !(e.Result is ExportJob))
           return;
         this.CloseProgressForm();
         ((IViewerStatus) this).SetProgressStatus(1L, 1L);
@@ -637,7 +639,7 @@ namespace MailViewer
     private void LoadWelcomeEmail()
     {
       Log.Debug((object) StringTable.GetWelcomeLoadStart());
-      // Begin is called on every path, but Commit only when the welcome message is loaded.
+      // Begin and Commit are called on every path, whether or not the welcome message is loaded.
       this.MailList.Begin();
       ((ICollection<MailHeader>) this.MailList).Clear();
       Log.Debug((object) string.Format(StringTable.GetWelcomeLoadFormat(), (object) ((ICollection<MailHeader>) this.MailList).Count, (object) AppContext.WelcomeEmailFile, (object) File.Exists(AppContext.WelcomeEmailFile)));
@@ -652,12 +654,12 @@ namespace MailViewer
           MailHeader wrap = MessageToMailHeader.Wrap(reader.ReadMessage(string.Empty), AppContext.WelcomeEmailFile);
           ((ICollection<MailHeader>) this.MailList).Add(wrap);
         }
-        this.MailList.Commit();
         ((IViewerStatus) this).SetProgressStatus(1L, 1L);
         this.GetMailRibbon().MessageCase = IdentifyingMailsMessageCase.TotalObtained;
         this.GetMailRibbon().Total = 1;
         this.GetMailRibbon().UpdateStatusMessage();
       }
+      this.MailList.Commit();
       Log.Debug((object) StringTable.GetWelcomeLoadDone());
     }
 
@@ -811,9 +813,8 @@ namespace MailViewer
         return;
       ExportProfile profile = wizardEditProfile.CurrentProfile;
       int num = this.GetProfileComboBox().Items.Add((object) profile.Name);
-      // Index 0 is not selected automatically, so the first profile added to an empty list is not
-      // set as the edit value.
-      if (num > 0)
+      // The added profile, including the first one in an empty list, is set as the edit value.
+      if (num >= 0)
         this.exportProfileEdit.EditValue = this.GetProfileComboBox().Items[num];
       // The profile is saved and made active even when the combo selection was not changed.
       ExportManager.SaveProfile(profile);
