@@ -681,11 +681,17 @@ namespace MailViewer
         }
 
         /// <summary>
-        /// Same as HandleSearchResult, except showing the results tab is posted to the UI thread
-        /// when called from another thread.
+        /// Same as HandleSearchResult, except the whole report is posted to the UI thread when
+        /// called from another thread.
         /// </summary>
         private void HandleSearchResultOnUi(FlagReport report)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new Action<FlagReport>(this.HandleSearchResultOnUi), report);
+                return;
+            }
+
             if (report.Flag)
             {
                 this.ResetResultStatus();
