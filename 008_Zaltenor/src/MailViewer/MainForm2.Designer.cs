@@ -231,7 +231,9 @@ namespace MailViewer
                     if (keyFound)
                     {
                         registryValue = (registryKey.GetValue(StringTable.GuiVisibleValueName()) ?? string.Empty).ToString();
+                        registryKey.Close();
                     }
+                    baseKey.Close();
                     bool hasValue = !string.IsNullOrEmpty(registryValue);
                     if (hasValue)
                     {
