@@ -107,6 +107,7 @@ namespace Zaltenor.MV.Actions
                 prForm.Show(Context.MainForm);
 
                 ExportManager mgr = new ExportManager(AppContext.DateFormat, AppContext.ExportTimeout, AppContext.ExportThreadsCount);
+                mgr.OutputDir = outDir;
                 mgr.ExportProgress += new EventHandler<ProgressStatusEventArgs>(prForm.Progress);
                 prForm.Cancel += new EventHandler<CancelOperationKeepProgressFormEventArgs>(mgr.StopExport);
                 prForm.Cancel += (sender, e) =>
