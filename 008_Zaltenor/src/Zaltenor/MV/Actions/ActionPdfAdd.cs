@@ -129,14 +129,14 @@ namespace Zaltenor.MV.Actions
         progressForm.Show(Context.MainForm);
         progressForm.Cancel += ProgressFormOnCancel;
 
-        // The export manager is created once and its handlers are attached only then, so repeated
-        // runs do not add duplicate subscriptions.
+        // The export manager is created once and its progress handler is attached only then; the
+        // stop handler is attached on each run and removed again when the run ends.
         if (exportManager == null)
         {
           exportManager = new ExportManager(AppContext.DateFormat, AppContext.ExportTimeout, AppContext.ExportThreadsCount);
           exportManager.ExportProgress += Ignore_Progress;
-          progressForm.Cancel += exportManager.StopExport;
         }
+        progressForm.Cancel += exportManager.StopExport;
 
         try
         {
