@@ -214,9 +214,12 @@ namespace Zaltenor.MV.Actions
 					} 
 				} else if ( e.Result is DirectoryNotFoundException)
 				{
-					// Only a DirectoryNotFoundException gets a message; other stored exceptions
-					// and a null result change no view.
+					// A DirectoryNotFoundException gets the index message; other stored exceptions
+					// show their own message, and a null result changes no view.
 					XtraMessageBox.Show(Localizer.IndexDBNotReady);
+				} else if ( e.Result is Exception)
+				{
+					XtraMessageBox.Show((e.Result as Exception).Message);
 				}
 			}
 
