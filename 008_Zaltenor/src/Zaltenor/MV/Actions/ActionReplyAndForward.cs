@@ -225,7 +225,7 @@ namespace Zaltenor.MV.Actions
             string defaultMailClientSource = StringTable.GetText44();
             // A missing key returns the default text instead; a present key without the value
             // throws, which DoWork catches.
-            var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(CONSTANTS.ActionReplyAndForward_CheckRegistry_SOFTWARE_ + exePath, false);
+            using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(CONSTANTS.ActionReplyAndForward_CheckRegistry_SOFTWARE_ + exePath, false))
             if (key != null)
             {
                 defaultMailClientSource = key.GetValue(CONSTANTS.ActionReplyAndForward_CheckRegistry_friendlyname).ToString();
