@@ -39,7 +39,7 @@ namespace Zaltenor.MV.Actions
         /// <summary>
         /// Creates a reply/forward of the message and saves it as EML
         /// </summary>
-        protected async override void DoWork()
+        protected override void DoWork()
         {
             // will store path to MSG file from where we create mail reply
             String filePath = this.SaveMailToTemp(this.mail);
@@ -98,13 +98,14 @@ namespace Zaltenor.MV.Actions
 
         public string saveReplyAsEML(string msgPath) {
             using (IReader reader = ReaderFactory.GetReader(msgPath)) {
-                Zaltenor.MV.Mail.MessageMailItem mailItem = new Zaltenor.MV.Mail.MessageMailItem(
-                  reader.ReadMessage(string.Empty), msgPath);
+                using (Zaltenor.MV.Mail.MessageMailItem mailItem = new Zaltenor.MV.Mail.MessageMailItem(
+                  reader.ReadMessage(string.Empty), msgPath)) {
                 // The EML is written next to the MSG under the same name plus an extra suffix, so
                 // the MSG is kept.
                 string newTemporaryOutputPath = msgPath + StringTable.GetText166();
                 ((IMailItem)mailItem).SaveToEML(newTemporaryOutputPath);
                 return newTemporaryOutputPath;
+                }
             }
         }
 
