@@ -31,7 +31,7 @@ namespace Zaltenor.MV.Actions
       if (links.Length == 0)
         return;
 
-      FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+      using FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
       folderBrowserDialog.SelectedPath = AppContext.Settings.LastOpenFolder;
       folderBrowserDialog.Description = Localizer.Action_SaveMail_FolderChoose;
       if (folderBrowserDialog.ShowDialog(Context.MainForm) == DialogResult.OK)
@@ -55,7 +55,8 @@ namespace Zaltenor.MV.Actions
                 {
                   if (System.IO.File.Exists(path3))
                     path3 = Folders.GetUniquePathWithIndex(path3);
-                  new MessageMailItem(mailLink as MailHeader).Save(path3);
+                  using (MessageMailItem mailItem = new MessageMailItem(mailLink as MailHeader))
+                    mailItem.Save(path3);
                   break;
                 }
                 catch (Exception ex)
