@@ -363,7 +363,7 @@ namespace MailViewer
 
     private void OnStartLoggingClick(object sender, ItemClickEventArgs e)
     {
-      OpenFileDialog openFileDialog = new OpenFileDialog();
+      using OpenFileDialog openFileDialog = new OpenFileDialog();
       openFileDialog.Filter = Localizer.FrmMain__BarItem_StartLogging_ItemClick_Text_Files___txt_All_Files____;
       // The suggested log name is the assembly product name plus a suffix, or a fixed default when
       // no product attribute exists.

@@ -166,7 +166,7 @@ namespace Zaltenor.MV.Actions
 			FlushAttachments();
 
             // Save asks for a folder and keeps the attachment's own file name.
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
+            using FolderBrowserDialog dlg = new FolderBrowserDialog();
             dlg.SelectedPath = savedPath;
 
             if (DialogResult.OK == dlg.ShowDialog(Context.MainForm))
@@ -184,7 +184,7 @@ namespace Zaltenor.MV.Actions
 		{
 			FlushAttachments();
 
-			SaveFileDialog dlg = new SaveFileDialog();
+			using SaveFileDialog dlg = new SaveFileDialog();
 			
             dlg.InitialDirectory = savedPath;
             dlg.FileName = item.GetAttachmentFileName(_CurrentAttachmentIndex);
@@ -203,7 +203,7 @@ namespace Zaltenor.MV.Actions
 			{
 				FlushAttachments();
 
-                FolderBrowserDialog dlg = new FolderBrowserDialog();
+                using FolderBrowserDialog dlg = new FolderBrowserDialog();
 
                 dlg.SelectedPath = savedPath;
 

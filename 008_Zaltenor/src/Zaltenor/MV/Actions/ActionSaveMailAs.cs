@@ -45,7 +45,7 @@ namespace Zaltenor.MV.Actions
           {
             try
             {
-              new MessageMailItem(link as MailHeader).Save(saveFileDialog.FileName);
+              using (MessageMailItem mailItem = new MessageMailItem(link as MailHeader)) mailItem.Save(saveFileDialog.FileName);
             }
             catch (Exception ex)
             {
@@ -71,6 +71,7 @@ namespace Zaltenor.MV.Actions
           while (!string.IsNullOrEmpty(saveFileDialog.FileName));
         }
       }
+      saveFileDialog.Dispose();
     }
 
     private MailLink link;
