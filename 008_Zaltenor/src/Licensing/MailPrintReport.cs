@@ -222,6 +222,7 @@ namespace Licensing
 
                 // The paths list contains the RTF "Message" headers.
                 pathList.Add(new Record(rtf));
+                rtf = string.Empty;
 
                 try
 				{
@@ -292,8 +293,8 @@ namespace Licensing
 					Tracer.TraceException(ex, true, ErrorLevel.Error);
 				}
 
-				// Runs even after an exception, so the body record then holds the last RTF
-				// produced, possibly the header's.
+				// Runs even after an exception, so the body record then holds the body's RTF, or
+				// nothing when the body failed.
 				pathList.Add(new Record(rtf));
 			}
 		} // AddMailItem

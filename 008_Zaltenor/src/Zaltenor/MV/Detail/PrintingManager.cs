@@ -48,6 +48,7 @@ namespace Zaltenor.MV.Detail
 
 		public PrintingManager()
 		{
+			InitializeComponent();
 		}
 
 		public PrintingManager(System.ComponentModel.IContainer container)
@@ -114,6 +115,7 @@ namespace Zaltenor.MV.Detail
 			using var log = new Log("PrintingManager.End()");
 			// Generates the document from the rows collected since Begin, then resets the counter
 			// and rows so the next Begin starts from nothing.
+			this.DataSource = new ArrayList(listDataSource);
 			CreateDocument();
 			this.mailCounter = 0;
 			this.listDataSource.Clear();
@@ -157,6 +159,7 @@ namespace Zaltenor.MV.Detail
 			listDataSource.Add(new Record(
 				bodyText
 				));
+			bodyText = "";
 
 			try
 			{
@@ -196,6 +199,8 @@ namespace Zaltenor.MV.Detail
 				else
 				{ // ??? Unknown body type
 					Tracer.TraceLine("Unknown body type");
+					listDataSource.Add(new Record(
+						bodyText));
 					return;
 				}
 
