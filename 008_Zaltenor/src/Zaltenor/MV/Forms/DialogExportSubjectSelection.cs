@@ -102,9 +102,10 @@ namespace Zaltenor.MV.Forms
             }
             set
             {
-                // Setting the tree button to false leaves unchecking to the grouped radio button,
-                // which falls back to the mail list.
+                // Both buttons are set explicitly, so any value other than the project tree
+                // selects the mail list.
                 this.projectTreeRadioButton.Checked = (value == ExportSubject.ProjectTreeSelection);
+                this.mailListRadioButton.Checked = (value != ExportSubject.ProjectTreeSelection);
             }
         }
 
