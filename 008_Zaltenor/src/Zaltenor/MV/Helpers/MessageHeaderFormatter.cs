@@ -18,6 +18,7 @@ namespace Zaltenor.MV.Helpers
             public string[] elementTags;
             public string[] elementNameTags;
             public string[] elementValueTags;
+            public Func<string, string> escapeValue;
         }
 
         /// <summary>
@@ -35,6 +36,18 @@ namespace Zaltenor.MV.Helpers
             fmt.elementValueTags = new string[2];
 
             return fmt;
+        }
+
+        private static string escapeHtml(string s)
+        {
+            if (s == null) return null;
+            return s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&#39;");
+        }
+
+        private static string escapeRtf(string s)
+        {
+            if (s == null) return null;
+            return s.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
         }
 
         public static Formatting GetFormatTXT()
@@ -63,6 +76,8 @@ namespace Zaltenor.MV.Helpers
             fmt.elementNameTags[0] = StringTable.Ld();
             fmt.elementNameTags[1] = StringTable.LE();
 
+            fmt.escapeValue = escapeRtf;
+
             return fmt;
         }
 
@@ -77,6 +92,8 @@ namespace Zaltenor.MV.Helpers
 
             fmt.elementNameTags[0] = StringTable.Lf();
             fmt.elementNameTags[1] = StringTable.LG();
+
+            fmt.escapeValue = escapeHtml;
 
             return fmt;
         }
@@ -95,7 +112,7 @@ namespace Zaltenor.MV.Helpers
             sb.Append(fmt.elementNameTags[1]);
 
             sb.Append(fmt.elementValueTags[0]);
-            sb.Append(value);
+            sb.Append(fmt.escapeValue != null ? fmt.escapeValue(value) : value);
             sb.Append(fmt.elementValueTags[1]);
 
             sb.Append(fmt.elementTags[1]);
