@@ -530,9 +530,10 @@ namespace Zaltenor.MV.Mail
             mimeMsg = new MimeMessage();
 
             mimeMsg.Subject = _msg.Subject ?? string.Empty;
-            // A delivery time of DateTime.MinValue counts as missing and adds no Received
-            // header.
-            mimeMsg.Date = _msg.SubmittedTime;
+            // A submit or delivery time of DateTime.MinValue counts as missing: no date is set
+            // and no Received header is added.
+            if (_msg.SubmittedTime != DateTime.MinValue)
+                mimeMsg.Date = _msg.SubmittedTime;
             if (_msg.DeliveryTime != DateTime.MinValue)
                 mimeMsg.Headers.Add(HeaderId.Received, "; " + MimeKit.Utils.DateUtils.FormatDate(_msg.DeliveryTime));
 
@@ -571,6 +572,8 @@ namespace Zaltenor.MV.Mail
             if (_msg.HasAttachments)
             {
                 var attachmentContainer = new Multipart("mixed");
+                // The body part comes first in the multipart/mixed container.
+                attachmentContainer.Add(bodyBuilder.ToMessageBody());
 
                 foreach (var att in _msg.Attachments)
                 {
@@ -609,9 +612,6 @@ namespace Zaltenor.MV.Mail
                     }
                 }
 
-                // The body part is added after the attachments, making it the last part of the
-                // multipart/mixed container.
-                attachmentContainer.Add(bodyBuilder.ToMessageBody());
                 mimeMsg.Body = attachmentContainer;
             }
             else

@@ -369,8 +369,9 @@ namespace Zaltenor.MV.Mail
             MimeKit.MimeMessage mime = null;
             mime = new MimeKit.MimeMessage();
             mime.Subject = parsedmessage.Subject ?? string.Empty;
-            // Unlike ReceivedDate, no DateTime.MinValue check is done here.
-            mime.Date = parsedmessage.SubmittedTime;
+            // As with ReceivedDate, DateTime.MinValue leaves the date unset.
+            if (parsedmessage.SubmittedTime != DateTime.MinValue)
+                mime.Date = parsedmessage.SubmittedTime;
             // DateTime.MinValue marks a missing delivery time and leaves the header unset.
             mime.ReceivedDate = parsedmessage.DeliveryTime == DateTime.MinValue ? (DateTimeOffset?)null : (DateTimeOffset)parsedmessage.DeliveryTime;
 
@@ -400,6 +401,8 @@ namespace Zaltenor.MV.Mail
             {
 
                 MimeKit.Multipart multipart = new MimeKit.Multipart("mixed");
+                // The text/HTML body part is added before the attachments in the mixed multipart.
+                multipart.Add(builder.ToMessageBody());
                 foreach (Attachment attachment in parsedmessage.Attachments)
                 {
                     // Reference-only attachments have no stored content, so they are left out of
@@ -425,8 +428,7 @@ namespace Zaltenor.MV.Mail
                     }
                 }
 
-                // The text/HTML body part is added after the attachments in the mixed multipart.
-                multipart.Add(builder.ToMessageBody());
+
 
 
                 mime.Body = multipart;
