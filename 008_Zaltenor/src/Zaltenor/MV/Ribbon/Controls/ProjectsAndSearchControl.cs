@@ -143,6 +143,7 @@ namespace Zaltenor.MV.Ribbon.Controls
 			Controls.Remove(projectsHeaderPanel);
 			Controls.Remove(indexingProjectsTree);
 			Controls.Add(splitContainer);
+			splitContainer.Panel1.Controls.Add(projectsHeaderPanel);
 			AttachChildControls();
 			List<string> errors = new List<string>();
 			if (SearchActivated != null)
