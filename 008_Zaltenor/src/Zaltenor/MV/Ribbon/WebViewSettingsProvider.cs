@@ -63,7 +63,7 @@ namespace Zaltenor.MV.Ribbon
 			try
 			{
 				webView2.CoreWebView2InitializationCompleted += OnWebView2Initialized;
-				_webView2Env = CoreWebView2Environment.CreateAsync(null, EdgeDataDir, null).Result;
+				_webView2Env = await CoreWebView2Environment.CreateAsync(null, EdgeDataDir, null);
 				await webView2.EnsureCoreWebView2Async(_webView2Env);
 			}
 			catch (Exception)
