@@ -169,6 +169,7 @@ namespace Zaltenor.MV
                                 break;
                             }
                         }
+                        rk.Close();
                     }
 
                     if (e)
@@ -188,6 +189,7 @@ namespace Zaltenor.MV
                                 {
                                     res = (int)v;
                                 }
+                                rk2.Close();
                             }
                         }
                     }
@@ -222,6 +224,7 @@ namespace Zaltenor.MV
                         object v = status;
                         // Stored as DWORD so GetStartupEntry can read it back as an int.
                         rk.SetValue(StringTable.GetText180(), v, RegistryValueKind.DWord);
+                        rk.Close();
                     }
                 }
             }
