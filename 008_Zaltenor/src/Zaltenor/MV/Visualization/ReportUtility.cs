@@ -118,6 +118,7 @@ namespace Zaltenor.MV.Visualization
                 // embedded versions.
                 if (!fi.Exists)
                 {
+                    Directory.CreateDirectory(fi.DirectoryName);
                     using (Stream fs = asm.GetManifestResourceStream(resourceName))
                     {
                         using (FileStream dst = new FileStream(destPath, FileMode.Create, FileAccess.Write, FileShare.None))
@@ -137,13 +138,12 @@ namespace Zaltenor.MV.Visualization
         }
 
         /// <summary>
-        /// Seeds hours 0 to 22 with zero. Hour 23 is not seeded; because the table is sorted, it
-        /// shows up as the last row only once a mail falls in that hour.
+        /// Seeds hours 0 to 23 with zero, so every hour shows up as a row in sorted order.
         /// </summary>
         private static SortedDictionary<int, int> CreateTimeOfDayDefaults()
         {
             SortedDictionary<int, int> timeOfDay = new SortedDictionary<int, int>();
-            for (int t = 0; t < 23; t++)
+            for (int t = 0; t < 24; t++)
             {
                 timeOfDay.Add(t, 0);
             }
@@ -163,9 +163,9 @@ namespace Zaltenor.MV.Visualization
             // Note these use a type implicitly an int32, so would their reserialization.
             //
             Dictionary<int, int> dayOfWeek = new Dictionary<int, int>();
-            // Month and hour tables are pre-seeded with zeros so that empty slots still appear as
+            // Month and hour tables are filled with zeros so that empty slots still appear as
             // rows. Day of week, timeline, senders and recipients list only values that occurred.
-            Dictionary<string, int> byMonth = CreateByMonthDefaults();
+            Dictionary<string, int> byMonth = new Dictionary<string, int>();
             SortedDictionary<DateTime, int> timeLine = new SortedDictionary<DateTime, int>();
             SortedDictionary<int, int> timeOfDay = CreateTimeOfDayDefaults();
 
@@ -182,6 +182,17 @@ namespace Zaltenor.MV.Visualization
                 CountSender(ref senders, m);
                 UpdateTimeGraphData(ref timeOfDay, ref dayOfWeek, ref timeLine, ref byMonth, m);
                 UpdateMailFlow(ref mailFlow, m);
+            }
+            List<DateTime> sentDates = mails.Where(m => m.DateSent != null).Select(m => m.DateSent.Value).ToList();
+            if (sentDates.Count > 0)
+            {
+                for (DateTime mo = new DateTime(sentDates.Min().Year, sentDates.Min().Month, 1); mo <= sentDates.Max(); mo = mo.AddMonths(1))
+                {
+                    if (!byMonth.ContainsKey(mo.ToString("yyyy-MM")))
+                    {
+                        byMonth.Add(mo.ToString("yyyy-MM"), 0);
+                    }
+                }
             }
 
             // Make sure our directories exist and manifest is at place.
@@ -206,7 +217,7 @@ namespace Zaltenor.MV.Visualization
             {
                 StreamWriter r = new StreamWriter(fs);
                 r.WriteLine("yyyy-MM\tsent");
-                foreach (string k in byMonth.Keys)
+                foreach (string k in byMonth.Keys.OrderBy(x => x, StringComparer.Ordinal))
                 {
                     r.WriteLine("{0}\t{1}", k, byMonth[k]);
                 }
@@ -243,9 +254,9 @@ namespace Zaltenor.MV.Visualization
                 StreamWriter r = new StreamWriter(fs);
                 r.Write("source");
                 // The header numbers the columns 0..n-1, and column j matches the j-th row of the
-                // file. With three addresses the header is "source\t0\t1\t2". This needs at least
-                // one entry, because mailFlow[0] is read for the width.
-                for (int t = 0; t < mailFlow[0].Counts.Length; t++)
+                // file. With three addresses the header is "source\t0\t1\t2". The width is the
+                // entry count, because the matrix is square.
+                for (int t = 0; t < mailFlow.Count; t++)
                 {
                     r.Write("\t");
                     r.Write(t);
@@ -303,7 +314,7 @@ namespace Zaltenor.MV.Visualization
                 IConvData output = c.Convert(ConvData.CreateFromFile(path, ""), DateTime.Now.AddMinutes(1d));
                 if (output.Status == ConvDataState.ConvSuccess)
                 {
-                    output.Save(@"C:\Users\jane.doe\source\repos\STU\MailVisualizer\MailVisualizer\Reports\test\pdf\advTermsGraph.pdf");
+                    output.Save(Path.ChangeExtension(path, ".pdf"));
                 }
             }
         }
@@ -487,13 +498,13 @@ namespace Zaltenor.MV.Visualization
 
         /// <summary>
         /// The probes use null counts, so these lookups rely on MailFlowEntry equality comparing
-        /// Email only. The recipient is lower-cased to match the keys built in
+        /// Email only. The sender and recipient are lower-cased to match the keys built in
         /// CreateMailFlowDictionary. An address that is not found gives -1, and the increment then
         /// throws.
         /// </summary>
         private static void UpdateMailFlowCD(ref List<MailFlowEntry> mailFlow, MailDescriptor m, string ccd)
         {
-            int ti = mailFlow.IndexOf(new MailFlowEntry() { Email = GetFrom(m.Sender), Counts = null });
+            int ti = mailFlow.IndexOf(new MailFlowEntry() { Email = GetFrom(m.Sender).ToLower().Trim(), Counts = null });
             int tj = mailFlow.IndexOf(new MailFlowEntry() { Email = ccd.ToLower().Trim(), Counts = null });
             mailFlow[ti].Counts[tj]++;
         }
