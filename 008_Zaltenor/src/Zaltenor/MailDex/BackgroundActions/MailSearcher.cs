@@ -108,11 +108,10 @@ namespace Zaltenor.MailDex.BackgroundActions
                 if (Res.Count > 0)
                 {
                     ReportUtility.BuildReports(Res);
-                    // HasResults reflects only the last project searched, since each project
-                    // overwrites it.
+                    // HasResults stays true once any project searched has matches.
                     HasResults = true;
                 }
-                else
+                else if (mailIndex == 0)
                     HasResults = false;
 
                 int currentBucket = 0;
