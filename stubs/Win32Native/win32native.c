@@ -9,21 +9,21 @@
 #define ERROR_FILE_NOT_FOUND 2u
 
 /* advapi32 RegOpenKeyEx: no key exists. */
-uint32_t RegOpenKeyEx(uintptr_t hKey, const void *subKey, uint32_t options, int32_t sam, int32_t *result)
+uint32_t RegOpenKeyEx(uintptr_t hKey, const void *subKey, uint32_t options, int32_t sam, uintptr_t *result)
 {
     if (result) *result = 0;
     return ERROR_FILE_NOT_FOUND;
 }
 
 /* advapi32 RegQueryValueEx: no value exists; the buffer stays empty. */
-int32_t RegQueryValueEx(int32_t hKey, const void *name, int32_t reserved, uint32_t *type, void *data, uint32_t *size)
+int32_t RegQueryValueEx(uintptr_t hKey, const void *name, int32_t reserved, uint32_t *type, void *data, uint32_t *size)
 {
     if (size) *size = 0;
     return (int32_t)ERROR_FILE_NOT_FOUND;
 }
 
 /* advapi32 RegCloseKey: nothing was opened. */
-uint32_t RegCloseKey(int32_t hKey)
+uint32_t RegCloseKey(uintptr_t hKey)
 {
     return 0;
 }
