@@ -45,10 +45,11 @@ namespace MailViewer.Tests.Core
             NotifyBox.NotifyMessage += answerYes;
             try
             {
+                int cancels = 0;
                 using (var form = new ProgressForm("Export"))
                 {
                     form.CancelEnabled = true;
-                    form.Cancel += (s, e) => { e.Cancel = true; e.CancelingTitle = "Stopping"; e.CancelingText = "wait"; };
+                    form.Cancel += (s, e) => { cancels++; e.Cancel = true; e.CancelingTitle = "Stopping"; e.CancelingText = "wait"; };
                     form.Show();
 
                     var report = new ProgressStatusEventArgs(new ProgressStatus { Total = 4, Step = 1, Text = "first" });
@@ -70,6 +71,8 @@ namespace MailViewer.Tests.Core
                     Assert.Equal("third; Failed items count: 1", form.Description);
                     form.Close();
                 }
+                // Closing after the cancel does not raise Cancel a second time.
+                Assert.Equal(1, cancels);
             }
             finally
             {
@@ -132,6 +135,10 @@ namespace MailViewer.Tests.Core
                 boxNode.Expanded = true;
                 Assert.Equal(0, boxNode.Nodes.Count);
                 Assert.Equal(mbox, folders.GetNodePath(boxNode));
+
+                // Choosing a folder leaves the tree unlocked for later updates.
+                folders.SelectedPath = files.Dir;
+                Assert.False(folders.Tree.IsUpdateLocked);
             }
         }
 

@@ -110,6 +110,8 @@ namespace MailViewer.Tests.Core
             Assert.Equal("bob@example.com", mime.To.Mailboxes.Single().Address);
             Assert.Equal("carol@example.com", mime.Cc.Mailboxes.Single().Address);
             Assert.Contains("02 Jan 2024", mime.Headers[HeaderId.Received]);
+            // The body comes before the attachment, so readers show it as the body.
+            Assert.False(((Multipart)mime.Body)[0].IsAttachment);
             var part = mime.Attachments.OfType<MimePart>().Single();
             Assert.Equal("data.bin", part.FileName);
             using (var ms = new MemoryStream())

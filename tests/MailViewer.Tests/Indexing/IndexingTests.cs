@@ -19,6 +19,7 @@ using MailIndexer.UI;
 using MailViewer.Tests.Reading;
 using MimeKit;
 using Xunit;
+using S = DocumentFormat.OpenXml.Spreadsheet;
 using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace MailViewer.Tests.Indexing
@@ -63,6 +64,21 @@ namespace MailViewer.Tests.Indexing
                 using (var doc = WordprocessingDocument.Create(ms, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
                 {
                     doc.AddMainDocumentPart().Document = new W.Document(new W.Body(new W.Paragraph(new W.Run(new W.Text(text)))));
+                }
+                return ms.ToArray();
+            }
+        }
+
+        /// <summary>A workbook of one numeric cell, with no shared-string part.</summary>
+        private static byte[] Xlsx(string number)
+        {
+            using (var ms = new MemoryStream())
+            {
+                using (var doc = SpreadsheetDocument.Create(ms, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+                {
+                    var book = doc.AddWorkbookPart();
+                    book.Workbook = new S.Workbook(new S.Sheets(new S.Sheet { Id = "rId1", SheetId = 1, Name = "One" }));
+                    book.AddNewPart<WorksheetPart>("rId1").Worksheet = new S.Worksheet(new S.SheetData(new S.Row(new S.Cell { CellValue = new S.CellValue(number) })));
                 }
                 return ms.ToArray();
             }
@@ -150,7 +166,7 @@ namespace MailViewer.Tests.Indexing
         {
             Eml("a.eml", Message("alpha", "Hello zebra crossing", "notes.docx", Docx("quokka habitat")));
             Eml("b.eml", Message("beta", "Hello zebra", "scan.pdf", Pdf("narwhal tusk")));
-            Eml(Path.Combine("sub", "deeper", "c.eml"), Message("alpha", "Hello giraffe"));
+            Eml(Path.Combine("sub", "deeper", "c.eml"), Message("alpha", "Hello giraffe", "SHEET.XLSX", Xlsx("4712")));
             Mbox("box.mbox", Message("gamma", "Hello walrus one"), Message("delta", "Hello walrus two"));
             var project = ProjectManager.Instance.CreateIndexingProject("Project one");
             project.IndexAttachments = true;
@@ -209,6 +225,8 @@ namespace MailViewer.Tests.Indexing
             Assert.Equal(new[] { "a.eml", "b.eml" }, Search(project, Group.SearchAllFieldsGroup("zebra", false)));
             Assert.Equal(new[] { "a.eml" }, Search(project, Group.SearchAllFieldsGroup("quokka", false)));
             Assert.Equal(new[] { "b.eml" }, Search(project, Group.SearchAllFieldsGroup("narwhal", false)));
+            // A workbook of numbers, named in upper case, is indexed.
+            Assert.Equal(new[] { "c.eml" }, Search(project, Group.SearchAllFieldsGroup("4712", false)));
             Assert.Equal(new[] { "box.mbox", "box.mbox" }, Search(project, Group.SearchAllFieldsGroup("walrus", false)));
             Assert.Empty(Search(project, Group.SearchAllFieldsGroup("okapi", false)));
         }

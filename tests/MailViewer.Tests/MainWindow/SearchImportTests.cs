@@ -98,7 +98,10 @@ namespace MailViewer.Tests.MainWindow
             QueryForm query = Field<QueryForm>(main, "queryForm");
             TreeList tree = Field<TreeList>(query, "m_treeList");
             Field<BarCheckItem>(main, "advancedSearchCheck").PerformClick();
-            Assert.True(Field<Zaltenor.MV.Ribbon.Controls.ProjectsAndSearchControl>(main, "projectsAndSearch").AdvacedSearchActive);
+            var projectsAndSearch = Field<Zaltenor.MV.Ribbon.Controls.ProjectsAndSearchControl>(main, "projectsAndSearch");
+            Assert.True(projectsAndSearch.AdvacedSearchActive);
+            // The projects' header stays above the tree beside the search.
+            Assert.Same(Field<DevExpress.XtraEditors.SplitContainerControl>(projectsAndSearch, "splitContainer").Panel1, Field<Panel>(projectsAndSearch, "projectsHeaderPanel").Parent);
 
             // Body IS zebra OR ( Body IS mail AND NOT Body IS zebra ): every mail. Values are typed into the cells.
             tree.Selection.Set(tree.Nodes[0]);

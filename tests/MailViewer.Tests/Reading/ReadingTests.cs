@@ -96,7 +96,7 @@ namespace MailViewer.Tests.Reading
             var path = Write("box.mbox",
                 "From alice@example.com Mon Jan  1 10:00:00 2024\n" + Mime("First mail", "Bob <bob@example.com>", "Carol <carol@example.com>", "Hello Bob", true) + "\n" +
                 "From alice@example.com Mon Jan  1 11:00:00 2024\n" + Mime("Second mail", "Dan <dan@example.com>", null, "Second body", false) + "\n" +
-                "From alice@example.com Mon Jan  1 12:00:00 2024\n" + Mime("Third mail", "Eve <eve@example.com>", null, "Third body", false));
+                "From alice@example.com Mon Jan  1 12:00:00 2024\n" + Mime("Third mail", "Eve <eve@example.com>", null, "Third body", false).Replace("From: Alice Sender <alice@example.com>", "From: Team: alice@example.com;"));
             var reader = Reader("MboxReader", path);
 
             var root = reader.RootFolder;
@@ -114,6 +114,8 @@ namespace MailViewer.Tests.Reading
             Assert.Equal("Alice Sender", first.FromName);
             Assert.True(first.HasAttachments);
             Assert.False(messages[1].HasAttachments);
+            // A sender given as a group reads as its member.
+            Assert.Equal("alice@example.com", messages[2].FromEmailAddress);
             Assert.Equal(new DateTimeOffset(2024, 1, 1, 10, 0, 5, TimeSpan.Zero), new DateTimeOffset(first.DeliveryTime));
             Assert.Contains("Hello Bob", first.HTMLBody);
             Assert.Same(root, first.Folder);
