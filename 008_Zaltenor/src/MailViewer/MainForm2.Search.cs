@@ -537,7 +537,7 @@ namespace MailViewer
         {
             this.EnableSearchItems();
             advancedSearchCheck.Checked = false;
-            if (isIndexing)
+            if (advancedResultsShown)
             {
                 if (this.searchEditItem.EditValue != null && !string.IsNullOrWhiteSpace(this.searchEditItem.EditValue.ToString()))
                 {
@@ -549,7 +549,7 @@ namespace MailViewer
                 }
             }
 
-            isIndexing = false;
+            advancedResultsShown = false;
         }
 
         /// <summary>

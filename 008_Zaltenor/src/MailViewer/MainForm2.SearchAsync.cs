@@ -132,7 +132,7 @@ namespace MailViewer
 
             // This flag is set whether the search finished or failed, because the catch above
             // swallows the exception.
-            isIndexing = true;
+            advancedResultsShown = true;
         }
 
         private async void ExportSelectedMails()

@@ -239,7 +239,7 @@ namespace MailViewer
         private Licensing.SearchWorker searchRunner;
         private CancellationTokenSource advancedSearchCancellation;
         private Licensing.SearchWorker advancedSearchRunner;
-        private bool isIndexing;
+        private bool advancedResultsShown;
         private Licensing.ReaderHost readerHost;
         private MailSearcher mailSearcher;
 
