@@ -43,7 +43,7 @@ namespace Interop
             message.SetTag(tag);
             message.Size = size;
             message.Subject = mimeMessage.Subject;
-            var visitor = new g();
+            var visitor = new HtmlBodyBuilder();
 
             // flag records whether the visitor walked the whole message; on an exception the error
             // is kept in ParsingException and MimeKit's HtmlBody is used instead.

@@ -55,7 +55,7 @@ namespace MailViewer.Tests.MainWindow
             ushort version = mailContainerType == MailContainerType.PST ? (ushort)typeof(ReaderFactory).GetMethod("ReadPstVersion", All).Invoke(null, new object[] { stream }) : (ushort)0;
             stream.Dispose();
             __result = mailContainerType == MailContainerType.PST ? PstReaderTests.OpenPst(filePath, version != 14 && version != 15, version >= 36)
-                : ReaderSetup.Open(mailContainerType == MailContainerType.MSG ? "j" : mailContainerType == MailContainerType.MBOX ? "MboxReader" : "EmlReader", filePath);
+                : ReaderSetup.Open(mailContainerType == MailContainerType.MSG ? "MsgReader" : mailContainerType == MailContainerType.MBOX ? "MboxReader" : "EmlReader", filePath);
             return false;
         }
 

@@ -48,7 +48,7 @@ namespace MailViewer.Tests.Pst
         /// <summary>The reader of a PST, made behind the licence check: what PstReaderBase's constructor does after it.</summary>
         internal static IReader OpenPst(string path, bool unicode, bool fourK = false)
         {
-            var type = Library.GetType(fourK ? "Interop.D" : unicode ? "Interop.c" : "Interop.AnsiPstReader", true);
+            var type = Library.GetType(fourK ? "Interop.FourKPstReader" : unicode ? "Interop.UnicodePstReader" : "Interop.AnsiPstReader", true);
             var reader = (BaseReader)FormatterServices.GetUninitializedObject(type);
             var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
             typeof(BaseReader).GetProperty("InputStream", All).SetValue(reader, stream);
@@ -66,7 +66,7 @@ namespace MailViewer.Tests.Pst
 
         private IReader OpenMsg(string path)
         {
-            var reader = (BaseReader)FormatterServices.GetUninitializedObject(Library.GetType("MailDex.Formats.j", true));
+            var reader = (BaseReader)FormatterServices.GetUninitializedObject(Library.GetType("MailDex.Formats.MsgReader", true));
             reader.GetType().GetField("messageFolder", All).SetValue(reader, new Folder { Name = "msg" });
             typeof(BaseReader).GetProperty("InputStream", All).SetValue(reader, new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read));
             reader.FilePath = path;

@@ -116,7 +116,7 @@ namespace MailViewer.Tests.Reply
                 email.BodyText = "Line one";
                 email.Save(msg);
             }
-            MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(ReaderSetup.Open("j", msg)));
+            MailReaderManager.Instance.PooledReaders.Enqueue(new ReaderWithUsage(ReaderSetup.Open("MsgReader", msg)));
             var fromMsg = Run("MAPI", "Reply", "False", "True", "MSG", msg, string.Empty);
             Assert.EndsWith(".msg", Lines(fromMsg, "Source").Single());
             Assert.Equal(new[] { "Alice Sender <alice@example.com>" }, Lines(fromMsg, "To"));

@@ -52,7 +52,7 @@ namespace MailDex.Lib.Readers
             }
             if (mailContainerType == MailContainerType.MSG)
             {
-                return new MailDex.Formats.j(stream) { FilePath = filePath };
+                return new MailDex.Formats.MsgReader(stream) { FilePath = filePath };
             }
             if ((mailContainerType == MailContainerType.PST) || (mailContainerType == MailContainerType.OST))
             {
@@ -64,13 +64,13 @@ namespace MailDex.Lib.Readers
                 {
                     if (num >= U.C)
                     {
-                        return new Interop.D(stream) { FilePath = filePath };
+                        return new Interop.FourKPstReader(stream) { FilePath = filePath };
                     }
                     if (num < U.b)
                     {
                         throw new NotImplementedException(string.Format(StringTable.CachedString23(), num));
                     }
-                    return new Interop.c(stream) { FilePath = filePath };
+                    return new Interop.UnicodePstReader(stream) { FilePath = filePath };
                 }
                 return new AnsiPstReader(stream) { FilePath = filePath };
             }

@@ -24,7 +24,7 @@ namespace MailDex.Formats
     using Message = MailDex.Lib.Messaging.Message;
     using Recipient = MailDex.Lib.Messaging.Recipient;
 
-    internal class j : MsgExporter
+    internal class MsgReader : MsgExporter
     {
         private const string Properties = "__properties_version1.0";
         private const string Value = "__substg1.0_";
@@ -40,7 +40,7 @@ namespace MailDex.Formats
 
         private ConditionalWeakTable<Attachment, string[]> AttachmentStorages => attachmentStorages ?? (attachmentStorages = new ConditionalWeakTable<Attachment, string[]>());
 
-        internal j(Stream stream) : base(stream)
+        internal MsgReader(Stream stream) : base(stream)
         {
         }
 

@@ -13,7 +13,7 @@ using MimeKit.Tnef;
 
 namespace Interop
 {
-    internal class g : MimeVisitor
+    internal class HtmlBodyBuilder : MimeVisitor
     {
         private readonly List<MultipartRelated> stack = new List<MultipartRelated>();
         private string body;
