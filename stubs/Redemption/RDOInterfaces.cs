@@ -1,6 +1,6 @@
 /*
  * Stands in for the Redemption COM library's coclass interfaces (RDOSession, RDOMail, RDOFolder, ...) and
- * the _MAPIProp base that the interface declarations of 003_Redemption/src/Redemption name. Redemption is
+ * the _MAPIProp base that the interface declarations of src/Redemption name. Redemption is
  * a host program here: these are plain interfaces with the members the code calls, implemented by the
  * stand-in objects of StandInObjects.cs.
  */
