@@ -116,7 +116,7 @@ internal interface IPropertyInfo
     byte? a();
 
     [SpecialName]
-    M? B();
+    HeapId? B();
 }
 
 /// <summary>

@@ -1,8 +1,7 @@
 /*
- * The heap-on-node layer of the PST engine (MS-PST LTP): heap ids (M), BTH headers and index
- * records (L, l), the page map (O), table context info with its column descriptors (s), the HNID
- * (Hnid), the subnode index entry (EntryTableBase), the property value decoder (k) and the
- * entry-id codec (d).
+ * The heap-on-node layer of the PST engine (MS-PST LTP): heap ids, BTH headers and index
+ * records, the page map, table context info with its column descriptors, the HNID (Hnid), the
+ * subnode index entry (EntryTableBase), the property value decoder and the entry-id codec.
  */
 using System;
 using System.Collections.Generic;
@@ -23,11 +22,11 @@ namespace Catalog
     /// index (16 bits, 13 in files with 4K pages).
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    internal struct M
+    internal struct HeapId
     {
         internal uint hid;
 
-        internal M(uint hid)
+        internal HeapId(uint hid)
         {
             this.hid = hid;
         }
@@ -49,32 +48,32 @@ namespace Catalog
 
     /// <summary>BTHHEADER: a = key size, b = index levels, uz = root.</summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    internal struct L
+    internal struct BthHeader
     {
         internal byte bType;
         internal byte a;
         internal byte cbEnt;
         internal byte b;
-        internal M uz;
+        internal HeapId uz;
     }
 
     /// <summary>BTH intermediate record: a key, then the heap id of the next level (vb).</summary>
-    internal struct l
+    internal struct BthIndexRecord
     {
-        internal M vb;
+        internal HeapId vb;
 
-        internal static l A(byte keySize, byte[] data, int offset)
+        internal static BthIndexRecord A(byte keySize, byte[] data, int offset)
         {
-            return new l { vb = new M(BitConverter.ToUInt32(data, offset + keySize)) };
+            return new BthIndexRecord { vb = new HeapId(BitConverter.ToUInt32(data, offset + keySize)) };
         }
     }
 
     /// <summary>HNPAGEMAP: the offsets of a heap block's allocations (vm).</summary>
-    internal class O
+    internal class HeapPageMap
     {
         internal ushort[] vm;
 
-        internal O(byte[] data, ushort ibHnpm)
+        internal HeapPageMap(byte[] data, ushort ibHnpm)
         {
             int count = BitConverter.ToUInt16(data, ibHnpm);
             vm = new ushort[count + 1];
@@ -93,7 +92,7 @@ namespace Catalog
 
         internal bool a() => (value & 0x1F) == 0;
 
-        internal M? B() => a() ? new M(value) : (M?)null;
+        internal HeapId? B() => a() ? new HeapId(value) : (HeapId?)null;
 
         internal AttachDataObject? b() => a() ? (AttachDataObject?)null : new AttachDataObject(value);
     }
@@ -109,26 +108,26 @@ namespace Catalog
     }
 
     /// <summary>TCINFO: row layout (rgib), row index (vv), row matrix (vw) and columns.</summary>
-    internal class s
+    internal class TableContextInfo
     {
         internal byte cCols;
         internal ushort[] rgib = new ushort[4];
-        internal M vv;
+        internal HeapId vv;
         internal Hnid vw;
         internal List<ColumnDesc> Columns = new List<ColumnDesc>();
 
-        internal s(byte[] data, int offset)
+        internal TableContextInfo(byte[] data, int offset)
         {
             cCols = data[offset + 1];
             for (int i = 0; i < 4; i++)
             {
                 rgib[i] = BitConverter.ToUInt16(data, offset + 2 + i * 2);
             }
-            vv = new M(BitConverter.ToUInt32(data, offset + 10));
+            vv = new HeapId(BitConverter.ToUInt32(data, offset + 10));
             vw = new Hnid { value = BitConverter.ToUInt32(data, offset + 14) };
             for (int i = 0; i < cCols; i++)
             {
-                Columns.Add(F.A<ColumnDesc>(data, i, offset + 22));
+                Columns.Add(StructReader.A<ColumnDesc>(data, i, offset + 22));
             }
         }
     }
@@ -142,13 +141,13 @@ namespace Catalog
     }
 
     /// <summary>Decodes property values (MS-OXCDATA property types) into records.</summary>
-    internal static class k
+    internal static class PropertyValueDecoder
     {
         private const ushort PtypObject = 0x000D;
         private const ushort PtypBinary = 0x0102;
 
         /// <summary>A property of a property context.</summary>
-        internal static BaseProperty A(u entry, PropertyContextReader pc, NodeEntry subnodes, Func<NodeEntry, uint, byte[]> getBlock, bool fourK)
+        internal static BaseProperty A(PropertyRecord entry, PropertyContextReader pc, NodeEntry subnodes, Func<NodeEntry, uint, byte[]> getBlock, bool fourK)
         {
             ushort type = entry.wPropType;
             if (IsInline(type))
@@ -259,7 +258,7 @@ namespace Catalog
             {
                 int start = BitConverter.ToInt32(raw, 4 + i * 4);
                 int end = i + 1 < count ? BitConverter.ToInt32(raw, 8 + i * 4) : raw.Length;
-                yield return F.A(raw, start, end - start);
+                yield return StructReader.A(raw, start, end - start);
             }
         }
     }
@@ -268,7 +267,7 @@ namespace Catalog
     /// Entry ids of PST items: four flag bytes, the store's record key (16 bytes) and the node id,
     /// written as hexadecimal text.
     /// </summary>
-    internal static class d
+    internal static class EntryIdCodec
     {
         internal static string A(byte[] storeRecordKey, AttachDataObject nid)
         {

@@ -98,7 +98,7 @@ namespace Catalog
     internal class NodeRecord
     {
         private IPropertyInfo node;
-        private O owner;
+        private HeapPageMap owner;
         private readonly byte[] bytes;
 
         internal IPropertyInfo GetNode()
@@ -111,12 +111,12 @@ namespace Catalog
             this.node = node;
         }
 
-        internal O GetOwner()
+        internal HeapPageMap GetOwner()
         {
             return this.owner;
         }
 
-        internal void SetOwner(O owner)
+        internal void SetOwner(HeapPageMap owner)
         {
             this.owner = owner;
         }
@@ -126,7 +126,7 @@ namespace Catalog
             return this.bytes;
         }
 
-        public NodeRecord(IPropertyInfo node, O owner, byte[] bytes)
+        public NodeRecord(IPropertyInfo node, HeapPageMap owner, byte[] bytes)
         {
             this.node = node;
             this.owner = owner;
@@ -151,7 +151,7 @@ namespace Catalog
         /// True only when TState is PropertyMapping.h; passed to PropertyContextReader as its
         /// second argument.
         /// </summary>
-        private bool NoSubObjects => typeof(TState) == typeof(PropertyMapping.h);
+        private bool NoSubObjects => typeof(TState) == typeof(PropertyMapping.FourKBTreePage);
 
         public TableReader(MailDex.Lib.PST.NDB.BlockResolver<TNode, TState, TSize, TDisplay, TChecksum, TFlags, TAccess, TBlock, TContext> pst)
         {
@@ -232,26 +232,26 @@ namespace Catalog
                 IPropertyInfo info = null;
                 if (i == 0)
                 {
-                    // Only the first block uses the t layout.
-                    info = (IPropertyInfo)Interop.F.A<PropertyMapping.t>(bytes, 0, 0);
+                    // Only the first block uses the HNHDR layout.
+                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapHeader>(bytes, 0, 0);
                 }
                 else if ((i >= 1 && i <= 7) || (i >= 9 && i <= 135))
                 {
-                    info = (IPropertyInfo)Interop.F.A<PropertyMapping.U>(bytes, 0, 0);
+                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapPageHeader>(bytes, 0, 0);
                 }
                 else if (i == 8 || (i - 8) % 128 == 0)
                 {
                     // Reached for index 8 and for 136, 264 and every further 128th index, since 9
-                    // through 135 were taken above; i = 136 gives T, i = 200 gives U.
-                    info = (IPropertyInfo)Interop.F.A<PropertyMapping.T>(bytes, 0, 0);
+                    // through 135 were taken above; i = 136 gives the bitmap header, i = 200 the page header.
+                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapBitmapHeader>(bytes, 0, 0);
                 }
                 else
                 {
-                    info = (IPropertyInfo)Interop.F.A<PropertyMapping.U>(bytes, 0, 0);
+                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapPageHeader>(bytes, 0, 0);
                 }
 
                 // Built from the same bytes and the parsed header's Id.
-                O theheader = new O(bytes, info.Id);
+                HeapPageMap theheader = new HeapPageMap(bytes, info.Id);
 
                 NodeRecord theheadnode = new NodeRecord(info, theheader, bytes);
                 yield return theheadnode;

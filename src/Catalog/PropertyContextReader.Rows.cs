@@ -10,7 +10,7 @@ namespace Catalog {
 	using MailDex.Lib.PST.Messaging;
 
 	internal partial class PropertyContextReader {
-		internal IEnumerable<T0> ReadObjects<T0, T1, T2>(List<byte[]> rowBlocks, s info, List<T1> rows, NodeEntry subnodes, uint blockSize, Func<NodeEntry, uint, IEnumerable<byte[]>> getBlocks, byte[] storeRecordKey) where T0 : MessagingObject, new() where T1 : IRecordCounts, new() {
+		internal IEnumerable<T0> ReadObjects<T0, T1, T2>(List<byte[]> rowBlocks, TableContextInfo info, List<T1> rows, NodeEntry subnodes, uint blockSize, Func<NodeEntry, uint, IEnumerable<byte[]>> getBlocks, byte[] storeRecordKey) where T0 : MessagingObject, new() where T1 : IRecordCounts, new() {
 			int rowSize = info.rgib[3];
 			int rowsPerBlock = rowSize == 0 ? 1 : Math.Max(1, (int)(blockSize / rowSize));
 			List<T0> objects = new List<T0>();
@@ -21,7 +21,7 @@ namespace Catalog {
 				List<BaseProperty> props = new List<BaseProperty>();
 				foreach (ColumnDesc column in info.Columns) {
 					if ((block[offset + info.rgib[2] + column.iBit / 8] & (0x80 >> (column.iBit % 8))) != 0) {
-						props.Add(k.a(column, block, offset, this, subnodes, getBlocks, entryFromPC));
+						props.Add(PropertyValueDecoder.a(column, block, offset, this, subnodes, getBlocks, entryFromPC));
 					}
 				}
 				objects.Add(MessageFactory<T0>.Create(props, new AttachDataObject(row.GetRowCount()), storeRecordKey));

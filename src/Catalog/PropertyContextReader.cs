@@ -43,7 +43,7 @@ namespace Catalog {
 		/// <summary>
 		/// Finds the root entry. 
 		/// </summary>
-		internal M? EntryRef() {
+		internal HeapId? EntryRef() {
 			if (this.Pages().Any()) {
 				return this.Pages().First().GetNode().B();
 			}
@@ -54,12 +54,12 @@ namespace Catalog {
 		/// Get the Bytes of the block pointed to by a <see cref="M"/>.
 		/// </summary>
 		/// <returns>The Bytes of the block pointed to by a <see cref="M"/>, or null if it points nowhere.</returns>
-		internal byte[] ReadBytes(M r) {
+		internal byte[] ReadBytes(HeapId r) {
 			NodeRecord highest = this.Pages()[(int)r.a(entryFromPC)];
 			if (r.A(entryFromPC) != 0) {
 				int cb = highest.GetOwnerColumns()[r.A(entryFromPC) - 1];
 				int cbCrypt = r.A(highest.GetOwnerColumns(), entryFromPC);
-				return Interop.F.A(highest.GetRawData(), (long)cb, cbCrypt);
+				return Interop.StructReader.A(highest.GetRawData(), (long)cb, cbCrypt);
 			}
 			return null;
 		}
@@ -69,9 +69,9 @@ namespace Catalog {
 		/// Gets the section data of the root entry.
 		/// </summary>
 		/// <exception cref="InvalidOperationException"/>
-		private s GetSection() {
+		private TableContextInfo GetSection() {
 			this.Pages().First();
-			M highestBTPage = this.EntryRef().Value;
+			HeapId highestBTPage = this.EntryRef().Value;
 			NodeRecord highestLayer = this.Pages()[(int)highestBTPage.a(entryFromPC)];
 			int index = highestBTPage.A(entryFromPC) - 1;
 			if (index < 0 || index >= highestLayer.GetOwnerColumns().Length) {
@@ -79,21 +79,21 @@ namespace Catalog {
 				throw new InvalidOperationException(App.Resources.StringTable.CachedString455());
 			}
 			int cb = highestLayer.GetOwnerColumns()[index];
-			return new s(highestLayer.GetRawData(), cb);
+			return new TableContextInfo(highestLayer.GetRawData(), cb);
 		}
-		private L GetSectionEntries(s sectData) {
-			M rgentries = sectData.vv;
+		private BthHeader GetSectionEntries(TableContextInfo sectData) {
+			HeapId rgentries = sectData.vv;
 			NodeRecord rgentriesLayer = this.Pages()[(int)rgentries.a(entryFromPC)];
 			int cb = rgentriesLayer.GetOwnerColumns()[rgentries.A(entryFromPC) - 1];
-			return Interop.F.A<L>(rgentriesLayer.GetRawData(), cb);
+			return Interop.StructReader.A<BthHeader>(rgentriesLayer.GetRawData(), cb);
 		}
 
 		/// <summary>
 		/// Converts the entries of a <see cref="L"/> into a <see cref="List{T}"/>.
 		/// </summary>
 		/// <typeparam name="T">A structure.</typeparam>
-		private List<T> ParseEntries<T>(L layerBranch) where T : new() {
-			M vv = layerBranch.uz;
+		private List<T> ParseEntries<T>(BthHeader layerBranch) where T : new() {
+			HeapId vv = layerBranch.uz;
 			return this.ReadLayer<T>(vv, layerBranch.b, layerBranch.a);
 		}
 
@@ -102,8 +102,8 @@ namespace Catalog {
 		/// </summary>
 		/// <exception cref="InvalidOperationException"/>
 		internal PageRead<T> ReadPage<T>() where T : new() {
-			s bp/*SectData*/ = this.GetSection();
-			L hp/*SectEntry*/ = this.GetSectionEntries(bp/*SectData*/);
+			TableContextInfo bp/*SectData*/ = this.GetSection();
+			BthHeader hp/*SectEntry*/ = this.GetSectionEntries(bp/*SectData*/);
 			if (hp.uz.A()) {
 				return null;
 			}
@@ -127,7 +127,7 @@ namespace Catalog {
 			}
 
 			IEnumerable<byte[]> cryptRegions = null;
-			s bp/*SectData*/ = T1_list.Cursor();
+			TableContextInfo bp/*SectData*/ = T1_list.Cursor();
 			if (bp.vw.a()) {
 				List<byte[]> setBlockIDs = new List<byte[]>();
 				setBlockIDs.Add(this.ReadBytes(bp.vw.B().Value));
@@ -142,30 +142,30 @@ namespace Catalog {
 
 		#region T0 Start
 		/// <exception cref="InvalidOperationException"/>
-		L GetRowLayer() {
+		BthHeader GetRowLayer() {
 			NodeRecord layer/*highest*/ = this.Pages()[(int)this.EntryRef().Value.a(entryFromPC)];
 			ushort count = layer.GetOwnerColumns()[this.EntryRef().Value.A(entryFromPC) - 1];
 
-			L leT0Entries = Interop.F.A<L>(layer.GetRawData(), (int)count);
+			BthHeader leT0Entries = Interop.StructReader.A<BthHeader>(layer.GetRawData(), (int)count);
 			return leT0Entries;
 		}
 
 		/// <summary>
 		/// Reads the entries of a single layer.
 		/// </summary>
-		IEnumerable<PropertyMapping.u> ReadEntries(L layer) {
+		IEnumerable<PropertyMapping.PropertyRecord> ReadEntries(BthHeader layer) {
 			NodeRecord page = this.Pages()[(int)layer.uz.a(this.entryFromPC)];
 			int cb = layer.uz.A(page.GetOwnerColumns(), this.entryFromPC);
-			int count = cb / Marshal.SizeOf(typeof(PropertyMapping.u));
+			int count = cb / Marshal.SizeOf(typeof(PropertyMapping.PropertyRecord));
 			int size = page.GetOwnerColumns()[layer.uz.A(this.entryFromPC) - 1];
 			for (int i = 0; i < count; i++) {
-				yield return Interop.F.A<PropertyMapping.u>(page.GetRawData(), i, size);
+				yield return Interop.StructReader.A<PropertyMapping.PropertyRecord>(page.GetRawData(), i, size);
 			}
 		}
 
 		PropertyRowSet GetRowSet() {
-			L layer = this.GetRowLayer();
-			IEnumerable<PropertyMapping.u> result = this.ReadEntries(layer);
+			BthHeader layer = this.GetRowLayer();
+			IEnumerable<PropertyMapping.PropertyRecord> result = this.ReadEntries(layer);
 			return new PropertyRowSet(layer, result);
 		}
 
@@ -184,13 +184,13 @@ namespace Catalog {
 
 			PropertyRowSet layerDetails = GetRowSet();
 			List<BaseProperty> l = new List<BaseProperty>();
-			foreach (PropertyMapping.u each in layerDetails.Entries()) {
+			foreach (PropertyMapping.PropertyRecord each in layerDetails.Entries()) {
 				bool isRequested = rgV1Attribs.Any(v1 => v1 == each.A());
 				bool isNamed = NamedPropertyEntry.IsNamedPropertyId(each.A());
 				if (MessagingObject.GetAutoLoadNamedProperties() || isRequested || isNamed) {
 					BaseProperty cNode = null;
 					try {
-						cNode = k.A(each, this, oid, getEncryptedBytesNode, entryFromPC);
+						cNode = PropertyValueDecoder.A(each, this, oid, getEncryptedBytesNode, entryFromPC);
 					} catch (Exception e) {
 						ValueProperty<string> n = new ValueProperty<string>();
 						n.SetPropertyId(each.A());
@@ -210,7 +210,7 @@ namespace Catalog {
 		/// Reads the entries of a layer, descending into lower layers where needed.
 		/// </summary>
 		/// <typeparam name="T1">The structure that is pointed to.</typeparam>
-		List<T1> ReadLayer<T1>(M interBTPageReference, byte layerIndex, byte layerSize) where T1 : new() {
+		List<T1> ReadLayer<T1>(HeapId interBTPageReference, byte layerIndex, byte layerSize) where T1 : new() {
 			NodeRecord highest = this.Pages()[(int)interBTPageReference.a(entryFromPC)];
 			List<T1> vl = new List<T1>();
 			byte[] rgDecrypted = this.ReadBytes(interBTPageReference);
@@ -220,18 +220,18 @@ namespace Catalog {
 				cEntries = interBTPageReference.A(highest.GetOwnerColumns(), entryFromPC) / Marshal.SizeOf(typeof(T1));
 				_ = highest.GetOwnerColumns()[interBTPageReference.A(entryFromPC) - 1];
 				for (i = 0; i < cEntries; i++) {
-					t = Interop.F.A<T1>(rgDecrypted, i, 0);
+					t = Interop.StructReader.A<T1>(rgDecrypted, i, 0);
 					vl.Add(t);
 				}
 				return vl;
 			} else {
 				int cbContainedObjects = interBTPageReference.A(highest.GetOwnerColumns(), entryFromPC);
-				int j = layerSize + System.Runtime.InteropServices.Marshal.SizeOf(typeof(M)); /*Length of each.*/
+				int j = layerSize + System.Runtime.InteropServices.Marshal.SizeOf(typeof(HeapId)); /*Length of each.*/
 				int count = cbContainedObjects / j;
 
 				List<T1> ret = new List<T1>();
 				for (int k = 0; k < count; k++) {
-					l x = l.A(layerSize, rgDecrypted, k * j);
+					BthIndexRecord x = BthIndexRecord.A(layerSize, rgDecrypted, k * j);
 					if (x.vb.A(entryFromPC) != 0) {
 						List<T1> bl = this.ReadLayer<T1>(x.vb, (byte)(layerIndex - 1), layerSize);
 						ret.AddRange(bl);
@@ -247,24 +247,24 @@ namespace Catalog {
 
 	// Holds a layer and the entries read from it
 	internal class PropertyRowSet {
-		L location;
-		IEnumerable<PropertyMapping.u> entries;
+		BthHeader location;
+		IEnumerable<PropertyMapping.PropertyRecord> entries;
 
-		internal L Location() {
+		internal BthHeader Location() {
 			return location;
 		}
-		internal void SetLocation(L value) {
+		internal void SetLocation(BthHeader value) {
 			location = value;
 		}
 
-		internal IEnumerable<PropertyMapping.u> Entries() {
+		internal IEnumerable<PropertyMapping.PropertyRecord> Entries() {
 			return entries;
 		}
-		internal void SetEntries(IEnumerable<PropertyMapping.u> value) {
+		internal void SetEntries(IEnumerable<PropertyMapping.PropertyRecord> value) {
 			entries = value;
 		}
 
-		public PropertyRowSet(L rgentries, IEnumerable<PropertyMapping.u> items) {
+		public PropertyRowSet(BthHeader rgentries, IEnumerable<PropertyMapping.PropertyRecord> items) {
 			this.SetLocation(rgentries);
 			this.SetEntries(items);
 		}
@@ -274,21 +274,21 @@ namespace Catalog {
 	/// <see cref="s"/> data with <see cref="L"/> data and the parsed items.
 	/// </summary>
 	internal class PageRead<T0> {
-		s cursor;
-		L location;
+		TableContextInfo cursor;
+		BthHeader location;
 		List<T0> items;
 
-		internal s Cursor() {
+		internal TableContextInfo Cursor() {
 			return cursor;
 		}
-		internal void SetCursor(s value) {
+		internal void SetCursor(TableContextInfo value) {
 			cursor = value;
 		}
 
-		internal L Location() {
+		internal BthHeader Location() {
 			return location;
 		}
-		internal void SetLocation(L value) {
+		internal void SetLocation(BthHeader value) {
 			location = value;
 		}
 
@@ -299,7 +299,7 @@ namespace Catalog {
 			items = value;
 		}
 
-		public PageRead(s s3, L l12, List<T0> parsedTL) {
+		public PageRead(TableContextInfo s3, BthHeader l12, List<T0> parsedTL) {
 			this.SetCursor(s3);
 			this.SetLocation(l12);
 			this.SetItems(parsedTL);

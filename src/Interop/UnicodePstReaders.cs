@@ -9,7 +9,7 @@ namespace Interop
         internal UnicodePstReader(System.IO.Stream stream) : base(stream, 8192) { }
     }
 
-    internal class FourKPstReader : MailDex.Formats.PstReaderBase<MailDex.Lib.PST.NDB.Structs.HeaderUnicode, PropertyMapping.h, PropertyMapping.UnicodeNbtEntry, PropertyMapping.FourKBbtEntry, PropertyMapping.UnicodeBtEntry, PropertyMapping.UnicodeBid, PropertyMapping.UnicodeSlEntry, PropertyMapping.UnicodeSiEntry, SubHeader, PropertyMapping.UnicodeTableRow>
+    internal class FourKPstReader : MailDex.Formats.PstReaderBase<MailDex.Lib.PST.NDB.Structs.HeaderUnicode, PropertyMapping.FourKBTreePage, PropertyMapping.UnicodeNbtEntry, PropertyMapping.FourKBbtEntry, PropertyMapping.UnicodeBtEntry, PropertyMapping.UnicodeBid, PropertyMapping.UnicodeSlEntry, PropertyMapping.UnicodeSiEntry, SubHeader, PropertyMapping.UnicodeTableRow>
     {
         internal FourKPstReader(System.IO.Stream stream) : base(stream, 65536) { }
     }

@@ -1,8 +1,8 @@
 /*
- * The on-disk records of the PST engine in their fixed layouts (MS-PST): the heap-on-node headers
- * (t, U, T), the property context record (u), the page trailers (ItemInfo ANSI, DataBlock
+ * The on-disk records of the PST engine in their fixed layouts (MS-PST): the heap-on-node headers,
+ * the property context record, the page trailers (ItemInfo ANSI, DataBlock
  * Unicode), the Unicode block references and the Unicode and 4K-page B-tree records. Each is read
- * with Interop.F from a byte array, so field order and sizes give every offset.
+ * with Interop.StructReader from a byte array, so field order and sizes give every offset.
  */
 using System.Runtime.InteropServices;
 using Catalog;
@@ -13,33 +13,33 @@ namespace PropertyMapping
 {
     /// <summary>HNHDR, the header of a heap's first block.</summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    internal struct t : IPropertyInfo
+    internal struct HeapHeader : IPropertyInfo
     {
         internal ushort ibHnpm;
         internal byte bSig;
         internal byte bClientSig;
-        internal M hidUserRoot;
+        internal HeapId hidUserRoot;
         internal uint rgbFillLevel;
 
         public ushort Id => ibHnpm;
         public byte? a() => bClientSig;
-        public M? B() => hidUserRoot;
+        public HeapId? B() => hidUserRoot;
     }
 
     /// <summary>HNPAGEHDR, the header of a heap's further blocks.</summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    internal struct U : IPropertyInfo
+    internal struct HeapPageHeader : IPropertyInfo
     {
         internal ushort ibHnpm;
 
         public ushort Id => ibHnpm;
         public byte? a() => null;
-        public M? B() => null;
+        public HeapId? B() => null;
     }
 
     /// <summary>HNBITMAPHDR, the header of block 8 and every 128th block after it.</summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    internal struct T : IPropertyInfo
+    internal struct HeapBitmapHeader : IPropertyInfo
     {
         internal ushort ibHnpm;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
@@ -47,12 +47,12 @@ namespace PropertyMapping
 
         public ushort Id => ibHnpm;
         public byte? a() => null;
-        public M? B() => null;
+        public HeapId? B() => null;
     }
 
     /// <summary>PC BTH record: property id, property type, value or HNID.</summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    internal struct u
+    internal struct PropertyRecord
     {
         internal ushort wPropId;
         internal ushort wPropType;
@@ -165,7 +165,7 @@ namespace PropertyMapping
 
     /// <summary>BTPAGE of a file with 4K pages (4096 bytes).</summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    internal struct h : IDeviceState
+    internal struct FourKBTreePage : IDeviceState
     {
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4056)]
         internal byte[] rgentries;

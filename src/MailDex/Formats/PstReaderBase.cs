@@ -243,7 +243,7 @@ namespace MailDex.Formats
             if (item.GetParentObject() == null)
             {
                 NodeId folderId = new NodeId(parentId);
-                item.SetParentEntryId(d.A(messageStore.GetEntryIdBytes(), folderId));
+                item.SetParentEntryId(EntryIdCodec.A(messageStore.GetEntryIdBytes(), folderId));
                 item.SetParentObject(ReadFolder(folderId, false));
             }
         }

@@ -60,13 +60,13 @@ namespace MailDex.Lib.Readers
                 // two thresholds, and values below the lower one throw NotImplementedException
                 // with the version in the message.
                 ushort num = ReadPstVersion(stream);
-                if ((num != U.A) && (num != U.a))
+                if ((num != PstVersions.A) && (num != PstVersions.a))
                 {
-                    if (num >= U.C)
+                    if (num >= PstVersions.C)
                     {
                         return new Interop.FourKPstReader(stream) { FilePath = filePath };
                     }
-                    if (num < U.b)
+                    if (num < PstVersions.b)
                     {
                         throw new NotImplementedException(string.Format(StringTable.CachedString23(), num));
                     }

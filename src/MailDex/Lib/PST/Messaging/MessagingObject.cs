@@ -126,7 +126,7 @@ namespace MailDex.Lib.PST.Messaging
             {
                 if (this.entryId == null)
                 {
-                    this.entryId = Catalog.d.A(this.GetEntryIdBytes(), this.GetEntryKey());
+                    this.entryId = Catalog.EntryIdCodec.A(this.GetEntryIdBytes(), this.GetEntryKey());
                 }
                 return this.entryId;
             }

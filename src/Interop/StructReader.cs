@@ -1,6 +1,6 @@
 /*
- * The marshal helpers of the PST engine (F): fixed-layout records read from byte arrays, and byte
- * ranges cut from them; the file format versions (U); the node id (AttachDataObject, called NodeId
+ * The marshal helpers of the PST engine (StructReader): fixed-layout records read from byte arrays,
+ * and byte ranges cut from them; the file format versions (PstVersions); the node id (AttachDataObject, called NodeId
  * by the reader) and the header members the node layer reads (HeaderType).
  */
 using System;
@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 
 namespace Interop
 {
-    internal static class F
+    internal static class StructReader
     {
         /// <summary>The index-th record of type T that starts offset bytes into data.</summary>
         internal static T A<T>(byte[] data, int index, int offset)
@@ -53,7 +53,7 @@ namespace Interop
     }
 
     /// <summary>The header's wVer values: 14 and 15 ANSI, 23 Unicode, 36 Unicode with 4K pages.</summary>
-    internal static class U
+    internal static class PstVersions
     {
         internal const ushort A = 14;
         internal const ushort a = 15;
@@ -90,7 +90,7 @@ namespace Interop
 
         internal JobCommand NodeType => qw;
 
-        internal static AttachDataObject FromEntryId(string entryId) => Catalog.d.a(entryId);
+        internal static AttachDataObject FromEntryId(string entryId) => Catalog.EntryIdCodec.a(entryId);
 
         public override string ToString() => "0x" + value.ToString("X");
     }
@@ -117,8 +117,8 @@ namespace Interop
 {
     internal static class ByteReader
     {
-        internal static byte[] Slice(byte[] data, long offset, int count) => F.A(data, offset, count);
+        internal static byte[] Slice(byte[] data, long offset, int count) => StructReader.A(data, offset, count);
 
-        internal static byte[] Slice(byte[] data, int offset, int count) => F.A(data, offset, count);
+        internal static byte[] Slice(byte[] data, int offset, int count) => StructReader.A(data, offset, count);
     }
 }
