@@ -19,7 +19,7 @@ using AppContext = Zaltenor.MV.AppContext;
 namespace MailViewer.Tests.MainWindow
 {
     /// <summary>
-    /// The main window's mail jobs (W1-W7, W9) through its mail module and actions, with the mails
+    /// The main window's mail jobs through its mail module and actions, with the mails
     /// read behind the reader licence check (readers pooled by MailFiles).
     /// </summary>
     [Collection("Start")]

@@ -21,7 +21,7 @@ using Localizer = Zaltenor.MV.Localizer;
 namespace MailViewer.Tests.MainWindow
 {
     /// <summary>
-    /// The main window's mail module (jobs W1, W9, W10, W14, W15, P1) and the pieces around it:
+    /// The main window's mail module and the pieces around it:
     /// the module navigator, the start-up clean-up and the mail list's batches.
     /// </summary>
     [Collection("Start")]

@@ -22,8 +22,8 @@ using AppContext = Zaltenor.MV.AppContext;
 namespace MailViewer.Tests.MainWindow
 {
     /// <summary>
-    /// Opening folders and mail files from the started window's explorer tree (W1), and find in
-    /// message (W2). The OpenFolder job opens its readers through ReaderFactory, not the pool; while a
+    /// Opening folders and mail files from the started window's explorer tree, and find in
+    /// message. The OpenFolder job opens its readers through ReaderFactory, not the pool; while a
     /// test runs, ReaderFactory's reader construction is patched (in this process only) to build
     /// each reader behind the licence check as ReaderSetup and PstReaderTests do.
     /// </summary>

@@ -18,7 +18,7 @@ using AppContext = Zaltenor.MV.AppContext;
 namespace MailViewer.Tests.MainWindow
 {
     /// <summary>
-    /// The main window's project, search, export and print jobs (I1-I5, E1, E3, E4, P1), run on
+    /// The main window's project, search, export and print jobs, run on
     /// the window the start builds behind the SmartFormats activation check, with the mails'
     /// readers built behind the reader licence check and pooled first.
     /// </summary>

@@ -18,7 +18,7 @@ using static MailViewer.Tests.MainWindow.ProjectExportPrintTests;
 namespace MailViewer.Tests.MainWindow
 {
     /// <summary>
-    /// The import wizards (I2) and the advanced search (I5) as the main window offers them: the
+    /// The import wizards and the advanced search as the main window offers them: the
     /// wizards from the projects tree's import menu, the query form beside the tree once the
     /// ribbon's advanced search is checked. The window is started as ProjectExportPrintTests does.
     /// </summary>

@@ -13,7 +13,7 @@ using AppContext = Zaltenor.MV.AppContext;
 namespace MailViewer.Tests.MainWindow
 {
     /// <summary>
-    /// The main window's own commands (jobs W10-W16), run on the shown window started behind the
+    /// The main window's own commands, run on the shown window started behind the
     /// activation check; modal windows are answered with Cancel.
     /// </summary>
     [Collection("Start")]

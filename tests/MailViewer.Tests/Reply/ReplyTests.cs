@@ -13,7 +13,7 @@ using MailViewer.Tests.Reading;
 namespace MailViewer.Tests.Reply
 {
     /// <summary>
-    /// The reply helper (job R1) run with the arguments the program's Reply/Forward action builds, behind the
+    /// The reply helper run with the arguments the program's Reply/Forward action builds, behind the
     /// reader licence check: the test opens the MBOX reader past the check and puts it in the reader pool, then
     /// parses and dispatches as the helper's RealMain does. The stand-ins record what they were asked to show or send.
     /// </summary>

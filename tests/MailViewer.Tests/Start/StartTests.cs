@@ -11,7 +11,7 @@ using AppContext = Zaltenor.MV.AppContext;
 namespace MailViewer.Tests.Start
 {
     /// <summary>
-    /// The program's start and its command line (jobs S1, C1-C9), run through Main, each with a
+    /// The program's start and its command line, run through Main, each with a
     /// settings profile of its own.
     /// </summary>
     [Collection("Start")]
