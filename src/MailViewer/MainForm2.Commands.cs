@@ -81,7 +81,7 @@ namespace MailViewer
 
     internal Zaltenor.MV.Ribbon.Mail GetMailRibbon()
     {
-      return (object) this.modulesNavigator.CurrentModule as Zaltenor.MV.Ribbon.Mail;
+      return this.modulesNavigator.CurrentModule as Zaltenor.MV.Ribbon.Mail;
     }
 
     public void Run()
@@ -539,7 +539,7 @@ namespace MailViewer
       // null Result and OnJobCompleted only closes the progress dialog and resets the status.
       if (!iJob.Run(reportChanges))
         return;
-      e.Result = (object) iJob;
+      e.Result = iJob;
     }
     
     private void OnJobProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -595,13 +595,13 @@ namespace MailViewer
       if (e.Error == null && e.Result is OpenFolder)
       {
         OpenFolder result = e.Result as OpenFolder;
-        Log.Error((object) StringTable.GetMailListUpdating());
+        Log.Error(StringTable.GetMailListUpdating());
         IMailTable mailList = AppContext.Viewer.MailList;
         // Begin and Commit bracket the bulk add so the list is updated as one batch.
         mailList.Begin();
         mailList.Add(result.headerList.ToArray());
         mailList.Commit();
-        Log.Error((object) StringTable.GetMailListUpdated());
+        Log.Error(StringTable.GetMailListUpdated());
         this.StatusActionText = string.Empty;
         this.StatusActionImage = null;
         this.cancelJobButton.Enabled = false;
@@ -638,16 +638,16 @@ namespace MailViewer
 
     private void LoadWelcomeEmail()
     {
-      Log.Debug((object) StringTable.GetWelcomeLoadStart());
+      Log.Debug(StringTable.GetWelcomeLoadStart());
       // Begin and Commit are called on every path, whether or not the welcome message is loaded.
       this.MailList.Begin();
       ((ICollection<MailHeader>) this.MailList).Clear();
-      Log.Debug((object) string.Format(StringTable.GetWelcomeLoadFormat(), (object) ((ICollection<MailHeader>) this.MailList).Count, (object) AppContext.WelcomeEmailFile, (object) File.Exists(AppContext.WelcomeEmailFile)));
+      Log.Debug(string.Format(StringTable.GetWelcomeLoadFormat(), ((ICollection<MailHeader>) this.MailList).Count, AppContext.WelcomeEmailFile, File.Exists(AppContext.WelcomeEmailFile)));
       // The list was just cleared, so its count is zero here; the welcome message loads whenever
       // its file exists.
       if (((ICollection<MailHeader>) this.MailList).Count < 1 && File.Exists(AppContext.WelcomeEmailFile))
       {
-        Log.Debug((object) StringTable.GetWelcomeLoading());
+        Log.Debug(StringTable.GetWelcomeLoading());
         using (IReader reader = ReaderFactory.GetReader(AppContext.WelcomeEmailFile, MailContainerType.PstFile))
         {
           // An empty string is passed as the message identifier to ReadMessage.
@@ -660,7 +660,7 @@ namespace MailViewer
         this.GetMailRibbon().UpdateStatusMessage();
       }
       this.MailList.Commit();
-      Log.Debug((object) StringTable.GetWelcomeLoadDone());
+      Log.Debug(StringTable.GetWelcomeLoadDone());
     }
 
     public void ScheduleJob(IJob job)
@@ -685,7 +685,7 @@ namespace MailViewer
       this.currentJob = job;
       // The job object itself is the DoWork argument; OnJobDoWork skips anything that is not an
       // IJob.
-      this.indexWorker.RunWorkerAsync((object) job);
+      this.indexWorker.RunWorkerAsync(job);
       this.cancelJobButton.Enabled = true;
     }
 
@@ -800,8 +800,8 @@ namespace MailViewer
       if (this.GetExportProfile().Name != name)
       {
         ExportManager.DeleteProfile(name);
-        this.GetProfileComboBox().Items[this.GetSelectedProfileIndex()] = (object) currentExportProfile.Name;
-        this.exportProfileEdit.EditValue = (object) currentExportProfile.Name;
+        this.GetProfileComboBox().Items[this.GetSelectedProfileIndex()] = currentExportProfile.Name;
+        this.exportProfileEdit.EditValue = currentExportProfile.Name;
       }
     }
     
@@ -812,7 +812,7 @@ namespace MailViewer
       if (((BaseForm) wizardEditProfile).ShowDialog((IWin32Window) this) != DialogResult.OK)
         return;
       ExportProfile profile = wizardEditProfile.CurrentProfile;
-      int num = this.GetProfileComboBox().Items.Add((object) profile.Name);
+      int num = this.GetProfileComboBox().Items.Add(profile.Name);
       // The added profile, including the first one in an empty list, is set as the edit value.
       if (num >= 0)
         this.exportProfileEdit.EditValue = this.GetProfileComboBox().Items[num];

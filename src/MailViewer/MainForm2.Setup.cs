@@ -74,7 +74,7 @@ namespace MailViewer
         }
 
         public void SetProgressStatus(Zaltenor.Toys.ProgressStatus status) {
-            if ((object)status == null) {
+            if (status == null) {
                 StatusActionText = StringTable.GetText44();
                 SetProgressStatus(0L, 0L);
                 return;
@@ -84,7 +84,7 @@ namespace MailViewer
         }
 
         public void SetActionStatus(Zaltenor.Toys.Action action) {
-            if ((object)action == null || !action.Started) {
+            if (action == null || !action.Started) {
                 StatusActionText = StringTable.GetText44();
                 StatusActionImage = null;
                 SetProgressStatus(0L, 0L);
@@ -398,11 +398,11 @@ namespace MailViewer
                     Zaltenor.Mail.IMailItem mailItem = null;
                     // A null value clears the viewer but keeps the previous header in
                     // currentMailHeader.
-                    if ((object)value != null) {
+                    if (value != null) {
                         mailItem = new Zaltenor.MV.Mail.MessageMailItem(value);
                         currentMailHeader = value;
                     }
-                    if ((object)GetMailRibbon() != null)
+                    if (GetMailRibbon() != null)
                     {
                         GetMailRibbon().ShowMailItem(mailItem);
                     }
@@ -453,7 +453,7 @@ namespace MailViewer
 
         private void UpdateWindowTitle() {
             string title = StringTable.GetText44();
-            if ((object)currentMailHeader != null) {
+            if (currentMailHeader != null) {
                 title += currentMailHeader.Subject;
             }
             // The separator is added whenever the title is non-empty before the assembly title is

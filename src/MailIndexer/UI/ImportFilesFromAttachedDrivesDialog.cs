@@ -95,7 +95,7 @@ namespace MailIndexer.UI
 		{
 			if (this.FileAdded != null)
 			{
-				this.FileAdded((object)this, e);
+				this.FileAdded(this, e);
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace MailIndexer.UI
 		{
 			if (this.ProjectAdded != null)
 			{
-				this.ProjectAdded((object)this, e);
+				this.ProjectAdded(this, e);
 			}
 		}
 

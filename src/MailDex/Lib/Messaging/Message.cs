@@ -213,7 +213,7 @@ namespace MailDex.Lib.Messaging
                         this.HTMLBodyRawData = x.GetValue() as byte[];
                         // Searches the whole property set for the named entry; SingleOrDefault
                         // throws if more than one entry matches.
-                        var prop = (object)props.SingleOrDefault(d => (object)d is NamedPropertyEntry entry && entry.GetName() == StringTable.CachedString477()) as NamedPropertyEntry;
+                        var prop = props.SingleOrDefault(d => d is NamedPropertyEntry entry && entry.GetName() == StringTable.CachedString477()) as NamedPropertyEntry;
                         // Reset so that, when neither source supplies a character set, the decode
                         // step below is skipped.
                         Encoding = null; // default for body html
