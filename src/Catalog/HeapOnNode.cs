@@ -127,7 +127,7 @@ namespace Catalog
             vw = new Hnid { value = BitConverter.ToUInt32(data, offset + 14) };
             for (int i = 0; i < cCols; i++)
             {
-                Columns.Add(StructReader.A<ColumnDesc>(data, i, offset + 22));
+                Columns.Add(StructReader.Read<ColumnDesc>(data, i, offset + 22));
             }
         }
     }
@@ -258,7 +258,7 @@ namespace Catalog
             {
                 int start = BitConverter.ToInt32(raw, 4 + i * 4);
                 int end = i + 1 < count ? BitConverter.ToInt32(raw, 8 + i * 4) : raw.Length;
-                yield return StructReader.A(raw, start, end - start);
+                yield return StructReader.Slice(raw, start, end - start);
             }
         }
     }

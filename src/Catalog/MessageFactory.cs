@@ -233,21 +233,21 @@ namespace Catalog
                 if (i == 0)
                 {
                     // Only the first block uses the HNHDR layout.
-                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapHeader>(bytes, 0, 0);
+                    info = (IPropertyInfo)Interop.StructReader.Read<PropertyMapping.HeapHeader>(bytes, 0, 0);
                 }
                 else if ((i >= 1 && i <= 7) || (i >= 9 && i <= 135))
                 {
-                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapPageHeader>(bytes, 0, 0);
+                    info = (IPropertyInfo)Interop.StructReader.Read<PropertyMapping.HeapPageHeader>(bytes, 0, 0);
                 }
                 else if (i == 8 || (i - 8) % 128 == 0)
                 {
                     // Reached for index 8 and for 136, 264 and every further 128th index, since 9
                     // through 135 were taken above; i = 136 gives the bitmap header, i = 200 the page header.
-                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapBitmapHeader>(bytes, 0, 0);
+                    info = (IPropertyInfo)Interop.StructReader.Read<PropertyMapping.HeapBitmapHeader>(bytes, 0, 0);
                 }
                 else
                 {
-                    info = (IPropertyInfo)Interop.StructReader.A<PropertyMapping.HeapPageHeader>(bytes, 0, 0);
+                    info = (IPropertyInfo)Interop.StructReader.Read<PropertyMapping.HeapPageHeader>(bytes, 0, 0);
                 }
 
                 // Built from the same bytes and the parsed header's Id.

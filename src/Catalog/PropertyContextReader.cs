@@ -59,7 +59,7 @@ namespace Catalog {
 			if (r.A(entryFromPC) != 0) {
 				int cb = highest.GetOwnerColumns()[r.A(entryFromPC) - 1];
 				int cbCrypt = r.A(highest.GetOwnerColumns(), entryFromPC);
-				return Interop.StructReader.A(highest.GetRawData(), (long)cb, cbCrypt);
+				return Interop.StructReader.Slice(highest.GetRawData(), (long)cb, cbCrypt);
 			}
 			return null;
 		}
@@ -85,7 +85,7 @@ namespace Catalog {
 			HeapId rgentries = sectData.vv;
 			NodeRecord rgentriesLayer = this.Pages()[(int)rgentries.a(entryFromPC)];
 			int cb = rgentriesLayer.GetOwnerColumns()[rgentries.A(entryFromPC) - 1];
-			return Interop.StructReader.A<BthHeader>(rgentriesLayer.GetRawData(), cb);
+			return Interop.StructReader.Read<BthHeader>(rgentriesLayer.GetRawData(), cb);
 		}
 
 		/// <summary>
@@ -146,7 +146,7 @@ namespace Catalog {
 			NodeRecord layer/*highest*/ = this.Pages()[(int)this.EntryRef().Value.a(entryFromPC)];
 			ushort count = layer.GetOwnerColumns()[this.EntryRef().Value.A(entryFromPC) - 1];
 
-			BthHeader leT0Entries = Interop.StructReader.A<BthHeader>(layer.GetRawData(), (int)count);
+			BthHeader leT0Entries = Interop.StructReader.Read<BthHeader>(layer.GetRawData(), (int)count);
 			return leT0Entries;
 		}
 
@@ -159,7 +159,7 @@ namespace Catalog {
 			int count = cb / Marshal.SizeOf(typeof(PropertyMapping.PropertyRecord));
 			int size = page.GetOwnerColumns()[layer.uz.A(this.entryFromPC) - 1];
 			for (int i = 0; i < count; i++) {
-				yield return Interop.StructReader.A<PropertyMapping.PropertyRecord>(page.GetRawData(), i, size);
+				yield return Interop.StructReader.Read<PropertyMapping.PropertyRecord>(page.GetRawData(), i, size);
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace Catalog {
 				cEntries = interBTPageReference.A(highest.GetOwnerColumns(), entryFromPC) / Marshal.SizeOf(typeof(T1));
 				_ = highest.GetOwnerColumns()[interBTPageReference.A(entryFromPC) - 1];
 				for (i = 0; i < cEntries; i++) {
-					t = Interop.StructReader.A<T1>(rgDecrypted, i, 0);
+					t = Interop.StructReader.Read<T1>(rgDecrypted, i, 0);
 					vl.Add(t);
 				}
 				return vl;

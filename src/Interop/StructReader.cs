@@ -12,13 +12,13 @@ namespace Interop
     internal static class StructReader
     {
         /// <summary>The index-th record of type T that starts offset bytes into data.</summary>
-        internal static T A<T>(byte[] data, int index, int offset)
+        internal static T Read<T>(byte[] data, int index, int offset)
         {
-            return A<T>(data, offset + index * Marshal.SizeOf(typeof(T)));
+            return Read<T>(data, offset + index * Marshal.SizeOf(typeof(T)));
         }
 
         /// <summary>The record of type T at offset; bytes past the end of data read as zero.</summary>
-        internal static T A<T>(byte[] data, int offset)
+        internal static T Read<T>(byte[] data, int offset)
         {
             int size = Marshal.SizeOf(typeof(T));
             byte[] buffer = new byte[size];
@@ -34,7 +34,7 @@ namespace Interop
             }
         }
 
-        internal static byte[] A(byte[] data, long offset, int count)
+        internal static byte[] Slice(byte[] data, long offset, int count)
         {
             byte[] result = new byte[count];
             Buffer.BlockCopy(data, (int)offset, result, 0, count);
@@ -42,12 +42,12 @@ namespace Interop
         }
 
         /// <summary>Every whole record of type T from offset to the end of data.</summary>
-        internal static IEnumerable<T> a<T>(byte[] data, int offset)
+        internal static IEnumerable<T> ReadAll<T>(byte[] data, int offset)
         {
             int size = Marshal.SizeOf(typeof(T));
             for (int at = offset; data != null && at + size <= data.Length; at += size)
             {
-                yield return A<T>(data, at);
+                yield return Read<T>(data, at);
             }
         }
     }
@@ -55,10 +55,10 @@ namespace Interop
     /// <summary>The header's wVer values: 14 and 15 ANSI, 23 Unicode, 36 Unicode with 4K pages.</summary>
     internal static class PstVersions
     {
-        internal const ushort A = 14;
-        internal const ushort a = 15;
-        internal const ushort b = 23;
-        internal const ushort C = 36;
+        internal const ushort Ansi = 14;
+        internal const ushort AnsiAlt = 15;
+        internal const ushort Unicode = 23;
+        internal const ushort Unicode4K = 36;
     }
 
     /// <summary>
@@ -117,8 +117,8 @@ namespace Interop
 {
     internal static class ByteReader
     {
-        internal static byte[] Slice(byte[] data, long offset, int count) => StructReader.A(data, offset, count);
+        internal static byte[] Slice(byte[] data, long offset, int count) => StructReader.Slice(data, offset, count);
 
-        internal static byte[] Slice(byte[] data, int offset, int count) => StructReader.A(data, offset, count);
+        internal static byte[] Slice(byte[] data, int offset, int count) => StructReader.Slice(data, offset, count);
     }
 }

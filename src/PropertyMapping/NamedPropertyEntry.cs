@@ -83,7 +83,7 @@ namespace PropertyMapping
         {
             if (this.string_streams == null)
             {
-                this.string_streams = new HashSet<RawHeader>(Interop.StructReader.a<RawHeader>(this.EntryStream, 0));
+                this.string_streams = new HashSet<RawHeader>(Interop.StructReader.ReadAll<RawHeader>(this.EntryStream, 0));
             }
             return this.string_streams;
 

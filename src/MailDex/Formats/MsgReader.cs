@@ -162,7 +162,7 @@ namespace MailDex.Formats
                 byte[] raw;
                 if (IsFixed(type))
                 {
-                    raw = StructReader.A(stream, at + 8, 8);
+                    raw = StructReader.Slice(stream, at + 8, 8);
                 }
                 else
                 {
@@ -216,7 +216,7 @@ namespace MailDex.Formats
 
             byte[] guids = ReadStream(map, Value + "00020102") ?? new byte[0];
             byte[] strings = ReadStream(map, Value + "00040102") ?? new byte[0];
-            foreach (RawHeader entry in StructReader.a<RawHeader>(ReadStream(map, Value + "00030102"), 0))
+            foreach (RawHeader entry in StructReader.ReadAll<RawHeader>(ReadStream(map, Value + "00030102"), 0))
             {
                 string name;
                 if (entry.GetFlags() == ToggleState.On)
@@ -228,7 +228,7 @@ namespace MailDex.Formats
                 {
                     Guid set = entry.GetIndex() == 1 ? Guid.Parse(StringTable.CachedString45())
                         : entry.GetIndex() == 2 ? Guid.Parse(StringTable.CachedString46())
-                        : new Guid(StructReader.A(guids, (entry.GetIndex() - 3) * 16, 16));
+                        : new Guid(StructReader.Slice(guids, (entry.GetIndex() - 3) * 16, 16));
                     var known = CatalogData.Entries.FirstOrDefault(item => item.GetGuid() == set && item.GetId() == entry.sequence);
                     name = known == null ? entry.sequence.ToString() : known.GetName();
                 }

@@ -60,13 +60,13 @@ namespace MailDex.Lib.Readers
                 // two thresholds, and values below the lower one throw NotImplementedException
                 // with the version in the message.
                 ushort num = ReadPstVersion(stream);
-                if ((num != PstVersions.A) && (num != PstVersions.a))
+                if ((num != PstVersions.Ansi) && (num != PstVersions.AnsiAlt))
                 {
-                    if (num >= PstVersions.C)
+                    if (num >= PstVersions.Unicode4K)
                     {
                         return new Interop.FourKPstReader(stream) { FilePath = filePath };
                     }
-                    if (num < PstVersions.b)
+                    if (num < PstVersions.Unicode)
                     {
                         throw new NotImplementedException(string.Format(StringTable.CachedString23(), num));
                     }

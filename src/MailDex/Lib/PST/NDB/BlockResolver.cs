@@ -43,7 +43,7 @@ namespace MailDex.Lib.PST.NDB
 
         internal void Initialize()
         {
-            header = StructReader.A<THeader>(ReadAt(0, Marshal.SizeOf(typeof(THeader))), 0);
+            header = StructReader.Read<THeader>(ReadAt(0, Marshal.SizeOf(typeof(THeader))), 0);
         }
 
         /// <summary>The most data bytes one block holds (its size less the block trailer).</summary>
@@ -99,11 +99,11 @@ namespace MailDex.Lib.PST.NDB
             {
                 if (level == 0)
                 {
-                    container.Nodes().Add(PropertyMapping.NodeRecord.FromSource(StructReader.A<TContext>(data, i, start)));
+                    container.Nodes().Add(PropertyMapping.NodeRecord.FromSource(StructReader.Read<TContext>(data, i, start)));
                 }
                 else
                 {
-                    AddSubnodes(container, StructReader.A<TTable>(data, i, start).Head().b());
+                    AddSubnodes(container, StructReader.Read<TTable>(data, i, start).Head().b());
                 }
             }
         }
@@ -151,7 +151,7 @@ namespace MailDex.Lib.PST.NDB
             int count = BitConverter.ToUInt16(data, 2);
             for (int i = 0; i < count; i++)
             {
-                foreach (byte[] block in ReadBlocks(GetNodeHeader(StructReader.A<TLinks>(data, i, 8).b())))
+                foreach (byte[] block in ReadBlocks(GetNodeHeader(StructReader.Read<TLinks>(data, i, 8).b())))
                 {
                     yield return block;
                 }
@@ -222,14 +222,14 @@ namespace MailDex.Lib.PST.NDB
             found = default(TEntry);
             for (int depth = 0; depth < 16; depth++)
             {
-                TPage page = StructReader.A<TPage>(ReadAt(offset, pageSize), 0);
+                TPage page = StructReader.Read<TPage>(ReadAt(offset, pageSize), 0);
                 byte[] entries = page.Data();
                 int size = page.Mode();
                 if (page.Status() == 0)
                 {
                     for (int i = 0; i < page.Width(); i++)
                     {
-                        TEntry entry = StructReader.A<TEntry>(entries, i * size);
+                        TEntry entry = StructReader.Read<TEntry>(entries, i * size);
                         if (keyOf(entry) == key)
                         {
                             found = entry;
@@ -242,7 +242,7 @@ namespace MailDex.Lib.PST.NDB
                 bool child = false;
                 for (int i = 0; i < page.Width(); i++)
                 {
-                    TNodeData entry = StructReader.A<TNodeData>(entries, i * size);
+                    TNodeData entry = StructReader.Read<TNodeData>(entries, i * size);
                     if (entry.Checksum() > key)
                     {
                         break;
