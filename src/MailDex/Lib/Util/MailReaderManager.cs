@@ -262,8 +262,7 @@ namespace MailDex.Lib.Util
                     }
                     catch
                     {
-                        if ((object)dummy is IDisposable disposableDummy)
-                            disposableDummy.Dispose();
+                        dummy.Dispose();
                         throw;
                     }
                     reader = new ReaderWithUsage(dummy);

@@ -47,20 +47,6 @@ namespace Zaltenor.MV.Visualization
         public static string TERMS_DF_SUBJECT_FILE_NAME = "topTermsDFiteratorSubject.2k.tsv";
 
         /// <summary>
-        /// Seeds the twelve "yyyy-MM" keys of 2019 with zero, from "2019-01" to "2019-12". Mails
-        /// from other years add their own keys after these.
-        /// </summary>
-        private static Dictionary<string, int> CreateByMonthDefaults()
-        {
-            Dictionary<string, int> byMonth = new Dictionary<string, int>();
-            for (int t = 1; t <= 12; t++) // 12 month in calendar year
-            {
-                byMonth.Add(new DateTime(2019, t, 1).ToString("yyyy-MM"), 0);
-            }
-            return byMonth;
-        }
-
-        /// <summary>
         /// Ensures the report folder, the shared data folder and the per-project data folder exist.
         /// It then unpacks embedded resources whose names contain "reports" into the report folder.
         /// The shared data folder is returned, not the per-project one.
@@ -186,11 +172,13 @@ namespace Zaltenor.MV.Visualization
             List<DateTime> sentDates = mails.Where(m => m.DateSent != null).Select(m => m.DateSent.Value).ToList();
             if (sentDates.Count > 0)
             {
-                for (DateTime mo = new DateTime(sentDates.Min().Year, sentDates.Min().Month, 1); mo <= sentDates.Max(); mo = mo.AddMonths(1))
+                DateTime first = sentDates.Min(), last = sentDates.Max();
+                for (DateTime mo = new DateTime(first.Year, first.Month, 1); mo <= last; mo = mo.AddMonths(1))
                 {
-                    if (!byMonth.ContainsKey(mo.ToString("yyyy-MM")))
+                    string month = mo.ToString("yyyy-MM");
+                    if (!byMonth.ContainsKey(month))
                     {
-                        byMonth.Add(mo.ToString("yyyy-MM"), 0);
+                        byMonth.Add(month, 0);
                     }
                 }
             }
