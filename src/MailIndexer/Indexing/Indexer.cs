@@ -225,13 +225,10 @@ namespace MailIndexer.Indexing
 
                 // Check queue for the new operation to execute
                 var op = default(Operation);
-                var success = false;
-                // Retries TryDequeue until it yields an operation, relying on the Count check
-                // above to expect that one is present.
-                while (!success)
-                {
-                    success = _queue.TryDequeue(out op);
-                }
+                // The queue can be replaced by a filtered or empty one after the Count check; then
+                // nothing is taken and the loop checks the queue again.
+                if (!_queue.TryDequeue(out op))
+                    continue;
                 // _currently_executing is set before Process so that the cancel and remove
                 // methods, which are called from other threads, can see which resource is running.
                 _currently_executing = op;
@@ -339,10 +336,10 @@ namespace MailIndexer.Indexing
 
         /// <summary>
         /// Flushes, commits and disposes the writer. The field is cleared only if all three
-        /// succeed. An exception is logged and not rethrown, which leaves _indexWriter referring to
-        /// the failed writer.
+        /// succeed. An exception is logged, and rethrown only when rethrow is set; otherwise
+        /// _indexWriter keeps referring to the failed writer.
         /// </summary>
-        private void CloseDatabaseIO()
+        private void CloseDatabaseIO(bool rethrow = false)
         {
             try
             {
@@ -354,6 +351,8 @@ namespace MailIndexer.Indexing
             catch (Exception ex)
             {
                 _logger.Error(Localizer.Mail_database_closing_error, ex);
+                if (rethrow)
+                    throw;
             }
         }
 
@@ -427,8 +426,9 @@ namespace MailIndexer.Indexing
                 res.MailFolders = mailFolders;
 
                 // Commits the whole file at once, so a file that completes is durable even if a
-                // later operation in the same batch is rolled back.
-                CloseDatabaseIO();
+                // later operation in the same batch is rolled back. A failed commit is rethrown
+                // into the catch below, which marks the file failed and the writer for rollback.
+                CloseDatabaseIO(true);
             }
             catch (Exception ex)
             {
