@@ -3,8 +3,8 @@
  * PreStore always point callers at the single file and only remember the current data. Commit
  * stores the current item's attachments, collects their paths for zipping and fixes a base path
  * once. Finish runs after all items: it closes the document through the exporter and saves it when
- * attachments were not processed. It then turns the zip list into paths relative to the file's
- * folder and zips them if the profile asks for it.
+ * attachments were not processed. If the profile asks for zipping, it then turns the zip list into
+ * paths relative to the file's folder (or to Commit's base path) and zips them.
  */
 using System;
 using System.Collections.Generic;
@@ -93,7 +93,7 @@ namespace Zaltenor.Export.Repositories
 
         public override void Finish()
         {
-            string baseDirectory = null;
+            string baseDirectory = _basePath;
             _finishableDocumentExporter.FinishDocument();
             if (!_processAttachment && currentData != null //<---- In case there isn't attachments
                 && !currentData.SaveFileManually && !string.IsNullOrEmpty(currentFileName))
@@ -103,13 +103,14 @@ namespace Zaltenor.Export.Repositories
                 // name.
                 currentData.Save(currentFileName, _filesToZip);
                 baseDirectory = Path.GetDirectoryName(currentFileName);
-                PrepareZipFiles(_filesToZip, baseDirectory); 
             }
             
             // zip target if needed
             if (_profile.ZipTarget && _filesToZip != null)
             {
-                // baseDirectory is set only when the save branch above ran.
+                // The base is the saved file's folder, or else the base path that Commit fixed
+                // from the attachment place.
+                PrepareZipFiles(_filesToZip, baseDirectory); 
                 ZipFiles(_filesToZip, baseDirectory);                   
             }
         }
