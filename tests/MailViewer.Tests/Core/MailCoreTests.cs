@@ -82,17 +82,25 @@ namespace MailViewer.Tests.Core
         public void MessageMailItem_SavesCopiesAndExportsEml()
         {
             var path = files.WriteMbox("box.mbox");
-            var item = new MessageMailItem(ReadSingle("MboxReader", path), path);
+            File.AppendAllText(path, "From bob@example.com Tue Jan  2 10:00:00 2024\r\nSubject: Second mail\r\n\r\nOther\r\n");
+            var reader = files.Pooled("MboxReader", path);
+            var item = new MessageMailItem(reader.ReadMessages(reader.RootFolder).First(), path);
 
             // Another extension: the reader writes the one message.
             var saved = Path.Combine(files.Dir, "saved.eml");
             item.Save(saved);
             Assert.Equal("Quarterly report", MimeMessage.Load(saved).Subject);
 
-            // The same extension: the source file is copied.
+            // The archive's own extension: still the one message, not the archive's other mails.
             var copy = Path.Combine(files.Dir, "copy.mbox");
             item.Save(copy);
-            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(copy));
+            Assert.Equal("Quarterly report", MimeMessage.Load(copy).Subject);
+            Assert.DoesNotContain("Second mail", File.ReadAllText(copy));
+            // A mail file under its own extension is copied as it is.
+            var eml = files.Write("one.eml", "From: Dave <dave@example.com>\nSubject: One\n\nText\n");
+            var emlCopy = Path.Combine(files.Dir, "copy.eml");
+            new MessageMailItem(ReadSingle("EmlReader", eml), eml).Save(emlCopy);
+            Assert.Equal(File.ReadAllBytes(eml), File.ReadAllBytes(emlCopy));
 
             Assert.Equal(1, item.AttachmentCount);
             Assert.Equal(AttachmentType.Separate, item.GetAttachmentType(0));

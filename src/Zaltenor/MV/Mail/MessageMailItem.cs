@@ -351,17 +351,17 @@ namespace Zaltenor.MV.Mail
         }
 
         /// <summary>
-        /// When the extensions match (case-insensitively), the whole source file is copied over the
-        /// target. Otherwise MailReaderManager writes this message into the target. A message read
-        /// from an archive, saved under the archive's own extension, therefore receives a copy of
-        /// the entire archive file.
+        /// When the extensions match (case-insensitively) and the source holds this message alone,
+        /// the whole source file is copied over the target. Otherwise MailReaderManager writes this
+        /// message into the target, so a message of an archive (PST, OST, OLM, MBOX) saved under the
+        /// archive's own extension does not receive the other messages.
         /// </summary>
         public void CopyTo(string path)
         {
             string srcExt = Path.GetExtension(_header.SourcePath).ToLower().Trim();
             string destExt = Path.GetExtension(path).ToLower().Trim();
 
-            if (srcExt == destExt)
+            if (srcExt == destExt && !Zaltenor.Mail.Helper.IsMailContainer(_header.SourcePath))
             {
                 File.Copy(_header.SourcePath, path, true);
             }
