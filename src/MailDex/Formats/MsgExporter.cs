@@ -69,7 +69,9 @@ namespace MailDex.Formats
                 email.Subject = msg.Subject;
                 email.BodyText = msg.Body;
                 email.BodyHtml = msg.HTMLBody;
-                email.Importance = MessageImportance.IMPORTANCE_NORMAL;
+                // The source's importance (0 low, 1 normal, 2 high, numbered as MsgKit numbers
+                // them) is kept; normal when the source has none.
+                email.Importance = msg.Properties != null && msg.Properties.TryGetValue(MailDex.Lib.PST.LTP.Structs.PropertyID.PidTagImportance, out object importance) ? (MessageImportance)(int)importance : MessageImportance.IMPORTANCE_NORMAL;
                 email.IconIndex = MessageIconIndex.ReadMail;
                 email.SentOn = sentOn;
                 email.ReceivedOn = receivedOn;

@@ -119,7 +119,7 @@ namespace MailViewer.Tests.Pst
                 (0x5D02, S, b.Text("alice@example.com")), (0x1000, S, b.Text(body)) }.Concat(extra).ToArray());
             uint[] attachmentTags = { 0x0E200003, (uint)(0x3704 << 16 | S), 0x37050003, 0x370B0003 };
 
-            // Quarterly report: HTML body, a named property, To and CC, a file (data in a subnode) and an attached message.
+            // Quarterly report: HTML body, a named property, high importance, To and CC, a file (data in a subnode) and an attached message.
             var fileAttachment = b.Pc((0x3705, PstBuilder.Int32, I(1)), (0x3707, S, b.Text("data.bin")), (0x3704, S, b.Text("data.bin")),
                 (0x0E20, PstBuilder.Int32, I(Data.Length)), (0x3701, PstBuilder.Binary | 0x8000, I(0x803F)));
             var embedded = message("Original note", "Original text", 1, 1, new (ushort, ushort, byte[])[0]);
@@ -127,7 +127,8 @@ namespace MailViewer.Tests.Pst
                 (0x0E20, PstBuilder.Int32, I(100)), (0x3701, PstBuilder.Obj, I(0x8084).Concat(I(100)).ToArray()));
             b.Node(0x200024, 0x8022, message("Quarterly report", "Figures attached", 2, 0x11, new[] {
                     ((ushort)0x1013, PstBuilder.Binary, Encoding.UTF8.GetBytes("<html><body><b>Figures</b> attached – Ünïcode</body></html>")),
-                    ((ushort)0x3FDE, PstBuilder.Int32, I(65001)), ((ushort)0x1016, PstBuilder.Int32, I(3)), ((ushort)0x8000, S, b.Text("named value")) }),
+                    ((ushort)0x3FDE, PstBuilder.Int32, I(65001)), ((ushort)0x1016, PstBuilder.Int32, I(3)), ((ushort)0x8000, S, b.Text("named value")),
+                    ((ushort)0x0017, PstBuilder.Int32, I(2)) }),
                 b.Subnodes(new ulong[] { 0x692, recipients(new[] { (1, "Bob"), (2, "Carol") }), 0 },
                     new ulong[] { 0x671, b.Block(b.Tc(attachmentTags,
                         (0x8025, Cells((0x0E200003, I(Data.Length)), ((uint)(0x3704 << 16 | S), b.Text("data.bin")), (0x37050003, I(1)), (0x370B0003, I(-1)))),
@@ -205,6 +206,8 @@ namespace MailViewer.Tests.Pst
             Assert.Equal(new[] { "carol@example.com" }, saved.CC.Select(r => r.EmailAddress));
             Assert.Equal("data.bin", saved.Attachments.Select(a => a.SafeAttachmentFileName).First());
             Assert.Equal(2, saved.Attachments.Count);
+            // Its high importance is kept.
+            Assert.Equal(2, saved.Properties[MailDex.Lib.PST.LTP.Structs.PropertyID.PidTagImportance]);
         }
 
         [Fact]

@@ -10,6 +10,7 @@ namespace MailDex.Lib.PST.LTP.Structs
         PidTagNameidStreamGuid = 0x0002,
         PidTagNameidStreamEntry = 0x0003,
         PidTagNameidStreamString = 0x0004,
+        PidTagImportance = 0x0017,
         PidTagMessageClass = 0x001A,
         PidTagSubject = 0x0037,
         PidTagClientSubmitTime = 0x0039,
