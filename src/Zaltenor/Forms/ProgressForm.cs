@@ -138,6 +138,8 @@ namespace Zaltenor.Forms
 		public new void Close()
 		{
 			_timer.Stop();
+			// The worker closes the form when it is done, which is no cancel.
+			this.FormClosed -= ProgressForm_FormClosed;
 			base.Close();
 		}
 
@@ -163,9 +165,9 @@ namespace Zaltenor.Forms
 		}
 
 		/// <summary>
-		/// Closing for any reason except the owner closing raises Cancel and sets Canceled, unless
-		/// already canceled. A worker still polling Progress therefore stops even when the window
-		/// was closed directly.
+		/// Closing the window for any reason except the owner closing or Close raises Cancel and
+		/// sets Canceled, unless already canceled. A worker still polling Progress therefore stops
+		/// even when the window was closed directly.
 		/// </summary>
 		private void ProgressForm_FormClosed(object sender, FormClosedEventArgs e)
 		{

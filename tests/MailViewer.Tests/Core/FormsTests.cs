@@ -73,6 +73,16 @@ namespace MailViewer.Tests.Core
                 }
                 // Closing after the cancel does not raise Cancel a second time.
                 Assert.Equal(1, cancels);
+
+                // The worker closing the form when it is done is no cancel.
+                using (var form = new ProgressForm("Export"))
+                {
+                    form.Cancel += (s, e) => cancels++;
+                    form.Show();
+                    form.Close();
+                    Assert.False(form.Canceled);
+                }
+                Assert.Equal(1, cancels);
             }
             finally
             {
