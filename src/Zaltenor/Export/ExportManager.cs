@@ -58,6 +58,11 @@ namespace Zaltenor.Export
 		/// </summary>
 		private bool _stopped = false;
 		/// <summary>
+		/// The first error other than the user's abort that got past ExportRecursive. It ends the
+		/// scheduling like a stop, and DoExport shows it once the output is finished.
+		/// </summary>
+		private Exception exportError;
+		/// <summary>
 		/// These three locks are static, so they serialize error handling, progress reporting and
 		/// naming across all ExportManager instances, not only within one run.
 		/// </summary>
@@ -80,9 +85,6 @@ namespace Zaltenor.Export
 			// caller.
 			using (Log log = new Log("ExportRecursive"))
 			{
-				// The deadline is reset here and overwrites the value the caller passed in. Every
-				// timeout check below compares the current time against this value.
-				maxExportTime = DateTime.Now + new TimeSpan(0, 0, exportTimeout);
 				bool skipItem = false;
 				bool tryagain = true;
 				do
@@ -90,6 +92,10 @@ namespace Zaltenor.Export
 					log.Info("Exporting item: " + item.Header.Subject);
 					// Cleared on each pass so that only a new Retry choice repeats the item again.
 					skipItem = false;
+					// The deadline is reset on each pass, a Retry included, and overwrites the value
+					// the caller passed in. Every timeout check below compares the current time
+					// against this value.
+					maxExportTime = DateTime.Now + new TimeSpan(0, 0, exportTimeout);
 					string targetPath = string.Empty;
 					IExportData idata = null;
                     try
@@ -543,11 +549,13 @@ namespace Zaltenor.Export
 						// through AddError into the shared report.
 						result = ExportRecursive(irep, iexp, item, startTime, false, ref attachmentFiles, ref maxExportTime, AddError);
 					}
-					catch
+					catch (Exception ex)
 					{
 						// Any exception that gets past ExportRecursive cancels the shared token.
 						// That ends DoExport's WaitAny and stops tasks that have not started yet
-						// from running.
+						// from running. An error other than the user's abort is kept for DoExport.
+						if (!(ex is CancelException) && exportError == null)
+							exportError = ex;
 						cts.Cancel();
 					}
 
@@ -777,6 +785,7 @@ namespace Zaltenor.Export
 				// stopped at once.
 				ExportStatus.stopped = false;
 				MergeStatus.stopped = false; // DB params
+				exportError = null;
 
 				// A null or empty collection returns before the report, profile or output objects
 				// are touched.
@@ -899,7 +908,7 @@ namespace Zaltenor.Export
 
 							// Once stopped, no further items are queued; items already queued
 							// still return early at their own stop check.
-							if (_stopped)
+							if (_stopped || exportError != null)
 							{
 								stop = true;
 								break;
@@ -1002,6 +1011,10 @@ namespace Zaltenor.Export
 					// The exporter finishes after the repository, on the calling thread, with no
 					// worker tasks still running.
 					iexp.Finish(irep);
+
+					// An error that ended the run is shown now that the output is finished.
+					if (exportError != null)
+						throw exportError;
 				}
 				catch (OperationCanceledException exc) // task.Cancel
 				{

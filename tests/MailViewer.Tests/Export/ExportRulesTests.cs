@@ -51,16 +51,21 @@ namespace MailViewer.Tests.Export
                 if (!e.Message.Contains("With notes"))
                     return;
                 asked.Add(e.Message);
+                // The first answer comes after the item's timeout has passed.
+                if (asked.Count == 1)
+                    System.Threading.Thread.Sleep(2500);
                 e.Result = asked.Count == 1 ? DialogResult.Retry : answer;
             };
             NotifyBox.NotifyMessage += handler;
             try
             {
-                var mgr = new ExportManager("yyyy-MM-dd HH:mm:ss", 600, 1) { OutputDir = Path.Combine(dir, "out") };
+                var mgr = new ExportManager("yyyy-MM-dd HH:mm:ss", 2, 1) { OutputDir = Path.Combine(dir, "out") };
                 mgr.DoExport(items, p);
 
                 Assert.Equal(2, asked.Count);
                 Assert.All(asked, m => Assert.Contains("With notes", m));
+                // The retry gets a new deadline: it fails as the first try did, not by the timeout.
+                Assert.DoesNotContain("timout", asked[1]);
                 Assert.Equal(2, mgr.ExportReport.FailedCount);
                 Assert.Equal("With notes", mgr.ExportReport.Errors[0].Subject);
                 Assert.Single(Directory.GetFiles(failed, "unpooled*.mbox"));
@@ -76,6 +81,32 @@ namespace MailViewer.Tests.Export
                     Assert.Contains("Source file: \"" + mbox + "\"", text);
                     Assert.True(File.Exists(Path.Combine(dir, "out", "Plain hello.txt")));
                 }
+            }
+            finally
+            {
+                NotifyBox.NotifyMessage -= handler;
+                reader.Dispose();
+            }
+        }
+
+        /// <summary>A failed item that cannot be copied where CopyFailedTo says ends the run, and the error is shown.</summary>
+        [Fact]
+        public void ItemError_CopyThatFails_EndsTheRunWithItsMessage()
+        {
+            string mbox = ExportTests.WriteMbox(Path.Combine(dir, "src", "unpooled.mbox"));
+            IReader reader = ReaderSetup.Open("MboxReader", mbox);
+            var p = ExportTests.Profile("TXT", att: ExportAttachmentAction.InSubFolder);
+            string file = Path.Combine(dir, "a-file");
+            File.WriteAllText(file, "");
+            p.MiscProperties.SetPropertyValue("CopyFailedTo", Path.Combine(file, "failed"));
+
+            var shown = new List<string>();
+            EventHandler<NotifyMessageEventArgs> handler = (s, e) => shown.Add(e.Message);
+            NotifyBox.NotifyMessage += handler;
+            try
+            {
+                new ExportManager("yyyy-MM-dd HH:mm:ss", 600, 1) { OutputDir = Path.Combine(dir, "out") }.DoExport(ExportTests.Items(reader, mbox, "With notes", "Plain hello"), p);
+                Assert.Contains(shown, m => m.Contains(Localizer.Exception_CopyFailedTo));
             }
             finally
             {
