@@ -460,7 +460,7 @@ namespace Zaltenor.MailDex.Jobs
                         SubmitTime = message.SubmittedTime,
                         HasAttachments = message.HasAttachments,
                         From = new MailAddress(message.FromName, message.FromEmailAddress, MailAddressType.SMTP),
-                        SourceFormat = MailFileFormat.NSF,
+                        SourceFormat = Zaltenor.Mail.Helper.GetFileTypeByExtension(path.FilePath),
                         SourcePath = path.FilePath,
                         Size = (long)message.Size,
                         SizeKB = message.SizeKB,
