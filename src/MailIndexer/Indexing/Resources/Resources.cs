@@ -529,6 +529,8 @@ namespace MailIndexer.Indexing.Resources
         {
             lock (lobj)
             {
+                if (SubItems == null)
+                    return;
                 foreach (Resource res in SubItems)
                 {
                     callAction.Invoke(res);
@@ -565,8 +567,8 @@ namespace MailIndexer.Indexing.Resources
         {
             get
             {
-                // Sums TotalItems over the full recursive file list.
-                return AllFiles.Sum(x => x.TotalItems);
+                // Sums TotalItems over the full recursive file list; 0 when there are no subitems.
+                return AllFiles?.Sum(x => x.TotalItems) ?? 0;
             }
         }
 
