@@ -304,9 +304,10 @@ namespace MailIndexer.Indexing
                 }
                 else if (op.Kind == OperationKind.Remove)
                 {
-                    // The deletion stays uncommitted until the writer is closed in a later step,
-                    // but the removal event is raised straight away.
+                    // The deletion is committed at once, so that the rollback of a later file that
+                    // fails or is stopped cannot undo it; the removal event is raised straight away.
                     LuceneHelperEMailLibrary.DeleteMailFileFromIndex(_indexWriter, op.Resource.Path.ToLower());
+                    _indexWriter.Commit();
                     if (ResourceRemovedFromIndex != null)
                     {
                         ResourceRemovedFromIndex(this,
@@ -372,6 +373,8 @@ namespace MailIndexer.Indexing
 
             res.IndexingStartTime = DateTime.Now;
             res.Status = IndexingStatus.IndexingInProgress;
+            // The errors of an earlier run go, as its documents do; this run records its own.
+            res.Errors = null;
 
             if (IndexingStarted != null)
             {

@@ -251,7 +251,9 @@ namespace MailViewer.Tests.Indexing
         [Fact]
         public void Projects_SurviveSaveAndLoad_WithNestedFolders_AndBubbleStatusOnce()
         {
-            MakeProject();
+            var project = MakeProject();
+            // The same folder is not added twice.
+            Assert.Throws<ResourceAlreadyExistsInProjectException>(() => ProjectManager.Instance.AddDirectoryToProject(project.Uid, mail));
             IndexingPass();
             ProjectManager.Instance.SaveProjects();
 
@@ -280,8 +282,13 @@ namespace MailViewer.Tests.Indexing
 
             var b = project.AllFiles.Single(f => Path.GetFileName(f.Path) == "b.eml");
             Indexer.Instance.RemoveFromIndex(b);
+            // A file after it in the same pass fails (its reader is refused): its rollback keeps the removal.
+            var a = project.AllFiles.Single(f => Path.GetFileName(f.Path) == "a.eml");
+            Unpool(a.Path);
+            Indexer.Instance.AddToIndex(a, project);
             Indexer.Instance.Execute();
 
+            Assert.Equal(IndexingStatus.IndexingError, a.Status);
             Assert.Equal(new[] { "a.eml" }, Search(project, Group.SearchAllFieldsGroup("zebra", false)));
             Assert.Empty(Search(project, Group.SearchAllFieldsGroup("narwhal", false)));
         }
@@ -341,6 +348,13 @@ namespace MailViewer.Tests.Indexing
                 tree.Sort();
                 var names = list.Nodes[0].Nodes[0].Nodes.Cast<TreeListNode>().Select(n => (string)n.GetValue(0)).ToList();
                 Assert.Equal(names.OrderBy(n => n, StringComparer.CurrentCultureIgnoreCase), names);
+
+                // Indexed again, a file keeps only the new run's errors.
+                var brokenFile = project.AllFiles.Single(f => f.HasErrors);
+                int errors = brokenFile.Errors.Count;
+                Indexer.Instance.Reindex(brokenFile, DateTime.Now, 1);
+                Indexer.Instance.Execute();
+                Assert.Equal(errors, brokenFile.Errors.Count);
 
                 // A file's error count is a link in its status cell that opens the error report.
                 var broken = Nodes(list.Nodes).Single(n => n.Tag is FileResource f && f.HasErrors);
