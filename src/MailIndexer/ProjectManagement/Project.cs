@@ -1,7 +1,8 @@
 /*
  * Keeps a named project's resources (files and directories, which may nest) and exposes them as
- * one flat file list through AllFiles. AddResource checks that no file with the same path is
- * already in this or any project held by ProjectManager and that a file's extension is supported,
+ * one flat file list through AllFiles. AddResource checks that no top-level resource of this
+ * project and no file in any project held by ProjectManager has the same path and that a file's
+ * extension is supported,
  * then stamps the resource with this project and subscribes to its StatusChanged, which the
  * project re-raises as its own StatusChanged. The private lock object guards the Resources list.
  * After DataContractSerializer deserialization, which runs no constructors or field initializers,
@@ -204,9 +205,9 @@ namespace MailIndexer.ProjectManagement
                 if( Resources == null )
                     Resources = new List<Resource>();
 
-                // This check uses AllFiles, so files inside directories count too, and compares
-                // paths exactly, case included.
-                if (Resources != null && AllFiles.Count(x => x.Path == resource.Path) > 0)
+                // This check uses the top-level resources and AllFiles, so a folder added before and
+                // files inside directories count too, and compares paths exactly, case included.
+                if (Resources != null && (Resources.Any(x => x.Path == resource.Path) || AllFiles.Count(x => x.Path == resource.Path) > 0))
                 {
                     throw new ResourceAlreadyExistsInProjectException( Localizer.Resource_with_the_same_path_already_exists_within_this_project_ );
                 }
