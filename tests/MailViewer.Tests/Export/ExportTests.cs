@@ -274,6 +274,12 @@ namespace MailViewer.Tests.Export
 
             string none = Export(Profile("TXT"), "With notes");
             Assert.Single(Directory.GetFiles(none, "*", SearchOption.AllDirectories));
+
+            // One XML file for two mails with attachments, zipped with its attachment folder.
+            var zipped = Profile("XML", ExportProfile.epMethod.SingleFile, ExportAttachmentAction.InSubFolder);
+            zipped.ZipTarget = true;
+            using (var zip = ZipFile.Read(Only(Export(zipped, "Quarterly report", "With notes"), "*.zip")))
+                Assert.Contains("all.xml", zip.EntryFileNames);
         }
     }
 }

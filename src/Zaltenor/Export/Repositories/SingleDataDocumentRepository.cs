@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Zaltenor.Export.Exporters;
 using Zaltenor.Toys;
 
@@ -109,7 +110,9 @@ namespace Zaltenor.Export.Repositories
             if (_profile.ZipTarget && _filesToZip != null)
             {
                 // The base is the saved file's folder, or else the base path that Commit fixed
-                // from the attachment place.
+                // from the attachment place. Every item's Commit adds its attachment folder, which
+                // the items share, so each entry is zipped once.
+                _filesToZip = _filesToZip.Distinct().ToList();
                 PrepareZipFiles(_filesToZip, baseDirectory); 
                 ZipFiles(_filesToZip, baseDirectory);                   
             }
