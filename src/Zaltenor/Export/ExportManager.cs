@@ -321,13 +321,15 @@ namespace Zaltenor.Export
 
                                         // 6.12.2017: FB1228: Start
                                         // Check if directory exists, if not then create it, if it can't created or copied file was an alias then add suffix
-                                        if (File.Exists(Path.Combine(path, copiedPath)))
+                                        if (File.Exists(Path.Combine(path, copiedPath)) && !string.Equals(Path.GetFullPath(Path.Combine(path, copiedPath)), Path.GetFullPath(item.Header.SourcePath), StringComparison.OrdinalIgnoreCase))
                                         {
                                             try
                                             {
                                                 // The existence check looks in the failed-items
-                                                // folder. If deleting it fails, the copy is skipped,
-                                                // but the log entry is still written.
+                                                // folder; the item's own source there is never
+                                                // deleted, the copy then gets a suffix. If deleting
+                                                // fails, the copy is skipped, but the log entry is
+                                                // still written.
                                                 File.Delete(Path.Combine(path, copiedPath));
                                             }
                                             catch

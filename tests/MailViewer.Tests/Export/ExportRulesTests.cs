@@ -115,6 +115,27 @@ namespace MailViewer.Tests.Export
             }
         }
 
+        /// <summary>A failed item copied into its own source folder is copied beside its source, which stays.</summary>
+        [Fact]
+        public void ItemError_CopyIntoTheSourceFolder_KeepsTheSource()
+        {
+            string mbox = ExportTests.WriteMbox(Path.Combine(dir, "src", "unpooled.mbox"));
+            IReader reader = ReaderSetup.Open("MboxReader", mbox);
+            var p = ExportTests.Profile("TXT", att: ExportAttachmentAction.InSubFolder);
+            p.MiscProperties.SetPropertyValue("CopyFailedTo", Path.GetDirectoryName(mbox));
+            try
+            {
+                var mgr = new ExportManager("yyyy-MM-dd HH:mm:ss", 600, 1) { OutputDir = Path.Combine(dir, "out") };
+                mgr.DoExport(ExportTests.Items(reader, mbox, "With notes"), p);
+                Assert.True(File.Exists(mbox));
+                Assert.Equal(2, Directory.GetFiles(Path.GetDirectoryName(mbox), "unpooled*.mbox").Length);
+            }
+            finally
+            {
+                reader.Dispose();
+            }
+        }
+
         /// <summary>A zip attachment is unpacked where the attachments go; ZipTarget packs each mail with its attachments.</summary>
         [Fact]
         public void ZipAttachment_IsUnpacked_AndZipTargetPacksEachMail()
