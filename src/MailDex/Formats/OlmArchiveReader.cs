@@ -335,16 +335,18 @@ namespace MailDex.Formats
         }
 
         /// <summary>
-        /// With subfolders, the folder path without leading slashes is matched as a prefix of each
-        /// full name. Without subfolders, each entry's directory, normalised to forward slashes and
-        /// trimmed, must equal the trimmed folder path. Directory entries may be returned and are
+        /// With subfolders, the folder path without leading or trailing slashes, followed by "/",
+        /// is matched as a prefix of each full name, so a sibling folder whose name begins with
+        /// this one's is not taken; the root takes every entry. Without subfolders, each entry's
+        /// directory, normalised to forward slashes and trimmed, must equal the trimmed folder path. Directory entries may be returned and are
         /// dropped by the caller's Length check.
         /// </summary>
         private List<ZipArchiveEntry> GetFolderMessages(IEnumerable<ZipArchiveEntry> entries, Folder parentFolder, bool includeSubFolders)
         {
             if (includeSubFolders)
             {
-                return entries.Where(e => e.FullName.StartsWith(parentFolder.Path.TrimStart(new[] { '\\', '/' }))).ToList();
+                var prefix = parentFolder.Path.Trim(new[] { '\\', '/' });
+                return entries.Where(e => prefix.Length == 0 || e.FullName.StartsWith(prefix + "/")).ToList();
             }
 
             return entries.Where(e => Path.GetDirectoryName(e.FullName).Replace('\\', '/').Trim(new[] { '/', '\\' }) == parentFolder.Path.Trim(new[] { '/', '\\' })).ToList();

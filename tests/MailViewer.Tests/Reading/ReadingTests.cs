@@ -206,10 +206,12 @@ namespace MailViewer.Tests.Reading
                 add("Accounts/", new byte[0]);
                 add("Accounts/Inbox/", new byte[0]);
                 add("Accounts/Inbox/Archive/", new byte[0]);
+                add("Accounts/Inbox old/", new byte[0]);
                 var att = "Accounts/Inbox/" + S(504) + "/data.bin";
                 add("Accounts/Inbox/" + S(15) + "_1.xml", Encoding.UTF8.GetBytes(OlmMail("Olm first", true, att)));
                 add("Accounts/Inbox/" + S(15) + "_2.xml", Encoding.UTF8.GetBytes(OlmMail("Olm second", false, null)));
                 add("Accounts/Inbox/Archive/" + S(15) + "_3.xml", Encoding.UTF8.GetBytes(OlmMail("Olm third", true, null)));
+                add("Accounts/Inbox old/" + S(15) + "_4.xml", Encoding.UTF8.GetBytes(OlmMail("Olm old", true, null)));
                 add(att, AttachmentBytes);
             }
             return path;
@@ -221,17 +223,19 @@ namespace MailViewer.Tests.Reading
             var reader = Reader("OlmArchiveReader", WriteOlm());
 
             var accounts = reader.RootFolder.SubFolders.Single();
-            var inbox = accounts.SubFolders.Single();
+            var inbox = accounts.SubFolders.Single(f => f.Name == "Inbox");
             var archive = inbox.SubFolders.Single();
             Assert.Equal("Inbox", inbox.Name);
             Assert.Equal("/Accounts/Inbox", inbox.Path);
             Assert.Equal(2, inbox.ItemsCount);
-            Assert.Equal(3, reader.RootFolder.TotalItemsCount);
+            Assert.Equal(4, reader.RootFolder.TotalItemsCount);
             Assert.Same(archive, reader.GetFolder("Accounts/Inbox/Archive"));
 
             var messages = reader.ReadMessages(inbox).OrderBy(m => m.Subject).ToList();
             Assert.Equal(new[] { "Olm first", "Olm second" }, messages.Select(m => m.Subject));
-            Assert.Equal(new[] { "Olm first", "Olm second", "Olm third" }, reader.ReadMessages(reader.RootFolder, true).Select(m => m.Subject).OrderBy(s => s));
+            Assert.Equal(new[] { "Olm first", "Olm old", "Olm second", "Olm third" }, reader.ReadMessages(reader.RootFolder, true).Select(m => m.Subject).OrderBy(s => s));
+            // With its subfolders, not with the sibling "Inbox old".
+            Assert.Equal(new[] { "Olm first", "Olm second", "Olm third" }, reader.ReadMessages(inbox, true).Select(m => m.Subject).OrderBy(s => s));
             var first = messages[0];
             Assert.Equal("bob@example.com", first.To.Single().SmtpAddress);
             Assert.Equal("carol@example.com", first.CC.Single().SmtpAddress);
