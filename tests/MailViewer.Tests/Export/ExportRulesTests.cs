@@ -89,16 +89,21 @@ namespace MailViewer.Tests.Export
             }
         }
 
-        /// <summary>A failed item that cannot be copied where CopyFailedTo says ends the run, and the error is shown.</summary>
-        [Fact]
-        public void ItemError_CopyThatFails_EndsTheRunWithItsMessage()
+        /// <summary>
+        /// The copy of a failed item: in its own source folder it gets a suffix and the source
+        /// stays; where CopyFailedTo cannot be made, the run ends and the error is shown.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ItemError_FailedItemCopy_KeepsTheSourceOrShowsWhyItFailed(bool folderCannotBeMade)
         {
             string mbox = ExportTests.WriteMbox(Path.Combine(dir, "src", "unpooled.mbox"));
             IReader reader = ReaderSetup.Open("MboxReader", mbox);
             var p = ExportTests.Profile("TXT", att: ExportAttachmentAction.InSubFolder);
             string file = Path.Combine(dir, "a-file");
             File.WriteAllText(file, "");
-            p.MiscProperties.SetPropertyValue("CopyFailedTo", Path.Combine(file, "failed"));
+            p.MiscProperties.SetPropertyValue("CopyFailedTo", folderCannotBeMade ? Path.Combine(file, "failed") : Path.GetDirectoryName(mbox));
 
             var shown = new List<string>();
             EventHandler<NotifyMessageEventArgs> handler = (s, e) => shown.Add(e.Message);
@@ -106,32 +111,15 @@ namespace MailViewer.Tests.Export
             try
             {
                 new ExportManager("yyyy-MM-dd HH:mm:ss", 600, 1) { OutputDir = Path.Combine(dir, "out") }.DoExport(ExportTests.Items(reader, mbox, "With notes", "Plain hello"), p);
-                Assert.Contains(shown, m => m.Contains(Localizer.Exception_CopyFailedTo));
+                Assert.True(File.Exists(mbox));
+                if (folderCannotBeMade)
+                    Assert.Contains(shown, m => m.Contains(Localizer.Exception_CopyFailedTo));
+                else
+                    Assert.Equal(2, Directory.GetFiles(Path.GetDirectoryName(mbox), "unpooled*.mbox").Length);
             }
             finally
             {
                 NotifyBox.NotifyMessage -= handler;
-                reader.Dispose();
-            }
-        }
-
-        /// <summary>A failed item copied into its own source folder is copied beside its source, which stays.</summary>
-        [Fact]
-        public void ItemError_CopyIntoTheSourceFolder_KeepsTheSource()
-        {
-            string mbox = ExportTests.WriteMbox(Path.Combine(dir, "src", "unpooled.mbox"));
-            IReader reader = ReaderSetup.Open("MboxReader", mbox);
-            var p = ExportTests.Profile("TXT", att: ExportAttachmentAction.InSubFolder);
-            p.MiscProperties.SetPropertyValue("CopyFailedTo", Path.GetDirectoryName(mbox));
-            try
-            {
-                var mgr = new ExportManager("yyyy-MM-dd HH:mm:ss", 600, 1) { OutputDir = Path.Combine(dir, "out") };
-                mgr.DoExport(ExportTests.Items(reader, mbox, "With notes"), p);
-                Assert.True(File.Exists(mbox));
-                Assert.Equal(2, Directory.GetFiles(Path.GetDirectoryName(mbox), "unpooled*.mbox").Length);
-            }
-            finally
-            {
                 reader.Dispose();
             }
         }
