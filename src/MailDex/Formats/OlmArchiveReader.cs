@@ -338,8 +338,8 @@ namespace MailDex.Formats
         /// With subfolders, the folder path without leading or trailing slashes, followed by "/",
         /// is matched as a prefix of each full name, so a sibling folder whose name begins with
         /// this one's is not taken; the root takes every entry. Without subfolders, each entry's
-        /// directory, normalised to forward slashes and trimmed, must equal the trimmed folder path. Directory entries may be returned and are
-        /// dropped by the caller's Length check.
+        /// directory, normalised to forward slashes and trimmed, must equal the trimmed folder path.
+        /// Directory entries may be returned and are dropped by the caller's Length check.
         /// </summary>
         private List<ZipArchiveEntry> GetFolderMessages(IEnumerable<ZipArchiveEntry> entries, Folder parentFolder, bool includeSubFolders)
         {

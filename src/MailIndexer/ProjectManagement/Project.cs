@@ -2,9 +2,9 @@
  * Keeps a named project's resources (files and directories, which may nest) and exposes them as
  * one flat file list through AllFiles. AddResource checks that no top-level resource of this
  * project and no file in any project held by ProjectManager has the same path and that a file's
- * extension is supported,
- * then stamps the resource with this project and subscribes to its StatusChanged, which the
- * project re-raises as its own StatusChanged. The private lock object guards the Resources list.
+ * extension is supported, then stamps the resource with this project and subscribes to its
+ * StatusChanged, which the project re-raises as its own StatusChanged. The private lock object
+ * guards the Resources list.
  * After DataContractSerializer deserialization, which runs no constructors or field initializers,
  * BindChangedEventRecursievly must be called to recreate that lock and rewire directory events.
  */
